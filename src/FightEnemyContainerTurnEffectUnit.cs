@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Enemy version of a turn effect unit.
+/// </summary>
+public class FightEnemyContainerTurnEffectUnit : FightContainerTurnEffectUnitParent
+{
+    public FightEnemyContainerTurnEffectUnit()
+    {
+    }
+}

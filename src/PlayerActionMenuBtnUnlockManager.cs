@@ -1,0 +1,7 @@
+/// <summary>
+/// Adds no members of its own beyond objArr from GameObjParent.
+/// </summary>
+public class PlayerActionMenuBtnUnlockManager : GameObjParent
+{
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Doozy.Engine.UI;
+
+public class SettingPanel : MyMonoBehaviour
+{
+    private void OnEnable()
+    {
+
+    }
+}
