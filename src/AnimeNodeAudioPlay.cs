@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sound;
 
 /// <summary>
 /// Plays a non-looping sound when the animator enters the state this behaviour is attached to.

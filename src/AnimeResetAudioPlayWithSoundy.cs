@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using Sound;
 
 /// <summary>
 /// Plays a configured sound whenever the object is enabled, so re-activating the object replays it.

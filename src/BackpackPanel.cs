@@ -1,5 +1,4 @@
 using Doozy.Engine.UI;
-using Doozy.Engine.UI.Nody;
 using PixelCrushers.DialogueSystem;
 using System;
 using System.Collections;
@@ -10,14 +9,10 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Localization.SmartFormat;
 using UnityEngine.UI;
-using static GlobalValues;
+using GlobalValues;
 using static GlobalValues.GAME_PARAMETER;
-using static GlobalValues.DIALOG_PARAMETER;
-using static GlobalValues.EFFECT_PARAMETER;
 using static GlobalValues.SETTING_PARAMETER;
 using static GlobalValues.SYSTEM_PARAMETER;
-using static GlobalValues.TESTMODE_PARAMETER;
-using static GlobalValues.COMIC_PARAMETER;
 using static GlobalValues.GeneralValues;
 public class BackpackPanel : CreateListParent
 {

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine.UI;
 using TMPro;
-using Doozy.Engine.Touchy;
 using Doozy.Engine.UI;
 using UnityEngine;
 using Doozy.Engine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Sound;
 
 /// <summary>
 /// Plays a one-shot (non-looping) sound when the button is pressed.

@@ -1,14 +1,10 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using static GlobalValues;
+using GlobalValues;
 using static GlobalValues.GAME_PARAMETER;
-using static GlobalValues.DIALOG_PARAMETER;
-using static GlobalValues.EFFECT_PARAMETER;
 using static GlobalValues.SETTING_PARAMETER;
 using static GlobalValues.SYSTEM_PARAMETER;
-using static GlobalValues.TESTMODE_PARAMETER;
-using static GlobalValues.COMIC_PARAMETER;
 using static GlobalValues.GeneralValues;
 using UnityEngine.UI.Extensions;
 using UnityEngine.EventSystems;

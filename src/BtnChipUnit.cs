@@ -69,7 +69,7 @@ public class BtnChipUnit : BtnCtrlParent
             {
                 // This read only checks that slot 0's chip index exists in HasChipList; failures
                 // are logged and shown as system messages.
-                ChipData debugVal = GlobalValues.GameValues.PlayerData.HasChipList[btnUsedChipUnit.PlayerDataChipIndex];
+                PlayerHasChipUnit debugVal = GlobalValues.GameValues.PlayerData.HasChipList[btnUsedChipUnit.PlayerDataChipIndex];
             } catch(Exception ex)
             {
                 string tmp_debugstr = ex.ToString() + "要存取PlayerData的HasChipList並沒有[" + btnUsedChipUnit.PlayerDataChipIndex + "]index值";

@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using TMPro;
-using Doozy.Engine.Touchy;
 using Doozy.Engine.UI;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;

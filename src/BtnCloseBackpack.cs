@@ -1,16 +1,11 @@
 using Doozy.Engine.UI;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.UnityGUI;
 using UnityEngine;
 using UnityEngine.Events;
-using static GlobalValues;
+using GlobalValues;
 using static GlobalValues.GAME_PARAMETER;
-using static GlobalValues.DIALOG_PARAMETER;
-using static GlobalValues.EFFECT_PARAMETER;
 using static GlobalValues.SETTING_PARAMETER;
 using static GlobalValues.SYSTEM_PARAMETER;
-using static GlobalValues.TESTMODE_PARAMETER;
-using static GlobalValues.COMIC_PARAMETER;
 using static GlobalValues.GeneralValues;
 
 public class BtnCloseBackpack : BtnCtrlParent

@@ -1,17 +1,9 @@
 using Doozy.Engine;
-using Doozy.Engine.Nody;
-using Doozy.Engine.Progress;
-using Doozy.Engine.Themes;
 using Doozy.Engine.UI;
 using Doozy.Engine.UI.Animation;
-using Kino; 
-using QFSW.SFB;
 using SimpleJSON;
-using UnityEngine.Audio;
 using PixelCrushers.DialogueSystem;
 using UIWidgets;
-using Unity.Jobs.LowLevel.Unsafe;
-using static UnityEngine.UI.Image;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;

@@ -2,14 +2,10 @@ using Doozy.Engine.UI;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
-using static GlobalValues;
+using GlobalValues;
 using static GlobalValues.GAME_PARAMETER;
-using static GlobalValues.DIALOG_PARAMETER;
-using static GlobalValues.EFFECT_PARAMETER;
 using static GlobalValues.SETTING_PARAMETER;
 using static GlobalValues.SYSTEM_PARAMETER;
-using static GlobalValues.TESTMODE_PARAMETER;
-using static GlobalValues.COMIC_PARAMETER;
 using static GlobalValues.GeneralValues;
 
 public class BtnDesBtn : BtnCtrlParent

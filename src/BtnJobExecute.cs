@@ -1,12 +1,7 @@
 using Doozy.Engine;
-using Doozy.Engine.Extensions;
 using Doozy.Engine.UI;
 using Doozy.Engine.UI.Animation;
-using Doozy.Engine.Themes;
-using Kino;
 using PixelCrushers;
-using Pixelplacement;
-using PolyAndCode.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -14,14 +9,8 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using Spine.Unity;
 using Spine;
-using Unity.Localization.Components;
-using Unity.Localization;
 using UnityEngine.AddressableAssets;
-using UnityEngine.AddressableAssets.ResourceLocators;
 using UnityEngine.ResourceManagement.AsyncOperations;
-using UnityEngine.ResourceManagement.ResourceProviders;
-using UnityEngine.U2D;
-using Sirenix.OdinInspector;
 
 public class BtnJobExecute : BtnPlayerActionExecute
 {

@@ -239,7 +239,7 @@ public class BtnJobUnitCtrl : BtnCtrlParent
             // Format "0,0" shows at least two digits, e.g. 1500 shows as "1,500" and 5 as "05".
             GlobalFuncs.SetText(GlobalValues.GameObjs.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.Job_GiveMoney], string.Format("{0:0,0}", GlobalValues.GameValues.JobDataArr[btnIndex].GiveMoney), false, false);
             // The multiplier is shown as a whole percent, e.g. 1.25 shows as "125%".
-            int MoneyBonusMulti = (int)System.Math.Round(JobExecute.GetMoneySkillMultiple() * 100);
+            int MoneyBonusMulti = (int)System.Math.Round((double)JobExecute.GetMoneySkillMultiple() * 100);
             GlobalFuncs.SetText(GlobalValues.GameObjs.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.HelpSkillBonusMultiple], MoneyBonusMulti.ToString() + "%", false, false);
             int PointBonusMulti = (int)System.Math.Round(JobExecute.GetHelpSkillMultiple(GlobalValues.GameValues.JobDataArr[GlobalValues.GameValues.PlayerJobIndex].PointSkillList, GlobalValues.JOB_PARAMETER.POINT_SKILL_MULTI_ARR) * 100);
             GlobalFuncs.SetText(GlobalValues.GameObjs.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.Text_PointSkillBonusMultiple], PointBonusMulti.ToString() + "%", false, false);

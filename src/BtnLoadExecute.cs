@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using static GlobalValues;
+using GlobalValues;
 using static GlobalValues.GameObjs;
 using static GlobalValues.SYSTEM_PARAMETER;
 

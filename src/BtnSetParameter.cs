@@ -230,7 +230,7 @@ public class BtnSetParameter : BtnCtrlParent
                         LV = _LV,
                         ModifiedTime = _ModifiedTime,
                     };
-                    temp = updatePlayerEquipment.InitUnit(temp.ID, temp);
+                    temp = (PlayerHasEquipItemUnit)updatePlayerEquipment.InitUnit(temp.ID, temp);
                     myList.Add(temp);
                     // Each ID is also filed under its equipment type so the dressing lists see it.
                     GlobalValues.GameValues.HasEquipmentWithTypeList[(int)GlobalFuncs.CheckEquipmentType(temp.ID)].Add(temp.ID);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Doozy.Engine;
-using Doozy.Engine.Nody;
 using Doozy.Engine.UI;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Doozy.Engine.Progress;
 using Doozy.Engine;
 using UnityEngine.UI;
 using Doozy.Engine.UI;

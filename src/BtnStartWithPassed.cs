@@ -1,4 +1,4 @@
-using static GlobalValues;
+using GlobalValues;
 using static GlobalValues.SETTING_PARAMETER;
 using static GlobalFuncs;
 using UnityEngine;
@@ -6,7 +6,6 @@ using Doozy.Engine.UI;
 using UnityEngine.SceneManagement;
 using UnityEngine.Video;
 using UnityEngine.UI;
-using Doozy.Engine.Events;
 using TMPro;
 
 public class BtnStartWithPassed : BtnCtrlParent

@@ -7,18 +7,14 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
-using UnityEngine.Networking;
 using GlobalValues;
 using UnityEngine.UI;
 using System.Globalization;
 using UnityEngine.EventSystems;
 using TMPro;
-using static UnityEngine.GraphicsBuffer;
 using DG.Tweening;
-using UnityEngine.Internal;
 using Spine;
 using Spine.Unity;
-using Animation = Spine.Animation;
 
 public class DataManager : MyMonoBehaviour
 {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using ParadoxNotion.Serialization;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;

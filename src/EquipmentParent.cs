@@ -1,7 +1,5 @@
 using GlobalValues;
 using static GlobalValues.GAME_PARAMETER;
-using static GlobalValues.GeneralFunctions;
-using static GlobalValues.GamePrepareValues;
 using static GlobalFuncs;
 
 

@@ -1,4 +1,3 @@
-using ParadoxNotion.Serialization;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

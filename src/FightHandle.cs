@@ -9,7 +9,6 @@ using NodeCanvas.StateMachines;
 using NodeCanvas.Framework;
 using ParadoxNotion;
 using UnityEngine.UI;
-using UnityEngine.Localization.SmartFormat.Utilities;
 using UnityEngine.Localization.SmartFormat;
 using DG.Tweening;
 
@@ -2391,12 +2390,12 @@ public class FightHandle : MyMonoBehaviour
     public void WinHandle()
     {
         DealCoolDownOneTurn(true);
-        GlobalFuncs.OpenBefeorePanel(FightScene.WinAnimeObj);
+        GlobalFuncs.OpenBefeorePanel(FightScene.WinAnimeObj, "Normal");
     }
 
     public void LoseHandle()
     {
-        GlobalFuncs.OpenBefeorePanel(FightScene.LoseAnimeObj);
+        GlobalFuncs.OpenBefeorePanel(FightScene.LoseAnimeObj, "Normal");
     }
 
     /// <summary>

@@ -2,7 +2,7 @@ using GlobalValues;
 using UnityEngine;
 using UnityEngine.Events;
 using Doozy.Engine.UI;
-using GlobalValues.SETTING_PARAMETER;
+using static GlobalValues.SETTING_PARAMETER;
 
 /// <summary>
 /// Animator state behaviour that runs the end-of-battle flow for a loss when the "FightLoseExit"

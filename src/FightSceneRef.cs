@@ -5,20 +5,10 @@ using UnityEngine.UI;
 using ParadoxNotion;
 using System.Linq;
 
-using IngameDebugConsole;
 using PixelCrushers;
 using System;
-using DarkTonic.MasterAudio;
-using ColorBlendMode = ParadoxNotion.ColorBlendMode;
 using Doozy.Engine.Soundy;
-using ExternalPropertyAttributes;
-using Febucci.UI;
-using Nito.AsyncEx;
-using Newtonsoft.Json;
-using Mivelix.PinPon;
 using Spine.Unity;
-using HighlightPlus;
-using NodeCanvas.Framework.Internal;
 
 public class FightSceneRef : MyMonoBehaviour
 {

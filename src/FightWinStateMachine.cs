@@ -2,7 +2,7 @@ using GlobalValues;
 using UnityEngine;
 using UnityEngine.Events;
 using Doozy.Engine.UI;
-using GlobalValues.SETTING_PARAMETER;
+using static GlobalValues.SETTING_PARAMETER;
 
 /// <summary>
 /// Animator state behaviour that counts a win, grants rewards and lists them in the result message

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using static GlobalValues;
+using GlobalValues;
 
 /// <summary>
 /// Inspector switchboard for the developer test modes. It copies its flags into

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using Doozy.Engine.UI;
 using PixelCrushers.DialogueSystem;
-using CytaRia;
 
 public partial class GameInit : MyMonoBehaviour
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using GlobalValues;
 using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine.Video;

@@ -1,5 +1,5 @@
-using Unity.Linq;
 using UnityEngine;
+using GlobalValues;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using System;
@@ -15,14 +15,13 @@ using static GlobalFuncs;
 
 using DG.Tweening;
 
-using CydaVex;
 
 public partial class GameInit : MyMonoBehaviour
 {
 
     public static void UILang() {
         //Lang
-        PlayerData.ActionTimeNow = PlayerData.ActionTimeNow;
+        GameValues.PlayerData.ActionTimeNow = GameValues.PlayerData.ActionTimeNow;
         foreach (KeyValuePair<UITextObjsDict_ENUM, GameObject> kv in GlobalValues.GameObjs.UITextObjsDict) {
             // isForceTermF is passed as true for every UI text, so each entry is rewritten even if
             // its key is unchanged.
@@ -64,7 +63,7 @@ public partial class GameInit : MyMonoBehaviour
 
         // The week label is built from the key "Week_" plus the week number, for example Week_3.
         // It needs a table entry for every value PlayerData.Week can take.
-        SetText(GlobalValues.GameObjs.MainPanelObjsDict[MainPanelObjsDict_ENUM.Text_Week], TextTableResLoadDic["UIText".ToLower()].GetFieldTextForLanguage("Week_" + PlayerData.Week.ToString(), GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE)), isForceTermF: true);
+        SetText(GlobalValues.GameObjs.MainPanelObjsDict[MainPanelObjsDict_ENUM.Text_Week], TextTableResLoadDic["UIText".ToLower()].GetFieldTextForLanguage("Week_" + GameValues.PlayerData.Week.ToString(), GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE)), isForceTermF: true);
         ChangDialogueFont();
 
         // Only panels that are currently visible are refreshed. Hidden panels are left alone.

@@ -577,7 +577,7 @@ public partial class GameInit : MyMonoBehaviour
                 {
                     // Quality is used as an index into INVENTION_FINISH_ASSESSMENT. A value
                     // outside 0..Length-1 throws, and the catch reports it.
-                    string temp = GlobalValues.EQUIPMENT_PARAMETER.INVENTION_FINISH_ASSESSMENT[GlobalValues.GameValues.EquipmentDataArr[i].Quality];
+                    int temp = GlobalValues.EQUIPMENT_PARAMETER.INVENTION_FINISH_ASSESSMENT[GlobalValues.GameValues.EquipmentDataArr[i].Quality];
                 }
                 catch (System.Exception ex)
                 {

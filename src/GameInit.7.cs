@@ -5,10 +5,8 @@ using System.Collections.Generic;
 using NodeCanvas.StateMachines;
 using NodeCanvas.Framework;
 using PixelCrushers.DialogueSystem;
-using Sirenix.OdinInspector;
 using Spine.Unity;
 
-using Cysharp.Threading.Tasks;
 using Doozy.Engine.Soundy;
 using Doozy.Engine.UI;
 using ParadoxNotion;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyUtilitys;
 using TMPro;
 using UnityEngine.Rendering;
 using Spine;
@@ -11,12 +10,8 @@ using Animator = UnityEngine.Animator;
 using Slider = UnityEngine.UI.Slider;
 using Toggle = UnityEngine.UI.Toggle;
 using Text = UnityEngine.UI.Text;
-using BoundaryCheck = UnityEngine.UI.ScrollRect.MovementType;
 using ScrollRect = UnityEngine.UI.ScrollRect;
-using Doozy.Engine.UI.Settings;
 using Doozy.Engine.UI;
-using Doozy.Engine.Extensions;
-using Sirenix.OdinInspector;
 using System;
 using Doozy.Engine;
 using PixelCrushers.DialogueSystem;

@@ -1,12 +1,7 @@
 using Doozy.Engine;
-using Doozy.Engine.Extensions;
 using Doozy.Engine.UI;
 using Doozy.Engine.UI.Animation;
-using Doozy.Engine.Themes;
-using Kino;
 using PixelCrushers;
-using Pixelplacement;
-using PolyAndCode.UI;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,15 +15,8 @@ using UnityEngine.Video;
 using UIWidgets;
 using Spine.Unity;
 using Spine;
-using Doozy.Engine.UI.Settings;
-using Unity.Localization.Components;
-using Unity.Localization;
 using UnityEngine.AddressableAssets;
-using UnityEngine.AddressableAssets.ResourceLocators;
 using UnityEngine.ResourceManagement.AsyncOperations;
-using UnityEngine.ResourceManagement.ResourceProviders;
-using UnityEngine.U2D;
-using Sirenix.OdinInspector;
 
 /// <summary>
 /// Tree list for one equipment type on the invention screen; the type comes from the position of

@@ -5,7 +5,6 @@ using System.Linq;
 using GlobalValues;
 using static GlobalValues.GAME_PARAMETER;
 using static GlobalFuncs;
-using static GlobalValues.GeneralFunctions;
 using System.Text.RegularExpressions;
 
 

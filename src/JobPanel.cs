@@ -2,14 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Doozy.Engine.Nody.Models;
 using UnityEngine;
 using UnityEngine.UI;
-using static GlobalValues.GLCOBAL_CUSTOM_DEFINES;
-using static GlobalValues.GLOBAL_PARAMETER;
 using static GlobalValues.JOB_PARAMETER;
-using static GlobalValues.SKILL_PARAMETER;
-using static ListCompent;
 public class JobPanel : CreateListParent
 {
     //處理玩家更動工作不存檔時，離開Panel後，換回預設顯示

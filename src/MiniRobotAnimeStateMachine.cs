@@ -1,7 +1,7 @@
 using GlobalValues;
 using UnityEngine;
 using UnityEngine.Events;
-using GlobalValues.SETTING_PARAMETER;
+using static GlobalValues.SETTING_PARAMETER;
 
 /// <summary>
 /// Shows the mini robot return message and resumes the time flow when the player closes it.

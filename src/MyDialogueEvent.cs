@@ -9,7 +9,6 @@ using PixelCrushers.DialogueSystem;
 using Doozy.Engine.Soundy;
 using UnityEngine.Events;
 using DG.Tweening;
-using CC;
 using Spine;
 using System.Linq;
 using Doozy.Engine;

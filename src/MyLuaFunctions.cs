@@ -6,7 +6,6 @@ using PixelCrushers;
 using DG.Tweening;
 using System.Globalization;
 using UnityEngine.Rendering;
-using CodeStage.AdvancedFPSCounter;
 using Spine.Unity;
 using System.Linq;
 using System.Text.RegularExpressions;

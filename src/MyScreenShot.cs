@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.IO;
 using GlobalValues;
-using UnityEngine.Experimental.Rendering;
 
 /// <summary>
 /// All work is done in the constructor, so IsTransparent can't affect it; the field initializer

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UIWidgets;
 using UnityEngine;
-using UnityEngine.SocialPlatforms;
-using UnityEngine.SocialPlatforms.GameCenter;
 
 /// <summary>
 /// 任務面板

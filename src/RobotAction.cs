@@ -1,5 +1,4 @@
 using Doozy.Engine;
-using Doozy.Engine.Nody;
 using Doozy.Engine.UI;
 using SimpleJSON;
 using System;

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
-using static GlobalValues;
+using GlobalValues;
 using static GlobalValues.GAME_PARAMETER;
-using static GlobalValues.GAME_PARAMETER.ENEMY_BEHAVIOUR_ENUM;
-using static DrawPlayPanel;
 
 //設定屬性(基礎)
 public class SetAttrBase

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using static GlobalValues;
+using GlobalValues;
 using static GlobalValues.GameValues;
 using static GlobalValues.SETTING_PARAMETER;
 

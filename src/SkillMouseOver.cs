@@ -1,10 +1,5 @@
 using Doozy.Engine;
-using Doozy.Engine.Nody;
-using Doozy.Engine.Progress;
-using Doozy.Engine.Themes;
 using Doozy.Engine.UI.Animation;
-using Kino;
-using QFSW.SFB;
 using SimpleJSON;
 using UnityEngine; 
 

@@ -2,14 +2,12 @@ using PixelCrushers;
 using System.Collections.Generic;
 using Steamworks;
 using UnityEngine;
-using static GlobalValues;
+using GlobalValues;
 using static GlobalValues.GameObjs;
 using static GlobalFuncs;
 using UnityEngine.SceneManagement;
 using Doozy.Engine;
-using Doozy.Engine.Progress;
 using Doozy.Engine.UI;
-using Doozy.Engine.Settings;
 
 public class StartMenuInit : MyMonoBehaviour
 {

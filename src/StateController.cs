@@ -1,6 +1,5 @@
 using UnityEngine;
 using Doozy.Engine.UI;
-using Febucci.UI;
 using System;
 using TMPro;
 using UnityEngine.UI;

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using UnityEngine.Events;
 using Doozy.Engine.UI;
 using GlobalValues;
-using GlobalValues.GAME_PARAMETER;
-using GlobalValues.SETTING_PARAMETER;
+using static GlobalValues.GAME_PARAMETER;
+using static GlobalValues.SETTING_PARAMETER;
 using DG.Tweening;
 
 using System;

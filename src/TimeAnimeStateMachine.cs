@@ -2,7 +2,6 @@ using System.Linq;
 using Doozy.Engine.UI;
 using System.Collections.Generic;
 using UnityEngine;
-using Sound;
 
 /// <summary>
 /// Animator state hook for the time, loading and turn-change animations. It runs UI and game-state

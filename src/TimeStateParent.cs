@@ -1,5 +1,5 @@
 using UnityEngine;
-using static GlobalValues;
+using GlobalValues;
 using static GlobalValues.GAME_PARAMETER;
 using PixelCrushers.DialogueSystem;
 

@@ -3,14 +3,13 @@ using UnityEngine;
 using Doozy.Engine.UI;
 using TMPro;
 using UnityEngine.UI;
-using GlobalValues.SYSTEM_PARAMETER;
-using GlobalValues.FIGHT_PARAMETER;
+using static GlobalValues.SYSTEM_PARAMETER;
+using static GlobalValues.FIGHT_PARAMETER;
 using GlobalValues;
 using System;
 using UnityEngine.EventSystems;
-using DarkTonic.MasterAudio;
 using UnityEngine.Events;
-using GlobalValues.GAME_PARAMETER;
+using static GlobalValues.GAME_PARAMETER;
 
 public class FightSkillUnitMouseOverTipEvent : MyMonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Doozy.Engine;
-using Doozy.Engine.Nody;
 using Doozy.Engine.UI;
 using PixelCrushers.DialogueSystem;
 using SCPE;

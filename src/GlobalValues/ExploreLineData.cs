@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GAME_PARAMETER;
 using UnityEngine;
 
 namespace GlobalValues

@@ -7,7 +7,6 @@ using UnityEngine.Video;
 using UnityEngine.UI;
 using Doozy.Engine.UI;
 using TMPro;
-using ES3Internal;
 using Spine;
 using NodeCanvas.StateMachines;
 using System.Linq;

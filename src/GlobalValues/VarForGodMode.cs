@@ -8,7 +8,7 @@ namespace GlobalValues
         /// The arrays below name members as plain strings, so renaming a member in these classes
         /// leaves its entry here unmatched.
         /// </summary>
-        public static Type[] ClassType = new Type[]{ typeof(GAME_PARAMETER.PlayerData), typeof(GAME_PARAMETER.JOB_PARAMETER), typeof(GAME_PARAMETER.EQUIPMENT_PARAMETER), typeof(GAME_PARAMETER.INVENTION_PARAMETER)};
+        public static Type[] ClassType = new Type[]{ typeof(PlayerData), typeof(JOB_PARAMETER), typeof(EQUIPMENT_PARAMETER), typeof(INVENTION_PARAMETER)};
 
         // 不要顯示在PlayerPanel的變數(PlayerData)
         public static string[] NotShowInPlayerPanel = new string[]

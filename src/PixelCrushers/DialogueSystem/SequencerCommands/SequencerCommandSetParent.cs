@@ -6,10 +6,8 @@ using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Linq;
 using Doozy.Engine.UI;
-using Doozy.Engine.Nody;
 using TMPro;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.UnityGUI;
 using System.Globalization;
 using Doozy.Engine.UI.Animation;
 namespace PixelCrushers.DialogueSystem.SequencerCommands
