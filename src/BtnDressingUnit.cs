@@ -85,10 +85,10 @@ public class BtnDressingUnit : BtnCtrlParent
             // Glitch effects are only re-checked while Bugs is under the first glitch entry's Max.
             if (GlobalValues.GameValues.PlayerData.Bugs < GlobalValues.GameValues.EquipBugDataArr[0].Max)
             {
-                GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Body],
-                 GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Level],
-                 GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Body],
-                  GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Face]);
+                GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY],
+                 GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.HEAD],
+                 GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY],
+                  GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.LIMBS]);
             }
         }
 

@@ -114,7 +114,7 @@ public class BtnEquipExecute : BtnCtrlParent
         }
 
         GlobalFuncs.SystemMsgAddWords("機器人換完裝備會下降穩定值:" + "\n" + random, SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.NOTHING);
-        if (GlobalValues.GameValues.PlayerData.HasDebuffList.Find(x => x.ID == StateBuffList_ENUM.UNSTABLE) != null)
+        if (GlobalValues.GameValues.PlayerData.HasDebuffList.Find(x => x.ID == (int)DEBUFF_PARAMETER.TYPE_ENUM.EQUIP_BUGS_DOWN) != null)
         {
             GlobalFuncs.SystemMsgAddWords("機器人因為不穩定所以有機率增強低穩定值," + "\n" + "機率是:" + DEBUFF_PARAMETER.EQUIPED_DOWN_BUG_RATE, SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.NOTHING);
             // While unstable, the loss is multiplied with the set chance.

@@ -104,15 +104,15 @@ public class BtnInventionUnit : BtnCtrlParent {
         // for its type.
         if(GlobalValues.GameValues.PlayerData.Bugs < GlobalValues.GameValues.EquipBugDataArr[0].Max)
         {
-            if (thisEquipmentType == (int)GlobalFuncs.EQUIPMENT_TYPE.HEAD)
+            if (thisEquipmentType == (int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.HEAD)
             {
                 GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[1], tmpEqData.ID, 0, 0);
             }
-            else if (thisEquipmentType == (int)GlobalFuncs.EQUIPMENT_TYPE.BODY)
+            else if (thisEquipmentType == (int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY)
             {
                 GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[1], 0, tmpEqData.ID, 0);
             }
-            else if (thisEquipmentType == (int)GlobalFuncs.EQUIPMENT_TYPE.LIMB)
+            else if (thisEquipmentType == (int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.LIMBS)
             {
                 GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[1], 0, 0, tmpEqData.ID);
             }
@@ -125,9 +125,9 @@ public class BtnInventionUnit : BtnCtrlParent {
 
         string partName = "";
 
-        if (thisEquipmentType == (int)GlobalFuncs.EQUIPMENT_TYPE.HEAD) partName = "Head";
-        else if (thisEquipmentType == (int)GlobalFuncs.EQUIPMENT_TYPE.BODY) partName = "Body";
-        else if (thisEquipmentType == (int)GlobalFuncs.EQUIPMENT_TYPE.LIMB) partName = "Limbs";
+        if (thisEquipmentType == (int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.HEAD) partName = "Head";
+        else if (thisEquipmentType == (int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY) partName = "Body";
+        else if (thisEquipmentType == (int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.LIMBS) partName = "Limbs";
 
         GlobalFuncs.RobotMaterial("Synenix_FX_Invention_2", partName);
 

@@ -28,24 +28,24 @@ public class DebuffMouseEvent : MouseOverTipEvent
         string valStr1 = "";
         string valStr2 = "";
 
-        if (ID == (int)GlobalValues.GAME_ENUM.DEBUF_TYPE.JOB_DOWN)
+        if (ID == (int)GlobalValues.DEBUFF_PARAMETER.TYPE_ENUM.JOB_FAIL)
         {
             // Rates are shown as whole percentages, truncated: 0.255 becomes "25".
             valStr1 = (((int)(GlobalValues.DEBUFF_PARAMETER.JOB_DOWN_RATE * 100f)).ToString() ?? "");
 
         }
-        else if (ID == (int)GlobalValues.GAME_ENUM.DEBUF_TYPE.JOB_MONEY_LOST)
+        else if (ID == (int)GlobalValues.DEBUFF_PARAMETER.TYPE_ENUM.JOB_MONEY_LOST)
         {
             valStr1 = (((int)(GlobalValues.DEBUFF_PARAMETER.JOB_MONEY_LOST_RATE * 100f)).ToString() ?? "");
 
         }
-        else if (ID == (int)GlobalValues.GAME_ENUM.DEBUF_TYPE.EQUIPED_DOWN_BUG)
+        else if (ID == (int)GlobalValues.DEBUFF_PARAMETER.TYPE_ENUM.EQUIP_BUGS_DOWN)
         {
             valStr1 = (((int)(GlobalValues.DEBUFF_PARAMETER.EQUIPED_DOWN_BUG_RATE * 100f)).ToString() ?? "");
             valStr2 = (GlobalValues.DEBUFF_PARAMETER.EQUIPED_DOWN_BUG_MULTIPLE.ToString());
 
         }
-        else if (ID == (int)GlobalValues.GAME_ENUM.DEBUF_TYPE.JOB_DOWN_BUG)
+        else if (ID == (int)GlobalValues.DEBUFF_PARAMETER.TYPE_ENUM.BUGS_DOWN)
         {
             valStr1 = (((int)(GlobalValues.DEBUFF_PARAMETER.JOB_DOWN_BUG_RATE * 100f)).ToString() ?? "");
             valStr2 = (GlobalValues.DEBUFF_PARAMETER.JOB_DOWN_BUG.ToString());

@@ -56,7 +56,7 @@ public class DressingBugPanel : CreateListParent
         // The dictionary key is stored as the player's Bugs value, then the current body is
         // reapplied so the new glitch level takes effect.
         GlobalValues.GameValues.PlayerData.Bugs = DressingBugDict.ElementAt(GlobalValues.GameValues.ChosenDressingBugIndex).Key;
-        GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.PlayerData.EquipNowList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Body], 0, 0, 0);
+        GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.PlayerData.EquipNowList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY], 0, 0, 0);
         updateNewData();
 
 

@@ -29,15 +29,15 @@ public class DressingPanel : CreateListParent
 
         // Reapplies level, body and face on every refresh so the shown robot matches the equipped
         // parts.
-        GlobalFuncs.EquipSurface(GlobalValues.GameValues.PlayerData.EquipNowList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Level]);
-        GlobalFuncs.EquipSurface(GlobalValues.GameValues.PlayerData.EquipNowList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Body]);
-        GlobalFuncs.EquipSurface(GlobalValues.GameValues.PlayerData.EquipNowList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Face]);
+        GlobalFuncs.EquipSurface(GlobalValues.GameValues.PlayerData.EquipNowList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.HEAD]);
+        GlobalFuncs.EquipSurface(GlobalValues.GameValues.PlayerData.EquipNowList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY]);
+        GlobalFuncs.EquipSurface(GlobalValues.GameValues.PlayerData.EquipNowList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.LIMBS]);
         if (GlobalValues.GameValues.PlayerData.Bugs < GlobalValues.GameValues.EquipBugDataArr[0].Max)
         {
-            GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Body],
-                 GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Level],
-                 GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Body],
-                  GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.EQUIPMENT_PARAMETER.EquipmentType_ENUM.Face]);
+            GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY],
+                 GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.HEAD],
+                 GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY],
+                  GlobalValues.GameValues.EquipmentPanelLastChooseIDList[(int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.LIMBS]);
         }
     }
 

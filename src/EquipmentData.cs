@@ -173,6 +173,22 @@ public class EquipmentData : ItemDataParent
     }
 
     /// <summary>
+    /// Admin level the player needs (PlayerData.Admin) before this part can be chosen when
+    /// dressing; 0 means always unlocked.
+    /// </summary>
+    public int CondValue
+    {
+        get
+        {
+            return this._CondValue;
+        }
+        set
+        {
+            this._CondValue = value;
+        }
+    }
+
+    /// <summary>
     /// Parses Date with the current culture, then casts the 64-bit tick count to int. The explicit
     /// cast keeps only the low 32 bits, so the result can be negative and values do not keep their
     /// order. A string that does not parse throws FormatException on each read.
@@ -210,4 +226,6 @@ public class EquipmentData : ItemDataParent
     private List<string> _PassiveSkillList = new List<string>();
 
     private string _Date = "10/21/2022 11:54:55 AM";
+
+    private int _CondValue;
 }

@@ -23,9 +23,9 @@ public partial class GameInit : MyMonoBehaviour
         //Lang
         GameValues.PlayerData.ActionTimeNow = GameValues.PlayerData.ActionTimeNow;
         foreach (KeyValuePair<UITextObjsDict_ENUM, GameObject> kv in GlobalValues.GameObjs.UITextObjsDict) {
-            // isForceTermF is passed as true for every UI text, so each entry is rewritten even if
-            // its key is unchanged.
-            SetText(kv.Value, TextTableResLoadDic["UIText".ToLower()].GetFieldTextForLanguage(kv.Key.ToString(), GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE)), isForceTermF: true);
+            // SetText always writes the text and the language's font, so each entry is rewritten even
+            // if its key is unchanged.
+            SetText(kv.Value, TextTableResLoadDic["UIText".ToLower()].GetFieldTextForLanguage(kv.Key.ToString(), GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE)));
         }
         CustomFont tmp_to_cf1 = GlobalValues.GameObjs.AVGPanelObjsDict[AVGPanelObjsDict_ENUM.InPutNameText].GetComponent<CustomFont>();
         TextMeshProUGUI tmp_text1 = GlobalValues.GameObjs.AVGPanelObjsDict[AVGPanelObjsDict_ENUM.InPutNameText].GetComponent<TextMeshProUGUI>();
@@ -63,7 +63,7 @@ public partial class GameInit : MyMonoBehaviour
 
         // The week label is built from the key "Week_" plus the week number, for example Week_3.
         // It needs a table entry for every value PlayerData.Week can take.
-        SetText(GlobalValues.GameObjs.MainPanelObjsDict[MainPanelObjsDict_ENUM.Text_Week], TextTableResLoadDic["UIText".ToLower()].GetFieldTextForLanguage("Week_" + GameValues.PlayerData.Week.ToString(), GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE)), isForceTermF: true);
+        SetText(GlobalValues.GameObjs.MainPanelObjsDict[MainPanelObjsDict_ENUM.Text_Week], TextTableResLoadDic["UIText".ToLower()].GetFieldTextForLanguage("Week_" + GameValues.PlayerData.Week.ToString(), GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE)));
         ChangDialogueFont();
 
         // Only panels that are currently visible are refreshed. Hidden panels are left alone.

@@ -1206,15 +1206,15 @@ public partial class GameInit : MyMonoBehaviour
                                    + "]輸入的值的範圍必須是["
                                    + string.Join(",", (int[])System.Enum.GetValues(typeof(GlobalValues.FIGHT_PARAMETER.LOSE_CONDITION_TYPE))) + "]");
                 }
-                // WITHIN_SOME_TURN needs a second entry holding the turn count, e.g. "type&5". A
+                // TURN (a turn-count limit) needs a second entry holding the turn count, e.g. "type&5". A
                 // list with only the type is reported.
                 if (GlobalValues.GameValues.FightDataArr[i].LoseConditionList[0] ==
-                           (int)GlobalValues.FIGHT_PARAMETER.LOSE_CONDITION_TYPE.WITHIN_SOME_TURN
+                           (int)GlobalValues.FIGHT_PARAMETER.LOSE_CONDITION_TYPE.TURN
                            && GlobalValues.GameValues.FightDataArr[i].LoseConditionList.Count <= 1)
                 {
                     Debug.LogError("FightData的ID[" +
                                   GlobalValues.GameValues.FightDataArr[i].ID
-                                  + "]裡欄位LoseConditionList若輸入" + (int)GlobalValues.FIGHT_PARAMETER.LOSE_CONDITION_TYPE.WITHIN_SOME_TURN
+                                  + "]裡欄位LoseConditionList若輸入" + (int)GlobalValues.FIGHT_PARAMETER.LOSE_CONDITION_TYPE.TURN
                                   + "則後面一定要加&與回合數");
                 }
             }

@@ -72,6 +72,11 @@ public static class GlobalFuncs
         };
 
     /// <summary>
+    /// 陣列用的Find,同Array.Find(找不到時回傳default)
+    /// </summary>
+    public static T Find<T>(this T[] array, Predicate<T> match) => Array.Find(array, match);
+
+    /// <summary>
     /// 尋找是否是全域變數
     /// </summary>
     /// <param name="inputStr"></param>

@@ -39,15 +39,15 @@ public class InventDoExecute : PlayerActionDoExecuteInterface
 
                 if (GlobalValues.GameValues.PlayerData.Bugs < GlobalValues.GameValues.EquipBugDataArr[0].Max)
                 {
-                    if (ttmpNow == (int)GlobalFuncs.EQUIPMENT_TYPE.HEAD)
+                    if (ttmpNow == (int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.HEAD)
                     {
                         GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[1], GlobalValues.GameValues.InventionResultEquipment.ID, 0, 0);
                     }
-                    else if (ttmpNow == (int)GlobalFuncs.EQUIPMENT_TYPE.BODY)
+                    else if (ttmpNow == (int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.BODY)
                     {
                         GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[1], 0, GlobalValues.GameValues.InventionResultEquipment.ID, 0);
                     }
-                    else if (ttmpNow == (int)GlobalFuncs.EQUIPMENT_TYPE.LIMB)
+                    else if (ttmpNow == (int)GlobalValues.GAME_PARAMETER.EquipmentType_ENUM.LIMBS)
                     {
                         GlobalFuncs.CheckEquipBug(GlobalValues.GameValues.EquipmentPanelLastChooseIDList[1], 0, 0, GlobalValues.GameValues.InventionResultEquipment.ID);
                     }

@@ -292,7 +292,7 @@ public class MyLuaFunctions : MyMonoBehaviour
                     {
                         // Items of the Concept type are stored through UpdatePlayerConcept, and
                         // every other item type through the backpack.
-                        if (backpackItemData.Type == (int)PlayerData.BackpackItemType.Concept)
+                        if (backpackItemData.Type == (int)GlobalValues.BACKPACKITEM_PARAMETER.TYPE_ENUM.CONCEPT)
                         {
                             new UpdatePlayerConcept().Add(ref GlobalValues.GameValues.PlayerData, resultIDArr[i]);
                         }

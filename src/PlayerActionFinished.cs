@@ -1,6 +1,7 @@
 using GlobalValues;
 using System;
 using UnityEngine;
+using static GlobalValues.LANGUAGE_PARAMETER;
 /// <summary>
 /// Settles a finished timed action in the constructor: applies job or invention results to player
 /// data, hides the time animation panel, returns to the main panel and shows the summary.

@@ -73,6 +73,7 @@ public class PlayerData : DataParent
     private int _Popularity;            //人氣
     private int _IdolSync;              //偶像Sync
     private int _PwrSave;               //PWR節約
+    private int _Admin;                 //管理權限等級(換裝部件解鎖用)
     private int _publicOpinion;         //輿論
     private int _masterLove;            //博士好感度
 
@@ -366,6 +367,7 @@ public class PlayerData : DataParent
     public List<int> HasSkillList { set { _hasSkills = value; } get { return _hasSkills; } }//擁有戰鬥技能陣列
     public List<int> HasPassiveSkillList { set { _hasPassiveSkillList = value; } get { return _hasPassiveSkillList; } }//已開通的被動技能列表
     public List<int> HasIdeaList { set { _HasIdeaList = value; } get { return _HasIdeaList; } }    //已開通的創意列表
+    public int Admin { set { _Admin = value; } get { return _Admin; } }//管理權限等級,要不小於EquipmentData.CondValue才能換裝該部件
     public int DevelopLV { set { _DevelopLV = value; } get { return _DevelopLV; } }//發展階段,1代表教科書2代表後半能自由形成課程,0代表一半的發明要隨機選(回合數超過一定值時觸發)
     public List<int> HasConceptList { set { _HasConceptList = value; } get { return _HasConceptList; } }//已開通的概念列表
     public List<PlayerHasJobUnit> HasJobList { set { _HasJobList = value; } get { return _HasJobList; } }//已開通的兼職列表

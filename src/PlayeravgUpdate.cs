@@ -63,7 +63,7 @@ public class AddPlayerAVG : AddItemInterface
 
                 List<string> tempStrList = new List<string>();
                 // The Steam condition string takes the form "type^ID".
-                tempStrList.Add((int)GlobalValues.ACHIVEMENT_PARAMETER.ACHIVEMENT_APITYPE.AVG + "^" + ID.ToString());
+                tempStrList.Add((int)GlobalValues.GAME_PARAMETER.STEAM_ACHIEVEMENT_KIND.AVG + "^" + ID.ToString());
                 GlobalFuncs.SteamAchievement(tempStrList);
 
                 GlobalFuncs.NewQuest(ID);

@@ -261,7 +261,11 @@ namespace GlobalValues
 			// Token: 0x040044C5 RID: 17605
 			NORMAL_1,
 			// Token: 0x040044C6 RID: 17606
-			NORMAL_2
+			NORMAL_2,
+
+			//别名: 不会被自动扫描选中的类型(0和4),只由探索节点或战斗直接播放
+			FOLLOW_EXPLORESCENE = NOT_CHECK,//探索场景里播放的剧情
+			FIGHTING            = BRANCH,//战斗里播放的剧情
 		}
 
 		// Token: 0x020007C7 RID: 1991

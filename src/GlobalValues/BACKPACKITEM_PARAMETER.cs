@@ -27,7 +27,8 @@ namespace GlobalValues
 			// Token: 0x04004508 RID: 17672
 			COULD_USE_NORMAL,
 			// Token: 0x04004509 RID: 17673
-			COULD_USE_EXPLORE
+			COULD_USE_EXPLORE,
+			Quest,//任务道具(要有两张图 backpackitem_<Icon>_0 和 _1)
 		}
 	}
 }

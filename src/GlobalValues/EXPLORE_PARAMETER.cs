@@ -109,7 +109,16 @@ namespace GlobalValues
 			// Token: 0x04004561 RID: 17761
 			START_COUNTDOWN_AVG,
 			// Token: 0x04004562 RID: 17762
-			AP
+			AP,
+
+			//以下是节点编辑器里使用的别名,值与上面相同(已存的数据不受影响)
+			AVG_COUNT_DOWN       = START_COUNTDOWN_AVG,//倒数回合后开启剧情
+			STORY_TEXT4WAR       = START_FIGHT,//开启战斗
+			OPEN_STORY_TEXT      = START_AVG,//开启剧情
+			OPEN_JOB             = JOB_OPEN,//开启工作
+			OPEN_ADVENTURE       = ADVENTURE_OPEN,//开启历险
+			REMOVE_MARKED_NODE   = REMOVE_PASSED_MARK,//移除节点的已通过标记
+			AP_DELTA             = AP,//AP增减
 		}
 
 		// Token: 0x020007DE RID: 2014
@@ -162,7 +171,18 @@ namespace GlobalValues
 			// Token: 0x0400457A RID: 17786
 			TIME_NOW,
 			// Token: 0x0400457B RID: 17787
-			NO_TIME_NOW
+			NO_TIME_NOW,
+
+			//以下是节点编辑器里使用的别名,值与上面相同(已存的数据不受影响)
+			HAS_STORY_TEXT                     = HAS_AVG,//看过剧情
+			NO_STORY_TEXT                      = NO_AVG,//没看过剧情
+			JOB_G0OD_TIME                      = JOB_GOOD_TIME,//工作大成功次数
+			EXPLORE_TIMES_TYPE_VALUE_NODE_NOW  = EXPLORE,//探索次数(只填探索ID)
+			EXPLORE_TIMES_TYPE_VALUE_NODE      = EXPLORE_NODE,//探索节点次数(探索ID+节点ID)
+			RECORD__FIGHT_RESULT               = FIGHT,//战斗结果记录
+			HAS_TEAM_MEMBER                    = TEAM_MEMBER,//有队员
+			WEEK_OR_EVEN_ODD                   = WEEK,//星期(或单双周)
+			NO_WEEK_OR_EVEN_ODD                = NO_WEEK,//非星期(或单双周)
 		}
 
 		// Token: 0x020007DF RID: 2015
@@ -239,7 +259,15 @@ namespace GlobalValues
 			// Token: 0x04004599 RID: 17817
 			FAKE_EXIT,
 			// Token: 0x0400459A RID: 17818
-			FLAG
+			FLAG,
+
+			NOTHING = NONE,//没有标记(NONE的别名)
+		}
+
+		//探索FSM里固定的节点ID
+		public enum FSM_NODE_ID_ENUM
+		{
+			START = 0,//开始节点(放ExploreInitData),开始探索时的NowExploreNodeID也是0
 		}
 
 		// Token: 0x020007E4 RID: 2020

@@ -159,6 +159,7 @@ namespace GlobalValues
         {
             VAR_INT = 0,	//内部数值执行
             TURN_INT = 1,//TurnID执行
+            UPDATE_VALUE = VAR_INT,//内部数值执行(VAR_INT的别名,CommandStr为"类名^栏位名")
         }
 
         //回合结束时的效果用指令
@@ -167,6 +168,19 @@ namespace GlobalValues
             "TURN_HEAL",//回合结束时的治愈效果
             "TURN_OVERLOAD"//回合结束时的过载效果  
             };//只检测TURN_INT
+        //TURN_EFFECT_TURN_INT_COMMAND_KIND的索引
+        public enum TURN_EFFECT_TURN_INT_ENUM
+        {
+            DAMAGE   = 0,//TURN_DAMAGE
+            HEAL     = 1,//TURN_HEAL
+            OVERLOAD = 2,//TURN_OVERLOAD
+        }
+
+        //技能类型(SkillData.Class)
+        public enum CLASS_ENUM
+        {
+            ACTIVE = 1,//主动技
+        }
 
         //回合结束效果处理的等待时间
         public static float WAIT_TURN_EFFECT_DEAL_TIME = 0.5F;

@@ -174,6 +174,14 @@ namespace GlobalValues
         public static uint STEAM_APP_ID = 0;
 
 
+        //自订颜色, 用MY_COLOR_NAME[(int)MY_COLOR]当GameObjs.MyColorResLoadDic的key
+        public enum MY_COLOR
+        {
+            NOTHING = 0,//原色(不改变)
+            DARK    = 1,//变暗(未解锁)
+        }
+        public static string[] MY_COLOR_NAME = { "nothing", "dark" };
+
         //Steam成就系统,
         public enum STEAM_ACHIEVEMENT_KIND
         {

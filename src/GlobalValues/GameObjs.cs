@@ -214,6 +214,15 @@ namespace GlobalValues
         public static Dictionary<string, GameObject> EquipmentResLoadDic = new Dictionary<string, GameObject>();
         public static Dictionary<string, AudioClip> AudioResLoadDic = new Dictionary<string, AudioClip>();
         /// <summary>
+        /// Colours by name (GAME_PARAMETER.MY_COLOR_NAME); a colour is not an asset, so the table
+        /// is filled here rather than by the loader.
+        /// </summary>
+        public static Dictionary<string, Color> MyColorResLoadDic = new Dictionary<string, Color>()
+        {
+            { GAME_PARAMETER.MY_COLOR_NAME[(int)GAME_PARAMETER.MY_COLOR.NOTHING], new Color(1f, 1f, 1f, 1f) },
+            { GAME_PARAMETER.MY_COLOR_NAME[(int)GAME_PARAMETER.MY_COLOR.DARK],    new Color(0.5f, 0.5f, 0.5f, 1f) },
+        };
+        /// <summary>
         /// This caches NodeCanvas state machines for exploration, keyed by string. A duplicate key
         /// throws on Add, the same as in the asset caches above.
         /// </summary>
@@ -649,9 +658,17 @@ namespace GlobalValues
             Number_TechTypeMax,
             Number_TechTypeAdd, 
             Slider_TechTypeNow,
-            Slider_TechTypeAdd
+            Slider_TechTypeAdd,
+            Job_Type,//工作类型
+            Job_HelpSkillDes_Option_HelpSkill_Des//辅助技能说明
         }
         public static JobPanelObjsDictClass JobPanelObjsDict;
+
+        //主选单按钮的Tag名称(ToString()与GameObject.tag比较)
+        public enum MAINMENU_TAG_ENUM
+        {
+            MainMenuBtnEquip,//装备按钮
+        }
 
 
 

@@ -11,5 +11,18 @@ namespace GlobalValues
 			BACKPACKITEM = 1,//背包道具
 			CHIP = 2,//芯片
 		}
+
+		//ShopData.ConditionList 每条的种类(第一格 "种类^参数"),目前只允许0和2
+		public enum CONDITIONKIND_ENUM
+		{
+			NO_CONDITION   = 0,//没有条件
+			HAD_REQUEST_OR = 2,//看过剧情, 格式 "2^A or B&C" (&全部要有, or有一个就好)
+		}
+
+		//条件参数的资料种类
+		public enum DATA_KIND
+		{
+			AVGID = (int)CONDITIONKIND_ENUM.HAD_REQUEST_OR,//AVG ID (与HAD_REQUEST_OR同值)
+		}
     }
 }

@@ -23,6 +23,10 @@ namespace GlobalValues
         public static string[] CAMERA_EFFECT_DIGITAL_COMPONENT = new string[] 
         { "Main Camera (CameraFilterPack_AAA_SuperComputer)" ,  "Main Camera (CameraFilterPack_TV_Chromatical)"};
 
+        //ID字串的分隔: "A or B&C" , &隔开的每组都要有, 组里or隔开的有一个就好(不分大小写)
+        public static char IDStrSplitChar = '&';
+        public static string RegexOr = "or";
+
         //System消息类型
         public enum SYSYEM_MSG_ENUM
         {

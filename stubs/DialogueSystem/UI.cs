@@ -1,0 +1,276 @@
+// Stand-in of the Dialogue System's standard UI (IDialogueUI, StandardDialogueUI, StandardUISubtitlePanel, UITextField, UIPanel, DialogueActor, TextMeshProTypewriterEffect): shows subtitles as text and types them out over one frame.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace PixelCrushers
+{
+    /// <summary>A text field that is either a TextMeshProUGUI or a UI Text; keeps its text when it has neither.</summary>
+    [Serializable]
+    public class UITextField
+    {
+        public TMPro.TextMeshProUGUI textMeshProUGUI;
+        public UnityEngine.UI.Text uiText;
+        string m_text = string.Empty;
+
+        public UITextField() { }
+        public UITextField(TMPro.TextMeshProUGUI textMeshProUGUI) { this.textMeshProUGUI = textMeshProUGUI; }
+        public UITextField(UnityEngine.UI.Text uiText) { this.uiText = uiText; }
+
+        public string text
+        {
+            get => textMeshProUGUI != null ? textMeshProUGUI.text : uiText != null ? uiText.text : m_text;
+            set
+            {
+                m_text = value ?? string.Empty;
+                if (textMeshProUGUI != null) textMeshProUGUI.text = m_text;
+                if (uiText != null) uiText.text = m_text;
+            }
+        }
+
+        public GameObject gameObject => textMeshProUGUI != null ? textMeshProUGUI.gameObject : uiText != null ? uiText.gameObject : null;
+        public bool enabled
+        {
+            get => textMeshProUGUI != null ? textMeshProUGUI.enabled : uiText != null && uiText.enabled;
+            set { if (textMeshProUGUI != null) textMeshProUGUI.enabled = value; if (uiText != null) uiText.enabled = value; }
+        }
+        public void SetActive(bool value) => Tools.SetGameObjectActive(gameObject, value);
+    }
+
+    /// <summary>A panel that opens (activates) and closes (deactivates).</summary>
+    public class UIPanel : MonoBehaviour
+    {
+        public bool isOpen => gameObject.activeInHierarchy;
+        public virtual void Open() => gameObject.SetActive(true);
+        public virtual void Close() => gameObject.SetActive(false);
+    }
+}
+
+namespace PixelCrushers.DialogueSystem
+{
+    public interface IDialogueUI
+    {
+        void Open();
+        void Close();
+        void ShowSubtitle(Subtitle subtitle);
+        void HideSubtitle(Subtitle subtitle);
+        void ShowResponses(Subtitle subtitle, Response[] responses, float timeout);
+        void HideResponses();
+    }
+
+    public enum SubtitlePanelNumber { Default, Panel0, Panel1, Panel2, Panel3, Panel4, Panel5, Panel6, Panel7, Custom, UseBarkUI }
+
+    /// <summary>Marks a GameObject as a database actor and may name the subtitle panel it speaks in.</summary>
+    public class DialogueActor : MonoBehaviour
+    {
+        [Serializable]
+        public class StandardDialogueUISettings
+        {
+            public SubtitlePanelNumber subtitlePanelNumber = SubtitlePanelNumber.Default;
+        }
+        public string actor = string.Empty;
+        public StandardDialogueUISettings standardDialogueUISettings = new StandardDialogueUISettings();
+    }
+
+    [Serializable]
+    public class StandardUISubtitleControls
+    {
+        internal StandardUIDialogueControls owner;
+
+        /// <summary>The speaker's DialogueActor panel if it names one, else the default PC or NPC panel, else the first panel.</summary>
+        public StandardUISubtitlePanel GetPanel(Subtitle subtitle, out DialogueActor dialogueActor)
+        {
+            dialogueActor = null;
+            var panels = owner?.subtitlePanels ?? new StandardUISubtitlePanel[0];
+            var t = subtitle?.speakerInfo?.transform;
+            if (t != null) dialogueActor = t.GetComponent<DialogueActor>();
+            if (dialogueActor != null)
+            {
+                int n = (int)dialogueActor.standardDialogueUISettings.subtitlePanelNumber - (int)SubtitlePanelNumber.Panel0;
+                if (n >= 0 && n < panels.Length && panels[n] != null) return panels[n];
+            }
+            bool isPlayer = subtitle?.speakerInfo != null && subtitle.speakerInfo.isPlayer;
+            var p = isPlayer ? owner?.defaultPCSubtitlePanel : owner?.defaultNPCSubtitlePanel;
+            if (p != null) return p;
+            if (panels.Length == 0) return null;
+            return isPlayer && panels.Length > 1 && panels[1] != null ? panels[1] : panels[0];
+        }
+    }
+
+    [Serializable]
+    public class StandardUIDialogueControls
+    {
+        public StandardUISubtitlePanel[] subtitlePanels = new StandardUISubtitlePanel[0];
+        public StandardUISubtitlePanel defaultNPCSubtitlePanel;
+        public StandardUISubtitlePanel defaultPCSubtitlePanel;
+        readonly StandardUISubtitleControls m_subtitleControls = new StandardUISubtitleControls();
+        public StandardUISubtitleControls standardSubtitleControls { get { m_subtitleControls.owner = this; return m_subtitleControls; } }
+    }
+
+    /// <summary>
+    /// The dialogue UI: each subtitle goes to its panel; OnContinueConversation moves the active
+    /// conversation on; OnClick(response) picks a response. Without assigned panels it uses the
+    /// StandardUISubtitlePanels among its children.
+    /// </summary>
+    public class StandardDialogueUI : MonoBehaviour, IDialogueUI
+    {
+        public StandardUIDialogueControls conversationUIElements = new StandardUIDialogueControls();
+        readonly List<StandardUISubtitlePanel> opened = new List<StandardUISubtitlePanel>();
+
+        void EnsurePanels()
+        {
+            var c = conversationUIElements;
+            if (c.subtitlePanels == null || c.subtitlePanels.Length == 0 || c.subtitlePanels.All(p => p == null))
+                c.subtitlePanels = GetComponentsInChildren<StandardUISubtitlePanel>(true);
+        }
+
+        public virtual void Open() => EnsurePanels();
+
+        public virtual void Close()
+        {
+            foreach (var p in opened) if (p != null) p.Close();
+            opened.Clear();
+        }
+
+        public virtual void ShowSubtitle(Subtitle subtitle)
+        {
+            EnsurePanels();
+            var panel = conversationUIElements.standardSubtitleControls.GetPanel(subtitle, out _);
+            if (panel == null) return;
+            if (!opened.Contains(panel)) opened.Add(panel);
+            panel.ShowSubtitle(subtitle);
+        }
+
+        public virtual void HideSubtitle(Subtitle subtitle) { }
+        public virtual void ShowResponses(Subtitle subtitle, Response[] responses, float timeout) { }
+        public virtual void HideResponses() { }
+
+        /// <summary>The continue button of the current line.</summary>
+        public virtual void OnContinueConversation() => DialogueManager.conversationController?.OnContinue();
+        public virtual void OnContinue() => OnContinueConversation();
+
+        /// <summary>A response button: data is the Response.</summary>
+        public virtual void OnClick(object data)
+        {
+            if (data is Response r) DialogueManager.conversationController?.OnSelectedResponse(r);
+        }
+    }
+
+    /// <summary>Shows a subtitle: the speaker's name, the text, and the typewriter on the text's GameObject.</summary>
+    public class StandardUISubtitlePanel : MonoBehaviour
+    {
+        public UIPanel panel;
+        public UnityEngine.UI.Image portraitImage;
+        public UITextField portraitName = new UITextField();
+        public UITextField subtitleText = new UITextField();
+        protected string accumulatedText { get; set; } = string.Empty;
+        public bool isOpen { get; protected set; }
+        public Subtitle currentSubtitle { get; protected set; }
+
+        public virtual void ShowSubtitle(Subtitle subtitle)
+        {
+            if (subtitle == null) return;
+            currentSubtitle = subtitle;
+            isOpen = true;
+            SetUIElementsActive(true);
+            portraitName.text = subtitle.speakerInfo != null ? subtitle.speakerInfo.Name : string.Empty;
+            var text = subtitle.formattedText?.text ?? string.Empty;
+            accumulatedText = text;
+            subtitleText.text = text;
+            var typewriter = FindTypewriter();
+            if (typewriter != null && typewriter.enabled) typewriter.StartTyping(text);
+        }
+
+        TextMeshProTypewriterEffect FindTypewriter()
+        {
+            var go = subtitleText?.gameObject;
+            if (go != null) return go.GetComponent<TextMeshProTypewriterEffect>();
+            return GetComponentInChildren<TextMeshProTypewriterEffect>(true);
+        }
+
+        public virtual void HideSubtitle(Subtitle subtitle) { }
+
+        public virtual void Close()
+        {
+            isOpen = false;
+            ClearText();
+            SetUIElementsActive(false);
+        }
+
+        protected virtual void SetUIElementsActive(bool value)
+        {
+            Tools.SetGameObjectActive(panel, value);
+            Tools.SetGameObjectActive(portraitImage, value && portraitImage != null && portraitImage.sprite != null);
+            portraitName.SetActive(value);
+            subtitleText.SetActive(value);
+        }
+
+        public virtual void ClearText()
+        {
+            accumulatedText = string.Empty;
+            subtitleText.text = string.Empty;
+        }
+    }
+
+    /// <summary>
+    /// Types a TextMeshPro text out: onBegin when it starts, onEnd (and the sequencer message
+    /// "Typed") one frame later, on Stop, or when disabled.
+    /// </summary>
+    public class TextMeshProTypewriterEffect : MonoBehaviour
+    {
+        public float charactersPerSecond = 50f;
+        public bool playOnEnable = true;
+        public UnityEvent onBegin = new UnityEvent();
+        public UnityEvent onEnd = new UnityEvent();
+        public bool isPlaying { get; private set; }
+        int startFrame;
+        bool subscribed;
+
+        public void Start()
+        {
+            if (!isPlaying && playOnEnable && isActiveAndEnabled) Play();
+        }
+
+        public void Play(int fromIndex = 0) => StartTyping(null, fromIndex);
+
+        /// <summary>Types the text (or the text already shown, when null).</summary>
+        public void StartTyping(string text, int fromIndex = 0)
+        {
+            if (text != null)
+            {
+                var tmp = GetComponent<TMPro.TextMeshProUGUI>();
+                if (tmp != null) tmp.text = text;
+            }
+            isPlaying = true;
+            startFrame = Time.frameCount;
+            if (!subscribed) { Engine.OnFrame += Tick; subscribed = true; }
+            onBegin.Invoke();
+        }
+
+        public void Stop()
+        {
+            if (subscribed) { Engine.OnFrame -= Tick; subscribed = false; }
+            if (!isPlaying) return;
+            isPlaying = false;
+            onEnd.Invoke();
+            Sequencer.Message("Typed");
+        }
+
+        public void StopTyping() => Stop();
+
+        void Tick()
+        {
+            if (this == null) { Engine.OnFrame -= Tick; subscribed = false; return; }
+            if (Time.frameCount > startFrame) Stop();
+        }
+
+        void OnDisable() => Stop();
+
+        void OnDestroy()
+        {
+            if (subscribed) { Engine.OnFrame -= Tick; subscribed = false; }
+        }
+    }
+}

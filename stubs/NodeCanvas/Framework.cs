@@ -1,0 +1,167 @@
+// Stand-in of NodeCanvas.Framework (Graph, Node, Connection, tasks, BBParameter, Blackboard, Variable): a graph of numbered nodes joined by connections, whose action nodes run their actions against a blackboard of named variables.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace NodeCanvas.Framework
+{
+    public abstract class Graph : ScriptableObject
+    {
+        public List<Node> allNodes = new List<Node>();
+        public Node primeNode;
+        public readonly BlackboardSource localBlackboard = new BlackboardSource();
+        public IBlackboard blackboard { get; set; }
+        public bool isRunning { get; private set; }
+
+        public Node GetNodeWithID(int searchID) => allNodes.Find(n => n != null && n.ID == searchID);
+
+        public void StartGraph(IBlackboard newBlackboard)
+        {
+            blackboard = newBlackboard ?? localBlackboard;
+            isRunning = true;
+            OnGraphStarted();
+        }
+
+        public void Stop()
+        {
+            if (!isRunning) return;
+            isRunning = false;
+            OnGraphStoped();
+        }
+
+        protected virtual void OnGraphStarted() { }
+        protected virtual void OnGraphStoped() { }
+    }
+
+    public abstract class Node
+    {
+        public int ID { get; set; }
+        public virtual string name { get; set; }
+        public Graph graph { get; set; }
+        public List<Connection> inConnections { get; } = new List<Connection>();
+        public List<Connection> outConnections { get; } = new List<Connection>();
+    }
+
+    public class Connection
+    {
+        public Node sourceNode { get; set; }
+        public Node targetNode { get; set; }
+    }
+
+    public interface ITaskAssignable
+    {
+        Task task { get; set; }
+    }
+
+    public abstract class Task
+    {
+        public IBlackboard blackboard { get; set; }
+    }
+
+    public abstract class ActionTask : Task
+    {
+        public void Execute(IBlackboard bb)
+        {
+            blackboard = bb;
+            OnExecute();
+        }
+
+        protected virtual void OnExecute() { }
+    }
+
+    public class ActionList : ActionTask
+    {
+        public List<ActionTask> actions = new List<ActionTask>();
+
+        protected override void OnExecute()
+        {
+            foreach (var action in actions.ToArray()) action?.Execute(blackboard);
+        }
+    }
+
+    public abstract class BBParameter
+    {
+        public string name { get; set; }
+        public abstract object objectValue { get; set; }
+    }
+
+    public class BBParameter<T> : BBParameter
+    {
+        public BBParameter() { }
+        public BBParameter(T value) { this.value = value; }
+        public T value { get; set; }
+        public override object objectValue { get => value; set => this.value = value is T t ? t : default; }
+    }
+
+    public abstract class Variable
+    {
+        public string name { get; set; }
+        public object value { get => GetValueBoxed(); set => SetValueBoxed(value); }
+        public abstract Type varType { get; }
+        protected abstract object GetValueBoxed();
+        protected abstract void SetValueBoxed(object newValue);
+    }
+
+    public class Variable<T> : Variable
+    {
+        public new T value { get; set; }
+        public override Type varType => typeof(T);
+        protected override object GetValueBoxed() => value;
+        protected override void SetValueBoxed(object newValue) => value = newValue is T t ? t : default;
+    }
+
+    public interface IBlackboard
+    {
+        Dictionary<string, Variable> variables { get; }
+        Variable GetVariable(string varName);
+        T GetVariableValue<T>(string varName);
+        Variable SetVariableValue(string varName, object value);
+        Variable<T> AddVariable<T>(string varName, T value);
+    }
+
+    // A blackboard kept in memory (a graph's own, or the one inside a Blackboard component).
+    public class BlackboardSource : IBlackboard
+    {
+        public Dictionary<string, Variable> variables { get; } = new Dictionary<string, Variable>();
+
+        public Variable GetVariable(string varName) => varName != null && variables.TryGetValue(varName, out var v) ? v : null;
+
+        public T GetVariableValue<T>(string varName)
+        {
+            var v = GetVariable(varName);
+            return v != null && v.value is T t ? t : default;
+        }
+
+        // Sets an existing variable, or adds one of the value's type when there is none.
+        public Variable SetVariableValue(string varName, object value)
+        {
+            var v = GetVariable(varName);
+            if (v == null)
+            {
+                var type = typeof(Variable<>).MakeGenericType(value?.GetType() ?? typeof(object));
+                v = (Variable)Activator.CreateInstance(type);
+                v.name = varName;
+                variables[varName] = v;
+            }
+            v.value = value;
+            return v;
+        }
+
+        public Variable<T> AddVariable<T>(string varName, T value)
+        {
+            var v = new Variable<T> { name = varName, value = value };
+            variables[varName] = v;
+            return v;
+        }
+    }
+
+    public class Blackboard : MonoBehaviour, IBlackboard
+    {
+        readonly BlackboardSource source = new BlackboardSource();
+        public Dictionary<string, Variable> variables => source.variables;
+        public Variable GetVariable(string varName) => source.GetVariable(varName);
+        public T GetVariableValue<T>(string varName) => source.GetVariableValue<T>(varName);
+        public Variable SetVariableValue(string varName, object value) => source.SetVariableValue(varName, value);
+        public Variable<T> AddVariable<T>(string varName, T value) => source.AddVariable(varName, value);
+    }
+}

@@ -1,0 +1,75 @@
+// Stand-in of UnityEngine.EventSystems (UIBehaviour, EventSystem, event data and the pointer/submit handler interfaces the scripts implement); no input module, handlers run only when called.
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
+    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
+
+    public abstract class UIBehaviour : MonoBehaviour
+    {
+        public virtual bool IsActive() => isActiveAndEnabled;
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        // The first enabled event system that is still alive.
+        static readonly System.Collections.Generic.List<EventSystem> s_EventSystems = new System.Collections.Generic.List<EventSystem>();
+        public static EventSystem current
+        {
+            get
+            {
+                s_EventSystems.RemoveAll(e => e == null || !e.isActiveAndEnabled || !World.objects.Contains(e.gameObject));
+                return s_EventSystems.Count > 0 ? s_EventSystems[0] : null;
+            }
+        }
+
+        protected virtual void OnEnable() { if (!s_EventSystems.Contains(this)) s_EventSystems.Add(this); }
+        protected virtual void OnDisable() => s_EventSystems.Remove(this);
+    }
+
+    public class BaseEventData
+    {
+        protected readonly EventSystem m_EventSystem;
+        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public InputButton button { get; set; } = InputButton.Left;
+    }
+
+    public abstract class BaseRaycaster : UIBehaviour { }
+
+    // What an input module does with a pointer or submit: the handler on every active, enabled
+    // component of the target object is called (a click is down, up, then click).
+    public static class ExecuteEvents
+    {
+        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+
+        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter((PointerEventData)d);
+        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit((PointerEventData)d);
+        public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown((PointerEventData)d);
+        public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp((PointerEventData)d);
+        public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick((PointerEventData)d);
+        public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, d) => h.OnSubmit(d);
+
+        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            if (target == null || !target.activeInHierarchy) return false;
+            bool handled = false;
+            foreach (var c in target.GetComponents<T>())
+            {
+                if (c is Behaviour b && !b.isActiveAndEnabled) continue;
+                functor(c, eventData);
+                handled = true;
+            }
+            return handled;
+        }
+    }
+}

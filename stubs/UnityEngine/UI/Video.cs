@@ -1,0 +1,83 @@
+// Stand-in of UnityEngine.Video (VideoPlayer, VideoClip): no picture or sound; a played video ends on the next engine frame and raises loopPointReached. It is a MonoBehaviour here (a Behaviour in Unity) so that enabling it plays it, as playOnAwake does.
+namespace UnityEngine.Video
+{
+    public sealed class VideoClip : Object
+    {
+        public double length { get; set; }
+    }
+
+    public sealed class VideoPlayer : MonoBehaviour
+    {
+        public delegate void EventHandler(VideoPlayer source);
+
+        public event EventHandler prepareCompleted;
+        public event EventHandler loopPointReached;
+
+        [SerializeField] VideoClip m_Clip;
+        [SerializeField] RenderTexture m_TargetTexture;
+        readonly System.Collections.Generic.Dictionary<ushort, float> audioVolumes = new System.Collections.Generic.Dictionary<ushort, float>();
+        [System.NonSerialized] bool endPending;
+
+        public VideoClip clip { get => m_Clip; set => m_Clip = value; }
+        // A scene's video player renders into its texture; on a blank placeholder a blank one stands in.
+        public RenderTexture targetTexture
+        {
+            get
+            {
+                if (m_TargetTexture == null && gameObject != null && gameObject.placeholderDepth >= 0)
+                    m_TargetTexture = new RenderTexture(Screen.width, Screen.height, 0) { name = name };
+                return m_TargetTexture;
+            }
+            set => m_TargetTexture = value;
+        }
+        public bool playOnAwake { get; set; } = true;
+        public bool isLooping { get; set; }
+        public float playbackSpeed { get; set; } = 1f;
+        public double time { get; set; }
+        public double length => m_Clip != null ? m_Clip.length : 0d;
+        public bool isPrepared { get; private set; }
+        public bool isPlaying { get; private set; }
+
+        public void SetDirectAudioVolume(ushort trackIndex, float volume) => audioVolumes[trackIndex] = Mathf.Clamp01(volume);
+        public float GetDirectAudioVolume(ushort trackIndex) => audioVolumes.TryGetValue(trackIndex, out var v) ? v : 1f;
+
+        public void Prepare()
+        {
+            if (isPrepared) return;
+            isPrepared = true;
+            prepareCompleted?.Invoke(this);
+        }
+
+        public void Play()
+        {
+            Prepare();
+            isPlaying = true;
+            if (!endPending)
+            {
+                endPending = true;
+                Engine.OnFrame += EndOfVideo;
+            }
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+            isPrepared = false;
+            time = 0d;
+        }
+
+        // The whole video has played by the next frame: it stops at its end and says so.
+        void EndOfVideo()
+        {
+            Engine.OnFrame -= EndOfVideo;
+            endPending = false;
+            if (!isPlaying || this == null) return;
+            isPlaying = false;
+            time = length;
+            loopPointReached?.Invoke(this);
+        }
+
+        void OnEnable() { if (playOnAwake) Play(); }
+        void OnDisable() => Stop();
+    }
+}
