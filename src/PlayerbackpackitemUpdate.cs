@@ -28,7 +28,7 @@ public class AddPlayerBackpackItem : AddItemInterface
             }
 
             // 有效道具要增加屬性
-            if (hasThisIDInBackpackItemData.Type == (int)GlobalValues.BACKPACKITEM_PARAMETER.TYPE_ENUM.NORMAL)
+            if (hasThisIDInBackpackItemData.Type == (int)GlobalValues.GAME_PARAMETER.BACKPACKITEM_TYPE.SKILLBOOK_BUFF)
             {
                 itemSetAttr.SetItemAttr(playerData, GlobalValues.GAME_PARAMETER.ItemDataType_ENUM.BACKPACKITEM,
                     ID, GlobalValues.GeneralValues.ValueSet_ENUM.PLUS);
@@ -90,7 +90,7 @@ public class RemovePlayerBackpackItem : RemoveItemInterface
                 GlobalValues.GameValues.PlayerData.HasBackpackItemList.Remove(index);
 
                 // 有效道具要刪除屬性
-                if (hasThisIDInBackpackItemData.Type == (int)GlobalValues.BACKPACKITEM_PARAMETER.TYPE_ENUM.NORMAL)
+                if (hasThisIDInBackpackItemData.Type == (int)GlobalValues.GAME_PARAMETER.BACKPACKITEM_TYPE.SKILLBOOK_BUFF)
                 {
                     itemSetAttr.SetItemAttr(playerData, GlobalValues.GAME_PARAMETER.ItemDataType_ENUM.BACKPACKITEM,
                         removeID, GlobalValues.GeneralValues.ValueSet_ENUM.MINUS);

@@ -182,6 +182,12 @@ namespace GlobalValues
         }
         public static string[] MY_COLOR_NAME = { "nothing", "dark" };
 
+        //背包道具种类(BackpackItemData.Type)中,持有就生效的技能书,接在BACKPACKITEM_PARAMETER.TYPE_ENUM之后
+        public enum BACKPACKITEM_TYPE
+        {
+            SKILLBOOK_BUFF = 6,//持有时增加属性,移除时删除属性
+        }
+
         //Steam成就系统,
         public enum STEAM_ACHIEVEMENT_KIND
         {

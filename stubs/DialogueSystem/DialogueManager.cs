@@ -440,6 +440,8 @@ namespace PixelCrushers.DialogueSystem
             if (ui != null && state?.subtitle != null) ui.HideSubtitle(state.subtitle);
             if (currentState != state || !isActive) return;
             if (state.hasNPCResponse) GotoState(conversationModel.GetState(state.firstNPCResponse.destinationEntry));
+            else if (state.pcResponses.Length == 1 && string.IsNullOrWhiteSpace(state.pcResponses[0].formattedText.text))
+                GotoState(conversationModel.GetState(state.pcResponses[0].destinationEntry)); // a lone response without text plays at once
             else if (state.hasPCResponses)
             {
                 waitingForResponse = true;
