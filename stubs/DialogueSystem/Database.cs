@@ -99,7 +99,6 @@ namespace PixelCrushers.DialogueSystem
         public Conversation GetConversation(string conversationTitle) => conversations.Find(c => c.Title == conversationTitle);
         public Actor GetActor(int id) => actors.Find(a => a.id == id);
         public Actor GetActor(string actorName) => actors.Find(a => a.Name == actorName);
-        public Variable GetVariable(string variableName) => variables.Find(v => v.Name == variableName);
         public DialogueEntry GetDialogueEntry(int conversationID, int dialogueEntryID) => GetConversation(conversationID)?.GetDialogueEntry(dialogueEntryID);
 
         public static DialogueDatabase FromFile(string path)
@@ -196,7 +195,6 @@ namespace PixelCrushers.DialogueSystem
     {
         readonly List<DialogueDatabase> loaded = new List<DialogueDatabase>();
         public DialogueDatabase masterDatabase { get; private set; }
-        public DialogueDatabase defaultDatabase { get; set; }
 
         public DatabaseManager() { Clear(); }
 
@@ -218,31 +216,19 @@ namespace PixelCrushers.DialogueSystem
             PutIntoLua(database);
         }
 
-        public void Remove(DialogueDatabase database)
-        {
-            if (database == null || !loaded.Remove(database)) return;
-            masterDatabase.actors.RemoveAll(a => database.actors.Contains(a));
-            masterDatabase.variables.RemoveAll(v => database.variables.Contains(v));
-            masterDatabase.conversations.RemoveAll(c => database.conversations.Contains(c));
-        }
-
-        /// <summary>Lua back to the databases' initial values.</summary>
-        public void Reset()
-        {
-            Lua.ResetEnvironment();
-            foreach (var db in loaded) PutIntoLua(db);
-        }
-
-        internal static void PutIntoLua(DialogueDatabase db)
+        /// <summary>The variables' initial values and the actors' fields; those already in Lua stay.</summary>
+        static void PutIntoLua(DialogueDatabase db)
         {
             foreach (var v in db.variables)
             {
+                if (DialogueLua.DoesVariableExist(v.Name)) continue;
                 object value = v.Type == FieldType.Number ? (object)(double)v.InitialFloatValue
                     : v.Type == FieldType.Boolean ? (object)v.InitialBoolValue : v.InitialValue;
                 DialogueLua.SetVariable(v.Name, value);
             }
             foreach (var a in db.actors)
             {
+                if (DialogueLua.GetActorField(a.Name, "Name").hasReturnValue) continue;
                 DialogueLua.SetActorField(a.Name, "Name", a.Name);
                 DialogueLua.SetActorField(a.Name, "IsPlayer", a.IsPlayer);
                 foreach (var f in a.fields) DialogueLua.SetActorField(a.Name, f.Key, f.Value);

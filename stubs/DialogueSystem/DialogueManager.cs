@@ -23,8 +23,6 @@ namespace PixelCrushers.DialogueSystem
             }
             internal set => m_instance = value;
         }
-        public static DialogueSystemController Instance => instance;
-        public static bool hasInstance => instance != null;
 
         public static DatabaseManager databaseManager { get; } = new DatabaseManager();
         public static DialogueDatabase masterDatabase => databaseManager.masterDatabase;
@@ -38,7 +36,6 @@ namespace PixelCrushers.DialogueSystem
             get => instance != null ? instance.dialogueUI : null;
             set { if (instance != null) instance.dialogueUI = value; }
         }
-        public static IDialogueUI DialogueUI { get => dialogueUI; set => dialogueUI = value; }
 
         public static ConversationController conversationController => instance != null ? instance.conversationController : null;
         public static ConversationController ConversationController => conversationController;
@@ -48,7 +45,6 @@ namespace PixelCrushers.DialogueSystem
         public static ConversationState CurrentConversationState => currentConversationState;
         public static bool isConversationActive => conversationController != null && conversationController.isActive;
         public static bool IsConversationActive => isConversationActive;
-        public static string lastConversationStarted { get; internal set; } = string.Empty;
 
         public static void StartConversation(string title) => StartConversation(title, null, null, -1);
         public static void StartConversation(string title, Transform actor) => StartConversation(title, actor, null, -1);
@@ -62,8 +58,6 @@ namespace PixelCrushers.DialogueSystem
         public static void StopConversation() => conversationController?.Close();
         public static void UpdateResponses() => conversationController?.UpdateResponses();
         public static void AddDatabase(DialogueDatabase database) => databaseManager.Add(database);
-        public static void RemoveDatabase(DialogueDatabase database) => databaseManager.Remove(database);
-        public static void ResetDatabase() => databaseManager.Reset();
 
         /// <summary>Sets the language of dialogue text and actor names ("Default" for the base text).</summary>
         public static void SetLanguage(string language) => DSLanguage.language = string.IsNullOrEmpty(language) ? "Default" : language;
@@ -134,7 +128,6 @@ namespace PixelCrushers.DialogueSystem
                 if (DialogueDebug.logWarnings) Debug.LogWarning(DialogueDebug.Prefix + ": Another conversation is already active. Not starting '" + title + "'.");
                 return;
             }
-            DialogueManager.lastConversationStarted = title;
             var controller = new ConversationController(this, conversation, actor, conversant);
             conversationController = controller;
             controller.Begin(initialDialogueEntryID);
@@ -170,8 +163,6 @@ namespace PixelCrushers.DialogueSystem
         public string Name;
         public Transform transform;
         public bool isPlayer;
-        public Sprite portrait;
-        public bool IsPlayer => isPlayer;
 
         public CharacterInfo(int id, string nameInDatabase, Transform transform, bool isPlayer)
         {
@@ -238,7 +229,6 @@ namespace PixelCrushers.DialogueSystem
         public Response[] pcResponses;
         public bool hasNPCResponse => npcResponses != null && npcResponses.Length > 0;
         public bool hasPCResponses => pcResponses != null && pcResponses.Length > 0;
-        public bool hasAnyResponses => hasNPCResponse || hasPCResponses;
         public Response firstNPCResponse => hasNPCResponse ? npcResponses[0] : null;
 
         public ConversationState(Subtitle subtitle, Response[] npcResponses, Response[] pcResponses)
@@ -327,6 +317,8 @@ namespace PixelCrushers.DialogueSystem
     {
         readonly DialogueSystemController owner;
         readonly Transform actor, conversant;
+        readonly Conversation conversation;
+        readonly DialogueEntry startEntry;
         int currentConversationID;
         bool waitForContinue, sequenceDone, inSubtitle, pendingContinue, waitingForResponse;
         IDialogueUI ui;
@@ -335,8 +327,6 @@ namespace PixelCrushers.DialogueSystem
         public ConversationState currentState { get; private set; }
         public bool isActive { get; private set; }
         public Sequencer sequencer { get; }
-        public Transform actorTransform => actor;
-        public Transform conversantTransform => conversant;
 
         internal ConversationController(DialogueSystemController owner, Conversation conversation, Transform actor, Transform conversant)
         {
@@ -345,11 +335,9 @@ namespace PixelCrushers.DialogueSystem
             conversationModel = new ConversationModel(owner, conversation, actor, conversant);
             sequencer = new Sequencer(owner.gameObject);
             sequencer.FinishedSequenceHandler += OnSequenceFinished;
-            startEntry = conversation.GetFirstDialogueEntry();
             this.conversation = conversation;
+            startEntry = conversation.GetFirstDialogueEntry();
         }
-        readonly Conversation conversation;
-        DialogueEntry startEntry;
 
         internal void Begin(int initialDialogueEntryID)
         {
@@ -514,8 +502,6 @@ namespace PixelCrushers.DialogueSystem
         public static bool LogInfo => logInfo;
         public static bool logWarnings => level >= DebugLevel.Warning;
         public static bool LogWarnings => logWarnings;
-        public static bool logErrors => level >= DebugLevel.Error;
-        public static bool LogErrors => logErrors;
     }
 }
 

@@ -57,6 +57,21 @@ namespace PixelCrushers.DialogueSystem
         static Script env;
         static readonly Dictionary<string, KeyValuePair<object, MethodInfo>> registered = new Dictionary<string, KeyValuePair<object, MethodInfo>>();
 
+        static Lua()
+        {
+            // MoonSharp takes any loaded UnityEngine type for a Unity player and then fails to set up
+            // its Unity script loader; tell it that this is plain .NET before Script is first used.
+            try
+            {
+                var detector = typeof(Script).Assembly.GetType("MoonSharp.Interpreter.Platforms.PlatformAutoDetector");
+                const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+                detector?.GetProperty("IsRunningOnClr4", flags)?.SetValue(null, true);
+                detector?.GetProperty("IsRunningOnUnity", flags)?.SetValue(null, false);
+                detector?.GetField("m_AutoDetectionsDone", flags)?.SetValue(null, true);
+            }
+            catch (Exception) { }
+        }
+
         internal static Script environment { get { if (env == null) ResetEnvironment(); return env; } }
 
         /// <summary>A fresh Lua world with empty Variable/Actor/Item/Location/Conversation tables; registered functions stay.</summary>
@@ -77,10 +92,6 @@ namespace PixelCrushers.DialogueSystem
             internal readonly DynValue value;
             internal Result(DynValue v) { value = v ?? DynValue.Nil; }
             public bool hasReturnValue => value.Type != DataType.Nil && value.Type != DataType.Void;
-            public bool isString => value.Type == DataType.String;
-            public bool isNumber => value.Type == DataType.Number;
-            public bool isBool => value.Type == DataType.Boolean;
-            public bool isTable => value.Type == DataType.Table;
             public string asString => hasReturnValue ? new Language.Lua.LuaValue(value).ToString() : string.Empty;
             public bool asBool => value.Type == DataType.Boolean ? value.Boolean
                 : value.Type == DataType.String ? string.Equals(value.String, "true", StringComparison.OrdinalIgnoreCase) : false;
@@ -149,7 +160,7 @@ namespace PixelCrushers.DialogueSystem
                     callArgs[i] = FromLua(i < args.Count ? args[i] : DynValue.Nil, ps[i].ParameterType);
                 object ret;
                 try { ret = method.Invoke(method.IsStatic ? null : context, callArgs); }
-                catch (TargetInvocationException e) { throw e.InnerException ?? e; }
+                catch (TargetInvocationException e) when (e.InnerException != null) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
                 return method.ReturnType == typeof(void) ? DynValue.Nil : ToLua(ret);
             }, name);
         }

@@ -26,7 +26,6 @@ namespace PixelCrushers.DialogueSystem
         public Transform speaker { get; set; }
         public Transform listener { get; set; }
         public Camera SequencerCamera => Camera.main;
-        public Camera sequencerCamera => SequencerCamera;
         public bool isPlaying => playing && (queued.Count > 0 || active.Any(c => c != null && c.isPlaying));
         /// <summary>Raised once when the sequence played last has no queued or running command left.</summary>
         public event Action FinishedSequenceHandler;
@@ -108,7 +107,7 @@ namespace PixelCrushers.DialogueSystem
                 return;
             }
             if (host == null) return;
-            SequencerCommand.pending = new SequencerCommand.Init { sequencer = this, speaker = speaker, listener = listener, parameters = q.args, endMessage = q.endMessage };
+            SequencerCommand.pending = new SequencerCommand.Init { sequencer = this, speaker = speaker, listener = listener, parameters = q.args };
             SequencerCommand command;
             try { command = host.AddComponent(type) as SequencerCommand; }
             finally { SequencerCommand.pending = null; }
@@ -241,7 +240,7 @@ namespace PixelCrushers.DialogueSystem
     /// <summary>The base of every sequencer command: a component that runs until it calls Stop().</summary>
     public abstract class SequencerCommand : MonoBehaviour
     {
-        internal class Init { public Sequencer sequencer; public Transform speaker, listener; public string[] parameters; public string endMessage; }
+        internal class Init { public Sequencer sequencer; public Transform speaker, listener; public string[] parameters; }
         [ThreadStatic] internal static Init pending;
 
         protected Sequencer sequencer { get; private set; }
@@ -249,7 +248,6 @@ namespace PixelCrushers.DialogueSystem
         protected Transform speaker { get; private set; }
         protected Transform listener { get; private set; }
         protected string[] parameters { get; private set; } = new string[0];
-        protected string endMessage { get; private set; }
         public bool isPlaying { get; internal set; } = true;
 
         protected SequencerCommand()
@@ -258,12 +256,7 @@ namespace PixelCrushers.DialogueSystem
             pending = null;
             if (init == null) return;
             sequencer = init.sequencer; speaker = init.speaker; listener = init.listener;
-            parameters = init.parameters ?? new string[0]; endMessage = init.endMessage;
-        }
-
-        public void Initialize(Sequencer sequencer, Transform speaker, Transform listener, params string[] parameters)
-        {
-            this.sequencer = sequencer; this.speaker = speaker; this.listener = listener; this.parameters = parameters ?? new string[0];
+            parameters = init.parameters ?? new string[0];
         }
 
         /// <summary>Ends the command (and destroys it).</summary>
@@ -281,10 +274,6 @@ namespace PixelCrushers.DialogueSystem
             var p = GetParameter(i);
             return p != null && float.TryParse(p, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
         }
-        protected int GetParameterAsInt(int i, int defaultValue = 0)
-            => int.TryParse(GetParameter(i), NumberStyles.Integer, CultureInfo.InvariantCulture, out var v) ? v : defaultValue;
-        protected bool GetParameterAsBool(int i, bool defaultValue = false)
-            => bool.TryParse(GetParameter(i), out var b) ? b : defaultValue;
 
         protected Transform GetSubject(int i, Transform defaultSubject = null) => GetSubject(GetParameter(i), defaultSubject);
 

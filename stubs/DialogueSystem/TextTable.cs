@@ -50,8 +50,6 @@ namespace PixelCrushers
 
         public bool HasField(string fieldName) => fieldName != null && fields.ContainsKey(fieldName);
 
-        public IEnumerable<string> GetFieldNames() => fields.Keys;
-
         /// <summary>The field's text in the language, else its Default text, else an empty string.</summary>
         public string GetFieldTextForLanguage(string fieldName, string language)
         {

@@ -31,21 +31,11 @@ namespace PixelCrushers
         }
 
         public GameObject gameObject => textMeshProUGUI != null ? textMeshProUGUI.gameObject : uiText != null ? uiText.gameObject : null;
-        public bool enabled
-        {
-            get => textMeshProUGUI != null ? textMeshProUGUI.enabled : uiText != null && uiText.enabled;
-            set { if (textMeshProUGUI != null) textMeshProUGUI.enabled = value; if (uiText != null) uiText.enabled = value; }
-        }
         public void SetActive(bool value) => Tools.SetGameObjectActive(gameObject, value);
     }
 
-    /// <summary>A panel that opens (activates) and closes (deactivates).</summary>
-    public class UIPanel : MonoBehaviour
-    {
-        public bool isOpen => gameObject.activeInHierarchy;
-        public virtual void Open() => gameObject.SetActive(true);
-        public virtual void Close() => gameObject.SetActive(false);
-    }
+    /// <summary>The panel GameObject of a subtitle panel.</summary>
+    public class UIPanel : MonoBehaviour { }
 }
 
 namespace PixelCrushers.DialogueSystem
@@ -143,7 +133,12 @@ namespace PixelCrushers.DialogueSystem
             panel.ShowSubtitle(subtitle);
         }
 
-        public virtual void HideSubtitle(Subtitle subtitle) { }
+        public virtual void HideSubtitle(Subtitle subtitle)
+        {
+            var panel = conversationUIElements.standardSubtitleControls.GetPanel(subtitle, out _);
+            if (panel != null) panel.HideSubtitle(subtitle);
+        }
+
         public virtual void ShowResponses(Subtitle subtitle, Response[] responses, float timeout) { }
         public virtual void HideResponses() { }
 
@@ -167,12 +162,10 @@ namespace PixelCrushers.DialogueSystem
         public UITextField subtitleText = new UITextField();
         protected string accumulatedText { get; set; } = string.Empty;
         public bool isOpen { get; protected set; }
-        public Subtitle currentSubtitle { get; protected set; }
 
         public virtual void ShowSubtitle(Subtitle subtitle)
         {
             if (subtitle == null) return;
-            currentSubtitle = subtitle;
             isOpen = true;
             SetUIElementsActive(true);
             portraitName.text = subtitle.speakerInfo != null ? subtitle.speakerInfo.Name : string.Empty;
@@ -190,14 +183,15 @@ namespace PixelCrushers.DialogueSystem
             return GetComponentInChildren<TextMeshProTypewriterEffect>(true);
         }
 
-        public virtual void HideSubtitle(Subtitle subtitle) { }
-
-        public virtual void Close()
+        /// <summary>The line is over: a typewriter still typing finishes now.</summary>
+        public virtual void HideSubtitle(Subtitle subtitle)
         {
-            isOpen = false;
-            ClearText();
-            SetUIElementsActive(false);
+            var typewriter = FindTypewriter();
+            if (typewriter != null && typewriter.isPlaying) typewriter.Stop();
         }
+
+        /// <summary>The conversation is over; the text and its GameObjects stay as they are.</summary>
+        public virtual void Close() => isOpen = false;
 
         protected virtual void SetUIElementsActive(bool value)
         {
