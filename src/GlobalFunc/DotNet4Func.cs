@@ -19,7 +19,7 @@ namespace GlobalFunc
             string reValue = "";
             
             // Reads only under HKEY_CURRENT_USER, and path is relative to it.
-            RegistryKey key = Registry.CurrentUser.OpenSubKey(path);
+            RegistryKey key = Registry.CurrentUser?.OpenSubKey(path);
             if(key is not null)
             {
                 var getValue = key.GetValue(valueName);

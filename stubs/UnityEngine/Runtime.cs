@@ -127,6 +127,8 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            // the old world's objects are gone: references kept to them (e.g. in static fields) compare to null
+            foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects = new List<GameObject>();
             pendingDestroy = new List<(Object, float)>();
             Scheduler.all = new List<Coroutine>();

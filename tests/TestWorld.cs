@@ -1,0 +1,66 @@
+// Shared test helper: one data folder for the whole run, the boot to the title through the example's Boot, and the player's clicks through dialogue.
+using System;
+using System.IO;
+using PixelCrushers.DialogueSystem;
+using UnityEngine;
+
+// The game and the engine stand-in keep static state: tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public static class TestWorld
+{
+    /// <summary>Seconds per frame in tests: the game's waits (0.1 s continues, 1 s fades) pass in a few frames.</summary>
+    public const float FrameTime = 0.1f;
+
+    /// <summary>The one data folder of this run (SYSTEM_PARAMETER.FILE_PATH is computed once from Application.dataPath).</summary>
+    public static readonly string DataFolder = NewDataFolder();
+
+    public static readonly string ContentFolder = Boot.FindContentFolder();
+
+    /// <summary>Frames the last BootToTitle took.</summary>
+    public static int BootFrames { get; private set; }
+
+    static string NewDataFolder()
+    {
+        var dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    /// <summary>A fresh world booted from the Logo scene to the title menu; throws with the game's exceptions when it does not get there.</summary>
+    public static void BootToTitle(int maxFrames = 600)
+    {
+        Engine.FrameTime = FrameTime;
+        bool up = Boot.ToTitle(DataFolder, ContentFolder, maxFrames);
+        BootFrames = Boot.Frames;
+        if (!up) throw new Exception("The title menu is not up after " + Boot.Frames + " frames.\n" + string.Join("\n", Engine.Errors));
+    }
+
+    /// <summary>The player's click on the dialogue's continue button, when a conversation shows a line.</summary>
+    public static void ContinueDialogue()
+    {
+        if (DialogueManager.currentConversationState != null && DialogueManager.dialogueUI is StandardDialogueUI ui && ui != null)
+            ui.OnContinueConversation();
+    }
+
+    /// <summary>Runs frames until done; every few frames the player clicks continue on a shown line. Returns the frames run, or -1 when not done.</summary>
+    public static int RunUntil(Func<bool> done, int maxFrames, bool clickThroughDialogue = true)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (done()) return i;
+            Engine.Frame();
+            if (clickThroughDialogue && i % 3 == 2) ContinueDialogue();
+        }
+        return done() ? maxFrames : -1;
+    }
+
+    /// <summary>The first morning's first action slot waits for the player: the time state is slot 1 (State2TimeState) and no state is running.</summary>
+    public static bool FirstActionSlotWaits()
+    {
+        var gv = GlobalValues.GameValues.PlayerData;
+        var sc = GlobalValues.GameValues.stateController;
+        return sc != null && sc.TimeStateNow is State2TimeState && !GlobalValues.GameValues.IsRunningTimeState
+            && !GlobalValues.GameValues.isGameStart && gv != null && gv.TimeNow == 2 && gv.ActionTimeNow == 1;
+    }
+}
