@@ -168,6 +168,36 @@ public static class Boot
         // the turn-change date: two digits each for the month and the day
         foreach (var key in new[] { GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.ChangeTurnMonth, GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.ChangeTurnDay })
             for (int i = 0; i < 2; i++) Counter(Child(init.AnimePanelObjsDict[key], "Digit_" + i));
+        LayoutExplore(init);
+    }
+
+    /// <summary>The explore screen: a canvas (1/100 scale) holding the scroll view, whose map holds the lines, the nodes, the moving
+    /// marker and the robot; the result message box (its text typed out, a continue button); the before-explore animation.</summary>
+    static void LayoutExplore(GameInit init)
+    {
+        var group = init.ExploreObjsDict[GlobalValues.GameObjs.ExploreObjsDict_ENUM.AllObjsGroup1];
+        var explore = group.GetComponent<ExploreHandle>();
+        group.transform.localScale = Vector3.one * 0.01f;
+        explore.scrollRect.transform.SetParent(group.transform, false);
+        var map = explore.MapGenerationTra.gameObject.GetComponent<RectTransform>();
+        map.SetParent(explore.scrollRect.transform, false);
+        map.sizeDelta = new Vector2(1000, 600);
+        explore.MapLineGroupTra.SetParent(map, false);
+        explore.MapPointGroupTra.SetParent(map, false);
+        explore.MoveCtrlObj.transform.SetParent(map, false);
+        explore.MoveCtrlObjRectTra = explore.MoveCtrlObj.GetComponent<RectTransform>();
+        explore.RobotTra.SetParent(map, false);
+
+        var box = explore.ResultMessageObj;
+        box.SetActive(false);
+        box.AddComponent<Doozy.Engine.UI.UIView>();
+        var text = Child(box, "TextResult", typeof(TMPro.TextMeshProUGUI), typeof(UITextMeshProTypeWriter));
+        var data = box.AddComponent<ResultMessageData>();
+        data.TextResult = text.GetComponent<TMPro.TextMeshProUGUI>();
+        data.TextClickContinue = Child(box, "TextClickContinue", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        Child(box, "BtnContinue", typeof(UnityEngine.UI.Button));
+
+        Anime(init.AnimePanelObjsDict[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.BeforeExplorePanel], "BeforeExplore");
     }
 
     /// <summary>A fresh world with the two scenes registered; the Logo scene is loaded on the first frame.</summary>

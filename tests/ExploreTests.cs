@@ -13,46 +13,12 @@ public class ExploreTests
 {
     const int MapID = 9001;
 
-    /// <summary>The explore screen as the scene lays it out: a canvas (1/100 scale) holding the scroll view, whose map holds the lines,
-    /// the nodes, the moving marker and the robot; and the result message box (its text typed out, a continue button).</summary>
-    static void LayOutExploreScene()
-    {
-        var explore = GameValues.ExploreManager;
-        var group = GameObjs.ExploreObjsDict[GameObjs.ExploreObjsDict_ENUM.AllObjsGroup1];
-        group.transform.localScale = Vector3.one * 0.01f;
-        explore.scrollRect.transform.SetParent(group.transform, false);
-        var map = explore.MapGenerationTra.gameObject.GetComponent<RectTransform>();
-        map.SetParent(explore.scrollRect.transform, false);
-        map.sizeDelta = new Vector2(1000, 600);
-        explore.MapLineGroupTra.SetParent(map, false);
-        explore.MapPointGroupTra.SetParent(map, false);
-        explore.MoveCtrlObj.transform.SetParent(map, false);
-        explore.MoveCtrlObjRectTra = explore.MoveCtrlObj.GetComponent<RectTransform>();
-        explore.RobotTra.SetParent(map, false);
-
-        var box = explore.ResultMessageObj;
-        box.SetActive(false);
-        box.AddComponent<Doozy.Engine.UI.UIView>();
-        var text = Child(box, "TextResult");
-        var textResult = text.AddComponent<TextMeshProUGUI>();
-        text.AddComponent<UITextMeshProTypeWriter>();
-        var data = box.AddComponent<ResultMessageData>();
-        data.TextResult = textResult;
-        data.TextClickContinue = Child(box, "TextClickContinue").AddComponent<TextMeshProUGUI>();
-        Child(box, "BtnContinue").AddComponent<Button>();
-
-        Anime(GameObjs.AnimePanelObjsDict[GameObjs.AnimePanelObjsDict_ENUM.BeforeExplorePanel], "BeforeExplore");
-    }
-
     static GameObject Child(GameObject parent, string name)
     {
         var go = new GameObject(name);
         go.transform.SetParent(parent.transform, false);
         return go;
     }
-
-    static void Anime(GameObject go, string controller)
-        => (go.GetComponent<Animator>() ?? go.AddComponent<Animator>()).runtimeAnimatorController = RuntimeAnimatorController.Load(controller);
 
     static BtnExploreNodeUnit Node(int id)
         => GameValues.ExploreManager.MapPointGroupTra.GetComponentsInChildren<BtnExploreNodeUnit>(true).Single(x => x.thisNodeID == id);
@@ -156,7 +122,6 @@ public class ExploreTests
         TestWorld.BootToTitle();
         UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
         Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the first action slot does not wait\n" + string.Join("\n", Engine.Errors));
-        LayOutExploreScene();
         var pd = GameValues.PlayerData;
 
         // this turn's outing to spot 5001 offers map 9001 (ExploreData row 9001: "1^4^5001")
