@@ -1899,7 +1899,7 @@ public class FightHandle : MyMonoBehaviour
                     //先應用
                     if (TurnEffectList[i].CommandKind == GlobalValues.FIGHT_PARAMETER.TURN_EFFECT_COMMAND_KIND.TURN_INT)
                     {
-                        TurnEffectList.DealEffect(TurnEffectList[i], GlobalValues.GeneralValues.ValueSet_ENUM.PLUS);
+                        TurnEffectList.DealEffect(TurnEffectList[i], GlobalValues.GeneralValues.ValueSet_ENUM.PLUS, true);
                         waitTime = GlobalValues.FIGHT_PARAMETER.WAIT_TURN_EFFECT_DEAL_TIME;
                     }
 
@@ -2516,9 +2516,9 @@ public class FightHandle : MyMonoBehaviour
         Button btnB = msgBoxGetButton.BtnArr[1];
 
 
+        MsgBox.SetActive(true);
         GlobalFuncs.SetText(msgBoxGetButton.MessageText.gameObject, string.Format(GlobalValues.GameObjs.UITextTable.GetFieldTextForLanguage("Text_Ask_Escape", GlobalFuncs.GetSettingValue<string>(GlobalValues.SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE))));
         UIView msgUIView = MsgBox.GetComponentInChildren<UIView>();
-        MsgBox.SetActive(true);
         msgUIView.Show();
         btnA.onClick.RemoveAllListeners();
         btnB.onClick.RemoveAllListeners();

@@ -1,0 +1,248 @@
+// The menus: a list button's click and long press, the settings, dressing from the title, restart and quit.
+using System;
+using System.IO;
+using System.Linq;
+using GlobalValues;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+public class MenuTests : IDisposable
+{
+    // the dressing room's and the night's statics outlive a world: each test leaves them as it found them
+    readonly System.Collections.Generic.List<int> dressingLastList = GameValues.DressingLastList.ToList();
+
+    public void Dispose()
+    {
+        if (GameValues.IsDressing) GameValues.IsDressing = false;
+        GameValues.DressingLastList = dressingLastList;
+        GameValues._IsStayUp = false;
+    }
+
+    /// <summary>Runs the action with the console's output (Debug.Log) or error stream (Debug.LogError) captured, and returns what it wrote.</summary>
+    static string Captured(Action action, bool errors = false)
+    {
+        var old = errors ? Console.Error : Console.Out;
+        var writer = new StringWriter();
+        if (errors) Console.SetError(writer); else Console.SetOut(writer);
+        try { action(); } finally { if (errors) Console.SetError(old); else Console.SetOut(old); }
+        return writer.ToString();
+    }
+
+    static T Scene<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+    static void Click(GameObject go) => go.GetComponent<Button>().onClick.Invoke();
+
+    static PointerEventData Left() => new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+
+    /// <summary>The title's dressing button: its view opens (the scene's show), then its OnBtn refreshes the first list.</summary>
+    static GameObject OpenDressing()
+    {
+        var dressing = GameObjs.DressingObjsDict[GameObjs.DressingObjsDict_ENUM.DressingPanel];
+        dressing.SetActive(true);
+        Click(Scene<BtnDressingFromStartMenu>().gameObject);
+        Engine.Frame();
+        return dressing;
+    }
+
+    static GameObject[] Units(GameObject dressing, int type)
+        => dressing.transform.GetChild(type).GetComponent<DressingPanel>().list_group_obj.GetComponentsInChildren<BtnDressingUnit>().Select(u => u.gameObject).ToArray();
+
+    [Fact]
+    public void ListButtonClicksOnceAndLongPressDoesNotClick()
+    {
+        TestWorld.BootToTitle();
+        var dressing = GameObjs.DressingObjsDict[GameObjs.DressingObjsDict_ENUM.DressingPanel];
+        // the head list with the inspector's long-press option on: its units get setAddLongPressFunc(true) when built
+        dressing.transform.GetChild(0).GetComponent<DressingPanel>().is_add_long_press_func = true;
+        OpenDressing();
+        var units = Units(dressing, 0);
+        var heads = GameValues.DressingWithTypeList[0];
+        Assert.Equal(heads.Count, units.Length);
+
+        // a click: pointer down, up and the button's click, as the event system sends them
+        string log = Captured(() =>
+        {
+            ExecuteEvents.Execute(units[1], Left(), ExecuteEvents.pointerDownHandler);
+            Engine.Frame();
+            ExecuteEvents.Execute(units[1], Left(), ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(units[1], Left(), ExecuteEvents.pointerClickHandler);
+        });
+        Assert.Equal(heads[1], GameValues.PlayerData.EquipNowList[0]);
+        Assert.DoesNotContain("longPress", log);
+
+        // a press held past the threshold on the first part: the long press runs once, its release clicks nothing
+        int frames = (int)Math.Ceiling(BtnValues.LONG_PRESSED_SECOND / TestWorld.FrameTime) + 5;
+        log = Captured(() =>
+        {
+            ExecuteEvents.Execute(units[0], Left(), ExecuteEvents.pointerDownHandler);
+            for (int i = 0; i < frames; i++) Engine.Frame();
+            ExecuteEvents.Execute(units[0], Left(), ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(units[0], Left(), ExecuteEvents.pointerClickHandler);
+        });
+        Assert.Equal(1, log.Split('\n').Count(l => l.Trim() == "longPress"));
+        Assert.Equal(heads[1], GameValues.PlayerData.EquipNowList[0]);
+
+        // the next plain click on it is a click again
+        ExecuteEvents.Execute(units[0], Left(), ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.Execute(units[0], Left(), ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.Execute(units[0], Left(), ExecuteEvents.pointerClickHandler);
+        Assert.Equal(heads[0], GameValues.PlayerData.EquipNowList[0]);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void DressingFromTheTitlePutsPartsOnTheTemplate()
+    {
+        TestWorld.BootToTitle();
+        var template = GameValues.PlayerData; // the new-game template, at the title
+        var dressing = OpenDressing();
+        Assert.True(GameValues.IsDressing);
+        // the dressing room's robot and the last outfit worn in it are put on
+        Assert.Same(GameObjs.DressingObjsDict[GameObjs.DressingObjsDict_ENUM.EquipmentRoot], GameObjs.RobotObjsDict[GameObjs.RobotObjsDict_ENUM.EquipmentRoot]);
+        var lastOutfit = GameValues.DressingLastList.ToList();
+        Assert.Equal(lastOutfit, template.EquipNowList);
+
+        var heads = GameValues.DressingWithTypeList[0];
+        var units = Units(dressing, 0);
+        // a part whose CondValue is above the Admin level stays locked: no name, and its click changes nothing
+        int locked = heads.FindIndex(id => GameValues.EquipmentDataArr.Single(e => e.ID == id).CondValue > template.Admin);
+        Assert.True(locked >= 0, "no locked head part in equipmentdata");
+        Assert.Equal("????", units[locked].GetComponent<BtnDressingUnit>().Text.text);
+        Click(units[locked]);
+        Assert.Equal(lastOutfit[0], template.EquipNowList[0]);
+
+        // an open part is put on: the template's head slot, the chosen button, the look (its prefab is found)
+        string errors = Captured(() => Click(units[1]), errors: true);
+        Assert.Equal(heads[1], template.EquipNowList[0]);
+        Assert.Equal(heads[1], GameValues.EquipmentPanelLastChooseIDList[0]);
+        Assert.False(units[1].GetComponent<Button>().interactable);
+        Assert.Equal("", errors);
+
+        // the exit goes back to the title's robot and keeps the outfit for the next visit
+        Click(Scene<BtnDressingExit>().gameObject);
+        Assert.False(GameValues.IsDressing);
+        Assert.Same(GameObjs.RobotObjsDict[GameObjs.RobotObjsDict_ENUM.EquipmentRootDefault], GameObjs.RobotObjsDict[GameObjs.RobotObjsDict_ENUM.EquipmentRoot]);
+        Assert.Equal(heads[1], GameValues.DressingLastList[0]);
+        Assert.True(GameObjs.StartMenuObj.activeInHierarchy);
+
+        // with the Admin level raised, the next visit shows the locked part and puts it on
+        template.Admin = GameValues.EquipmentDataArr.Single(e => e.ID == heads[locked]).CondValue;
+        OpenDressing();
+        Assert.Equal(heads[1], template.EquipNowList[0]);
+        Assert.NotEqual("????", units[locked].GetComponent<BtnDressingUnit>().Text.text);
+        Click(units[locked]);
+        Assert.Equal(heads[locked], template.EquipNowList[0]);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void SettingsAreKeptAfterAReboot()
+    {
+        string prefsFile = Path.Combine(TestWorld.DataFolder, "PlayerPrefs.txt");
+        string before = File.Exists(prefsFile) ? File.ReadAllText(prefsFile) : null;
+        try
+        {
+            TestWorld.BootToTitle();
+            var window = GameObjs.SettingPanelObjsDict[GameObjs.SettingPanelObjsDict_ENUM.SettingPanel];
+            window.SetActive(true);
+            var panel = window.transform.Find("SettingOtherPanel").GetComponent<SettingOtherPanel>();
+            Assert.Equal(SETTING_PARAMETER.DEFAULT_VOLUME_BGM, panel.SliderBGM.value);
+
+            // the player moves the sliders, steps the language right to the last one and mutes
+            panel.SliderSpeed.value = 0.25f;
+            panel.SliderAutoWait.value = 0.8f;
+            panel.SliderVolume.value = 0.4f;
+            panel.SliderBGM.value = 0.3f;
+            panel.SliderVoice.value = 0.6f;
+            while (panel.BtnLanguageRight.interactable) Click(panel.BtnLanguageRight.gameObject);
+            var mute = panel.transform.Find("BtnMute").GetComponent<BtnMute>();
+            Click(mute.gameObject);
+            Assert.Equal("1", PlayerPrefs.GetString("IsAudioMute"));
+            Assert.Same(mute.btnImageArr[1], mute.GetComponent<Button>().image.sprite);
+            Assert.Equal("ja", GlobalFuncs.GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE));
+            Assert.Equal("フルスクリーン", panel.TextScreen.text);
+            // the talk speed's slider runs in two halves: 0.25 is half way from the fastest to the normal speed
+            float cps = (SETTING_PARAMETER.DEFAULT_TALK_SPEED_RANGE_ARR[0] + SETTING_PARAMETER.DEFAULT_TALK_SPEED_RANGE_ARR[1]) / 2;
+            Assert.Equal(cps, GlobalFuncs.GetSettingValue<float>(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_CPS));
+
+            // after a reboot the saved values come back from the data folder
+            TestWorld.BootToTitle();
+            float Setting(SETTING_PARAMETER.GET_VALUE_ENUM key) => GlobalFuncs.GetSettingValue<float>(key);
+            Assert.Equal(0.25f, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_SPEED));
+            Assert.Equal(cps, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_CPS));
+            Assert.Equal(0.8f, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.AUTO_WAIT_SPEED));
+            Assert.Equal(0.4f, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.VOLUME_ALL));
+            Assert.Equal(0.3f, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.VOLUME_BGM));
+            Assert.Equal(0.6f, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.VOLUME_VOICE));
+            Assert.Equal("1", PlayerPrefs.GetString("IsAudioMute"));
+            window = GameObjs.SettingPanelObjsDict[GameObjs.SettingPanelObjsDict_ENUM.SettingPanel];
+            window.SetActive(true);
+            panel = window.transform.Find("SettingOtherPanel").GetComponent<SettingOtherPanel>();
+            mute = panel.transform.Find("BtnMute").GetComponent<BtnMute>();
+            Assert.True(AudioValues.IsAudioMute);
+            Assert.Same(mute.btnImageArr[1], mute.GetComponent<Button>().image.sprite);
+            Assert.Equal(0.3f, panel.SliderBGM.value);
+
+            // the reset button puts every default back; the mute button unmutes
+            Click(panel.transform.Find("BtnSettingReset").GetComponent<BtnSettingReset>().gameObject);
+            Assert.Equal(GlobalFuncs.GetDefaultLanguage(), GlobalFuncs.GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE));
+            Assert.Equal(SETTING_PARAMETER.DEFAULT_TALK_SPEED, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_SPEED));
+            Assert.Equal(SETTING_PARAMETER.DEFAULT_TALK_SPEED_RANGE_ARR[1], Setting(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_CPS));
+            Assert.Equal(SETTING_PARAMETER.DEFAULT_AUTO_WAIT_SPEED, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.AUTO_WAIT_SPEED));
+            Assert.Equal(SETTING_PARAMETER.DEFAULT_VOLUME_ALL, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.VOLUME_ALL));
+            Assert.Equal(SETTING_PARAMETER.DEFAULT_VOLUME_BGM, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.VOLUME_BGM));
+            Assert.Equal(SETTING_PARAMETER.DEFAULT_VOLUME_VOICE, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.VOLUME_VOICE));
+            Assert.Equal(SETTING_PARAMETER.DEFAULT_VOLUME_BGM, panel.SliderBGM.value);
+            Click(mute.gameObject);
+            Assert.Equal("0", PlayerPrefs.GetString("IsAudioMute"));
+            Assert.Same(mute.btnImageArr[0], mute.GetComponent<Button>().image.sprite);
+            Assert.Empty(Engine.Errors);
+        }
+        finally
+        {
+            // the data folder is shared by every test
+            if (before == null) File.Delete(prefsFile); else File.WriteAllText(prefsFile, before);
+        }
+    }
+
+    [Fact]
+    public void RestartGoesBackToTheTitleAndExitQuits()
+    {
+        TestWorld.BootToTitle();
+        // the title's start button: the scene hides the title's view, the inspector calls GameStart
+        var title = GameObjs.StartMenuObj.GetComponent<Doozy.Engine.UI.UIView>();
+        title.Hide(true);
+        Scene<GameInit>().GameStart();
+        Assert.True(TestWorld.RunUntil(() => TestWorld.FirstActionSlotWaits() && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 600) >= 0,
+            "the first action slot does not wait\n" + string.Join("\n", Engine.Errors));
+        var pd = GameValues.PlayerData;
+        Assert.NotEmpty(pd.HasAVGList);
+        Assert.True(GameValues.IsInGame);
+        Assert.False(title.IsVisible);
+        GameValues.IsStayUp = true; // a night stayed up swaps the time-state tables
+        Assert.Same(TimeStateValues.ACTION_TIME_STATE_ARR_StayUp, TimeStateValues.ACTION_TIME_STATE_ARR);
+
+        Click(Scene<BtnRestart>().gameObject);
+        Assert.True(GameValues.isGameStart);
+        Assert.False(GameValues.IsInGame);
+        Assert.Empty(pd.HasAVGList);
+        Assert.False(pd.IsDigital);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Same(TimeStateValues.ACTION_TIME_STATE_ARR_Normal, TimeStateValues.ACTION_TIME_STATE_ARR);
+        Assert.Same(TimeStateValues.CHECK_AVG_TIME_STATE_ARR_Normal, TimeStateValues.CHECK_AVG_TIME_STATE_ARR);
+        Assert.Same(TimeStateValues.TIME_STATE_CLASS_NAME_ARR_Normal, TimeStateValues.TIME_STATE_CLASS_NAME_ARR);
+        Assert.Same(TimeStateValues.TIME_SATE_NAME_ARR_Normal, TimeStateValues.TIME_SATE_NAME_ARR);
+        TestWorld.RunUntil(() => false, 20);
+        Assert.True(GameObjs.StartMenuObj.activeInHierarchy && title.IsVisible);
+        Assert.Empty(Engine.Errors);
+
+        // the title's exit button quits: the engine's loop stops
+        Click(Scene<BtnExitGame>().gameObject);
+        Assert.True(Engine.Quit);
+        float clock = Time.unscaledTime;
+        Assert.False(Engine.RunUntil(() => false, 50));
+        Assert.Equal(clock, Time.unscaledTime);
+    }
+}

@@ -1,0 +1,218 @@
+// Saves and data files (issue 5): saving to a slot and loading it back through the save and load panels' slot buttons and their yes/no box,
+// the data tables read through DataManager.MySetValueFromSimpleJSON, the old AES save files, and the achievement file kept across runs.
+using System;
+using System.IO;
+using System.Linq;
+using GlobalValues;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SaveLoadTests
+{
+    /// <summary>A new game from the title, run to the first morning's first action slot.</summary>
+    static PlayerData NewGame()
+    {
+        TestWorld.BootToTitle();
+        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
+        int frames = TestWorld.RunUntil(() => TestWorld.FirstActionSlotWaits() && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 600);
+        Assert.True(frames >= 0, "the new game does not reach the first action slot\n" + string.Join("\n", Engine.Errors));
+        return GameValues.PlayerData;
+    }
+
+    /// <summary>The player opens the panel, clicks the slot's button and answers yes in the box it opens.</summary>
+    static void ClickSlotAndYes(GameObject panel, int slot)
+    {
+        panel.SetActive(true);
+        TestWorld.RunUntil(() => false, 2);
+        var unit = panel.GetComponent<CreateListParent>().custom_create_units[slot].GetComponent<Button>();
+        Assert.True(unit.interactable, "slot " + slot + " cannot be clicked");
+        unit.onClick.Invoke();
+        var box = GameObjs.MsgBoxObjsDict[GameObjs.MsgBoxObjsDict_ENUM.SettingYesOrNo];
+        Assert.True(box.activeInHierarchy);
+        box.GetComponent<MsgBoxGetButton>().BtnArr[0].onClick.Invoke();
+        TestWorld.RunUntil(() => false, 5);
+        Assert.False(box.activeSelf);
+    }
+
+    static GameObject SavePanel => GameObjs.SavePanelObjsDict[GameObjs.SavePanelObjsDict_ENUM.SavePanel];
+    static GameObject LoadPanel => GameObjs.LoadPanelObjsDict[GameObjs.LoadPanelObjsDict_ENUM.LoadPanel];
+
+    [Fact]
+    public void SaveSlotButtonWritesTheRunToItsFile()
+    {
+        var pd = NewGame();
+        string file = DataManager.GetFilePath("SaveFile/Save_1.file");
+        File.Delete(file);
+        pd.Money = 4321;
+        pd.HasEquipmentList[0].LV = 3;
+        pd.HasEquipmentList[0].CustomSkillList.Add(77);
+
+        // slot 2 of the first page: slot 0 is the auto-save, so it is the file Save_1
+        ClickSlotAndYes(SavePanel, 2);
+        Assert.Empty(Engine.Errors);
+        Assert.True(File.Exists(file));
+        Assert.True(File.Exists(DataManager.GetFilePath("SaveFile/Images/Save_1.jpg")));
+        // the panel shows the slot filled, with its date
+        var unit = SavePanel.GetComponent<SavePanel>().custom_create_units[2];
+        Assert.True(unit.transform.Find("TextmeshNotChangeFont_name").gameObject.activeSelf);
+        Assert.False(unit.transform.Find("Image_NoData").gameObject.activeSelf);
+
+        // the slot cache is read again from the files, and the file read as the load does
+        GameValues.SaveFileJSONNodeArr[2] = null;
+        DataManager.CheckSaveFile();
+        Assert.Equal("4321", (string)GameValues.SaveFileJSONNodeArr[2]["Money"]);
+        PlayerData[] rows = null;
+        DataManager.MySetValueFromSimpleJSON(typeof(PlayerData), ref rows, DataManager.MyLoadFile("SaveFile/Save_1"));
+        var saved = Assert.Single(rows);
+        Assert.Empty(Engine.Errors);
+        Assert.Equal(4321, saved.Money);
+        Assert.Equal(pd.HasAVGList, saved.HasAVGList);
+        Assert.Equal(pd.HasTutorialList, saved.HasTutorialList);
+        Assert.Equal(pd.EquipNowList, saved.EquipNowList);
+        Assert.Equal(pd.HasEquipmentList.Select(e => (e.ID, e.LV, e.Strength, e.Debuff)), saved.HasEquipmentList.Select(e => (e.ID, e.LV, e.Strength, e.Debuff)));
+        Assert.Equal(new[] { 77 }, saved.HasEquipmentList[0].CustomSkillList);
+        Assert.Equal(pd.SetActiveDict, saved.SetActiveDict);
+        Assert.Equal(pd.Turns, saved.Turns);
+    }
+
+    [Fact]
+    public void LoadSlotButtonReplacesTheRun()
+    {
+        var pd = NewGame();
+        pd.Money = 2468;
+        ClickSlotAndYes(SavePanel, 3);
+        SavePanel.SetActive(false);
+        // the run goes on after the save
+        pd.Money = 1;
+        pd.HasAVGList.Add(99999);
+        pd.Strength = 0;
+
+        ClickSlotAndYes(LoadPanel, 3);
+        Assert.Empty(Engine.Errors);
+        var loaded = GameValues.PlayerData;
+        Assert.NotSame(pd, loaded);
+        Assert.True(GameValues.IsSaveLoaded);
+        Assert.Equal(2468, loaded.Money);
+        Assert.DoesNotContain(99999, loaded.HasAVGList);
+        // the stats are the bases plus the worn equipment
+        var worn = loaded.EquipNowList.Select(id => GameValues.EquipmentDataArr.Single(e => e.ID == id)).ToList();
+        Assert.Equal(loaded.StrengthBase + worn.Sum(e => e.Strength), loaded.Strength);
+        Assert.Equal(loaded.DriveBase + worn.Sum(e => e.Drive), loaded.Drive);
+        Assert.Equal(loaded.ArmorBase + worn.Sum(e => e.Armor), loaded.Armor);
+    }
+    /// <summary>What the game logs with Debug.LogError (the console's error stream) while the action runs.</summary>
+    static string Logged(Action action)
+    {
+        var was = Console.Error;
+        var log = new StringWriter();
+        Console.SetError(log);
+        try { action(); } finally { Console.SetError(was); }
+        return log.ToString();
+    }
+
+    [Fact]
+    public void DataTableCellsFollowTheReadingRules()
+    {
+        TestWorld.BootToTitle();
+        const string fights = @"[
+  { ""ID"": 1, ""WinAVG"": ""12.6"", ""LoseAVG"": ""7"", ""IsCouldEscape"": ""TRUE"", ""IsGameOver"": ""ture"",
+    ""WinConditionList"": [1, """", 3], ""LoseConditionList"": ""4&5"", ""ResultBackpackItemIDList"": 0,
+    ""ResultChipIDList"": ""8&x"", ""ResultMoney"": 50, ""BGMFile"": ""Fight_BGM"", ""NoSuchColumn"": 9 },
+  { ""ID"": 2, ""IsCouldEscape"": 0, ""IsGameOver"": 1 }
+]";
+        FightData[] rows = null;
+        string log = Logged(() => DataManager.MySetValueFromSimpleJSON(typeof(FightData), ref rows, fights));
+        Assert.Equal(2, rows.Length);
+        var f = rows[0];
+        Assert.Equal(13, f.WinAVG);                                   // a decimal is rounded
+        Assert.Equal(7, f.LoseAVG);                                   // a number written as text
+        Assert.True(f.IsCouldEscape);                                 // "true" in any case
+        Assert.False(f.IsGameOver);                                   // a typo is false, and logged
+        Assert.Contains("ture", log);
+        Assert.Equal(new[] { 1, 3 }, f.WinConditionList);             // an array, empty cells skipped
+        Assert.Equal(new[] { 4, 5 }, f.LoseConditionList);            // an a&b string
+        Assert.Empty(f.ResultBackpackItemIDList);                     // 0 is no list
+        Assert.Empty(f.ResultChipIDList);                             // a bad cell is logged...
+        Assert.Contains("ResultChipIDList", log);
+        Assert.Equal(50, f.ResultMoney);                              // ...and the rest of the row is read
+        Assert.Equal("Fight_BGM", f.BGMFile);
+        Assert.False(rows[1].IsCouldEscape);                          // numbers are bools too
+        Assert.True(rows[1].IsGameOver);
+        Assert.Empty(rows[1].WinConditionList);
+
+        // string lists: an a&b string, an array, and one cell per element (List_<name>_<n>) that stops at a "0" cell
+        const string avgs = @"[
+  { ""ID"": 7, ""ResultList"": ""3^2001&995^100"", ""List_ConditionList_0"": ""2^10001"", ""List_ConditionList_1"": ""5^1or3"", ""List_ConditionList_2"": ""0"" },
+  { ""ID"": 8, ""ResultList"": [""1^3"", ""2^4""] }
+]";
+        AVGData[] avg = null;
+        DataManager.MySetValueFromSimpleJSON(typeof(AVGData), ref avg, avgs);
+        Assert.Equal(new[] { "3^2001", "995^100" }, avg[0].ResultList);
+        Assert.Equal(new[] { "2^10001", "5^1or3" }, avg[0].ConditionList);
+        Assert.Equal(new[] { "1^3", "2^4" }, avg[1].ResultList);
+    }
+
+    [Fact]
+    public void LoadFileReadsOldAesAndJsonSaves()
+    {
+        TestWorld.BootToTitle();
+        string aes = DataManager.GetFilePath("SaveFile/Save_120.file"), json = DataManager.GetFilePath("SaveFile/Save_121.json"),
+            bad = DataManager.GetFilePath("SaveFile/Save_122.file");
+        try
+        {
+            // an old save: the JSON text kept by Easy Save with AES, without the two Base64 layers
+            ES3.Save("Save_120", "[{\"Money\":\"777\"}]", aes, GameValues.ESAESSettings);
+            File.WriteAllText(json, "[{\"Money\":\"888\"}]");
+            Assert.Equal("[{\"Money\":\"777\"}]", DataManager.MyLoadFile("SaveFile/Save_120"));
+            DataManager.CheckSaveFile();
+            Assert.Equal("777", (string)GameValues.SaveFileJSONNodeArr[121]["Money"]);
+            Assert.Equal("888", (string)GameValues.SaveFileJSONNodeArr[122]["Money"]);
+
+            // a file neither way can read gives no text, and its name is logged
+            File.WriteAllText(bad, "not a save");
+            string text = null;
+            Assert.Contains("SaveFile/Save_122", Logged(() => text = DataManager.MyLoadFile("SaveFile/Save_122")));
+            Assert.Equal("", text);
+            Assert.Equal("", DataManager.MyLoadFile("SaveFile/Save_123"));
+        }
+        finally
+        {
+            File.Delete(aes);
+            File.Delete(json);
+            File.Delete(bad);
+            GameValues.SaveFileJSONNodeArr[121] = GameValues.SaveFileJSONNodeArr[122] = null;
+        }
+    }
+
+    [Fact]
+    public void SeenAvgIsKeptInTheAchievementFileAcrossRuns()
+    {
+        NewGame();
+        const int avgID = 19501; // also a Steam achievement's condition (steamdata row 1); Steam is not running here
+        string file = DataManager.GetFilePath("AchievementData.file");
+        var old = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+        if (File.Exists(file)) File.SetLastWriteTimeUtc(file, old);
+
+        string log = Logged(() => new UpdatePlayerAVG().Add(ref GameValues.PlayerData, avgID));
+        Assert.Empty(Engine.Errors);
+        Assert.Equal("", log);
+        Assert.Contains(avgID, GameValues.PlayerData.HasAVGList);
+        Assert.Contains(avgID, GameValues.AchievementData.AVGList);
+        Assert.True(File.Exists(file));
+        Assert.NotEqual(old, File.GetLastWriteTimeUtc(file));
+
+        // the same ID again: nothing is added and the file is not written
+        File.SetLastWriteTimeUtc(file, old);
+        GameValues.DataManager.AddAchivementDataList(GameValues.AchievementData.AVGList, avgID);
+        Assert.Single(GameValues.AchievementData.AVGList, avgID);
+        Assert.Equal(old, File.GetLastWriteTimeUtc(file));
+
+        // the next run reads it back
+        var before = GameValues.AchievementData;
+        TestWorld.BootToTitle();
+        Assert.NotSame(before, GameValues.AchievementData);
+        Assert.Contains(avgID, GameValues.AchievementData.AVGList);
+        Assert.Contains(10001, GameValues.AchievementData.AVGList);
+    }
+}

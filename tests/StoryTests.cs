@@ -1,0 +1,237 @@
+// The story (issue 7; jobs J15-J17, J19, J21): the game's conversations from src/Content/Dialogue/story.json run through the Dialogue System
+// replacement with the game's Lua functions, sequencer commands and MyDialogueEvent; the log and auto play; robot talk; tutorials; the album.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using GlobalValues;
+using PixelCrushers.DialogueSystem;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StoryTests
+{
+    static readonly string[] EventLines = { "The workshop is quiet this morning.", "Synenix counts the coins on the bench.", "That was a good week." };
+
+    /// <summary>A new game from the title, played to the first morning's first action slot with the opening tutorial read.</summary>
+    static PlayerData NewGame()
+    {
+        TestWorld.BootToTitle();
+        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
+        int frames = TestWorld.RunUntil(() => TestWorld.FirstActionSlotWaits() && GameValues.PlayerData.HasTutorialList.Contains("1000000")
+            && DialogueManager.currentConversationState == null, 600);
+        Assert.True(frames >= 0, "the first action slot does not wait for the player\n" + Errors());
+        return GameValues.PlayerData;
+    }
+
+    static string Errors() => string.Join("\n", Engine.Errors);
+
+    static int? LineShown() => DialogueManager.currentConversationState?.subtitle.dialogueEntry.id;
+
+    static T Scene<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>(true);
+
+    /// <summary>Issue 7: a story event runs its conversation: a line's Lua script calls the game's SetPlayerAttr and sets a variable,
+    /// the next line's condition reads it, the StopFastForward command runs, and the end copies the Lua variables into PlayerData.</summary>
+    [Fact]
+    public void StoryEventRunsLuaAndSequencerCommandsAndKeepsTheVariables()
+    {
+        var pd = NewGame();
+        int money = pd.Money;
+        Assert.NotEqual("3", pd.DialogueVarDict.TryGetValue("StoryMood", out var before) ? before : "0");
+
+        bool ended = false;
+        GameValues.FightManager.avgManager.CheckAVGIDAndExexute(19001, t => ended = true);
+        // the player turns fast-forward on during the first line
+        Assert.True(TestWorld.RunUntil(() => LineShown() == 1, 100, false) >= 0, Errors());
+        GameObjs.AVGPanelObjsDict[GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward].GetComponent<Toggle>().isOn = true;
+        Assert.True(GameValues.BtnFastForwardOn);
+        Assert.False(GameValues.IsAVGCommandStopFastForwardAWhile);
+
+        Assert.True(TestWorld.RunUntil(() => ended, 300) >= 0, "the story event does not end\n" + Errors());
+        Assert.Empty(Engine.Errors);
+
+        Assert.Equal(money + 5, pd.Money);                         // SetPlayerAttr("Money", "+5") from the line's script
+        Assert.True(GameValues.IsAVGCommandStopFastForwardAWhile);  // SequencerCommandStopFastForward ran
+        Assert.False(GameValues.BtnFastForwardOn);
+        Assert.Equal("3", pd.DialogueVarDict["StoryMood"]);        // OnConversationEnd copied the Lua variables
+        Assert.Contains(19001, pd.HasAVGList);
+        Assert.False(GameValues.IsInAVG);
+        // the third line's condition (Variable["StoryMood"] == 3) held, so it was shown and logged
+        Assert.Equal(new[] { 1, 2, 3 }, GameValues.AVGLogList.Where(u => u.ConverSationTitle == "Story/19001").Select(u => u.NodeID));
+    }
+
+    /// <summary>J15: each typed line goes into the log; with auto play on, the lines move on by themselves after the auto wait;
+    /// the log panel lists the log and turns auto play off.</summary>
+    [Fact]
+    public void AutoPlayContinuesTheLinesAndTheLogPanelListsThem()
+    {
+        NewGame();
+        int logged = GameValues.AVGLogList.Count;
+        bool ended = false;
+        GameValues.FightManager.avgManager.CheckAVGIDAndExexute(19001, t => ended = true);
+        var typewriter = GameObjs.AVGPanelObjsDict[GameObjs.AVGPanelObjsDict_ENUM.Text_Talk].GetComponent<TextMeshProTypewriterEffect>();
+        Assert.True(TestWorld.RunUntil(() => LineShown() == 1 && !typewriter.isPlaying, 100, false) >= 0, Errors());
+
+        // the player turns auto play on; from here nobody clicks
+        var auto = GameObjs.AVGPanelObjsDict[GameObjs.AVGPanelObjsDict_ENUM.ToggleAuto].GetComponent<Toggle>();
+        auto.isOn = true;
+        Assert.True(GameValues.IsAutoPlay);
+        var shownAt = new Dictionary<int, float>();
+        int frames = TestWorld.RunUntil(() =>
+        {
+            if (LineShown() is int id && !shownAt.ContainsKey(id)) shownAt[id] = Time.time;
+            return ended;
+        }, 200, false);
+        Assert.True(frames >= 0, "auto play does not finish the event\n" + Errors());
+        Assert.Empty(Engine.Errors);
+        float wait = GlobalFuncs.GetMySliderRealValue(GlobalFuncs.GetSettingValue<float>(SETTING_PARAMETER.GET_VALUE_ENUM.AUTO_WAIT_SPEED),
+            SETTING_PARAMETER.AUTO_WAIT_SPEED_RANGE_ARR[0], SETTING_PARAMETER.AUTO_WAIT_SPEED_RANGE_ARR[1], SETTING_PARAMETER.AUTO_WAIT_SPEED_RANGE_ARR[2], false);
+        Assert.True(wait > 0);
+        float gap = shownAt[3] - shownAt[2];
+        Assert.InRange(gap, wait, wait + 0.5f);
+
+        // one log unit per line: the speaker's display name and the text (the START entry's None() is not logged)
+        var log = GameValues.AVGLogList.Skip(logged).ToList();
+        Assert.Equal(EventLines, log.Select(u => u.Talk));
+        Assert.All(log, u => Assert.Equal("Synenix", u.Name));
+
+        // the log panel lists every unit, and opening it stops auto play
+        var panel = GameObjs.AVGPanelObjsDict[GameObjs.AVGPanelObjsDict_ENUM.Panel_Log];
+        panel.SetActive(true);
+        var rows = panel.GetComponent<LogPanel>().list_group_obj.transform;
+        var shown = Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i)).Where(r => r.gameObject.activeSelf)
+            .Select(r => r.Find("TextMesh_dialogue").GetComponent<TextMeshProUGUI>().text).ToList();
+        Assert.Equal(GameValues.AVGLogList.Select(u => u.Talk), shown);
+        Assert.Equal(EventLines, shown.Skip(logged));
+        Assert.False(GameValues.IsAutoPlay);
+        Assert.False(auto.isOn);
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>J16: the Lua functions a conversation's conditions and scripts call: HasID ('&amp;' groups must all hold, one ID of an
+    /// "or" group is enough, any case), GetPlayerAttr, SetPlayerAttr with "+n" (add), "-n" (subtract), "n" (set), and a stat with a
+    /// Base moving both by the same amount.</summary>
+    [Fact]
+    public void LuaFunctionsReadAndChangeThePlayerData()
+    {
+        var pd = NewGame(); // the opening's AVGs 10001 and 10002 are seen
+        bool HasID(string ids) => Lua.Run("return HasID(\"HasAVGList\", \"" + ids + "\")").asBool;
+        Assert.True(HasID("10001&10002"));
+        Assert.True(HasID("19999or10002&10001OR19998"));
+        Assert.False(HasID("10001&19999"));
+        Assert.False(HasID("19998or19999"));
+
+        int money = pd.Money;
+        Assert.Equal(money, Lua.Run("return GetPlayerAttr(\"Money\")").asInt);
+        Lua.Run("SetPlayerAttr(\"Money\", \"+5\")");
+        Assert.Equal(money + 5, Lua.Run("return GetPlayerAttr(\"Money\")").asInt);
+        Lua.Run("SetPlayerAttr(\"Money\", \"-5\")");
+        Assert.Equal(money, pd.Money);
+        Lua.Run("SetPlayerAttr(\"Money\", \"5\")");
+        Assert.Equal(5, pd.Money);
+
+        int strength = pd.Strength, strengthBase = pd.StrengthBase;
+        Lua.Run("SetPlayerAttr(\"Strength\", \"+2\")");
+        Assert.Equal(strengthBase + 2, pd.StrengthBase);
+        Assert.Equal(strength + 2, pd.Strength);
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>J17: clicking the robot picks the one PlayerClick talk whose filters pass (time of day, mode, AVG condition with
+    /// and/or, skip condition) and plays it; a play-once talk is recorded and not picked again, so the next click plays the base talk.</summary>
+    [Fact]
+    public void ClickingTheRobotPlaysAnEligibleTalkOnce()
+    {
+        var pd = NewGame();
+        var robot = GameObjs.RobotObjsDict[GameObjs.RobotObjsDict_ENUM.Robot].transform.Find("BtnClickRobot").GetComponent<Button>();
+        var titles = new List<string>();
+        void Click()
+        {
+            robot.onClick.Invoke();
+            Assert.True(GameValues.IsInSynenixTalk);
+            titles.Add(DialogueManager.masterDatabase.GetConversation(DialogueManager.currentConversationState.subtitle.dialogueEntry.conversationID).Title);
+            Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the robot talk does not end\n" + Errors());
+            Assert.False(GameValues.IsInSynenixTalk);
+        }
+        Click();
+        Assert.Equal("Synenix/7101", titles[0]);
+        Assert.Contains(7101, pd.HasSynenixTalkList);
+        Click();
+        Assert.Equal("Synenix/SynenixTalk_Base", titles[1]);
+        Assert.Equal(new[] { 7101 }, pd.HasSynenixTalkList.Where(id => id > 7100 && id < 7200));
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>J19: a tutorial's help button plays its tutorial in the tutorial UI and records it; pressed again it is skipped
+    /// (HasTutorialList). A cleared game (PassTime) skips Execute(key, true) but not Execute(key, false).</summary>
+    [Fact]
+    public void TutorialPlaysOnceAndIsThenSkipped()
+    {
+        var pd = NewGame();
+        var help = UnityEngine.Object.FindObjectsOfType<BtnExecuteTutorial>(true).Single(b => b.TutorialKey == "1900000").GetComponent<Button>();
+        help.onClick.Invoke();
+        Assert.True(GameValues.IsInTutorial);
+        Assert.Contains("1900000", pd.HasTutorialList);
+        Assert.Equal("Tutorial/1900000", DialogueManager.masterDatabase.GetConversation(DialogueManager.currentConversationState.subtitle.dialogueEntry.conversationID).Title);
+        Assert.Same(GameObjs.TutorialObjsDict[GameObjs.TutorialObjsDict_ENUM.DialogueUI].GetComponent<StandardDialogueUI>(), DialogueManager.dialogueUI);
+        Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the tutorial does not end\n" + Errors());
+        Assert.False(GameValues.IsInTutorial);
+
+        help.onClick.Invoke();
+        Assert.Null(DialogueManager.currentConversationState);
+        Assert.False(GameValues.IsInTutorial);
+
+        int passTime = GameValues.AchievementData.PassTime;
+        try
+        {
+            GameValues.AchievementData.PassTime = 1;
+            GameValues.TutorialObj.Execute("1900000", true);
+            Assert.Null(DialogueManager.currentConversationState);
+            GameValues.TutorialObj.Execute("1900000", false);
+            Assert.True(GameValues.IsInTutorial);
+            Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, Errors());
+        }
+        finally { GameValues.AchievementData.PassTime = passTime; }
+        Assert.Single(pd.HasTutorialList.Where(k => k == "1900000"));
+        Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>J21: from the title, the album's memory list replays a memory's conversation; at its end the title and the album
+    /// come back, the replay's log is dropped and nothing is recorded as played.</summary>
+    [Fact]
+    public void AlbumReplaysAMemoryAndReturnsToTheAlbum()
+    {
+        TestWorld.BootToTitle();
+        var player = GameValues.PlayerData;
+        Assert.NotNull(player); // the title's template
+        var seen = player.HasAVGList.ToList();
+        Scene<BtnAlbum>().GetComponent<Button>().onClick.Invoke();
+        Assert.True(GameValues.IsAlbumMood);
+        var album = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.PanelAlbum];
+        var memories = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.PanelMemory];
+        album.SetActive(true);
+        memories.SetActive(true);
+        Engine.Frame();
+
+        var rows = memories.GetComponent<AlbumMemoryPanel>().list_group_obj.transform;
+        int index = Array.FindIndex(GameValues.AlbumMemoryDataArr, m => m.AVGID == 19002);
+        var unit = rows.GetChild(index).GetComponent<BtnMemoryUnit>();
+        Assert.NotNull(unit.transform.Find("image_thumbnail").GetComponent<Image>().sprite);
+        unit.OnBtn();
+        Assert.True(GameValues.IsInAVG);
+        Assert.False(GameObjs.StartMenuObj.activeSelf);
+        Assert.Equal("Story/19002", DialogueManager.masterDatabase.GetConversation(DialogueManager.currentConversationState.subtitle.dialogueEntry.conversationID).Title);
+
+        Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the memory does not end\n" + Errors());
+        Assert.Empty(Engine.Errors);
+        Assert.False(GameValues.IsInAVG);
+        Assert.True(GameValues.IsAlbumMood);
+        Assert.True(GameObjs.StartMenuObj.activeInHierarchy);
+        Assert.True(album.activeInHierarchy);
+        Assert.Empty(GameValues.AVGLogList);
+        Assert.Same(player, GameValues.PlayerData);
+        Assert.Equal(seen, player.HasAVGList);
+        Assert.DoesNotContain(19002, GameValues.resultAVGList);
+    }
+}
