@@ -50,7 +50,8 @@ public static class Boot
         cam.tag = "MainCamera";
         var data = Engine.AddToScene("DataManager", typeof(DataManager)).GetComponent<DataManager>();
         Engine.AddToScene("UpdateManager", typeof(UpdateManager));
-        Engine.AddToScene("GameConfig", typeof(GameConfig));
+        // the shipped game: the developer test modes stay off and the player's language setting is kept
+        Engine.AddToScene("GameConfig", typeof(GameConfig)).GetComponent<GameConfig>().isPublished = true;
         var fonts = Engine.AddToScene("FontDictInit", typeof(FontDictInit)).GetComponent<FontDictInit>();
         // the inspector gives every language a font and sizes
         foreach (var lang in GlobalValues.SETTING_PARAMETER.LanguageTypeArr)
