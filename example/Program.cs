@@ -103,6 +103,18 @@ public static class Boot
         "Panel_Confirm_Save_And_Load", "StartMenuPanelLoadGroup", "Panel_Log", "Panel_Tutorial", "GroupPanel",
     };
 
+    /// <summary>A result message box, closed: its text typed out, the click-to-continue text and the continue button.</summary>
+    static void ResultBox(GameObject box)
+    {
+        box.SetActive(false);
+        box.AddComponent<Doozy.Engine.UI.UIView>();
+        var text = Child(box, "TextResult", typeof(TMPro.TextMeshProUGUI), typeof(UITextMeshProTypeWriter));
+        var data = box.AddComponent<ResultMessageData>();
+        data.TextResult = text.GetComponent<TMPro.TextMeshProUGUI>();
+        data.TextClickContinue = Child(box, "TextClickContinue", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        Child(box, "BtnContinue", typeof(UnityEngine.UI.Button));
+    }
+
     /// <summary>An Animator running the named controller.</summary>
     static void Anime(GameObject go, string controller)
         => (go.GetComponent<Animator>() ?? go.AddComponent<Animator>()).runtimeAnimatorController = RuntimeAnimatorController.Load(controller);
@@ -195,14 +207,7 @@ public static class Boot
         explore.MoveCtrlObjRectTra = explore.MoveCtrlObj.GetComponent<RectTransform>();
         explore.RobotTra.SetParent(map, false);
 
-        var box = explore.ResultMessageObj;
-        box.SetActive(false);
-        box.AddComponent<Doozy.Engine.UI.UIView>();
-        var text = Child(box, "TextResult", typeof(TMPro.TextMeshProUGUI), typeof(UITextMeshProTypeWriter));
-        var data = box.AddComponent<ResultMessageData>();
-        data.TextResult = text.GetComponent<TMPro.TextMeshProUGUI>();
-        data.TextClickContinue = Child(box, "TextClickContinue", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
-        Child(box, "BtnContinue", typeof(UnityEngine.UI.Button));
+        ResultBox(explore.ResultMessageObj);
 
         Anime(init.AnimePanelObjsDict[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.BeforeExplorePanel], "BeforeExplore");
     }
@@ -477,14 +482,7 @@ public static class Boot
         execute.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(execute.GetComponent<BtnJobExecute>().OnBtn);
         Child(execute, "Text", typeof(TMPro.TextMeshProUGUI));
 
-        var box = init.MainTextObjsDict[GlobalValues.GameObjs.MainTextObjsDict_ENUM.ResultMessage];
-        box.SetActive(false);
-        box.AddComponent<Doozy.Engine.UI.UIView>();
-        var text = Child(box, "TextResult", typeof(TMPro.TextMeshProUGUI), typeof(UITextMeshProTypeWriter));
-        var data = box.AddComponent<ResultMessageData>();
-        data.TextResult = text.GetComponent<TMPro.TextMeshProUGUI>();
-        data.TextClickContinue = Child(box, "TextClickContinue", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
-        Child(box, "BtnContinue", typeof(UnityEngine.UI.Button));
+        ResultBox(init.MainTextObjsDict[GlobalValues.GameObjs.MainTextObjsDict_ENUM.ResultMessage]);
 
         var spot = Btn<BtnAdventureUnitCtrl>(new GameObject("AdventureSpots"), "Spot_0").GetComponent<BtnAdventureUnitCtrl>();
         spot.GroupOuterBtnObj = Child(spot.gameObject, "GroupOuterBtn", typeof(RectTransform));
