@@ -188,6 +188,7 @@ public static class Boot
         LayoutFight(init);
         LayoutStory(init);
         LayoutItems(init);
+        LayoutContentCheck(init);
     }
 
     /// <summary>The explore screen: a canvas (1/100 scale) holding the scroll view, whose map holds the lines, the nodes, the moving
@@ -683,6 +684,13 @@ public static class Boot
         var quests = init.QuestPanelObjsDict[GlobalValues.GameObjs.QuestPanelObjsDict_ENUM.QuestPanel];
         List<QuestPanel>(quests, typeof(BtnQuestUnit), "Image_BG", "Textmesh_title", "TextmeshNotChangeFont_total", "Image_Icon", "Image_Clear");
         Btn<BtnCloseQuestPanel>(Part(quests, "BtnCloseQuestPanel"));
+    }
+
+    /// <summary>The fight player's main animator (the one the data check asks for the skills' states) is its unit's animated main part.</summary>
+    static void LayoutContentCheck(GameInit init)
+    {
+        var player = GameObject.Find("FightHandle").GetComponent<FightHandle>().FightScene.playerUnit;
+        player.PlayerMainAnimeCtrl = player.MainTra.GetComponent<Animator>();
     }
 }
 

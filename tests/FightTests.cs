@@ -97,6 +97,14 @@ public class FightTests
         btn.onClick.Invoke();
     }
 
+    /// <summary>Leaves a fight that a rule test left open, as the game's own exit does, so the next test starts outside a fight.</summary>
+    static void LeaveFight()
+    {
+        Fight.LeaveFunction();
+        TestWorld.RunUntil(() => !GameValues.IsFight, 30, false);
+        Assert.False(GameValues.IsFight);
+    }
+
     static string Text(string table, string key) => GameObjs.TextTableResLoadDic[table].GetFieldTextForLanguage(key, GlobalFuncs.GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE));
 
     /// <summary>GetDamage's formula for a player's DAMAGE_POWER hit on an enemy, as the game's parameters give it.</summary>
@@ -262,6 +270,7 @@ public class FightTests
         Assert.False(Fight.CheckHit(strike, player, enemy, ""));
         enemy.DodgeRate = player.HitRate - 99;
         Assert.True(Fight.CheckHit(strike, player, enemy, ""));
+        LeaveFight();
     }
 
     [Fact]
@@ -286,5 +295,6 @@ public class FightTests
         Turn(null);
         Assert.Equal(10 - 2 * tick, enemy.HP);
         Assert.Empty(Engine.Errors);
+        LeaveFight();
     }
 }
