@@ -1,0 +1,618 @@
+// What the two scenes hold (the engine's part): which of the game's components sit on which objects, and the few parts of the scene's layout that the code reaches by child index, by animator controller or by a field the scene sets.
+using System;
+using System.IO;
+using System.Linq;
+using PixelCrushers.DialogueSystem;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static partial class Boot
+{
+    /// <summary>What the Logo scene holds: the logo, and the loading panel that lives on into InGame.</summary>
+    static void LogoScene()
+    {
+        var logo = Engine.AddToScene("Logo", typeof(LogoInit)).GetComponent<LogoInit>();
+        var panel = Engine.AddToScene("AllSceneLoadingPanel", typeof(CanvasGroup), typeof(LoadingPercent), typeof(AlwaysInTheScene));
+        var loading = panel.GetComponent<LoadingPercent>();
+        loading.Anime = Engine.AddToScene("AllSceneLoadingPanel/LoadingAnime", typeof(Animator)).GetComponent<Animator>();
+        logo.AllSceneLoadingPanel = panel;
+    }
+
+    /// <summary>The project's font for each language.</summary>
+    static readonly System.Collections.Generic.Dictionary<string, TMPro.TMP_FontAsset> Fonts = GlobalValues.SETTING_PARAMETER.LanguageTypeArr
+        .ToDictionary(lang => lang, lang => { var f = ScriptableObject.CreateInstance<TMPro.TMP_FontAsset>(); f.name = "Font_" + lang; return f; });
+
+    /// <summary>What the InGame scene holds: the game's managers, the title menu's owners on the Main Camera and the Dialogue Manager.</summary>
+    static void InGameScene()
+    {
+        var cam = Engine.AddToScene("Main Camera", typeof(Camera), typeof(AudioListener), typeof(GameInit), typeof(StartMenuInit), typeof(AwakeActiveSetting));
+        cam.tag = "MainCamera";
+        var data = Engine.AddToScene("DataManager", typeof(DataManager)).GetComponent<DataManager>();
+        Engine.AddToScene("UpdateManager", typeof(UpdateManager));
+        // the shipped game: the developer test modes stay off and the player's language setting is kept
+        Engine.AddToScene("GameConfig", typeof(GameConfig)).GetComponent<GameConfig>().isPublished = true;
+        var fonts = Engine.AddToScene("FontDictInit", typeof(FontDictInit)).GetComponent<FontDictInit>();
+        // the inspector gives every language a font and sizes
+        foreach (var lang in GlobalValues.SETTING_PARAMETER.LanguageTypeArr)
+        {
+            fonts.FontDict[lang] = Fonts[lang];
+            if (!fonts.AVGFontSize.ContainsKey(lang)) fonts.AVGFontSize[lang] = 40;
+            if (!fonts.SynenixTalkFontSize.ContainsKey(lang)) fonts.SynenixTalkFontSize[lang] = 40;
+            if (!fonts.TutorialFontSize.ContainsKey(lang)) fonts.TutorialFontSize[lang] = 40;
+        }
+        Engine.AddToScene("MyLuaFunctions", typeof(MyLuaFunctions));
+        var fight = Engine.AddToScene("FightHandle", typeof(FightHandle)).GetComponent<FightHandle>();
+        var dialogue = Engine.AddToScene("Dialogue Manager", typeof(DialogueSystemController), typeof(DialogueSystemEvents), typeof(MyDialogueEvent));
+
+        var init = cam.GetComponent<GameInit>();
+        init.dataManager = data;
+        init.DialogueSystemObj = dialogue;
+        var start = cam.GetComponent<StartMenuInit>();
+        start.AllSceneLoadingPanel = GameObject.Find("AllSceneLoadingPanel");
+        start.AudioPlayerObj = init.AudioPlayerObj;
+        _ = fight;
+        Layout(init);
+    }
+
+    /// <summary>A child object under the parent with the components.</summary>
+    static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        var go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        foreach (var t in components) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>A number that the game counts up or down (UITextMeshProNumberChange) starts at "0" in the scene.</summary>
+    static void Counter(GameObject go)
+    {
+        var text = go.GetComponent<TMPro.TextMeshProUGUI>() ?? go.AddComponent<TMPro.TextMeshProUGUI>();
+        text.text = "0";
+        if (go.GetComponent<UITextMeshProNumberChange>() == null) go.AddComponent<UITextMeshProNumberChange>();
+    }
+
+    /// <summary>The windows that the scene keeps closed (inactive) until a button opens them.</summary>
+    static readonly string[] ClosedWindows =
+    {
+        "JobPanel", "JobSkillPanel", "CompanyTabPanel", "EquipmentPanel", "EquipmentListPanel", "ChipPanel",
+        "InventionPanel", "InventionListPanel", "AdventurePanel", "ShopPanel", "ShopChipListPanel", "ShopDescriptionPanel",
+        "ShopBackpackItemListPanel", "BackpackPanel", "BackpackListPanel", "DescriptionPanel", "QuestPanel", "SavePanel",
+        "LoadPanel", "SettingPanel", "PanelAlbum", "PanelMemory", "PanelCG", "Panel_SliderShow_CG", "PanelSpine",
+        "DressingPanel", "Panel_BG", "Panel_EF", "Panel_Bug", "Panel_Face", "Panel_Confirm_Ending_Game",
+        "Panel_Confirm_Save_And_Load", "StartMenuPanelLoadGroup", "Panel_Log", "Panel_Tutorial", "GroupPanel",
+    };
+
+    /// <summary>A result message box, closed: its text typed out, the click-to-continue text and the continue button.</summary>
+    static void ResultBox(GameObject box)
+    {
+        box.SetActive(false);
+        box.AddComponent<Doozy.Engine.UI.UIView>();
+        var text = Child(box, "TextResult", typeof(TMPro.TextMeshProUGUI), typeof(UITextMeshProTypeWriter));
+        var data = box.AddComponent<ResultMessageData>();
+        data.TextResult = text.GetComponent<TMPro.TextMeshProUGUI>();
+        data.TextClickContinue = Child(box, "TextClickContinue", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        Child(box, "BtnContinue", typeof(UnityEngine.UI.Button));
+    }
+
+    /// <summary>An Animator running the named controller.</summary>
+    static void Anime(GameObject go, string controller)
+        => (go.GetComponent<Animator>() ?? go.AddComponent<Animator>()).runtimeAnimatorController = RuntimeAnimatorController.Load(controller);
+
+    /// <summary>A view that the code shows and hides instantly and finds again later: its object stays active when hidden.</summary>
+    static void View(GameObject go) => go.AddComponent<Doozy.Engine.UI.UIView>().DisableGameObjectWhenHidden = false;
+
+    /// <summary>The parts of the scene's layout that the code reaches by child index or reads back as numbers.</summary>
+    static void Layout(GameInit init)
+    {
+        foreach (var field in typeof(GameInit).GetFields())
+            if (field.GetValue(init) is System.Collections.IDictionary dict)
+                foreach (System.Collections.DictionaryEntry kv in dict)
+                    if (Array.IndexOf(ClosedWindows, kv.Key.ToString()) >= 0 && kv.Value is GameObject window) window.SetActive(false);
+
+        foreach (var kv in init.MainPanelObjsDict)
+            if (kv.Key.ToString().StartsWith("Text_Player_") || kv.Key.ToString() == "Text_Bugs") Counter(kv.Value);
+        foreach (var kv in init.EquipmentPanelObjsDict)
+            if (kv.Key.ToString().StartsWith("Text_Player_")) Counter(kv.Value);
+
+        var explore = init.ExploreObjsDict[GlobalValues.GameObjs.ExploreObjsDict_ENUM.AllObjsGroup1].GetComponent<ExploreHandle>();
+        Counter(explore.TextBugs.gameObject);
+        Counter(explore.TextAP.gameObject);
+
+        // the dialogue text is typed out when a line is shown, not when the panel wakes
+        var talk = init.AVGPanelObjsDict[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Text_Talk];
+        talk.AddComponent<TMPro.TextMeshProUGUI>();
+        talk.AddComponent<TextMeshProTypewriterEffect>().playOnEnable = false;
+
+        // the animators this path plays, with their controllers (contentFolder/Animator/<controller>.json)
+        var main = init.MainPanelObjsDict;
+        var anime = init.AnimePanelObjsDict;
+        Anime(main[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartAnimeObj], "StartAnime");
+        for (int i = 1; i <= GlobalValues.TimeStateValues.ACTION_TIME_STATE_ARR_Normal.Length; i++)
+            Anime(main[(GlobalValues.GameObjs.MainPanelObjsDict_ENUM)Enum.Parse(typeof(GlobalValues.GameObjs.MainPanelObjsDict_ENUM), "ActionTime" + i)], "ActionTime");
+        Anime(anime[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.TimeActionPanel], "TimeAnime");
+        Anime(anime[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.ChangeTurnPanel], "ChangeTurn");
+        Anime(anime[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.BeforeAVGPanel], "BeforeAVG");
+        Anime(init.LoadPanelObjsDict[GlobalValues.GameObjs.LoadPanelObjsDict_ENUM.LoadAnimation], "LoadAnimation");
+
+        // texts with their own font per language
+        foreach (var key in new[] { GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.InPutNameText, GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Text_Response })
+        {
+            var font = init.AVGPanelObjsDict[key].GetComponent<CustomFont>();
+            foreach (var lang in GlobalValues.SETTING_PARAMETER.LanguageTypeArr)
+            {
+                font.FontDict[lang] = Fonts[lang];
+                font.FontSizeDict[lang] = 36;
+            }
+        }
+
+        // the main background: child 0 is the base, children 1-3 the time-of-day views; its effects: one child per time of day
+        var bg = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.Group_BG_Main];
+        var fx = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.Group_BG_Main_FX];
+        for (int i = 0; i < 4; i++)
+        {
+            View(Child(bg, "BG_" + i));
+            Child(fx, "FX_" + i);
+        }
+        // the outing panel's background: child 1 is the day-result view
+        var advBg = init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.BG];
+        Child(advBg, "BG_0");
+        View(Child(advBg, "BG_DayResult"));
+        // the turn-change date: two digits each for the month and the day
+        foreach (var key in new[] { GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.ChangeTurnMonth, GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.ChangeTurnDay })
+            for (int i = 0; i < 2; i++) Counter(Child(init.AnimePanelObjsDict[key], "Digit_" + i));
+        LayoutExplore(init);
+        LayoutSaveLoad(init);
+        LayoutMenus(init);
+        LayoutDayLoop(init);
+        LayoutFight(init);
+        LayoutStory(init);
+        LayoutItems(init);
+        LayoutContentCheck(init);
+    }
+
+    /// <summary>The explore screen: a canvas (1/100 scale) holding the scroll view, whose map holds the lines, the nodes, the moving
+    /// marker and the robot; the result message box (its text typed out, a continue button); the before-explore animation.</summary>
+    static void LayoutExplore(GameInit init)
+    {
+        var group = init.ExploreObjsDict[GlobalValues.GameObjs.ExploreObjsDict_ENUM.AllObjsGroup1];
+        var explore = group.GetComponent<ExploreHandle>();
+        group.transform.localScale = Vector3.one * 0.01f;
+        explore.scrollRect.transform.SetParent(group.transform, false);
+        var map = explore.MapGenerationTra.gameObject.GetComponent<RectTransform>();
+        map.SetParent(explore.scrollRect.transform, false);
+        map.sizeDelta = new Vector2(1000, 600);
+        explore.MapLineGroupTra.SetParent(map, false);
+        explore.MapPointGroupTra.SetParent(map, false);
+        explore.MoveCtrlObj.transform.SetParent(map, false);
+        explore.MoveCtrlObjRectTra = explore.MoveCtrlObj.GetComponent<RectTransform>();
+        explore.RobotTra.SetParent(map, false);
+
+        ResultBox(explore.ResultMessageObj);
+
+        Anime(init.AnimePanelObjsDict[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.BeforeExplorePanel], "BeforeExplore");
+    }
+
+    /// <summary>The save and load panels: one page of six slot buttons each (a custom paged list), every slot with its thumbnail, date,
+    /// number and markers; the yes/no box they ask with (two buttons).</summary>
+    static void LayoutSaveLoad(GameInit init)
+    {
+        void Slots<TList, TUnit>(TList list) where TList : CreateListParent where TUnit : BtnCtrlParent
+        {
+            list.is_custom = true;
+            list.is_page = true;
+            list.custom_create_units = new GameObject[6];
+            for (int i = 0; i < 6; i++)
+            {
+                var unit = Child(list.list_group_obj, "Slot_" + i, typeof(UnityEngine.UI.Button), typeof(TUnit));
+                unit.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(unit.GetComponent<TUnit>().OnBtn);
+                Child(unit, "image_thumbnail", typeof(UnityEngine.UI.Image));
+                Child(unit, "image_afterfinish", typeof(UnityEngine.UI.Image));
+                Child(unit, "Image_TextBase", typeof(UnityEngine.UI.Image));
+                Child(unit, "Image_NoData", typeof(UnityEngine.UI.Image));
+                Child(unit, "TextmeshNotChangeFont_name", typeof(TMPro.TextMeshProUGUI));
+                Child(unit, "TextmeshNotChangeFont_number", typeof(TMPro.TextMeshProUGUI));
+                list.custom_create_units[i] = unit;
+            }
+        }
+        Slots<SavePanel, BtnSaveUnit>(init.SavePanelObjsDict[GlobalValues.GameObjs.SavePanelObjsDict_ENUM.SavePanel].GetComponent<SavePanel>());
+        Slots<LoadPanel, BtnLoadUnit>(init.LoadPanelObjsDict[GlobalValues.GameObjs.LoadPanelObjsDict_ENUM.LoadPanel].GetComponent<LoadPanel>());
+
+        var box = init.MsgBoxObjsDict[GlobalValues.GameObjs.MsgBoxObjsDict_ENUM.SettingYesOrNo];
+        box.SetActive(false);
+        box.AddComponent<Doozy.Engine.UI.UIView>();
+        var ask = box.GetComponent<MsgBoxGetButton>();
+        ask.MessageText.transform.SetParent(box.transform, false);
+        ask.BtnArr = new[] { "BtnYes", "BtnNo" }.Select(n => Child(box, n, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>()).ToArray();
+    }
+
+    /// <summary>The menus: the title's dressing button, the dressing exit, restart and exit buttons (their clicks wired to OnBtn); the settings
+    /// window's panel with its sliders and language buttons wired to its handlers (the volume sliders carry their own scripts), its reset and
+    /// mute buttons; the dressing window: one part list per type (head, body, limbs, by sibling index) building BtnDressingUnit buttons from a
+    /// unit template kept in an inactive holder after them; the Main Camera's effect components (off); the equipment panel's robot body
+    /// with one child per part type.</summary>
+    static void LayoutMenus(GameInit init)
+    {
+        GameObject Btn<T>(GameObject parent, string name) where T : BtnCtrlParent
+        {
+            var go = Child(parent, name, typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(T));
+            go.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(go.GetComponent<T>().OnBtn);
+            return go;
+        }
+        var menus = new GameObject("MenuButtons");
+        Btn<BtnDressingFromStartMenu>(menus, "BtnDressingFromStartMenu");
+        Btn<BtnDressingExit>(menus, "BtnDressingExit");
+        Btn<BtnRestart>(menus, "BtnRestart");
+        Btn<BtnExitGame>(menus, "BtnExitGame");
+
+        var panelObj = Engine.AddToScene("SettingOtherPanel", typeof(SettingOtherPanel));
+        panelObj.transform.SetParent(init.SettingPanelObjsDict[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.SettingPanel].transform, false);
+        var panel = panelObj.GetComponent<SettingOtherPanel>();
+        foreach (var slider in new[] { panel.SliderVolume, panel.SliderBGM, panel.SliderSound, panel.SliderVoice, panel.SliderSpeed, panel.SliderDialogue, panel.SliderAutoWait })
+            slider.transform.SetParent(panelObj.transform, false);
+        panel.SliderVolume.onValueChanged.AddListener(panel.SliderVolume.gameObject.AddComponent<SettingSliderVolumeAll>().OnSliderValueChanged);
+        panel.SliderBGM.onValueChanged.AddListener(panel.SliderBGM.gameObject.AddComponent<SettingSliderVolumeBGM>().OnSliderValueChanged);
+        panel.SliderSound.onValueChanged.AddListener(panel.SliderSound.gameObject.AddComponent<SettingSliderVolumeSound>().OnSliderValueChanged);
+        panel.SliderVoice.onValueChanged.AddListener(panel.SliderVoice.gameObject.AddComponent<SettingSliderVolumeVoice>().OnSliderValueChanged);
+        panel.SliderSpeed.onValueChanged.AddListener(panel.TalkSpeedOnSliderValueChanged);
+        panel.SliderDialogue.onValueChanged.AddListener(panel.TalkFrameOnSliderValueChanged);
+        panel.SliderAutoWait.onValueChanged.AddListener(panel.AutoWaitOnSliderValueChanged);
+        panel.BtnLanguageLeft.onClick.AddListener(panel.OnBtnLanguageLeft);
+        panel.BtnLanguageRight.onClick.AddListener(panel.OnBtnLanguageRight);
+        Btn<BtnSettingReset>(panelObj, "BtnSettingReset").GetComponent<BtnSettingReset>().panel = panel;
+        var mute = Child(panelObj, "BtnMute", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(BtnMute));
+        mute.GetComponent<UnityEngine.UI.Button>().image = mute.GetComponent<UnityEngine.UI.Image>();
+        mute.GetComponent<BtnMute>().btnImageArr = new[] { "Sound_On", "Sound_Off" }
+            .Select(n => Sprite.Create(new Texture2D(4, 4) { name = n }, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f))).ToArray();
+        mute.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(mute.GetComponent<BtnMute>().OnBtn);
+
+        var dressing = init.DressingObjsDict[GlobalValues.GameObjs.DressingObjsDict_ENUM.DressingPanel];
+        var lists = Enumerable.Range(0, 3).Select(type => Child(dressing, "PartList_" + type, typeof(RectTransform), typeof(DressingPanel)).GetComponent<DressingPanel>()).ToList();
+        var templates = Child(dressing, "UnitTemplates", typeof(RectTransform));
+        templates.SetActive(false);
+        foreach (var list in lists)
+        {
+            list.list_group_obj = Child(list.gameObject, "Group", typeof(RectTransform));
+            var unit = Child(templates, "DressingUnit", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnDressingUnit));
+            unit.GetComponent<BtnDressingUnit>().Text = Child(unit, "textMesh_name", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+            Child(unit, "textMesh_Set", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI));
+            list.create_unit = unit;
+            list.list_type = CreateListParent.ListType.InLine;
+            list.isAutoAddListener = true;
+            list.on_btn_script = new TextAsset[0];
+        }
+        // the Main Camera's effects, off until a story or the digital look turns them on
+        foreach (var effect in typeof(CameraFilterPack_AAA_SuperComputer).Assembly.GetTypes().Where(t => t.Name.StartsWith("CameraFilterPack_")))
+            if (init.GetComponent(effect) == null) ((Behaviour)init.gameObject.AddComponent(effect)).enabled = false;
+        var body = init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentRobotBody];
+        if (body.transform.childCount == 0)
+            foreach (var part in new[] { "Head", "Body", "Limbs" }) Child(body, part, typeof(RectTransform));
+    }
+
+    /// <summary>The fight scene (hidden until a fight opens): three enemy slots and the robot's slot, each with an animated main
+    /// part; three equipment parts with two skill toggles each and three chip slots (each toggle calls its OnBtn and is its own
+    /// origin); the result message box; the escape confirm box; the before-fight, win and lose animations.</summary>
+    static void LayoutFight(GameInit init)
+    {
+        const string root = "FightCanvas/FightScene";
+        var fight = UnityEngine.Object.FindObjectOfType<FightHandle>(true);
+        // the scene is hidden before its parts are added: they wake when a fight shows it
+        var sceneObj = Engine.AddToScene(root);
+        sceneObj.SetActive(false);
+        var scene = Engine.AddToScene(root, typeof(FightSceneRef)).GetComponent<FightSceneRef>();
+        fight.FightScene = scene;
+        // a unit's animated main part; its HP, HP max and overload numbers count from "0"; its number popups
+        Transform Main(FightContainerUnitParent unit)
+        {
+            foreach (var number in new[] { unit.HPTextObj, unit.HPMaxTextObj, unit.OverloadTextObj }) Counter(number);
+            // the popup templates (hurt, critical, heal, miss) are cloned; only a clone destroys itself when it is disabled
+            foreach (var popup in new[] { unit.TextNumberHurtObj, unit.TextNumberCriticalHurtObj, unit.TextNumberHealObj, unit.TextMissObj })
+            {
+                popup.SetActive(false);
+                popup.AddComponent<DisableDestroyEvent>().enabled = false;
+                popup.SetActive(true);
+            }
+            var main = Child(unit.gameObject, "Main", typeof(RectTransform));
+            Anime(main, "FightUnit");
+            return main.transform;
+        }
+        // a skill toggle is wired before it wakes
+        ToggleFightSkillUnit SkillToggle(Transform parent, string name, bool isEquip)
+        {
+            var go = Child(parent.gameObject, name, typeof(RectTransform), typeof(UnityEngine.UI.Toggle), typeof(ToggleFightSkillUnit));
+            TMPro.TextMeshProUGUI Text(string n) => Child(go, n, typeof(RectTransform), typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+            var unit = go.GetComponent<ToggleFightSkillUnit>();
+            unit.IsEquipSkill = isEquip;
+            unit.Toggle = go.GetComponent<UnityEngine.UI.Toggle>();
+            unit.ImageIcon = Child(go, "Icon", typeof(RectTransform), typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+            unit.TextNameObj = Text("TextName").gameObject;
+            unit.TextAmmo = Text("TextAmmo");
+            unit.TextNowCoolDown = Text("TextCoolDown");
+            unit.TextActionIndex = Text("TextActionIndex");
+            unit.GroupCoolDownObj = Child(go, "GroupCoolDown", typeof(RectTransform));
+            unit.FrameObj = Child(go, "Frame", typeof(RectTransform));
+            unit.ChosenObj = Child(go, "Chosen", typeof(RectTransform));
+            unit.ToggleAnimeCtrl = go.AddComponent<Animator>();
+            typeof(ToggleFightSkillUnit).GetField("OriginSkillUnit", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(unit, unit);
+            unit.Toggle.onValueChanged.AddListener(unit.OnBtn);
+            return unit;
+        }
+
+        scene.GroupEnemyTra = Engine.AddToScene(root + "/GroupEnemy").transform;
+        for (int i = 0; i < 3; i++)
+        {
+            var enemy = Engine.AddToScene(root + "/GroupEnemy/Enemy_" + i, typeof(FightEnemyContainerUnit)).GetComponent<FightEnemyContainerUnit>();
+            enemy.MainTra = Main(enemy);
+        }
+        scene.GroupPlayerTra = Engine.AddToScene(root + "/GroupPlayer").transform;
+        scene.playerUnit = Engine.AddToScene(root + "/GroupPlayer/Player_0", typeof(FightPlayerContainerUnit)).GetComponent<FightPlayerContainerUnit>();
+        scene.playerUnit.MainTra = Main(scene.playerUnit);
+        scene.GroupEquipTra = Engine.AddToScene(root + "/GroupEquip").transform;
+        for (int i = 0; i < 3; i++)
+        {
+            var equip = Engine.AddToScene(root + "/GroupEquip/Equip_" + i, typeof(FightEquipmentUnit)).GetComponent<FightEquipmentUnit>();
+            equip.ToggleFightSkillList = new System.Collections.Generic.List<ToggleFightSkillUnit>();
+            for (int j = 0; j < 2; j++) equip.ToggleFightSkillList.Add(SkillToggle(equip.transform, "Skill_" + j, true));
+        }
+        scene.GroupChipTra = Engine.AddToScene(root + "/GroupChip").transform;
+        for (int i = 0; i < 3; i++) SkillToggle(scene.GroupChipTra, "Chip_" + i, false);
+
+        var box = scene.WinResultMessageObj = Child(sceneObj, "WinResultMessage");
+        box.SetActive(false);
+        box.AddComponent<Doozy.Engine.UI.UIView>();
+        var data = box.AddComponent<ResultMessageData>();
+        data.TextResult = Child(box, "TextResult", typeof(TMPro.TextMeshProUGUI), typeof(UITextMeshProTypeWriter)).GetComponent<TMPro.TextMeshProUGUI>();
+        data.TextClickContinue = Child(box, "TextClickContinue", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        Child(box, "BtnContinue", typeof(UnityEngine.UI.Button));
+
+        var confirm = scene.ConfirmObj = Child(sceneObj, "Confirm", typeof(Doozy.Engine.UI.UIView), typeof(MsgBoxGetButton));
+        var msgBox = confirm.GetComponent<MsgBoxGetButton>();
+        msgBox.MessageText = Child(confirm, "Text", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        msgBox.BtnArr = new[] { "BtnYes", "BtnNo" }.Select(n => Child(confirm, n, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>()).ToArray();
+
+        Anime(scene.WinAnimeObj, "FightWin");
+        Anime(scene.LoseAnimeObj, "FightLose");
+        Anime(init.AnimePanelObjsDict[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.BeforeFightPanel], "BeforeFight");
+    }
+
+    /// <summary>The day's actions: the job panel as a custom list of six job rows (title, icon, background, "unknown" mark and the level-1
+    /// button group carrying the job button) and its execute button; the main result message box (its text typed out, a continue button);
+    /// the outing spot buttons (one, by sibling index) and the rest (day skip) button, their clicks wired to OnBtn.</summary>
+    static void LayoutDayLoop(GameInit init)
+    {
+        GameObject Btn<T>(GameObject parent, string name) where T : BtnCtrlParent
+        {
+            var go = Child(parent, name, typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(T));
+            go.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(go.GetComponent<T>().OnBtn);
+            return go;
+        }
+        var jobs = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobPanel].GetComponent<JobPanel>();
+        jobs.is_custom = true;
+        jobs.custom_create_units = new GameObject[6];
+        for (int i = 0; i < jobs.custom_create_units.Length; i++)
+        {
+            var row = Child(jobs.list_group_obj, "JobRow_" + i, typeof(RectTransform));
+            Child(row, "textMesh_title", typeof(TMPro.TextMeshProUGUI));
+            Child(row, "Image_JobIcon", typeof(UnityEngine.UI.Image));
+            Child(row, "Images_bg", typeof(UnityEngine.UI.Image));
+            Child(row, "unkown", typeof(RectTransform));
+            Child(Btn<BtnJobUnitCtrl>(row, "Group_Btn_Lv1"), "Image_TabLock", typeof(UnityEngine.UI.Image));
+            jobs.custom_create_units[i] = row;
+        }
+        foreach (var bar in new[] { GlobalValues.GameObjs.JobPanelObjsDict_ENUM.Slider_TechTypeNow, GlobalValues.GameObjs.JobPanelObjsDict_ENUM.Slider_TechTypeAdd })
+            (init.JobPanelObjsDict[bar].GetComponent<UnityEngine.UI.Image>() ?? init.JobPanelObjsDict[bar].AddComponent<UnityEngine.UI.Image>()).type = UnityEngine.UI.Image.Type.Filled;
+        var execute = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobBtnExecute];
+        execute.AddComponent<UnityEngine.UI.Button>();
+        execute.AddComponent<BtnJobExecute>();
+        execute.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(execute.GetComponent<BtnJobExecute>().OnBtn);
+        Child(execute, "Text", typeof(TMPro.TextMeshProUGUI));
+
+        ResultBox(init.MainTextObjsDict[GlobalValues.GameObjs.MainTextObjsDict_ENUM.ResultMessage]);
+
+        var spot = Btn<BtnAdventureUnitCtrl>(new GameObject("AdventureSpots"), "Spot_0").GetComponent<BtnAdventureUnitCtrl>();
+        spot.GroupOuterBtnObj = Child(spot.gameObject, "GroupOuterBtn", typeof(RectTransform));
+        spot.BtnExploreObj = Child(spot.GroupOuterBtnObj, "BtnExplore", typeof(UnityEngine.UI.Button));
+        spot.TextBtnAVG = Child(spot.GroupOuterBtnObj, "TextBtnAVG", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        spot.TextBtnExplore = Child(spot.BtnExploreObj, "TextBtnExplore", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+
+        var rest = Btn<BtnDaySkip>(new GameObject("DaySkip"), "BtnDaySkip").GetComponent<BtnDaySkip>();
+        rest.thisBtn = rest.GetComponent<UnityEngine.UI.Button>();
+    }
+
+    /// <summary>The story's controls: the story dialogue UI's subtitle panel (the talk text and the name); the dialogue's auto and
+    /// fast-forward toggles wired to their scripts; the log panel and the album's memory list, each building its rows from a template
+    /// kept in an inactive holder (log: name, text, voice button; memory: a button with its thumbnail); the robot's click button, the
+    /// album tutorial's help button (plays once), the title's album button.</summary>
+    static void LayoutStory(GameInit init)
+    {
+        var avg = init.AVGPanelObjsDict;
+        var standUI = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.StandStandardDialogueUI];
+        var subtitles = Child(standUI, "SubtitlePanel", typeof(RectTransform), typeof(SharedTextSubtitlePanel)).GetComponent<SharedTextSubtitlePanel>();
+        subtitles.subtitleText = new PixelCrushers.UITextField(avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Text_Talk].GetComponent<TMPro.TextMeshProUGUI>());
+        subtitles.portraitName = new PixelCrushers.UITextField(avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Text_Name].GetComponent<TMPro.TextMeshProUGUI>());
+        standUI.GetComponent<StandardDialogueUI>().conversationUIElements.subtitlePanels = new StandardUISubtitlePanel[] { subtitles };
+        var auto = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleAuto];
+        auto.GetComponent<UnityEngine.UI.Toggle>().onValueChanged.AddListener(auto.AddComponent<ToggleAVGAuto>().OnBtn);
+        var fast = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward];
+        fast.GetComponent<UnityEngine.UI.Toggle>().onValueChanged.AddListener(fast.AddComponent<ToggleAVGFastForward>().OnBtn);
+
+        GameObject Rows(CreateListParent list, string name, params Type[] components)
+        {
+            list.list_group_obj = Child(list.gameObject, "Group", typeof(RectTransform));
+            list.list_group_obj.GetComponent<RectTransform>().sizeDelta = new Vector2(640, 880);
+            var templates = Child(list.gameObject, "RowTemplates", typeof(RectTransform));
+            templates.SetActive(false);
+            var row = Child(templates, name, components.Prepend(typeof(RectTransform)).ToArray());
+            row.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 100);
+            list.create_unit = row;
+            list.list_type = CreateListParent.ListType.InLine;
+            list.on_btn_script = new TextAsset[0];
+            return row;
+        }
+        var logRow = Rows(avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Panel_Log].GetComponent<LogPanel>(), "LogRow");
+        Child(logRow, "TextMesh_name", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI));
+        Child(logRow, "TextMesh_dialogue", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI));
+        Child(logRow, "Btn_Sound", typeof(RectTransform), typeof(UnityEngine.UI.Button));
+        var memoryRow = Rows(init.AlbumObjsDict[GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelMemory].GetComponent<AlbumMemoryPanel>(), "MemoryUnit",
+            typeof(UnityEngine.UI.Button), typeof(BtnMemoryUnit));
+        Child(memoryRow, "image_thumbnail", typeof(RectTransform), typeof(UnityEngine.UI.Image));
+
+        var robot = Child(init.RobotObjsDict[GlobalValues.GameObjs.RobotObjsDict_ENUM.Robot], "BtnClickRobot", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnClickRobot));
+        robot.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(robot.GetComponent<BtnClickRobot>().OnBtn);
+        var buttons = new GameObject("StoryButtons");
+        var help = Child(buttons, "BtnTutorialAlbum", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnExecuteTutorial)).GetComponent<BtnExecuteTutorial>();
+        help.TutorialKey = "1900000";
+        help.IsCheckHasTutorialList = true;
+        help.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(help.OnBtn);
+        var album = Child(buttons, "BtnAlbum", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnAlbum)).GetComponent<BtnAlbum>();
+        album.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(album.OnBtn);
+    }
+
+    /// <summary>The item screens. Each list panel fills rows cloned from an inactive unit template that holds the parts its rows fill by
+    /// name, under a "List" child; where the code finds a list by child index (equipment slot, backpack kind, invention slot), the panel is
+    /// that child. The equipment window holds its slot lists, the chip list, the used-chip slots, the tabs and the execute button; the
+    /// invention window a tree per slot (InventionListPanel/slot/Tree/ScrollRect/Viewport/Container/row) and the base/concept slots;
+    /// the shop its two lists and buy buttons; the backpack its item and concept lists and the use button; the quests their list and close button.</summary>
+    static void LayoutItems(GameInit init)
+    {
+        var eq = init.EquipmentPanelObjsDict;
+        var inv = init.InventionPanelObjsDict;
+        var shop = init.ShopPanelObjsDict;
+        var bag = init.BackpackPanelObjsDict;
+        GameObject Part(GameObject parent, string name, params Type[] components)
+            => Child(parent, name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
+        Type PartType(string name) => name.StartsWith("Image", StringComparison.OrdinalIgnoreCase) ? typeof(UnityEngine.UI.Image)
+            : name.StartsWith("TextMesh", StringComparison.OrdinalIgnoreCase) ? typeof(TMPro.TextMeshProUGUI) : typeof(RectTransform);
+        GameObject Btn<T>(GameObject go) where T : BtnCtrlParent
+        {
+            var b = go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>();
+            b.onClick.AddListener((go.GetComponent<T>() ?? go.AddComponent<T>()).OnBtn);
+            return go;
+        }
+        T List<T>(GameObject panel, Type button, params string[] parts) where T : CreateListParent
+        {
+            var list = panel.GetComponent<T>() ?? (T)panel.AddComponent(typeof(T));
+            list.list_type = CreateListParent.ListType.InLine;
+            list.list_group_obj = Part(panel, "List");
+            var unit = Part(panel, "Unit", typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), button);
+            foreach (var p in parts) Part(unit, p, PartType(p));
+            unit.SetActive(false);
+            list.create_unit = unit;
+            list.isAutoAddListener = true;
+            list.on_btn_script = new TextAsset[0];
+            return list;
+        }
+        TMPro.TextMeshProUGUI Text(GameObject parent, string name) => Part(parent, name, typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+
+        // equipment: one part list per slot, the chip list, three used-chip slots, the tabs (three slots, then chips), the execute button
+        var window = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel];
+        foreach (var key in new[] { GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.ChipPanel,
+            GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_UsedChip, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_Btns_Type,
+            GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute })
+            eq[key].transform.SetParent(window.transform, false);
+        var partLists = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel];
+        for (int i = 0; i < 3; i++)
+            List<EquipmentPanel>(Part(partLists, "PartList_" + i), typeof(BtnEquipmentUnit), "textMesh_name", "Image_NewChipSpot", "textMesh_Set");
+        var chips = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.ChipPanel];
+        List<ChipPanel>(chips, typeof(BtnChipUnit), "textMesh_name", "textMesh_LeftTime", "Image_NewChipSpot");
+        for (int i = 0; i < 3; i++)
+        {
+            var slot = Btn<BtnUsedChipUnit>(Part(eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_UsedChip], "UsedChip_" + i, typeof(UnityEngine.UI.Image), typeof(Animator)));
+            var used = slot.GetComponent<BtnUsedChipUnit>();
+            used.NameText = Text(slot, "Name");
+            used.LeftTimeText = Text(slot, "LeftTime");
+            used.animeCtrl = slot.GetComponent<Animator>();
+            used.unLockAnimeCtrl = Part(slot, "Lock", typeof(Animator)).GetComponent<Animator>();
+        }
+        for (int i = 0; i < 4; i++)
+        {
+            var label = Btn<BtnEquipmentLabel>(Part(eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_Btns_Type], "Tab_" + i)).GetComponent<BtnEquipmentLabel>();
+            label.IsEquipment = i < 3;
+            label.PanelRightEquipment = partLists;
+            label.PanelRightChip = chips;
+            label.btn = label.GetComponent<UnityEngine.UI.Button>();
+        }
+        Btn<BtnEquipExecute>(eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute]);
+        // the window is a view; its close button reverts the choice and hides it, and is the one GlobalFuncs.ReturnMainPanel clicks
+        var windowView = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
+        var close = Btn<BtnCloseEquipmentPanel>(Part(window, "BtnCloseEquipmentPanel"));
+        close.AddComponent<ForDragToExecuteClicking>();
+        close.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => windowView.Hide());
+        init.ReturnMainPanelValueArr = (init.ReturnMainPanelValueArr ?? new GlobalValues.GameObjs.ReturnMainPanelClass[0]).Append(new GlobalValues.GameObjs.ReturnMainPanelClass
+        {
+            ReturnMainPanelValues = new GlobalValues.GameObjs.ReturnMainPanelValuesClass { MainPanelObjsArr = new[] { window }, CloseBtnObjsArr = new[] { close } }
+        }).ToArray();
+        var body = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentRobotBody];
+        while (body.transform.childCount < 3) Part(body, "Part_" + body.transform.childCount);
+        for (int i = 0; i < body.transform.childCount; i++)
+            if (body.transform.GetChild(i).GetComponent<UnityEngine.UI.Text>() == null) body.transform.GetChild(i).gameObject.AddComponent<UnityEngine.UI.Text>();
+
+        // invention: per slot a tree whose rows show a series (opened by the row's toggle) or an invention (its button, its index data)
+        var inventions = inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionListPanel];
+        for (int type = 0; type < 3; type++)
+        {
+            var tree = Part(Part(inventions, "InventionType_" + type), "Tree");
+            var container = Part(Part(Part(tree, "ScrollRect"), "Viewport"), "Container");
+            var sample = tree.AddComponent<TreeViewMySample>();
+            sample.Container = container.transform;
+            var row = Part(tree, "Row", typeof(UnityEngine.UI.Image), typeof(CreateListParent), typeof(UIWidgets.TextAdapter), typeof(TreeViewMySampleComponent));
+            row.GetComponent<CreateListParent>().IsJustUseTheClassFunction = true;
+            row.GetComponent<CreateListParent>().on_btn_script = new TextAsset[0];
+            var rowView = row.GetComponent<TreeViewMySampleComponent>();
+            rowView.Icon = row.GetComponent<UnityEngine.UI.Image>();
+            rowView.TextAdapter = row.GetComponent<UIWidgets.TextAdapter>();
+            rowView.MyParentObj = Part(row, "Series", typeof(UnityEngine.UI.Button));
+            Text(rowView.MyParentObj, "TextMesh_ParentName");
+            Part(rowView.MyParentObj, "ImageShow_Spot");
+            rowView.MyChildObj = Part(row, "Invention", typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(BtnInventionUnit));
+            rowView.MyChildObj.GetComponent<UnityEngine.UI.Button>().targetGraphic = rowView.MyChildObj.GetComponent<UnityEngine.UI.Image>();
+            Text(rowView.MyChildObj, "TextMesh_ChildName");
+            Part(rowView.MyChildObj, "ImageShow_Spot");
+            Part(rowView.MyChildObj, "image_ATTR", typeof(UnityEngine.UI.Image));
+            Part(Part(rowView.MyChildObj, "MyData_string_GotParentIndexAndChildIndex"), "MyData_string_GotParentIndexAndChildIndex", typeof(MyDataInTheScene));
+            sample.DefaultItem = rowView;
+            var view = tree.AddComponent<InventionTreeView>();
+            typeof(TreeViewMySampleData).GetField("TreeViewMySample", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(view, sample);
+        }
+        for (int i = 0; i < 3; i++)
+        {
+            var slot = Part(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.Group_InventionConcept], "Concept_" + i);
+            Part(slot, "Frame");
+            Part(slot, "Icon", typeof(UnityEngine.UI.Image));
+            Text(slot, "Name");
+        }
+        var invent = Btn<BtnInventExecute>(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute]);
+        invent.transform.SetParent(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel].transform, false);
+
+        // shop: the item list and the chip list, each with its buy button
+        foreach (var (key, type, buy) in new[] {
+            (GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopBackpackItemListPanel, GlobalValues.SHOP_PARAMETER.TYPE_ENUM.BACKPACKITEM, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShoBackpackItemBtnExecute),
+            (GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipListPanel, GlobalValues.SHOP_PARAMETER.TYPE_ENUM.CHIP, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipBtnExecute) })
+        {
+            List<ShopBuyListPanel>(shop[key], typeof(BtnShopBuyUnit), "TextMesh_ItemName", "TextmeshNotChangeFont_money", "TextmeshNotChangeFont_inventory",
+                "TextmeshNotChangeFont_inventoryMax", "Image_ItemIcon").Type = type;
+            Btn<BtnShopBuyExecute>(shop[buy]).GetComponent<BtnShopBuyExecute>().Type = type;
+        }
+
+        // backpack: the item list (child 0) and the concept list (child 1) share the use button
+        var use = Btn<BtnDesBtn>(Part(bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel], "BtnUse"));
+        Text(use, "Text");
+        for (int kind = 0; kind < 2; kind++)
+        {
+            var list = List<BackpackPanel>(Part(bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackListPanel], "BackpackList_" + kind), typeof(BtnBackpackUnit), "textMesh_name", "Image_Icon");
+            list.DesBtnObj = use;
+            list.DesBtn = use.GetComponent<UnityEngine.UI.Button>();
+        }
+
+        // quests: one row per quest line, and the close button
+        var quests = init.QuestPanelObjsDict[GlobalValues.GameObjs.QuestPanelObjsDict_ENUM.QuestPanel];
+        List<QuestPanel>(quests, typeof(BtnQuestUnit), "Image_BG", "Textmesh_title", "TextmeshNotChangeFont_total", "Image_Icon", "Image_Clear");
+        Btn<BtnCloseQuestPanel>(Part(quests, "BtnCloseQuestPanel"));
+    }
+
+    /// <summary>The fight player's main animator (the one the data check asks for the skills' states) is its unit's animated main part.</summary>
+    static void LayoutContentCheck(GameInit init)
+    {
+        var player = GameObject.Find("FightHandle").GetComponent<FightHandle>().FightScene.playerUnit;
+        player.PlayerMainAnimeCtrl = player.MainTra.GetComponent<Animator>();
+    }
+}
