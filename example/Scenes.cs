@@ -300,6 +300,10 @@ public static partial class Boot
         sceneObj.SetActive(false);
         var scene = Engine.AddToScene(root, typeof(FightSceneRef)).GetComponent<FightSceneRef>();
         fight.FightScene = scene;
+        // the fight's graph, which the scene gave FightHandle's FSMOwner
+        fight.FSMOwner.graph = NodeCanvas.StateMachines.FSM.FromJson(File.ReadAllText(Path.Combine(Engine.ContentPath, "FightFSM", "Fight.json")));
+        // the act button hands the player's picks to the graph
+        scene.BtnStartFight.onClick.AddListener(fight.PlayerAct);
         // a unit's animated main part; its HP, HP max and overload numbers count from "0"; its number popups
         Transform Main(FightContainerUnitParent unit)
         {

@@ -1,9 +1,8 @@
-// The fight (J12): from a new game, a story scene whose result 8 opens a fight through the before-fight animation; the player picks
-// a skill toggle and presses the act button. The fight's NodeCanvas graph lived in the scene and is not in the code, so the steps
-// it ran are called here in the order the code implies (see Turn): the player's queue (HandleNowPlayerAction /
-// HandleNowPlayerTargetAction, dead enemies cleared), then the enemies' queue (HandleNowEnemyAction / HandleNowEnemyTargetAction /
-// HandleEnemyGroupActionLastDeal); the empty enemy queue starts the next turn (BeforeStartFSM -> InitNewTurn), whose turn effects
-// decide the fight (WinHandle / LoseHandle -> the win or lose animation).
+// The fight (J12): from a new game, a story scene whose result 8 opens a fight through the before-fight animation; the player begins
+// on the start panel (FightSceneRef.StartFSM), picks a skill toggle and presses the act button (FightHandle.PlayerAct); the fight's
+// NodeCanvas graph (src/Content/FightFSM/Fight.json on FightHandle.FSMOwner) runs the rest on the engine's frames: the player's
+// queue, then the enemies' queue; the empty enemy queue starts the next turn, whose turn effects decide the fight (WinHandle /
+// LoseHandle -> the win or lose animation) or hand the turn back to the player (the act button on, the block off).
 using System;
 using System.Linq;
 using GlobalValues;
@@ -34,7 +33,8 @@ public class FightTests
         GameValues.PlayerData.EquipNowList[1] = FighterBody;
     }
 
-    /// <summary>The story scene is read; its result 8 opens the fight through the before-fight animation; returns when the fight waits for the player.</summary>
+    /// <summary>The story scene is read; its result 8 opens the fight through the before-fight animation; the player begins on the
+    /// start panel; returns when the fight waits for the player.</summary>
     static void OpenFight(int avgID, Action<Transform> ended)
     {
         Fight.avgManager.CheckAVGIDAndExexute(avgID, tra => ended(tra));
@@ -42,46 +42,28 @@ public class FightTests
             && GameValues.NowFightTurn == 1 && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 300);
         Assert.True(frames >= 0, "the fight does not open\n" + Errors);
         TestWorld.RunUntil(() => false, 5);
+        Scene.StartFSM();                         // the start panel's fight button
+        frames = TestWorld.RunUntil(() => Scene.BtnStartFight.interactable, 60, false);
+        Assert.True(frames >= 0, "the first turn is not handed to the player\n" + Errors);
     }
 
-    /// <summary>One turn: the player picks the skill (or none) and presses act; then the graph's steps, in the order the code implies.</summary>
+    /// <summary>One turn: the player picks the skill (or none) and presses act; the graph runs the turn until the next turn has
+    /// started and its turn effects are dealt.</summary>
     static void Turn(ToggleFightSkillUnit skill)
     {
+        Assert.True(Scene.BtnStartFight.interactable && !Scene.BlockClick.activeSelf, "the player cannot act");
         if (skill != null)
         {
             Assert.True(skill.Toggle.interactable, "the skill cannot be picked");
             skill.Toggle.isOn = true;             // the player's pick (Toggle -> ToggleFightSkillUnit.OnBtn)
             Assert.Contains(skill.ActionUnitData, GameValues.NowFightPlayerGroupActionList);
         }
-        Fight.PlayerAct();                        // the act button
-        // the player's queue: a toggle's group leaves the queue when its last step unticks it; the empty queue hands over to the enemies
-        while (GameValues.FightMainState == FIGHT_PARAMETER.FIGHT_MAIN_STATE_ENUM.PLAYER)
-        {
-            Fight.HandleNowPlayerAction();
-            if (GameValues.FightMainState != FIGHT_PARAMETER.FIGHT_MAIN_STATE_ENUM.PLAYER) break;
-            Fight.HandleNowPlayerTargetAction();
-            TestWorld.RunUntil(() => false, 3, false);
-            if (Fight.CheckEnemyDead())
-            {
-                Fight.EnemyDeadAnimePlay(FIGHT_PARAMETER.TARGET_KIND_ENUM.PLAYER);
-                Fight.DestroyDeadList();
-            }
-        }
-        // the enemies' queue
-        while (GameValues.NowFightEnemyGroupActionList.Count > 0)
-        {
-            Fight.HandleNowEnemyAction();
-            if (!GameValues.IsThisEnemyDizzy)
-            {
-                Fight.HandleNowEnemyTargetAction();
-                TestWorld.RunUntil(() => false, 3, false);
-            }
-            Fight.HandleEnemyGroupActionLastDeal();
-        }
         int turn = GameValues.NowFightTurn;
-        Fight.HandleNowEnemyAction();             // the queue is empty: the next turn starts
+        Scene.BtnStartFight.onClick.Invoke();     // the act button (FightHandle.PlayerAct)
+        int frames = TestWorld.RunUntil(() => !Fight.FSMOwner.isRunning, 300, false);
+        Assert.True(frames >= 0, "the graph does not finish the turn\n" + Errors);
         Assert.Equal(turn + 1, GameValues.NowFightTurn);
-        TestWorld.RunUntil(() => GameValues.IsFightFinishedTurnEffect, 60, false);
+        Assert.True(GameValues.IsFightFinishedTurnEffect);
     }
 
     /// <summary>Waits for the result message with the text, lets its continue button take clicks, then clicks it.</summary>
@@ -148,6 +130,7 @@ public class FightTests
         int turns = 1;
         while (enemy.HP > 0 && turns < 10) { Turn(BodySkill(0)); turns++; }
         Assert.Equal(0, enemy.HP);
+        Assert.False(Scene.BtnStartFight.interactable);          // decided: the turn is not handed back
         ReadResult(Text("resultmessage", "Fight_Result_Money") + 100 + "\n" + Text("resultmessage", "Fight_Result_BackpackItem") + "\n"
             + Text("backpackiteminfo", "2001_name") + ",\n" + Text("resultmessage", "Fight_Result_Chip") + "\n" + Text("chipinfo", "8001_name") + ",");
         var record = pd.HasFightIDList.Single(x => x.ID == WeakFight);
@@ -181,6 +164,7 @@ public class FightTests
         // the strike, then the enemy's bash takes all the robot's HP; the next turn's check opens the loss
         Turn(BodySkill(0));
         Assert.Equal(0, Scene.playerUnit.HP);
+        Assert.False(Scene.BtnStartFight.interactable);          // decided: the turn is not handed back
         Assert.True(Enemy(2).HP > 0);
         ReadResult(Text("resultmessage", "Fight_Result_Lose"));
 

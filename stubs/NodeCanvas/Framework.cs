@@ -1,4 +1,4 @@
-// Stand-in of NodeCanvas.Framework (Graph, Node, Connection, tasks, BBParameter, Blackboard, Variable): a graph of numbered nodes joined by connections, whose action nodes run their actions against a blackboard of named variables.
+// Stand-in of NodeCanvas.Framework (Graph, Node, Connection, tasks, BBParameter, Blackboard, Variable): a graph of numbered nodes joined by connections, whose action nodes run their actions (one after another, each until it ends) against a blackboard of named variables, and whose condition tasks are checked on demand.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -58,25 +58,72 @@ namespace NodeCanvas.Framework
         public IBlackboard blackboard { get; set; }
     }
 
+    // An action runs from Execute until it calls EndAction; one that waits is updated once a frame by its graph.
     public abstract class ActionTask : Task
     {
+        public bool isRunning { get; private set; }
+
         public void Execute(IBlackboard bb)
         {
             blackboard = bb;
+            isRunning = true;
             OnExecute();
         }
 
+        public void Update()
+        {
+            if (isRunning) OnUpdate();
+        }
+
+        public void EndAction(bool success = true) => isRunning = false;
+
         protected virtual void OnExecute() { }
+        protected virtual void OnUpdate() { }
     }
 
+    // Runs its actions in order, each after the one before has ended; ends after the last. EndAction (its graph
+    // stopping) abandons the rest.
     public class ActionList : ActionTask
     {
         public List<ActionTask> actions = new List<ActionTask>();
+        int index, run;
 
         protected override void OnExecute()
         {
-            foreach (var action in actions.ToArray()) action?.Execute(blackboard);
+            index = 0;
+            run++;
+            RunOn();
         }
+
+        protected override void OnUpdate()
+        {
+            actions[index].Update();
+            if (!actions[index].isRunning) { index++; RunOn(); }
+        }
+
+        void RunOn()
+        {
+            int thisRun = run;
+            for (; index < actions.Count; index++)
+            {
+                if (actions[index] == null) continue;
+                actions[index].Execute(blackboard);
+                if (thisRun != run || !isRunning) return;    // an action stopped (and perhaps restarted) the graph
+                if (actions[index].isRunning) return;
+            }
+            EndAction();
+        }
+    }
+
+    public abstract class ConditionTask : Task
+    {
+        public bool CheckCondition(IBlackboard bb)
+        {
+            blackboard = bb;
+            return OnCheck();
+        }
+
+        protected virtual bool OnCheck() => true;
     }
 
     public abstract class BBParameter

@@ -1,4 +1,4 @@
-// Stand-in of NodeCanvas FSM assets: FSM.FromJson builds an FSM from a plain JSON file (nodes with SetVariable actions whose values are the game's own data classes, and connections).
+// Stand-in of NodeCanvas FSM assets: FSM.FromJson builds an FSM from a plain JSON file (nodes with actions -- SetVariable with values of the game's own data classes, ExecuteFunction, MecanimPlayAnimation -- and connections with an optional condition, CheckField or CheckFunction).
 using System;
 using System.IO;
 using System.Linq;
@@ -7,6 +7,7 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using NodeCanvas.Framework;
 using NodeCanvas.Tasks.Actions;
+using NodeCanvas.Tasks.Conditions;
 using UnityEngine;
 
 namespace NodeCanvas.StateMachines
@@ -19,7 +20,15 @@ namespace NodeCanvas.StateMachines
     //   "connections": [ { "source": 0, "target": 1 } ] }
     // A node without "ID" takes its index; the first node is the start state. "type" is a full type name
     // (nested types with '+') or int/float/bool/string; "value" is read with System.Text.Json (public fields
-    // included, enums by name or number, a UnityEngine asset field by its name).
+    // included, enums by name or number, a UnityEngine asset field by its name). // comments are allowed.
+    // An action with "task" is one of the other tasks, a connection may carry a "condition" (taken in the order
+    // written; one without a condition is always taken); paths name a type's static member and go on through
+    // members (see MemberPath), values and arguments are read as the member's or parameter's type:
+    //   { "task": "ExecuteFunction", "function": "GlobalValues.GameValues.FightManager.EnemyDeadAnimePlay", "args": [ "PLAYER" ] }
+    //   { "task": "MecanimPlayAnimation", "animator": "GlobalValues.GameValues.ActorNowAnime", "stateName": "GlobalValues.GameValues.ActorNowAnimeStateName" }
+    //   "condition": { "task": "CheckField", "field": "GlobalValues.GameValues.IsThisEnemyDizzy", "value": true }
+    //   "condition": { "task": "CheckFunction", "function": "GlobalValues.GameValues.FightManager.GetPlayerHP", "checkType": "LessOrEqualTo", "value": 0 }
+    // A state runs its actions one after another; when they have ended its connections are checked once a frame.
     public partial class FSM
     {
         // Lets Addressables read FSM assets (label ExploreFSM) from their files; a file that is not an FSM
@@ -66,7 +75,8 @@ namespace NodeCanvas.StateMachines
                     int s = Get(el, "source")?.GetInt32() ?? -1, t = Get(el, "target")?.GetInt32() ?? -1;
                     Node source = fsm.GetNodeWithID(s), target = fsm.GetNodeWithID(t);
                     if (source == null || target == null) throw new FormatException("FSM connection " + s + "->" + t + ": no node with that ID");
-                    var c = new Connection { sourceNode = source, targetNode = target };
+                    var c = new FSMConnection { sourceNode = source, targetNode = target };
+                    if (Get(el, "condition") is JsonElement cond) c.condition = ReadCondition(cond);
                     source.outConnections.Add(c);
                     target.inConnections.Add(c);
                 }
@@ -76,6 +86,17 @@ namespace NodeCanvas.StateMachines
 
         static ActionTask ReadAction(JsonElement a)
         {
+            switch (Get(a, "task")?.GetString())
+            {
+                case null: break;
+                case "ExecuteFunction":
+                    var call = new ExecuteFunction();
+                    (call.function, call.args) = ReadCall(a);
+                    return call;
+                case "MecanimPlayAnimation":
+                    return new MecanimPlayAnimation { animator = MemberPath.Parse(Get(a, "animator")?.GetString()), stateName = MemberPath.Parse(Get(a, "stateName")?.GetString()) };
+                case string other: throw new FormatException("FSM action task not known: " + other);
+            }
             string typeName = Get(a, "type")?.GetString() ?? throw new FormatException("FSM action without \"type\"");
             var type = FindType(typeName) ?? throw new FormatException("FSM action type not found: " + typeName);
             var action = (ActionTask)Activator.CreateInstance(typeof(SetVariable<>).MakeGenericType(type));
@@ -84,6 +105,35 @@ namespace NodeCanvas.StateMachines
             if (Get(a, "value") is JsonElement v) ((BBParameter)actionType.GetField("valueB").GetValue(action)).objectValue = v.Deserialize(type, Options);
             return action;
         }
+
+        static ConditionTask ReadCondition(JsonElement c)
+        {
+            switch (Get(c, "task")?.GetString())
+            {
+                case "CheckField":
+                    var field = MemberPath.Parse(Get(c, "field")?.GetString());
+                    return new CheckField { field = field, checkValue = ReadValue(c, "value", field.ValueType) };
+                case "CheckFunction":
+                    var check = new CheckFunction();
+                    (check.function, check.args) = ReadCall(c);
+                    check.checkValue = ReadValue(c, "value", check.function.ValueType);
+                    if (Get(c, "checkType") is JsonElement ct) check.checkType = ct.GetString();
+                    return check;
+                default: throw new FormatException("FSM condition task not known: " + Get(c, "task"));
+            }
+        }
+
+        // "function" with its "args" read as the method's parameter types
+        static (MemberPath, object[]) ReadCall(JsonElement el)
+        {
+            var args = Get(el, "args") is JsonElement a ? a.EnumerateArray().ToArray() : new JsonElement[0];
+            var function = MemberPath.Parse(Get(el, "function")?.GetString(), args.Length);
+            var types = function.ParameterTypes;
+            return (function, args.Select((x, i) => x.Deserialize(types[i], Options)).ToArray());
+        }
+
+        static object ReadValue(JsonElement el, string name, Type type) =>
+            Get(el, name) is JsonElement v ? v.Deserialize(type, Options) : throw new FormatException("FSM condition without \"" + name + "\"");
 
         static JsonElement? Get(JsonElement el, string name)
         {
