@@ -2,7 +2,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 public static partial class Boot
 {
