@@ -193,7 +193,7 @@ public class StoryTests
             Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, Errors());
         }
         finally { GameValues.AchievementData.PassTime = passTime; }
-        Assert.Single(pd.HasTutorialList.Where(k => k == "1900000"));
+        Assert.Single(pd.HasTutorialList, k => k == "1900000");
         Assert.Empty(Engine.Errors);
     }
 
@@ -233,5 +233,27 @@ public class StoryTests
         Assert.Same(player, GameValues.PlayerData);
         Assert.Equal(seen, player.HasAVGList);
         Assert.DoesNotContain(19002, GameValues.resultAVGList);
+    }
+
+    /// <summary>The message typewriter shows a rich-text message one visible character at a time, its tags kept whole and closed,
+    /// and runs its finished callback once the whole message is shown.</summary>
+    [Fact]
+    public void MessageTypewriterKeepsRichTextTagsWhole()
+    {
+        TestWorld.BootToTitle();
+        var box = GameObjs.MainTextObjsDict[GameObjs.MainTextObjsDict_ENUM.ResultMessage];
+        box.SetActive(true);
+        var writer = box.GetComponentInChildren<UITextMeshProTypeWriter>();
+        var text = writer.GetComponent<TextMeshProUGUI>();
+        var shown = new List<string>();
+        bool finished = false;
+        writer.clearAction();
+        writer.AddFinishedFunc(() => finished = true);
+
+        writer.PlayText("ab<color=#fff>cd</color>e");
+        TestWorld.RunUntil(() => { if (shown.LastOrDefault() != text.text) shown.Add(text.text); return finished; }, 100, false);
+
+        Assert.True(finished);
+        Assert.Equal(new[] { "a", "ab", "ab<color=#fff>c</color>", "ab<color=#fff>cd</color>", "ab<color=#fff>cd</color>e" }, shown);
     }
 }
