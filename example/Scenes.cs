@@ -167,6 +167,7 @@ public static partial class Boot
         LayoutStory(init);
         LayoutItems(init);
         LayoutContentCheck(init);
+        LayoutTitleLoad(init);
     }
 
     /// <summary>The explore screen: a canvas (1/100 scale) holding the scroll view, whose map holds the lines, the nodes, the moving
@@ -195,28 +196,36 @@ public static partial class Boot
     /// number and markers; the yes/no box they ask with (two buttons).</summary>
     static void LayoutSaveLoad(GameInit init)
     {
-        void Slots<TList, TUnit>(TList list) where TList : CreateListParent where TUnit : BtnCtrlParent
-        {
-            list.is_custom = true;
-            list.is_page = true;
-            list.custom_create_units = new GameObject[6];
-            for (int i = 0; i < 6; i++)
-            {
-                var unit = Child(list.list_group_obj, "Slot_" + i, typeof(UnityEngine.UI.Button), typeof(TUnit));
-                unit.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(unit.GetComponent<TUnit>().OnBtn);
-                Child(unit, "image_thumbnail", typeof(UnityEngine.UI.Image));
-                Child(unit, "image_afterfinish", typeof(UnityEngine.UI.Image));
-                Child(unit, "Image_TextBase", typeof(UnityEngine.UI.Image));
-                Child(unit, "Image_NoData", typeof(UnityEngine.UI.Image));
-                Child(unit, "TextmeshNotChangeFont_name", typeof(TMPro.TextMeshProUGUI));
-                Child(unit, "TextmeshNotChangeFont_number", typeof(TMPro.TextMeshProUGUI));
-                list.custom_create_units[i] = unit;
-            }
-        }
-        Slots<SavePanel, BtnSaveUnit>(init.SavePanelObjsDict[GlobalValues.GameObjs.SavePanelObjsDict_ENUM.SavePanel].GetComponent<SavePanel>());
-        Slots<LoadPanel, BtnLoadUnit>(init.LoadPanelObjsDict[GlobalValues.GameObjs.LoadPanelObjsDict_ENUM.LoadPanel].GetComponent<LoadPanel>());
+        SlotPage<SavePanel, BtnSaveUnit>(init.SavePanelObjsDict[GlobalValues.GameObjs.SavePanelObjsDict_ENUM.SavePanel].GetComponent<SavePanel>());
+        SlotPage<LoadPanel, BtnLoadUnit>(init.LoadPanelObjsDict[GlobalValues.GameObjs.LoadPanelObjsDict_ENUM.LoadPanel].GetComponent<LoadPanel>());
 
-        var box = init.MsgBoxObjsDict[GlobalValues.GameObjs.MsgBoxObjsDict_ENUM.SettingYesOrNo];
+        YesNoBox(init.MsgBoxObjsDict[GlobalValues.GameObjs.MsgBoxObjsDict_ENUM.SettingYesOrNo]);
+    }
+
+    /// <summary>A save or load panel's page of six slot buttons (a custom paged list), each with its thumbnail, marks, date and number.</summary>
+    static void SlotPage<TList, TUnit>(TList list, Action<TUnit> each = null) where TList : CreateListParent where TUnit : BtnCtrlParent
+    {
+        list.is_custom = true;
+        list.is_page = true;
+        list.custom_create_units = new GameObject[6];
+        for (int i = 0; i < 6; i++)
+        {
+            var unit = Child(list.list_group_obj, "Slot_" + i, typeof(UnityEngine.UI.Button), typeof(TUnit));
+            each?.Invoke(unit.GetComponent<TUnit>());
+            unit.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(unit.GetComponent<TUnit>().OnBtn);
+            Child(unit, "image_thumbnail", typeof(UnityEngine.UI.Image));
+            Child(unit, "image_afterfinish", typeof(UnityEngine.UI.Image));
+            Child(unit, "Image_TextBase", typeof(UnityEngine.UI.Image));
+            Child(unit, "Image_NoData", typeof(UnityEngine.UI.Image));
+            Child(unit, "TextmeshNotChangeFont_name", typeof(TMPro.TextMeshProUGUI));
+            Child(unit, "TextmeshNotChangeFont_number", typeof(TMPro.TextMeshProUGUI));
+            list.custom_create_units[i] = unit;
+        }
+    }
+
+    /// <summary>A yes/no box, closed: its view, its message text and its two buttons (MsgBoxGetButton.BtnArr).</summary>
+    static void YesNoBox(GameObject box)
+    {
         box.SetActive(false);
         box.AddComponent<Doozy.Engine.UI.UIView>();
         var ask = box.GetComponent<MsgBoxGetButton>();
@@ -617,5 +626,17 @@ public static partial class Boot
     {
         var player = GameObject.Find("FightHandle").GetComponent<FightHandle>().FightScene.playerUnit;
         player.PlayerMainAnimeCtrl = player.MainTra.GetComponent<Animator>();
+    }
+
+    /// <summary>The title's load panel: inside its group view (StartMenuPanelLoadGroup, closed), a page of six slot buttons built as the
+    /// in-game load panel's (from the title); its own yes/no box (two buttons).</summary>
+    static void LayoutTitleLoad(GameInit init)
+    {
+        var start = init.GetComponent<StartMenuInit>();
+        var group = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuPanelLoadGroup];
+        group.AddComponent<Doozy.Engine.UI.UIView>();
+        start.LoadPanelObj.transform.SetParent(group.transform, false);
+        SlotPage<LoadPanel, BtnLoadUnit>(start.LoadPanelObj.GetComponent<LoadPanel>(), unit => unit.isFromStartMenu = true);
+        YesNoBox(start.LoadConfirmPanelObj);
     }
 }

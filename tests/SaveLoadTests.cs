@@ -101,6 +101,35 @@ public class SaveLoadTests
         Assert.Equal(loaded.DriveBase + worn.Sum(e => e.Drive), loaded.Drive);
         Assert.Equal(loaded.ArmorBase + worn.Sum(e => e.Armor), loaded.Armor);
     }
+
+    [Fact]
+    public void LoadSlotFromTheTitleStartsTheSavedRun()
+    {
+        NewGame().Money = 1357;
+        GameValues.BtnSaveIndex = 4; // the file Save_3
+        GameValues.DataManager.Save();
+        TestWorld.BootToTitle();
+
+        // Continue opens the title's load group; the player clicks slot 4 and yes in the title's own box
+        var group = GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.StartMenuPanelLoadGroup];
+        group.SetActive(true);
+        TestWorld.RunUntil(() => false, 2);
+        GameObjs.StartMenuLoadPanelObj.GetComponent<CreateListParent>().custom_create_units[4].GetComponent<Button>().onClick.Invoke();
+        var box = GameObjs.StartMenuLoadConfirmPanelObj;
+        Assert.True(box.activeInHierarchy);
+        box.GetComponent<MsgBoxGetButton>().BtnArr[0].onClick.Invoke();
+        TestWorld.RunUntil(() => false, 5);
+
+        Assert.Empty(Engine.Errors);
+        Assert.True(GameValues.IsSaveLoaded);
+        Assert.False(GameValues.isGameStart);
+        Assert.Equal(1357, GameValues.PlayerData.Money);
+        Assert.False(box.activeSelf);
+        Assert.False(group.activeSelf);
+        Assert.False(GameObjs.StartMenuObj.activeInHierarchy);
+        Assert.False(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.OPBlock].activeSelf);
+        Assert.True(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.BtnSetting].activeSelf);
+    }
     /// <summary>What the game logs with Debug.LogError (the console's error stream) while the action runs.</summary>
     static string Logged(Action action)
     {
