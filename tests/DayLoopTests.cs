@@ -12,17 +12,7 @@ public class DayLoopTests
     static string Errors => string.Join("\n", Engine.Errors);
 
     /// <summary>A new game up to its first action slot (the morning's first slot waits).</summary>
-    static PlayerData NewGame()
-    {
-        // a boot before this one leaves the title's "initialised" flag set, which the next boot would take for its own title
-        GameValues.IsInitFinish = false;
-        TestWorld.BootToTitle();
-        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
-        // the player clicks through the opening and the tutorial over the first slot
-        Assert.True(TestWorld.RunUntil(() => TestWorld.FirstActionSlotWaits() && GameValues.PlayerData.HasTutorialList.Contains("1000000")
-            && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 600) >= 0, "the first action slot does not wait\n" + Errors);
-        return GameValues.PlayerData;
-    }
+    static PlayerData NewGame() => TestWorld.NewGame();
 
     /// <summary>Runs frames until an action slot waits for the player again, clicking through dialogue and the result message.</summary>
     static bool RunToNextSlot(int maxFrames = 600)

@@ -117,12 +117,7 @@ public class ExploreTests
     /// <summary>A new game up to its first action slot; then the outing to spot 5001 offers map 9001 and its explore button opens it.</summary>
     static void StartFromTheOuting()
     {
-        // a boot before this one leaves the title's "initialised" flag set, which the next boot would take for its own title
-        GameValues.IsInitFinish = false;
-        TestWorld.BootToTitle();
-        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
-        Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the first action slot does not wait\n" + string.Join("\n", Engine.Errors));
-        var pd = GameValues.PlayerData;
+        var pd = TestWorld.NewGame();
 
         // this turn's outing to spot 5001 offers map 9001 (ExploreData row 9001: "1^4^5001")
         AVGManager.CheckAdventureAVG(false, false);

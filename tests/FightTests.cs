@@ -25,11 +25,7 @@ public class FightTests
     /// <summary>A new game run to its first action slot, the robot wearing the fighter body.</summary>
     static void NewGame()
     {
-        TestWorld.BootToTitle();
-        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
-        int frames = TestWorld.RunUntil(() => TestWorld.FirstActionSlotWaits() && GameValues.PlayerData.HasTutorialList.Contains("1000000")
-            && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 600);
-        Assert.True(frames >= 0, "the first action slot does not wait\n" + Errors);
+        TestWorld.NewGame();
         GameValues.PlayerData.EquipNowList[1] = FighterBody;
     }
 

@@ -17,12 +17,7 @@ public class ItemTests
     /// <summary>A new game up to its first action slot, the opening and the tutorial read.</summary>
     static void NewGame()
     {
-        GameValues.IsInitFinish = false; // set by an earlier boot: the next boot would take it for its own title
-        TestWorld.BootToTitle();
-        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
-        int frames = TestWorld.RunUntil(() => TestWorld.FirstActionSlotWaits() && Pd.HasTutorialList.Contains("1000000")
-            && DialogueManager.currentConversationState == null, 600);
-        Assert.True(frames >= 0, "the first action slot does not wait\n" + string.Join("\n", Engine.Errors));
+        TestWorld.NewGame();
         // the game's statics outlive a world: a fight or a map left running by an earlier test would turn the panels to their fight form
         Assert.False(GameValues.IsFight || GameValues.IsExploreMode, "a fight or an exploration of an earlier test is still running");
     }

@@ -11,14 +11,7 @@ using Xunit;
 public class SaveLoadTests
 {
     /// <summary>A new game from the title, run to the first morning's first action slot.</summary>
-    static PlayerData NewGame()
-    {
-        TestWorld.BootToTitle();
-        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
-        int frames = TestWorld.RunUntil(() => TestWorld.FirstActionSlotWaits() && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 600);
-        Assert.True(frames >= 0, "the new game does not reach the first action slot\n" + string.Join("\n", Engine.Errors));
-        return GameValues.PlayerData;
-    }
+    static PlayerData NewGame() => TestWorld.NewGame();
 
     /// <summary>The player opens the panel, clicks the slot's button and answers yes in the box it opens.</summary>
     static void ClickSlotAndYes(GameObject panel, int slot)

@@ -15,15 +15,7 @@ public class StoryTests
     static readonly string[] EventLines = { "The workshop is quiet this morning.", "Synenix counts the coins on the bench.", "That was a good week." };
 
     /// <summary>A new game from the title, played to the first morning's first action slot with the opening tutorial read.</summary>
-    static PlayerData NewGame()
-    {
-        TestWorld.BootToTitle();
-        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
-        int frames = TestWorld.RunUntil(() => TestWorld.FirstActionSlotWaits() && GameValues.PlayerData.HasTutorialList.Contains("1000000")
-            && DialogueManager.currentConversationState == null, 600);
-        Assert.True(frames >= 0, "the first action slot does not wait for the player\n" + Errors());
-        return GameValues.PlayerData;
-    }
+    static PlayerData NewGame() => TestWorld.NewGame();
 
     static string Errors() => string.Join("\n", Engine.Errors);
 

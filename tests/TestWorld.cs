@@ -30,10 +30,24 @@ public static class TestWorld
     /// <summary>A fresh world booted from the Logo scene to the title menu; throws with the game's exceptions when it does not get there.</summary>
     public static void BootToTitle(int maxFrames = 600)
     {
+        // the game's statics outlive a world: a fresh process starts with the title not yet initialised
+        GlobalValues.GameValues.IsInitFinish = false;
         Engine.FrameTime = FrameTime;
         bool up = Boot.ToTitle(DataFolder, ContentFolder, maxFrames);
         BootFrames = Boot.Frames;
         if (!up) throw new Exception("The title menu is not up after " + Boot.Frames + " frames.\n" + string.Join("\n", Engine.Errors));
+    }
+
+    /// <summary>A new game from the title's start button (GameInit.GameStart), the opening and the tutorial clicked through, up to the
+    /// first morning's first action slot; throws with the game's exceptions when it does not get there.</summary>
+    public static PlayerData NewGame()
+    {
+        BootToTitle();
+        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
+        int frames = RunUntil(() => FirstActionSlotWaits() && GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000")
+            && DialogueManager.currentConversationState == null, 600);
+        if (frames < 0) throw new Exception("The first action slot does not wait for the player.\n" + string.Join("\n", Engine.Errors));
+        return GlobalValues.GameValues.PlayerData;
     }
 
     /// <summary>The player's click on the dialogue's continue button, when a conversation shows a line.</summary>
