@@ -62,6 +62,18 @@ public static partial class Boot
         return go;
     }
 
+    /// <summary>A button whose click runs the button script's OnBtn, as the scene wires it (the Button and the script added if missing).</summary>
+    static GameObject Btn<T>(GameObject go) where T : BtnCtrlParent
+    {
+        var b = go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>();
+        b.onClick.AddListener((go.GetComponent<T>() ?? go.AddComponent<T>()).OnBtn);
+        return go;
+    }
+
+    /// <summary>A new button under the parent, its click wired to the script's OnBtn.</summary>
+    static GameObject Btn<T>(GameObject parent, string name) where T : BtnCtrlParent
+        => Btn<T>(Child(parent, name, typeof(RectTransform), typeof(UnityEngine.UI.Image)));
+
     /// <summary>A number that the game counts up or down (UITextMeshProNumberChange) starts at "0" in the scene.</summary>
     static void Counter(GameObject go)
     {
@@ -210,9 +222,8 @@ public static partial class Boot
         list.custom_create_units = new GameObject[6];
         for (int i = 0; i < 6; i++)
         {
-            var unit = Child(list.list_group_obj, "Slot_" + i, typeof(UnityEngine.UI.Button), typeof(TUnit));
+            var unit = Btn<TUnit>(Child(list.list_group_obj, "Slot_" + i));
             each?.Invoke(unit.GetComponent<TUnit>());
-            unit.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(unit.GetComponent<TUnit>().OnBtn);
             Child(unit, "image_thumbnail", typeof(UnityEngine.UI.Image));
             Child(unit, "image_afterfinish", typeof(UnityEngine.UI.Image));
             Child(unit, "Image_TextBase", typeof(UnityEngine.UI.Image));
@@ -240,12 +251,6 @@ public static partial class Boot
     /// with one child per part type.</summary>
     static void LayoutMenus(GameInit init)
     {
-        GameObject Btn<T>(GameObject parent, string name) where T : BtnCtrlParent
-        {
-            var go = Child(parent, name, typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(T));
-            go.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(go.GetComponent<T>().OnBtn);
-            return go;
-        }
         var menus = new GameObject("MenuButtons");
         Btn<BtnDressingFromStartMenu>(menus, "BtnDressingFromStartMenu");
         Btn<BtnDressingExit>(menus, "BtnDressingExit");
@@ -391,12 +396,6 @@ public static partial class Boot
     /// the outing spot buttons (one, by sibling index) and the rest (day skip) button, their clicks wired to OnBtn.</summary>
     static void LayoutDayLoop(GameInit init)
     {
-        GameObject Btn<T>(GameObject parent, string name) where T : BtnCtrlParent
-        {
-            var go = Child(parent, name, typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(T));
-            go.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(go.GetComponent<T>().OnBtn);
-            return go;
-        }
         var jobs = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobPanel].GetComponent<JobPanel>();
         jobs.is_custom = true;
         jobs.custom_create_units = new GameObject[6];
@@ -413,9 +412,7 @@ public static partial class Boot
         foreach (var bar in new[] { GlobalValues.GameObjs.JobPanelObjsDict_ENUM.Slider_TechTypeNow, GlobalValues.GameObjs.JobPanelObjsDict_ENUM.Slider_TechTypeAdd })
             (init.JobPanelObjsDict[bar].GetComponent<UnityEngine.UI.Image>() ?? init.JobPanelObjsDict[bar].AddComponent<UnityEngine.UI.Image>()).type = UnityEngine.UI.Image.Type.Filled;
         var execute = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobBtnExecute];
-        execute.AddComponent<UnityEngine.UI.Button>();
-        execute.AddComponent<BtnJobExecute>();
-        execute.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(execute.GetComponent<BtnJobExecute>().OnBtn);
+        Btn<BtnJobExecute>(execute);
         Child(execute, "Text", typeof(TMPro.TextMeshProUGUI));
 
         ResultBox(init.MainTextObjsDict[GlobalValues.GameObjs.MainTextObjsDict_ENUM.ResultMessage]);
@@ -471,12 +468,10 @@ public static partial class Boot
         var robot = Child(init.RobotObjsDict[GlobalValues.GameObjs.RobotObjsDict_ENUM.Robot], "BtnClickRobot", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnClickRobot));
         robot.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(robot.GetComponent<BtnClickRobot>().OnBtn);
         var buttons = new GameObject("StoryButtons");
-        var help = Child(buttons, "BtnTutorialAlbum", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnExecuteTutorial)).GetComponent<BtnExecuteTutorial>();
+        var help = Btn<BtnExecuteTutorial>(buttons, "BtnTutorialAlbum").GetComponent<BtnExecuteTutorial>();
         help.TutorialKey = "1900000";
         help.IsCheckHasTutorialList = true;
-        help.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(help.OnBtn);
-        var album = Child(buttons, "BtnAlbum", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnAlbum)).GetComponent<BtnAlbum>();
-        album.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(album.OnBtn);
+        Btn<BtnAlbum>(buttons, "BtnAlbum");
     }
 
     /// <summary>The item screens. Each list panel fills rows cloned from an inactive unit template that holds the parts its rows fill by
@@ -494,12 +489,6 @@ public static partial class Boot
             => Child(parent, name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
         Type PartType(string name) => name.StartsWith("Image", StringComparison.OrdinalIgnoreCase) ? typeof(UnityEngine.UI.Image)
             : name.StartsWith("TextMesh", StringComparison.OrdinalIgnoreCase) ? typeof(TMPro.TextMeshProUGUI) : typeof(RectTransform);
-        GameObject Btn<T>(GameObject go) where T : BtnCtrlParent
-        {
-            var b = go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>();
-            b.onClick.AddListener((go.GetComponent<T>() ?? go.AddComponent<T>()).OnBtn);
-            return go;
-        }
         T List<T>(GameObject panel, Type button, params string[] parts) where T : CreateListParent
         {
             var list = panel.GetComponent<T>() ?? (T)panel.AddComponent(typeof(T));
