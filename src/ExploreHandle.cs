@@ -744,6 +744,30 @@ public class ExploreHandle : MyMonoBehaviour
         return true;
     }
 
+    /// <summary>
+    /// 一串ID的結果: 不存在於資料表的ID記錯誤並跳過, 其餘寫進訊息, 不是只檢查時逐一執行apply
+    /// </summary>
+    private static string DealIDList<T>(string title, List<int> idList, T[] dataArr, string idName, string where, bool isJustCheck, Action<T> apply) where T : DataParent
+    {
+        string msg = title;
+        for (int k = 0; k < idList.Count; k++)
+        {
+            int id = idList[k];
+            T data = Array.Find(dataArr, x => x.ID == id);
+            if (data == null)
+            {
+                LogConditionError(where + "的" + idName + "ID[" + id + "]不存在於" + typeof(T).Name);
+                continue;
+            }
+            msg += id + ",";
+            if (!isJustCheck)
+            {
+                apply(data);
+            }
+        }
+        return msg + "\n";
+    }
+
     private static void LogConditionError(string errStr)
     {
         GlobalFuncs.SystemMsgAddWords(errStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
@@ -794,109 +818,43 @@ public class ExploreHandle : MyMonoBehaviour
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.REMOVE_BACKPACK_ITEM:
                     {
                         bool isGet = result.NodeResult == GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.GET_BACKPACK_ITEM;
-                        List<int> idList = isGet ? result.GetBackPackItemList : result.RemoveBackPackItemList;
-                        msg += isGet ? "獲得道具:" : "移除背包道具:";
-                        for (int k = 0; k < idList.Count; k++)
+                        msg += DealIDList(isGet ? "獲得道具:" : "移除背包道具:", isGet ? result.GetBackPackItemList : result.RemoveBackPackItemList,
+                            GlobalValues.GameValues.BackpackItemDataArr, "道具", where, isJustCheck, itemData =>
                         {
-                            int itemID = idList[k];
-                            BackpackItemData itemData = Array.Find(GlobalValues.GameValues.BackpackItemDataArr, x => x.ID == itemID);
-                            if (itemData == null)
-                            {
-                                LogConditionError(where + "的道具ID[" + itemID + "]不存在於BackpackItemData");
-                                continue;
-                            }
-                            msg += itemID + ",";
-                            if (isJustCheck)
-                            {
-                                continue;
-                            }
                             if (itemData.Type == 0)
                             {
-                                if (isGet) new UpdatePlayerConcept().Add(ref GlobalValues.GameValues.PlayerData, itemID, true, null);
-                                else new UpdatePlayerConcept().Remove(ref GlobalValues.GameValues.PlayerData, itemID);
+                                if (isGet) new UpdatePlayerConcept().Add(ref GlobalValues.GameValues.PlayerData, itemData.ID, true, null);
+                                else new UpdatePlayerConcept().Remove(ref GlobalValues.GameValues.PlayerData, itemData.ID);
                             }
                             else
                             {
-                                if (isGet) new UpdatePlayerBackpackItem().Add(ref GlobalValues.GameValues.PlayerData, itemID, true, null);
-                                else new UpdatePlayerBackpackItem().Remove(ref GlobalValues.GameValues.PlayerData, itemID);
+                                if (isGet) new UpdatePlayerBackpackItem().Add(ref GlobalValues.GameValues.PlayerData, itemData.ID, true, null);
+                                else new UpdatePlayerBackpackItem().Remove(ref GlobalValues.GameValues.PlayerData, itemData.ID);
                             }
-                        }
-                        msg += "\n";
+                        });
                     }
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.GET_EQUIPMENT:
-                    msg += "獲得裝備:";
-                    for (int k = 0; k < result.GetEquipmentList.Count; k++)
-                    {
-                        int equipmentID = result.GetEquipmentList[k];
-                        if (Array.Find(GlobalValues.GameValues.EquipmentDataArr, x => x.ID == equipmentID) == null)
-                        {
-                            LogConditionError(where + "的裝備ID[" + equipmentID + "]不存在於EquipmentData");
-                            continue;
-                        }
-                        msg += equipmentID + ",";
-                        if (!isJustCheck)
-                        {
-                            new UpdatePlayerEquipment().Add(ref GlobalValues.GameValues.PlayerData, equipmentID, true, null);
-                        }
-                    }
-                    msg += "\n";
+                    msg += DealIDList("獲得裝備:", result.GetEquipmentList, GlobalValues.GameValues.EquipmentDataArr, "裝備", where, isJustCheck,
+                        data => new UpdatePlayerEquipment().Add(ref GlobalValues.GameValues.PlayerData, data.ID, true, null));
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.GET_CHIP:
-                    msg += "獲得晶片:";
-                    for (int k = 0; k < result.GetChipList.Count; k++)
-                    {
-                        int chipID = result.GetChipList[k];
-                        if (Array.Find(GlobalValues.GameValues.ChipDataArr, x => x.ID == chipID) == null)
-                        {
-                            LogConditionError(where + "的晶片ID[" + chipID + "]不存在於ChipData");
-                            continue;
-                        }
-                        msg += chipID + ",";
-                        if (!isJustCheck)
-                        {
-                            new UpdatePlayerChip().Add(ref GlobalValues.GameValues.PlayerData, chipID, true, null);
-                        }
-                    }
-                    msg += "\n";
+                    msg += DealIDList("獲得晶片:", result.GetChipList, GlobalValues.GameValues.ChipDataArr, "晶片", where, isJustCheck,
+                        data => new UpdatePlayerChip().Add(ref GlobalValues.GameValues.PlayerData, data.ID, true, null));
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.JOB_OPEN:
-                    msg += "開啟工作:";
-                    for (int k = 0; k < result.OpenJobIDList.Count; k++)
+                    msg += DealIDList("開啟工作:", result.OpenJobIDList, GlobalValues.GameValues.JobDataArr, "工作", where, isJustCheck, data =>
                     {
-                        int jobID = result.OpenJobIDList[k];
-                        if (Array.Find(GlobalValues.GameValues.JobDataArr, x => x.ID == jobID) == null)
-                        {
-                            LogConditionError(where + "的工作ID[" + jobID + "]不存在於JobData");
-                            continue;
-                        }
-                        msg += jobID + ",";
-                        if (!isJustCheck)
-                        {
-                            new UpdatePlayerJob().Add(ref GlobalValues.GameValues.PlayerData, jobID, false, null);
-                            GlobalValues.GameValues.DayJobIDUnlockList.Add(jobID);
-                        }
-                    }
-                    msg += "\n";
+                        new UpdatePlayerJob().Add(ref GlobalValues.GameValues.PlayerData, data.ID, false, null);
+                        GlobalValues.GameValues.DayJobIDUnlockList.Add(data.ID);
+                    });
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.ADVENTURE_OPEN:
-                    msg += "開啟外出:";
-                    for (int k = 0; k < result.OpenAdventureIDList.Count; k++)
+                    msg += DealIDList("開啟外出:", result.OpenAdventureIDList, GlobalValues.GameValues.AdventureDataArr, "外出", where, isJustCheck, data =>
                     {
-                        int adventureID = result.OpenAdventureIDList[k];
-                        if (Array.Find(GlobalValues.GameValues.AdventureDataArr, x => x.ID == adventureID) == null)
-                        {
-                            LogConditionError(where + "的外出ID[" + adventureID + "]不存在於AdventureData");
-                            continue;
-                        }
-                        msg += adventureID + ",";
-                        if (!isJustCheck)
-                        {
-                            new UpdatePlayerAdventure().Add(ref GlobalValues.GameValues.PlayerData, adventureID, false, null);
-                            GlobalValues.GameValues.DayAdventureIDUnlockList.Add(adventureID);
-                        }
-                    }
-                    msg += "\n";
+                        new UpdatePlayerAdventure().Add(ref GlobalValues.GameValues.PlayerData, data.ID, false, null);
+                        GlobalValues.GameValues.DayAdventureIDUnlockList.Add(data.ID);
+                    });
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.START_COUNTDOWN_AVG:
                     if (Array.Find(GlobalValues.GameValues.AVGDataArr, x => x.ID == result.AVGIDCountDown) == null)
