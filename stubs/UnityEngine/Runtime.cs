@@ -391,6 +391,10 @@ namespace UnityEngine
                 bool serialized = IsSerialized(f) || (engineSide && (f.Attributes & FieldAttributes.NotSerialized) == 0);
                 if (!serialized) continue;
                 var v = f.GetValue(src);
+                // a serialized listener (a method of an object) stays; one on an object of the cloned tree now calls the clone's
+                if (v is Events.UnityEventBase se && f.GetValue(dst) is Events.UnityEventBase de)
+                    foreach (var d in se.listeners)
+                        if (d.Target is Object o) de.listeners.Add(map.TryGetValue(o, out var m) ? Delegate.CreateDelegate(d.GetType(), m, d.Method) : d);
                 if (typeof(Events.UnityEventBase).IsAssignableFrom(f.FieldType) || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                 if (f.IsInitOnly) continue;
                 try { f.SetValue(dst, CopyValue(v, map, engineSide)); } catch { }
