@@ -105,6 +105,74 @@ public static partial class Boot
         Child(box, "BtnContinue", typeof(UnityEngine.UI.Button));
     }
 
+    /// <summary>A window's close button (its own script's OnBtn already wired, if it has one) hides the window's view, and is the one
+    /// GlobalFuncs.ReturnMainPanel clicks while the window is open.</summary>
+    static void CloseButton(GameInit init, GameObject window, GameObject close)
+    {
+        var view = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
+        (close.GetComponent<UnityEngine.UI.Button>() ?? close.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => view.Hide());
+        close.AddComponent<ForDragToExecuteClicking>();
+        init.ReturnMainPanelValueArr = (init.ReturnMainPanelValueArr ?? new GlobalValues.GameObjs.ReturnMainPanelClass[0]).Append(new GlobalValues.GameObjs.ReturnMainPanelClass
+        {
+            ReturnMainPanelValues = new GlobalValues.GameObjs.ReturnMainPanelValuesClass { MainPanelObjsArr = new[] { window }, CloseBtnObjsArr = new[] { close } }
+        }).ToArray();
+    }
+
+    /// <summary>The main menu (Group_Btns_MainMenu): a button per window that the game opens there (job, equipment with its chip tab,
+    /// invention, outing, shop, backpack, quest), each showing its window's view, and each window's close button; the settings toggle
+    /// (BtnSetting) that opens the settings group, whose buttons switch between the settings, save and load windows.</summary>
+    static void LayoutMainMenu(GameInit init)
+    {
+        var menu = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.Group_Btns_MainMenu];
+        void Opens(GameObject button, GameObject window, GameObject parent)
+        {
+            button.transform.SetParent(parent.transform, false);
+            var view = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
+            (button.GetComponent<UnityEngine.UI.Button>() ?? button.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => view.Show());
+        }
+        GameObject Close<T>(GameObject window) where T : BtnCtrlParent
+        {
+            var close = Btn<T>(window, typeof(T).Name);
+            CloseButton(init, window, close);
+            return close;
+        }
+        var job = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobPanel];
+        Opens(init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.MenuBtn], job, menu);
+        CloseButton(init, job, Child(job, "BtnCloseJobPanel", typeof(RectTransform), typeof(UnityEngine.UI.Button)));
+        Opens(init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.MenuBtn], init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel], menu);
+        var invention = init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel];
+        Opens(init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.MenuBtn], invention, menu);
+        Close<BtnCloseInvention>(invention);
+        var outing = init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.AdventurePanel];
+        Opens(init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn], outing, menu);
+        Close<BtnAdventureClose>(outing);
+        var shop = init.ShopPanelObjsDict[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopPanel];
+        Opens(init.ShopPanelObjsDict[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.MenuBtn], shop, menu);
+        Close<BtnCloseShop>(shop);
+        var backpack = init.BackpackPanelObjsDict[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel];
+        Opens(init.BackpackPanelObjsDict[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.MenuBtn], backpack, menu);
+        Close<BtnCloseBackpack>(backpack);
+        Opens(Child(menu, "BtnQuest", typeof(RectTransform)), init.QuestPanelObjsDict[GlobalValues.GameObjs.QuestPanelObjsDict_ENUM.QuestPanel], menu);
+
+        // the settings toggle opens and closes the settings group; in it the tab buttons show the settings, save or load window
+        var settings = init.SettingPanelObjsDict;
+        var group = settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.GroupPanelSetting];
+        group.SetActive(false);
+        var toggle = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.BtnSetting];
+        (toggle.GetComponent<UnityEngine.UI.Toggle>() ?? toggle.AddComponent<UnityEngine.UI.Toggle>()).onValueChanged.AddListener(toggle.AddComponent<ToggleSetting>().OnBtn);
+        var windows = new[] { (settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.BtnSetting], settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.SettingPanel]),
+            (settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.BtnSave], init.SavePanelObjsDict[GlobalValues.GameObjs.SavePanelObjsDict_ENUM.SavePanel]),
+            (settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.BtnLoad], init.LoadPanelObjsDict[GlobalValues.GameObjs.LoadPanelObjsDict_ENUM.LoadPanel]) };
+        foreach (var (button, window) in windows)
+        {
+            window.transform.SetParent(group.transform, false);
+            Opens(button, window, group);
+            foreach (var (_, other) in windows)
+                if (other != window) button.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => other.GetComponent<Doozy.Engine.UI.UIView>().Hide(true));
+        }
+        settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.SettingPanel].SetActive(true);
+    }
+
     /// <summary>An Animator running the named controller.</summary>
     static void Anime(GameObject go, string controller)
         => (go.GetComponent<Animator>() ?? go.AddComponent<Animator>()).runtimeAnimatorController = RuntimeAnimatorController.Load(controller);
@@ -180,6 +248,7 @@ public static partial class Boot
         LayoutItems(init);
         LayoutContentCheck(init);
         LayoutTitleLoad(init);
+        LayoutMainMenu(init);
     }
 
     /// <summary>The explore screen: a canvas (1/100 scale) holding the scroll view, whose map holds the lines, the nodes, the moving
@@ -252,8 +321,13 @@ public static partial class Boot
     static void LayoutMenus(GameInit init)
     {
         var menus = new GameObject("MenuButtons");
-        Btn<BtnDressingFromStartMenu>(menus, "BtnDressingFromStartMenu");
-        Btn<BtnDressingExit>(menus, "BtnDressingExit");
+        // the title's dressing button shows the dressing window's view, then its script refreshes the shown list; the exit hides it
+        var dressingObj = init.DressingObjsDict[GlobalValues.GameObjs.DressingObjsDict_ENUM.DressingPanel];
+        var dressingView = dressingObj.GetComponent<Doozy.Engine.UI.UIView>() ?? dressingObj.AddComponent<Doozy.Engine.UI.UIView>();
+        var toDressing = Child(menus, "BtnDressingFromStartMenu", typeof(RectTransform), typeof(UnityEngine.UI.Button));
+        toDressing.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => dressingView.Show());
+        Btn<BtnDressingFromStartMenu>(toDressing);
+        Btn<BtnDressingExit>(menus, "BtnDressingExit").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => dressingView.Hide());
         Btn<BtnRestart>(menus, "BtnRestart");
         Btn<BtnExitGame>(menus, "BtnExitGame");
 
@@ -262,6 +336,8 @@ public static partial class Boot
         var panel = panelObj.GetComponent<SettingOtherPanel>();
         foreach (var slider in new[] { panel.SliderVolume, panel.SliderBGM, panel.SliderSound, panel.SliderVoice, panel.SliderSpeed, panel.SliderDialogue, panel.SliderAutoWait })
             slider.transform.SetParent(panelObj.transform, false);
+        foreach (var button in new[] { panel.BtnLanguageLeft, panel.BtnLanguageRight, panel.BtnScreenLeft, panel.BtnScreenRight, panel.BtnResolutionLeft, panel.BtnResolutionRight })
+            button.transform.SetParent(panelObj.transform, false);
         panel.SliderVolume.onValueChanged.AddListener(panel.SliderVolume.gameObject.AddComponent<SettingSliderVolumeAll>().OnSliderValueChanged);
         panel.SliderBGM.onValueChanged.AddListener(panel.SliderBGM.gameObject.AddComponent<SettingSliderVolumeBGM>().OnSliderValueChanged);
         panel.SliderSound.onValueChanged.AddListener(panel.SliderSound.gameObject.AddComponent<SettingSliderVolumeSound>().OnSliderValueChanged);
@@ -271,6 +347,10 @@ public static partial class Boot
         panel.SliderAutoWait.onValueChanged.AddListener(panel.AutoWaitOnSliderValueChanged);
         panel.BtnLanguageLeft.onClick.AddListener(panel.OnBtnLanguageLeft);
         panel.BtnLanguageRight.onClick.AddListener(panel.OnBtnLanguageRight);
+        panel.BtnScreenLeft.onClick.AddListener(panel.OnBtnScreenLeft);
+        panel.BtnScreenRight.onClick.AddListener(panel.OnBtnScreenRight);
+        panel.BtnResolutionLeft.onClick.AddListener(panel.OnBtnResolutionLeft);
+        panel.BtnResolutionRight.onClick.AddListener(panel.OnBtnResolutionRight);
         Btn<BtnSettingReset>(panelObj, "BtnSettingReset").GetComponent<BtnSettingReset>().panel = panel;
         var mute = Child(panelObj, "BtnMute", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(BtnMute));
         mute.GetComponent<UnityEngine.UI.Button>().image = mute.GetComponent<UnityEngine.UI.Image>();
@@ -534,14 +614,7 @@ public static partial class Boot
         }
         Btn<BtnEquipExecute>(eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute]);
         // the window is a view; its close button reverts the choice and hides it, and is the one GlobalFuncs.ReturnMainPanel clicks
-        var windowView = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
-        var close = Btn<BtnCloseEquipmentPanel>(Part(window, "BtnCloseEquipmentPanel"));
-        close.AddComponent<ForDragToExecuteClicking>();
-        close.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => windowView.Hide());
-        init.ReturnMainPanelValueArr = (init.ReturnMainPanelValueArr ?? new GlobalValues.GameObjs.ReturnMainPanelClass[0]).Append(new GlobalValues.GameObjs.ReturnMainPanelClass
-        {
-            ReturnMainPanelValues = new GlobalValues.GameObjs.ReturnMainPanelValuesClass { MainPanelObjsArr = new[] { window }, CloseBtnObjsArr = new[] { close } }
-        }).ToArray();
+        CloseButton(init, window, Btn<BtnCloseEquipmentPanel>(Part(window, "BtnCloseEquipmentPanel")));
         var body = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentRobotBody];
         while (body.transform.childCount < 3) Part(body, "Part_" + body.transform.childCount);
         for (int i = 0; i < body.transform.childCount; i++)
@@ -607,7 +680,7 @@ public static partial class Boot
         // quests: one row per quest line, and the close button
         var quests = init.QuestPanelObjsDict[GlobalValues.GameObjs.QuestPanelObjsDict_ENUM.QuestPanel];
         List<QuestPanel>(quests, typeof(BtnQuestUnit), "Image_BG", "Textmesh_title", "TextmeshNotChangeFont_total", "Image_Icon", "Image_Clear");
-        Btn<BtnCloseQuestPanel>(Part(quests, "BtnCloseQuestPanel"));
+        CloseButton(init, quests, Btn<BtnCloseQuestPanel>(Part(quests, "BtnCloseQuestPanel")));
     }
 
     /// <summary>The fight player's main animator (the one the data check asks for the skills' states) is its unit's animated main part.</summary>

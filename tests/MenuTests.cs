@@ -36,14 +36,23 @@ public class MenuTests : IDisposable
 
     static PointerEventData Left() => new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
 
-    /// <summary>The title's dressing button: its view opens (the scene's show), then its OnBtn refreshes the first list.</summary>
+    /// <summary>The title's dressing button: its view opens, then its OnBtn refreshes the first list.</summary>
     static GameObject OpenDressing()
     {
-        var dressing = GameObjs.DressingObjsDict[GameObjs.DressingObjsDict_ENUM.DressingPanel];
-        dressing.SetActive(true);
-        Click(Scene<BtnDressingFromStartMenu>().gameObject);
+        TestWorld.Click(Scene<BtnDressingFromStartMenu>().gameObject);
         Engine.Frame();
-        return dressing;
+        return GameObjs.DressingObjsDict[GameObjs.DressingObjsDict_ENUM.DressingPanel];
+    }
+
+    /// <summary>The settings toggle opens the settings group on its settings window.</summary>
+    static SettingOtherPanel OpenSettings()
+    {
+        var toggle = GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.BtnSetting].GetComponentInChildren<Toggle>();
+        toggle.isOn = true;
+        Engine.Frame();
+        var window = GameObjs.SettingPanelObjsDict[GameObjs.SettingPanelObjsDict_ENUM.SettingPanel];
+        Assert.True(window.activeInHierarchy);
+        return window.transform.Find("SettingOtherPanel").GetComponent<SettingOtherPanel>();
     }
 
     static GameObject[] Units(GameObject dressing, int type)
@@ -145,9 +154,7 @@ public class MenuTests : IDisposable
         try
         {
             TestWorld.BootToTitle();
-            var window = GameObjs.SettingPanelObjsDict[GameObjs.SettingPanelObjsDict_ENUM.SettingPanel];
-            window.SetActive(true);
-            var panel = window.transform.Find("SettingOtherPanel").GetComponent<SettingOtherPanel>();
+            var panel = OpenSettings();
             Assert.Equal(SETTING_PARAMETER.DEFAULT_VOLUME_BGM, panel.SliderBGM.value);
 
             // the player moves the sliders, steps the language right to the last one and mutes
@@ -163,6 +170,11 @@ public class MenuTests : IDisposable
             Assert.Same(mute.btnImageArr[1], mute.GetComponent<Button>().image.sprite);
             Assert.Equal("ja", GlobalFuncs.GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE));
             Assert.Equal("フルスクリーン", panel.TextScreen.text);
+            // a larger resolution: the window mode with it
+            TestWorld.Click(panel.BtnResolutionRight.gameObject);
+            var size = SETTING_PARAMETER.ResolutionList[SETTING_PARAMETER.DEFAULT_RESOLUTION_INDEX + 1];
+            Assert.Equal("ウィンドウ", panel.TextScreen.text);
+            Assert.False(Screen.fullScreen);
             // the talk speed's slider runs in two halves: 0.25 is half way from the fastest to the normal speed
             float cps = (SETTING_PARAMETER.DEFAULT_TALK_SPEED_RANGE_ARR[0] + SETTING_PARAMETER.DEFAULT_TALK_SPEED_RANGE_ARR[1]) / 2;
             Assert.Equal(cps, GlobalFuncs.GetSettingValue<float>(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_CPS));
@@ -177,9 +189,10 @@ public class MenuTests : IDisposable
             Assert.Equal(0.3f, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.VOLUME_BGM));
             Assert.Equal(0.6f, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.VOLUME_VOICE));
             Assert.Equal("1", PlayerPrefs.GetString("IsAudioMute"));
-            window = GameObjs.SettingPanelObjsDict[GameObjs.SettingPanelObjsDict_ENUM.SettingPanel];
-            window.SetActive(true);
-            panel = window.transform.Find("SettingOtherPanel").GetComponent<SettingOtherPanel>();
+            Assert.Equal((size.Item1, size.Item2, false), (Screen.width, Screen.height, Screen.fullScreen));
+            panel = OpenSettings();
+            Assert.Equal(size.Item1 + "X" + size.Item2, panel.TextResolution.text);
+            Assert.False(panel.BtnScreenRight.interactable);
             mute = panel.transform.Find("BtnMute").GetComponent<BtnMute>();
             Assert.True(AudioValues.IsAudioMute);
             Assert.Same(mute.btnImageArr[1], mute.GetComponent<Button>().image.sprite);
@@ -188,6 +201,7 @@ public class MenuTests : IDisposable
             // the reset button puts every default back; the mute button unmutes
             Click(panel.transform.Find("BtnSettingReset").GetComponent<BtnSettingReset>().gameObject);
             Assert.Equal(GlobalFuncs.GetDefaultLanguage(), GlobalFuncs.GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE));
+            Assert.True(Screen.fullScreen);
             Assert.Equal(SETTING_PARAMETER.DEFAULT_TALK_SPEED, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_SPEED));
             Assert.Equal(SETTING_PARAMETER.DEFAULT_TALK_SPEED_RANGE_ARR[1], Setting(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_CPS));
             Assert.Equal(SETTING_PARAMETER.DEFAULT_AUTO_WAIT_SPEED, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.AUTO_WAIT_SPEED));

@@ -1,6 +1,7 @@
 // Shared test helper: one data folder for the whole run, the boot to the title through the example's Boot, and the player's clicks through dialogue.
 using System;
 using System.IO;
+using System.Linq;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 
@@ -49,6 +50,17 @@ public static class TestWorld
         if (frames < 0) throw new Exception("The first action slot does not wait for the player.\n" + string.Join("\n", Engine.Errors));
         return GlobalValues.GameValues.PlayerData;
     }
+
+    /// <summary>The player's click on a scene button: it must be shown and enabled.</summary>
+    public static void Click(GameObject go)
+    {
+        var button = go.GetComponent<UnityEngine.UI.Button>();
+        if (!go.activeInHierarchy || !button.interactable) throw new Exception(go.name + " is not shown or cannot be pressed");
+        button.onClick.Invoke();
+    }
+
+    /// <summary>The player's click on the one shown scene button of that name.</summary>
+    public static void Click(string name) => Click(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>(true).Single(b => b.name == name && b.gameObject.activeInHierarchy).gameObject);
 
     /// <summary>The player's click on the dialogue's continue button, when a conversation shows a line.</summary>
     public static void ContinueDialogue()

@@ -102,18 +102,14 @@ namespace UnityEngine
         public override string ToString() => width + " x " + height + " @ " + refreshRate + "Hz";
     }
 
+    /// <summary>The window's mode and size, kept across runs in PlayerPrefs as the player keeps them.</summary>
     public static class Screen
     {
-        public static int width { get; private set; } = 1920;
-        public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; set; } = true;
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
-        public static float dpi => 96f;
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-        public static Resolution[] resolutions => new[] { new Resolution { width = 1280, height = 720, refreshRate = 60 }, new Resolution { width = 1920, height = 1080, refreshRate = 60 } };
-        public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; fullScreen = fullscreen; }
-        public static void SetResolution(int w, int h, FullScreenMode mode) { width = w; height = h; fullScreenMode = mode; fullScreen = mode != FullScreenMode.Windowed; }
-        public static void SetResolution(int w, int h, bool fullscreen, int preferredRefreshRate) => SetResolution(w, h, fullscreen);
+        const string Width = "Screenmanager Resolution Width", Height = "Screenmanager Resolution Height", Mode = "Screenmanager Fullscreen mode";
+        public static int width => PlayerPrefs.GetInt(Width, 1920);
+        public static int height => PlayerPrefs.GetInt(Height, 1080);
+        public static bool fullScreen { get => PlayerPrefs.GetInt(Mode, (int)FullScreenMode.FullScreenWindow) != (int)FullScreenMode.Windowed; set => PlayerPrefs.SetInt(Mode, (int)(value ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed)); }
+        public static void SetResolution(int w, int h, bool fullscreen) { PlayerPrefs.SetInt(Width, w); PlayerPrefs.SetInt(Height, h); fullScreen = fullscreen; }
     }
 
     public enum KeyCode
