@@ -8,7 +8,6 @@ namespace UnityEngine.Localization.SmartFormat
     public static class Smart
     {
         public static string Format(string format, params object[] args) => global::SmartFormat.Smart.Format(format, args);
-        public static string Format(IFormatProvider provider, string format, params object[] args) => global::SmartFormat.Smart.Format(provider, format, args);
     }
 }
 
@@ -40,14 +39,12 @@ namespace UnityEngine.Localization
     {
         public TableReference TableReference { get; set; }
         public TableEntryReference TableEntryReference { get; set; }
-        public bool IsEmpty => string.IsNullOrEmpty(TableReference) || string.IsNullOrEmpty(TableEntryReference);
     }
 
     [Serializable]
     public class LocalizedString : LocalizedReference
     {
         public LocalizedString() { }
-        public LocalizedString(TableReference tableReference, TableEntryReference entryReference) { TableReference = tableReference; TableEntryReference = entryReference; }
 
         // No string table is loaded headless, so the lookup completes with Unity's text for a missing entry.
         public AsyncOperationHandle<string> GetLocalizedString()

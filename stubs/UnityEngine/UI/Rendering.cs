@@ -49,7 +49,6 @@ namespace UnityEngine.Rendering
             components.Add(component);
             return component;
         }
-        public bool Has<T>() where T : VolumeComponent => Has(typeof(T));
         public bool Has(Type type) => components.Exists(c => c != null && c.GetType() == type);
         public bool TryGet<T>(out T component) where T : VolumeComponent
         {
@@ -99,8 +98,6 @@ namespace UnityEngine.Rendering
         public VolumeParameter() : this(default, false) { }
         protected VolumeParameter(T value, bool overrideState) { m_Value = value; m_OverrideState = overrideState; }
         public virtual T value { get => m_Value; set => m_Value = value; }
-        public void Override(T x) { overrideState = true; value = x; }
-        public static implicit operator T(VolumeParameter<T> prop) => prop.m_Value;
         public override string ToString() => $"{value} ({overrideState})";
     }
 

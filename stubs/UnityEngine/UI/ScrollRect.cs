@@ -1,16 +1,13 @@
-// Stand-in of UnityEngine.UI.ScrollRect: keeps its content, scroll directions, movement type and normalized positions; no layout or dragging.
+// Stand-in of UnityEngine.UI.ScrollRect: keeps its content, scroll directions and vertical normalized position; no layout or dragging.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour
     {
-        public enum MovementType { Unrestricted, Elastic, Clamped }
-
         [SerializeField] RectTransform m_Content;
         [SerializeField] bool m_Horizontal = true;
         [SerializeField] bool m_Vertical = true;
-        [SerializeField] MovementType m_MovementType = MovementType.Elastic;
         Vector2 m_NormalizedPosition = new Vector2(0f, 1f);
 
         // A scroll view of the scene always has its content; on a blank placeholder a blank one stands in.
@@ -26,10 +23,6 @@ namespace UnityEngine.UI
         }
         public bool horizontal { get => m_Horizontal; set => m_Horizontal = value; }
         public bool vertical { get => m_Vertical; set => m_Vertical = value; }
-        public MovementType movementType { get => m_MovementType; set => m_MovementType = value; }
-
-        public Vector2 normalizedPosition { get => m_NormalizedPosition; set => m_NormalizedPosition = value; }
-        public float horizontalNormalizedPosition { get => m_NormalizedPosition.x; set => m_NormalizedPosition = new Vector2(value, m_NormalizedPosition.y); }
         public float verticalNormalizedPosition { get => m_NormalizedPosition.y; set => m_NormalizedPosition = new Vector2(m_NormalizedPosition.x, value); }
     }
 }
