@@ -12,14 +12,11 @@ namespace UnityEngine.ResourceManagement.ResourceLocations
     public interface IResourceLocation
     {
         string InternalId { get; }
-        string PrimaryKey { get; }
-        Type ResourceType { get; }
     }
     internal sealed class FileLocation : IResourceLocation
     {
         public string InternalId { get; set; }
         public string PrimaryKey { get; set; }
-        public Type ResourceType { get; set; }
         public override string ToString() => PrimaryKey;
     }
 }
@@ -36,17 +33,15 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         internal AsyncOperationStatus status;
         internal bool done, released;
         internal object result;
-        internal Exception error;
         internal readonly List<Op> dependencies = new List<Op>();
         internal readonly List<Action> completedCalls = new List<Action>();
-        internal readonly TaskCompletionSource<object> objectTcs = new TaskCompletionSource<object>();
         internal Func<object> work;
-        internal virtual void SetResult(object r) => objectTcs.TrySetResult(r);
+        internal virtual void SetResult(object r) { }
         internal void Complete()
         {
             if (done) return;
             try { result = work?.Invoke(); status = AsyncOperationStatus.Succeeded; }
-            catch (Exception e) { error = e; status = AsyncOperationStatus.Failed; Debug.LogException(e); }
+            catch (Exception e) { status = AsyncOperationStatus.Failed; Debug.LogException(e); }
             foreach (var d in dependencies) { d.done = true; d.status = status; }
             done = true;
             SetResult(result);
@@ -58,7 +53,7 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
     internal sealed class Op<T> : Op
     {
         internal readonly TaskCompletionSource<T> tcs = new TaskCompletionSource<T>();
-        internal override void SetResult(object r) { base.SetResult(r); tcs.TrySetResult(r is T t ? t : default); }
+        internal override void SetResult(object r) => tcs.TrySetResult(r is T t ? t : default);
     }
 
     public struct AsyncOperationHandle : IEquatable<AsyncOperationHandle>
@@ -67,19 +62,7 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         internal AsyncOperationHandle(Op op) { this.op = op; }
         public bool IsDone => op != null && op.done;
         public float PercentComplete => op == null ? 0f : op.done ? 1f : 0f;
-        public AsyncOperationStatus Status => op?.status ?? AsyncOperationStatus.None;
-        public object Result => op?.result;
-        public Exception OperationException => op?.error;
-        public Task<object> Task => op.objectTcs.Task;
-        public bool IsValid() => op != null && !op.released;
-        public string DebugName => "AsyncOperationHandle";
         public void GetDependencies(List<AsyncOperationHandle> deps) { deps.Clear(); if (op != null) deps.AddRange(op.dependencies.Select(d => new AsyncOperationHandle(d))); }
-        public event Action<AsyncOperationHandle> Completed
-        {
-            add { var h = this; UnityEngine.AddressableAssets.Addressables.WhenDone(op, () => value(h)); }
-            remove { }
-        }
-        public AsyncOperationHandle<T> Convert<T>() => new AsyncOperationHandle<T>((Op<T>)op);
         public bool Equals(AsyncOperationHandle o) => op == o.op;
         public override bool Equals(object o) => o is AsyncOperationHandle h && Equals(h);
         public override int GetHashCode() => op?.GetHashCode() ?? 0;
@@ -90,14 +73,10 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         internal readonly Op<TObject> op;
         internal AsyncOperationHandle(Op<TObject> op) { this.op = op; }
         public bool IsDone => op != null && op.done;
-        public float PercentComplete => op == null ? 0f : op.done ? 1f : 0f;
         public AsyncOperationStatus Status => op?.status ?? AsyncOperationStatus.None;
         public TObject Result => op != null && op.result is TObject t ? t : default;
-        public Exception OperationException => op?.error;
         public Task<TObject> Task => op.tcs.Task;
         public bool IsValid() => op != null && !op.released;
-        public string DebugName => "AsyncOperationHandle<" + typeof(TObject).Name + ">";
-        public void GetDependencies(List<AsyncOperationHandle> deps) => ((AsyncOperationHandle)this).GetDependencies(deps);
         public event Action<AsyncOperationHandle<TObject>> Completed
         {
             add { var h = this; UnityEngine.AddressableAssets.Addressables.WhenDone(op, () => value(h)); }
@@ -114,7 +93,6 @@ namespace UnityEngine.AddressableAssets
 {
     public static class Addressables
     {
-        public enum MergeMode { None = 0, UseFirst = 0, Union = 1, Intersection = 2 }
         static readonly List<Op> pending = new List<Op>();
         static readonly List<Action> deferred = new List<Action>();
 
@@ -146,7 +124,7 @@ namespace UnityEngine.AddressableAssets
 
         static string KeyOf(object key) => key is IEnumerable<object> e && !(key is string) ? e.FirstOrDefault()?.ToString() : key?.ToString();
 
-        static List<IResourceLocation> Locate(object key, Type type)
+        static List<IResourceLocation> Locate(object key)
         {
             var label = KeyOf(key);
             var dir = string.IsNullOrEmpty(label) ? null : Path.Combine(Engine.ContentPath, label);
@@ -154,7 +132,7 @@ namespace UnityEngine.AddressableAssets
             return Directory.GetFiles(dir, "*", SearchOption.AllDirectories)
                 .Where(f => !f.EndsWith(".meta", StringComparison.OrdinalIgnoreCase))
                 .OrderBy(f => f, StringComparer.Ordinal)
-                .Select(f => (IResourceLocation)new FileLocation { InternalId = f, PrimaryKey = Path.GetFileNameWithoutExtension(f), ResourceType = type ?? typeof(object) })
+                .Select(f => (IResourceLocation)new FileLocation { InternalId = f, PrimaryKey = Path.GetFileNameWithoutExtension(f) })
                 .ToList();
         }
 
@@ -171,17 +149,12 @@ namespace UnityEngine.AddressableAssets
 
         public static AsyncOperationHandle<IList<IResourceLocation>> LoadResourceLocationsAsync(object key, Type type = null)
         {
-            var found = Locate(key, type);
+            var found = Locate(key);
             return Start<IList<IResourceLocation>>(() => found);
         }
-        public static AsyncOperationHandle<IList<IResourceLocation>> LoadResourceLocationsAsync(IEnumerable<object> keys, MergeMode mode, Type type = null) => LoadResourceLocationsAsync((object)keys, type);
 
         public static AsyncOperationHandle<IList<TObject>> LoadAssetsAsync<TObject>(object key, Action<TObject> callback)
-            => LoadAssetsAsync(Locate(key, typeof(TObject)), callback);
-        public static AsyncOperationHandle<IList<TObject>> LoadAssetsAsync<TObject>(object key, Action<TObject> callback, bool releaseDependenciesOnFailure)
-            => LoadAssetsAsync(key, callback);
-        public static AsyncOperationHandle<IList<TObject>> LoadAssetsAsync<TObject>(IEnumerable<object> keys, Action<TObject> callback, MergeMode mode)
-            => LoadAssetsAsync((object)keys, callback);
+            => LoadAssetsAsync(Locate(key), callback);
         public static AsyncOperationHandle<IList<TObject>> LoadAssetsAsync<TObject>(IList<IResourceLocation> locations, Action<TObject> callback)
         {
             var locs = locations.ToList();
@@ -193,17 +166,9 @@ namespace UnityEngine.AddressableAssets
                 return (IList<TObject>)list;
             }, locs.Count);
         }
-        public static AsyncOperationHandle<TObject> LoadAssetAsync<TObject>(object key)
-        {
-            var name = KeyOf(key);
-            var file = Directory.Exists(Engine.ContentPath) ? Directory.GetFiles(Engine.ContentPath, "*", SearchOption.AllDirectories).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name || Path.GetFileName(f) == name) : null;
-            return Start<TObject>(() => file == null ? Engine.BlankAsset(typeof(TObject), name) : LoadFile(file, typeof(TObject)));
-        }
 
         public static void Release(AsyncOperationHandle handle) { if (handle.op != null) handle.op.released = true; }
         public static void Release<TObject>(AsyncOperationHandle<TObject> handle) { if (handle.op != null) handle.op.released = true; }
-        public static void Release<TObject>(TObject obj) { }
-        public static bool ReleaseInstance(GameObject instance) { if (instance) Object.Destroy(instance); return true; }
     }
 }
 

@@ -10,7 +10,6 @@ namespace UnityEngine
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal readonly float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -34,8 +33,6 @@ namespace UnityEngine
             }
         }
     }
-    public sealed class WaitUntil : CustomYieldInstruction { readonly Func<bool> p; public WaitUntil(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => !p(); }
-    public sealed class WaitWhile : CustomYieldInstruction { readonly Func<bool> p; public WaitWhile(Func<bool> predicate) { p = predicate; } public override bool keepWaiting => p(); }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -50,7 +47,6 @@ namespace UnityEngine
     }
 
     public class UnityException : Exception { public UnityException() { } public UnityException(string message) : base(message) { } }
-    public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
 
     internal static class Scheduler
     {
@@ -68,7 +64,6 @@ namespace UnityEngine
         {
             foreach (var c in all.ToList()) if (c.owner == (object)owner && !c.done && which(c)) { c.done = true; all.Remove(c); }
         }
-        internal static bool Any(MonoBehaviour owner, Func<Coroutine, bool> which) => all.Any(c => c.owner == (object)owner && !c.done && which(c));
         internal static void StopAllOf(MonoBehaviour owner) => Stop(owner, c => true);
 
         static void Step(Coroutine co)

@@ -38,13 +38,6 @@ namespace UnityEngine
         public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : compact);
         public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
         public static object FromJson(string json, Type type) => string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, compact);
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            var fresh = FromJson(json, objectToOverwrite.GetType());
-            for (var t = objectToOverwrite.GetType(); t != null && t != typeof(object); t = t.BaseType)
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))) f.SetValue(objectToOverwrite, f.GetValue(fresh));
-        }
     }
 
     public static class ColorUtility
@@ -70,8 +63,6 @@ namespace UnityEngine
             color = new Color(B(0), B(2), B(4), hex.Length == 8 ? B(6) : 1f);
             return true;
         }
-        public static string ToHtmlStringRGB(Color color) { Color32 c = color; return $"{c.r:X2}{c.g:X2}{c.b:X2}"; }
-        public static string ToHtmlStringRGBA(Color color) { Color32 c = color; return $"{c.r:X2}{c.g:X2}{c.b:X2}{c.a:X2}"; }
     }
 
     public static class ImageConversion
@@ -103,8 +94,6 @@ namespace UnityEngine
             return false;
         }
         /// <summary>Not real image encoding: a small header with the size and the raw pixels.</summary>
-        public static byte[] EncodeToPNG(this Texture2D tex) => Encode(tex);
-        public static byte[] EncodeToJPG(this Texture2D tex) => Encode(tex);
         public static byte[] EncodeToJPG(this Texture2D tex, int quality) => Encode(tex);
         static byte[] Encode(Texture2D tex)
         {
@@ -119,7 +108,6 @@ namespace UnityEngine
     public static class GUILayout
     {
         public static void Label(string text, params GUILayoutOption[] options) { }
-        public static bool Button(string text, params GUILayoutOption[] options) => false;
     }
     public sealed class GUILayoutOption { }
 
@@ -130,9 +118,5 @@ namespace UnityEngine
     {
         public string name { get; set; }
         public AnimatorControllerParameterType type { get; set; }
-        public int nameHash => Animator.StringToHash(name);
-        public float defaultFloat { get; set; }
-        public int defaultInt { get; set; }
-        public bool defaultBool { get; set; }
     }
 }
