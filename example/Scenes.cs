@@ -503,13 +503,31 @@ public static partial class Boot
             return list;
         }
         TMPro.TextMeshProUGUI Text(GameObject parent, string name) => Part(parent, name, typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        // the parts a window shows with it (open unless listed)
+        void Inside(GameObject window, GameObject[] shown, params GameObject[] closed)
+        {
+            foreach (var part in shown.Concat(closed)) part.transform.SetParent(window.transform, false);
+            foreach (var part in shown) part.SetActive(true);
+        }
+        // a window is a view; its close button runs its script and hides it, and is the one GlobalFuncs.ReturnMainPanel clicks
+        GameObject Close<T>(GameObject window) where T : BtnCtrlParent
+        {
+            var view = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
+            var button = Btn<T>(Part(window, typeof(T).Name));
+            button.AddComponent<ForDragToExecuteClicking>();
+            button.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => view.Hide());
+            init.ReturnMainPanelValueArr = (init.ReturnMainPanelValueArr ?? new GlobalValues.GameObjs.ReturnMainPanelClass[0]).Append(new GlobalValues.GameObjs.ReturnMainPanelClass
+            {
+                ReturnMainPanelValues = new GlobalValues.GameObjs.ReturnMainPanelValuesClass { MainPanelObjsArr = new[] { window }, CloseBtnObjsArr = new[] { button } }
+            }).ToArray();
+            return button;
+        }
 
-        // equipment: one part list per slot, the chip list, three used-chip slots, the tabs (three slots, then chips), the execute button
+        // equipment: one part list per slot (shown), the chip list (shown by the chip tab), three used-chip slots, the tabs (three slots, then chips), the execute button
         var window = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel];
-        foreach (var key in new[] { GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.ChipPanel,
-            GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_UsedChip, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_Btns_Type,
-            GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute })
-            eq[key].transform.SetParent(window.transform, false);
+        Inside(window, new[] { GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_UsedChip,
+            GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_Btns_Type, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute }.Select(key => eq[key]).ToArray(),
+            eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.ChipPanel]);
         var partLists = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel];
         for (int i = 0; i < 3; i++)
             List<EquipmentPanel>(Part(partLists, "PartList_" + i), typeof(BtnEquipmentUnit), "textMesh_name", "Image_NewChipSpot", "textMesh_Set");
@@ -533,22 +551,18 @@ public static partial class Boot
             label.btn = label.GetComponent<UnityEngine.UI.Button>();
         }
         Btn<BtnEquipExecute>(eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute]);
-        // the window is a view; its close button reverts the choice and hides it, and is the one GlobalFuncs.ReturnMainPanel clicks
-        var windowView = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
-        var close = Btn<BtnCloseEquipmentPanel>(Part(window, "BtnCloseEquipmentPanel"));
-        close.AddComponent<ForDragToExecuteClicking>();
-        close.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => windowView.Hide());
-        init.ReturnMainPanelValueArr = (init.ReturnMainPanelValueArr ?? new GlobalValues.GameObjs.ReturnMainPanelClass[0]).Append(new GlobalValues.GameObjs.ReturnMainPanelClass
-        {
-            ReturnMainPanelValues = new GlobalValues.GameObjs.ReturnMainPanelValuesClass { MainPanelObjsArr = new[] { window }, CloseBtnObjsArr = new[] { close } }
-        }).ToArray();
+        Close<BtnCloseEquipmentPanel>(window);
         var body = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentRobotBody];
         while (body.transform.childCount < 3) Part(body, "Part_" + body.transform.childCount);
         for (int i = 0; i < body.transform.childCount; i++)
             if (body.transform.GetChild(i).GetComponent<UnityEngine.UI.Text>() == null) body.transform.GetChild(i).gameObject.AddComponent<UnityEngine.UI.Text>();
 
-        // invention: per slot a tree whose rows show a series (opened by the row's toggle) or an invention (its button, its index data)
+        // invention: per slot a tree whose rows show a series (its button opens it) or an invention (its button, its index data); a tab
+        // per slot switches to its tree (the first shown)
+        var inventWindow = inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel];
         var inventions = inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionListPanel];
+        var inventTabs = inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnTypeList];
+        Inside(inventWindow, new[] { inventions, inventTabs, inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute] });
         for (int type = 0; type < 3; type++)
         {
             var tree = Part(Part(inventions, "InventionType_" + type), "Tree");
@@ -562,9 +576,10 @@ public static partial class Boot
             rowView.Icon = row.GetComponent<UnityEngine.UI.Image>();
             rowView.TextAdapter = row.GetComponent<UIWidgets.TextAdapter>();
             rowView.MyParentObj = Part(row, "Series", typeof(UnityEngine.UI.Button));
+            rowView.MyParentObj.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(rowView.ToggleNode);
             Text(rowView.MyParentObj, "TextMesh_ParentName");
             Part(rowView.MyParentObj, "ImageShow_Spot");
-            rowView.MyChildObj = Part(row, "Invention", typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(BtnInventionUnit));
+            rowView.MyChildObj = Btn<BtnInventionUnit>(Part(row, "Invention", typeof(UnityEngine.UI.Image)));
             rowView.MyChildObj.GetComponent<UnityEngine.UI.Button>().targetGraphic = rowView.MyChildObj.GetComponent<UnityEngine.UI.Image>();
             Text(rowView.MyChildObj, "TextMesh_ChildName");
             Part(rowView.MyChildObj, "ImageShow_Spot");
@@ -573,6 +588,14 @@ public static partial class Boot
             sample.DefaultItem = rowView;
             var view = tree.AddComponent<InventionTreeView>();
             typeof(TreeViewMySampleData).GetField("TreeViewMySample", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(view, sample);
+            var tab = Btn<BtnInventionLabel>(Part(inventTabs, "Tab_" + type));
+            int shown = type;
+            tab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+            {
+                for (int i = 0; i < inventions.transform.childCount; i++) inventions.transform.GetChild(i).gameObject.SetActive(i == shown);
+            });
+            tab.GetComponent<UnityEngine.UI.Button>().interactable = type != 0;
+            inventions.transform.GetChild(type).gameObject.SetActive(type == 0);
         }
         for (int i = 0; i < 3; i++)
         {
@@ -581,22 +604,38 @@ public static partial class Boot
             Part(slot, "Icon", typeof(UnityEngine.UI.Image));
             Text(slot, "Name");
         }
-        var invent = Btn<BtnInventExecute>(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute]);
-        invent.transform.SetParent(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel].transform, false);
+        Btn<BtnInventExecute>(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute]);
+        Close<BtnCloseInvention>(inventWindow);
 
-        // shop: the item list and the chip list, each with its buy button
-        foreach (var (key, type, buy) in new[] {
-            (GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopBackpackItemListPanel, GlobalValues.SHOP_PARAMETER.TYPE_ENUM.BACKPACKITEM, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShoBackpackItemBtnExecute),
-            (GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipListPanel, GlobalValues.SHOP_PARAMETER.TYPE_ENUM.CHIP, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipBtnExecute) })
+        // shop: the item list (shown) and the chip list, each with its buy button, one at a time (each list refills both lists' data):
+        // a tab per list shows it; the description opens on a row's click
+        var shopWindow = shop[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopPanel];
+        var shopLists = new[] { GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopBackpackItemListPanel, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipListPanel }.Select(key => shop[key]).ToArray();
+        Inside(shopWindow, new[] { shopLists[0] }, shopLists[1], shop[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopDescriptionPanel]);
+        foreach (var (list, type, buy) in new[] {
+            (shopLists[0], GlobalValues.SHOP_PARAMETER.TYPE_ENUM.BACKPACKITEM, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShoBackpackItemBtnExecute),
+            (shopLists[1], GlobalValues.SHOP_PARAMETER.TYPE_ENUM.CHIP, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipBtnExecute) })
         {
-            List<ShopBuyListPanel>(shop[key], typeof(BtnShopBuyUnit), "TextMesh_ItemName", "TextmeshNotChangeFont_money", "TextmeshNotChangeFont_inventory",
+            List<ShopBuyListPanel>(list, typeof(BtnShopBuyUnit), "TextMesh_ItemName", "TextmeshNotChangeFont_money", "TextmeshNotChangeFont_inventory",
                 "TextmeshNotChangeFont_inventoryMax", "Image_ItemIcon").Type = type;
+            Inside(list, new[] { shop[buy] });
             Btn<BtnShopBuyExecute>(shop[buy]).GetComponent<BtnShopBuyExecute>().Type = type;
+            Part(shopWindow, "Tab_" + type, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+            {
+                foreach (var other in shopLists) other.SetActive(other == list);
+            });
         }
+        Close<BtnCloseShop>(shopWindow);
 
-        // backpack: the item list (child 0) and the concept list (child 1) share the use button
-        var use = Btn<BtnDesBtn>(Part(bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel], "BtnUse"));
+        // backpack: the item list (child 0) and the concept list (child 1) share the use button, which sits in the description panel
+        // (its text first) that a row's click opens
+        var bagWindow = bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel];
+        var description = bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.DescriptionPanel];
+        Inside(bagWindow, new[] { bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackListPanel] }, description);
+        Text(description, "TextMesh_Description");
+        var use = Btn<BtnDesBtn>(Part(description, "BtnUse"));
         Text(use, "Text");
+        Close<BtnCloseBackpack>(bagWindow);
         for (int kind = 0; kind < 2; kind++)
         {
             var list = List<BackpackPanel>(Part(bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackListPanel], "BackpackList_" + kind), typeof(BtnBackpackUnit), "textMesh_name", "Image_Icon");

@@ -1,18 +1,22 @@
-// The item jobs from a new game's first morning, through the panels' own buttons: equip (J6), invent (J5), chips (J7), the shop (J8),
-// the backpack (J9) and the quests (J18). A panel opens as its menu button opens it (its object is activated, so it builds its rows
-// in OnEnable); the player presses a row's button, then the execute button.
+// The item jobs from a new game's first morning, through the windows' own buttons: invent (J5), equip (J6), the shop and chips (J8, J7),
+// the backpack (J9) and the quests (J18). What a job takes comes by play: a part from the outing's story event, a chip or an item from the
+// shop. A window opens from its main menu button; the player presses a row's button, then the execute button, and reads the result.
 using System;
 using System.Linq;
 using GlobalValues;
-using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using EqKey = GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM;
+using InvKey = GlobalValues.GameObjs.InventionPanelObjsDict_ENUM;
+using ShopKey = GlobalValues.GameObjs.ShopPanelObjsDict_ENUM;
+using BagKey = GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM;
 
 public class ItemTests
 {
     static PlayerData Pd => GameValues.PlayerData;
+
+    static string Errors => string.Join("\n", Engine.Errors);
 
     /// <summary>A new game up to its first action slot, the opening and the tutorial read.</summary>
     static void NewGame()
@@ -22,22 +26,53 @@ public class ItemTests
         Assert.False(GameValues.IsFight || GameValues.IsExploreMode, "a fight or an exploration of an earlier test is still running");
     }
 
-    /// <summary>The menu button opens the windows: their objects are activated; a few frames let the rows start.</summary>
-    static void Open(params GameObject[] windows)
+    /// <summary>The player opens a window from the main menu; a few frames let its rows start.</summary>
+    static void Open(GameObject window)
     {
-        foreach (var w in windows) w.SetActive(true);
+        window.GetComponent<Doozy.Engine.UI.UIView>().Show();
         Wait(3);
+        Assert.True(window.activeInHierarchy, window.name + " does not open");
     }
 
     static void Wait(int frames) => TestWorld.RunUntil(() => false, frames);
 
-    /// <summary>The player presses a shown, enabled button.</summary>
-    static void Press(GameObject go)
+    /// <summary>The player clicks a shown, enabled button.</summary>
+    static void Click(GameObject go)
     {
         Assert.True(go.activeInHierarchy, go.name + " is not shown");
         Assert.True(go.GetComponent<Button>().interactable, go.name + " cannot be pressed");
-        go.GetComponent<BtnCtrlParent>().OnBtn();
+        go.GetComponent<Button>().onClick.Invoke();
     }
+
+    /// <summary>The player closes a window by its close button.</summary>
+    static void Close<T>(GameObject window) where T : BtnCtrlParent
+    {
+        Click(window.GetComponentsInChildren<T>().Single(b => b.transform.parent == window.transform).gameObject);
+        Assert.True(TestWorld.RunUntil(() => !window.activeSelf, 30) >= 0, window.name + " does not close");
+    }
+
+    static GameObject Box => GameObjs.MainTextObjsDict[GameObjs.MainTextObjsDict_ENUM.ResultMessage];
+
+    /// <summary>The result message is shown and typed out; the player clicks on (the click takes once the text is whole). Returns the text.</summary>
+    static string ReadResult()
+    {
+        var text = Box.GetComponent<ResultMessageData>().TextResult;
+        var btn = Box.GetComponentInChildren<Button>(true);
+        Assert.True(TestWorld.RunUntil(() => Box.activeInHierarchy, 300, false) >= 0, "no result message is shown\n" + Errors);
+        string shown = null;
+        Assert.True(TestWorld.RunUntil(() =>
+        {
+            if (!Box.activeInHierarchy) return true;
+            shown = text.text;
+            if (btn.interactable) btn.onClick.Invoke();
+            return false;
+        }, 300, false) >= 0, "the result message does not close");
+        return shown;
+    }
+
+    /// <summary>An action slot waits for the player: no time state, story or result message is running.</summary>
+    static bool SlotWaits() => GameValues.stateController.TimeStateNow.stateName.StartsWith("TimeState_State") && !GameValues.IsRunningTimeState
+        && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null && !Box.activeInHierarchy;
 
     static string Shown(GameObject row, string part) => row.transform.Find(part).GetComponent<TMPro.TextMeshProUGUI>().text;
 
@@ -50,203 +85,224 @@ public class ItemTests
     static string Text(string table, string key) => GlobalFuncs.GetLangText(table, key);
 
     static GameObject Eq(EqKey key) => GameObjs.EquipmentPanelObjsDict[key];
+    static GameObject Inv(InvKey key) => GameObjs.InventionPanelObjsDict[key];
+    static GameObject Shop(ShopKey key) => GameObjs.ShopPanelObjsDict[key];
+    static GameObject Bag(BagKey key) => GameObjs.BackpackPanelObjsDict[key];
 
     static EquipmentData Part(int id) => GameValues.EquipmentDataArr.Single(e => e.ID == id);
 
-    static void AssertNoErrors() => Assert.True(Engine.Errors.Count == 0, string.Join("\n", Engine.Errors));
+    static void AssertNoErrors() => Assert.True(Engine.Errors.Count == 0, Errors);
 
-    [Fact]
-    public void EquipsAHeadFromTheEquipmentPanel()
+    /// <summary>The outing to spot 5001 from the first slot: its story event 13001 plays and gives what its results list.</summary>
+    static void GoOut()
     {
-        NewGame();
-        // a head the player owns (as an AVG's result gives it)
-        new UpdatePlayerEquipment().Add(ref GameValues.PlayerData, 10801);
-        var oldHead = Part(Pd.EquipNowList[0]);
-        var newHead = Part(10801);
-        int strength = Pd.Strength, drive = Pd.Drive, armor = Pd.Armor, bugs = Pd.Bugs;
+        Click(UnityEngine.Object.FindObjectsOfType<BtnAdventureUnitCtrl>(true).Single(b => b.name == "Spot_0").gameObject);
+        Assert.True(TestWorld.RunUntil(() => Pd.HasAVGList.Contains(13001) && SlotWaits(), 600) >= 0, "the outing does not end\n" + Errors);
+    }
 
-        Assert.True(GameObjs.SetActivePanelObjsDict[GameObjs.SetActivePanelObjsDict_ENUM.BtnEquipOpen].GetComponent<Button>().interactable);
-        Open(Eq(EqKey.EquipmentPanel), Eq(EqKey.EquipmentListPanel));
-        Press(Eq(EqKey.Group_Btns_Type).transform.GetChild(0).gameObject);
-        var heads = Eq(EqKey.EquipmentListPanel).transform.GetChild(0).GetComponent<EquipmentPanel>();
-        Assert.Equal(new[] { 10801, oldHead.ID }, heads.IDList);
-        // the worn head's row is marked and cannot be chosen again
-        var wornRow = Row(heads, "textMesh_name", Text("EquipmentInfo", oldHead.ID + "_name"));
-        Assert.True(wornRow.transform.Find("Image_NewChipSpot").gameObject.activeSelf);
-        Assert.False(wornRow.GetComponent<Button>().interactable);
-
-        Press(Row(heads, "textMesh_name", Text("EquipmentInfo", "10801_name")));
-        Assert.Equal(10801, GameValues.EquipmentPanelLastChooseIDList[0]);
-        Press(Eq(EqKey.EquipmentBtnExecute));
-        Wait(5);
-
-        Assert.Equal(10801, Pd.EquipNowList[0]);
-        Assert.Equal(strength - oldHead.Strength + newHead.Strength, Pd.Strength);
-        Assert.Equal(drive - oldHead.Drive + newHead.Drive, Pd.Drive);
-        Assert.Equal(armor - oldHead.Armor + newHead.Armor, Pd.Armor);
+    /// <summary>In the equipment window the player picks the part on its slot's tab and puts it on; the window closes and tells how
+    /// much stability the change cost.</summary>
+    static void Equip(int slot, int id)
+    {
+        Open(Eq(EqKey.EquipmentPanel));
+        Click(Eq(EqKey.Group_Btns_Type).transform.GetChild(slot).gameObject);
+        var parts = Eq(EqKey.EquipmentListPanel).transform.GetChild(slot).GetComponent<EquipmentPanel>();
+        // the worn part's row is marked and cannot be chosen again
+        var worn = Row(parts, "textMesh_name", Text("EquipmentInfo", Pd.EquipNowList[slot] + "_name"));
+        Assert.True(worn.transform.Find("Image_NewChipSpot").gameObject.activeSelf);
+        Assert.False(worn.GetComponent<Button>().interactable);
+        Click(Row(parts, "textMesh_name", Text("EquipmentInfo", id + "_name")));
+        int bugs = Pd.Bugs;
+        Click(Eq(EqKey.EquipmentBtnExecute));
         // a change of parts shakes the robot: stability drops by a roll in EQUIPED_DOWN_BUGS_RANGE
+        Assert.Equal(Text("ResultMessage", "EquipmentFinished") + GameValues.EquipDownBugs, ReadResult());
         Assert.InRange(bugs - Pd.Bugs, EQUIPMENT_PARAMETER.EQUIPED_DOWN_BUGS_RANGE.Item1, EQUIPMENT_PARAMETER.EQUIPED_DOWN_BUGS_RANGE.Item2);
         Assert.Equal(bugs - Pd.Bugs, GameValues.EquipDownBugs);
-        // the window closed back to the main panel
         Assert.False(Eq(EqKey.EquipmentPanel).activeSelf);
-        AssertNoErrors();
     }
 
     [Fact]
-    public void InstallsAChipInASlotAndTakesItOut()
+    public void EquipsTheHeadAndTheBodyFoundOnAnOuting()
     {
         NewGame();
-        new UpdatePlayerChip().Add(ref GameValues.PlayerData, 8002); // as a fight's reward gives it
-        int bugs = Pd.Bugs;
+        GoOut();
+        Assert.Contains(Pd.HasEquipmentList, e => e.ID == 10102);
+        Assert.Contains(Pd.HasEquipmentList, e => e.ID == 11102);
 
-        Open(Eq(EqKey.EquipmentPanel), Eq(EqKey.EquipmentListPanel));
-        Press(Eq(EqKey.Group_Btns_Type).transform.GetChild(3).gameObject); // the chip tab
-        Wait(3);
-        var chips = Eq(EqKey.ChipPanel).GetComponent<ChipPanel>();
-        Assert.True(chips.gameObject.activeInHierarchy);
-        var row = Row(chips, "textMesh_name", Text("ChipInfo", "8002_name"));
-        var slot = Eq(EqKey.Group_UsedChip).transform.GetChild(0).GetComponent<BtnUsedChipUnit>();
-
-        Press(row);
-        Assert.Equal(0, slot.PlayerDataChipIndex);
-        Assert.Equal(Text("ChipInfo", "8002_name"), slot.NameText.text);
-        Press(Eq(EqKey.EquipmentBtnExecute));
-        Wait(5);
-        Assert.Equal(0, Pd.HasChipList.Single(c => c.ID == 8002).InsertIndex);
-        Assert.Contains(9301, Pd.HasSkillList);
-        Assert.Equal(bugs, Pd.Bugs); // no part changed: no stability lost
-
-        // the window closed on the change; opened again, the slot gives the chip back
-        Assert.False(Eq(EqKey.EquipmentPanel).activeSelf);
-        Open(Eq(EqKey.EquipmentPanel)); // on the chip tab, as it was left
-        Assert.True(chips.gameObject.activeInHierarchy);
-        Assert.Equal(0, slot.PlayerDataChipIndex);
-        Press(slot.gameObject);
-        Assert.Equal(-1, slot.PlayerDataChipIndex);
-        Press(Eq(EqKey.EquipmentBtnExecute));
-        Wait(5);
-        Assert.Equal(-1, Pd.HasChipList.Single(c => c.ID == 8002).InsertIndex);
-        Assert.DoesNotContain(9301, Pd.HasSkillList);
+        foreach (var (slot, id) in new[] { (0, 10102), (1, 11102) })
+        {
+            var old = Part(Pd.EquipNowList[slot]);
+            var part = Part(id);
+            int strength = Pd.Strength, drive = Pd.Drive, performance = Pd.Performance, armor = Pd.Armor;
+            Equip(slot, id);
+            Assert.Equal(id, Pd.EquipNowList[slot]);
+            Assert.Equal(strength - old.Strength + part.Strength, Pd.Strength);
+            Assert.Equal(drive - old.Drive + part.Drive, Pd.Drive);
+            Assert.Equal(performance - old.Performance + part.Performance, Pd.Performance);
+            Assert.Equal(armor - old.Armor + part.Armor, Pd.Armor);
+        }
+        // the body's skill went with the old body
+        Assert.DoesNotContain(1, Pd.HasSkillList);
         AssertNoErrors();
     }
 
-    static GameObject Shop(GameObjs.ShopPanelObjsDict_ENUM key) => GameObjs.ShopPanelObjsDict[key];
+    /// <summary>In the shop's list the player picks a row and buys it.</summary>
+    static void Buy(ShopBuyListPanel list, GameObject buy, string name)
+    {
+        Click(Row(list, "TextMesh_ItemName", name));
+        Click(buy);
+    }
 
     [Fact]
-    public void BuysAnItemInTheShop()
+    public void BuysTwoChipsThenPutsOneInTheSlotAndSwapsItForTheOther()
     {
         NewGame();
         int money = Pd.Money;
-        Open(Shop(GameObjs.ShopPanelObjsDict_ENUM.ShopPanel), Shop(GameObjs.ShopPanelObjsDict_ENUM.ShopBackpackItemListPanel));
-        var list = Shop(GameObjs.ShopPanelObjsDict_ENUM.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>();
-        var row = Rows(list)[0];
-        Assert.Equal(Text("BackpackItemInfo", "2001_name"), Shown(row, "TextMesh_ItemName"));
-        Assert.Equal("5", Shown(row, "TextmeshNotChangeFont_inventory"));
+        var window = Shop(ShopKey.ShopPanel);
+        Open(window);
+        Click(window.transform.Find("Tab_CHIP").gameObject);
+        Wait(2);
+        var chips = Shop(ShopKey.ShopChipListPanel).GetComponent<ShopBuyListPanel>();
+        var buy = Shop(ShopKey.ShopChipBtnExecute);
+        Assert.Equal(new[] { 4002, 4006 }, GameValues.ShopChipList.Select(s => s.ID));
+        Buy(chips, buy, Text("ChipInfo", "8001_name"));
+        Assert.Equal(Text("ResultMessage", "ShopFinished"), ReadResult());
+        Buy(chips, buy, Text("ChipInfo", "8002_name"));
+        Assert.Equal(Text("ResultMessage", "ShopFinished"), ReadResult());
+        Assert.Equal(money - 200 - 700, Pd.Money);
+        Assert.Equal(new[] { 8001, 8002 }, Pd.HasChipList.Select(c => c.ID));
+        // the list is drawn again with the stock left; the second Kick Chip costs more than is left
+        var kick = Row(chips, "TextMesh_ItemName", Text("ChipInfo", "8002_name"));
+        Assert.Equal("1", Shown(kick, "TextmeshNotChangeFont_inventory"));
+        Click(kick);
+        Assert.False(buy.GetComponent<Button>().interactable);
+        Close<BtnCloseShop>(window);
 
-        Press(row);
-        Assert.Equal(4001, GameValues.thisShopData.ID);
-        Press(Shop(GameObjs.ShopPanelObjsDict_ENUM.ShoBackpackItemBtnExecute));
-        Wait(5);
+        // the chip tab of the equipment window: the Punch Chip goes in the slot
+        Open(Eq(EqKey.EquipmentPanel));
+        Click(Eq(EqKey.Group_Btns_Type).transform.GetChild(3).gameObject);
+        Wait(3);
+        var list = Eq(EqKey.ChipPanel).GetComponent<ChipPanel>();
+        var slot = Eq(EqKey.Group_UsedChip).transform.GetChild(0).GetComponent<BtnUsedChipUnit>();
+        Click(Row(list, "textMesh_name", Text("ChipInfo", "8001_name")));
+        Assert.Equal(Text("ChipInfo", "8001_name"), slot.NameText.text);
+        int bugs = Pd.Bugs;
+        Click(Eq(EqKey.EquipmentBtnExecute));
+        // no part changed: no stability lost
+        Assert.Equal(Text("ResultMessage", "EquipmentFinished2"), ReadResult());
+        Assert.Equal(bugs, Pd.Bugs);
+        Assert.Equal(new[] { 0, -1 }, Pd.HasChipList.Select(c => c.InsertIndex));
 
-        Assert.Equal(money - 50, Pd.Money);
-        Assert.Equal(4, Pd.HasShopList.Single(s => s.ID == 4001).Inventory);
-        Assert.Contains(2001, Pd.HasBackpackItemList);
-        // the list is drawn again with the stock left
-        Assert.Equal("4", Shown(Rows(list)[0], "TextmeshNotChangeFont_inventory"));
+        // opened again on the chip tab: the slot gives the Punch Chip back and takes the Kick Chip
+        Open(Eq(EqKey.EquipmentPanel));
+        Assert.True(list.gameObject.activeInHierarchy);
+        Click(slot.gameObject);
+        Assert.Equal(-1, slot.PlayerDataChipIndex);
+        Click(Row(list, "textMesh_name", Text("ChipInfo", "8002_name")));
+        Click(Eq(EqKey.EquipmentBtnExecute));
+        Assert.Equal(Text("ResultMessage", "EquipmentFinished2"), ReadResult());
+        Assert.Equal(new[] { -1, 0 }, Pd.HasChipList.Select(c => c.InsertIndex));
+        Assert.Contains(9301, Pd.HasSkillList);
         AssertNoErrors();
     }
 
-    static GameObject Bag(GameObjs.BackpackPanelObjsDict_ENUM key) => GameObjs.BackpackPanelObjsDict[key];
-
     [Fact]
-    public void UsesAnItemFromTheBackpack()
+    public void UsesTwoItemsBoughtInTheShopUntilNoneIsLeft()
     {
         NewGame();
-        new UpdatePlayerBackpackItem().Add(ref GameValues.PlayerData, 2002); // as the shop sells it
+        var window = Shop(ShopKey.ShopPanel);
+        Open(window);
+        var items = Shop(ShopKey.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>();
+        Buy(items, Shop(ShopKey.ShoBackpackItemBtnExecute), Text("BackpackItemInfo", "2002_name"));
+        ReadResult();
+        Buy(items, Shop(ShopKey.ShoBackpackItemBtnExecute), Text("BackpackItemInfo", "2001_name"));
+        ReadResult();
+        Close<BtnCloseShop>(window);
+        Assert.Equal(new[] { 2002, 2001 }, Pd.HasBackpackItemList);
+
+        Open(Bag(BagKey.BackpackPanel));
+        var bag = Bag(BagKey.BackpackListPanel).transform.GetChild(0).GetComponent<BackpackPanel>();
+        var use = bag.DesBtnObj;
+        // the Oil Can: strength up and a buff
         int strength = Pd.Strength, strengthBase = Pd.StrengthBase;
-
-        Open(Bag(GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel), Bag(GameObjs.BackpackPanelObjsDict_ENUM.BackpackListPanel));
-        var items = Bag(GameObjs.BackpackPanelObjsDict_ENUM.BackpackListPanel).transform.GetChild(0).GetComponent<BackpackPanel>();
-        Press(Row(items, "textMesh_name", Text("BackpackItemInfo", "2002_name")));
-        Assert.Equal(2002, GameValues.ThisBapackBackItem.ID);
-        Press(items.DesBtnObj);
-        Wait(5);
-
-        Assert.DoesNotContain(2002, Pd.HasBackpackItemList);
+        Click(Row(bag, "textMesh_name", Text("BackpackItemInfo", "2002_name")));
+        Click(use);
+        Assert.Equal(string.Format(Text("ResultMessage", "BackPackItem_Result_Up"), Text("ResultMessage", "Text_Strength"), 2, strength + 2)
+            + string.Format(Text("ResultMessage", "BackPackItem_Result_GetBuff") + "\n", Text("ResultMessage", "Buff_Title_1")), ReadResult());
         Assert.Equal(strength + 2, Pd.Strength);
         Assert.Equal(strengthBase + 2, Pd.StrengthBase);
-        var buff = Pd.HasBuffList.Single(b => b.ID == 1);
-        Assert.Equal(GameValues.BuffDataArr.Single(b => b.ID == 1).Day, buff.LeftDay);
-        Assert.Empty(Rows(items));
+        Assert.Equal(GameValues.BuffDataArr.Single(b => b.ID == 1).Day, Pd.HasBuffList.Single(b => b.ID == 1).LeftDay);
+        // used up: its row is gone and the use button went with the description
+        Assert.DoesNotContain(2002, Pd.HasBackpackItemList);
+        Assert.False(use.activeInHierarchy);
+
+        // the Cleaner: stability up (it is full: it stays at its top)
+        Click(Row(bag, "textMesh_name", Text("BackpackItemInfo", "2001_name")));
+        Click(use);
+        Assert.Equal(string.Format(Text("ResultMessage", "BackPackItem_Result_Up"), Text("ResultMessage", "Text_Bugs"), 10, Pd.Bugs), ReadResult());
+        Assert.Empty(Rows(bag));
+        Assert.False(use.activeInHierarchy);
+        Assert.Equal(strength + 2, Pd.Strength);
         AssertNoErrors();
     }
 
-    static GameObject Inv(GameObjs.InventionPanelObjsDict_ENUM key) => GameObjs.InventionPanelObjsDict[key];
-
-    /// <summary>The player (re)opens the invention window on the limbs' tree, opens the first series and presses the invention in it.</summary>
-    static void PickLimbsInvention()
+    /// <summary>In the invention window the player switches to the slot's tab, opens the first series and presses the invention in it.</summary>
+    static void PickInvention(int slot, int id)
     {
-        Inv(GameObjs.InventionPanelObjsDict_ENUM.InventionPanel).SetActive(false);
-        Inv(GameObjs.InventionPanelObjsDict_ENUM.InventionListPanel).SetActive(false);
-        Open(Inv(GameObjs.InventionPanelObjsDict_ENUM.InventionPanel), Inv(GameObjs.InventionPanelObjsDict_ENUM.InventionListPanel));
-        var list = Inv(GameObjs.InventionPanelObjsDict_ENUM.InventionListPanel).transform;
-        for (int i = 0; i < 3; i++) list.GetChild(i).gameObject.SetActive(i == 2);
+        Open(Inv(InvKey.InventionPanel));
+        // the window opens on the tab it was left on
+        var tab = Inv(InvKey.InventionBtnTypeList).transform.GetChild(slot).GetComponent<Button>();
+        if (tab.interactable) Click(tab.gameObject);
         Wait(3);
-        var container = list.GetChild(2).GetComponentInChildren<TreeViewMySample>().Container;
-        var series = container.GetChild(0).GetComponent<TreeViewMySampleComponent>();
-        series.ToggleNode(); // the player opens the series row
+        Assert.True(Inv(InvKey.InventionListPanel).transform.GetChild(slot).gameObject.activeInHierarchy);
+        var container = Inv(InvKey.InventionListPanel).transform.GetChild(slot).GetComponentInChildren<TreeViewMySample>().Container;
+        Click(container.GetChild(0).GetComponent<TreeViewMySampleComponent>().MyParentObj);
         Wait(3);
-        var invention = container.GetChild(1).GetComponent<TreeViewMySampleComponent>();
-        Assert.Equal(Text("EquipmentInfo", "12102_name"), Shown(invention.MyChildObj, "TextMesh_ChildName"));
-        Press(invention.MyChildObj);
+        var invention = container.GetChild(1).GetComponent<TreeViewMySampleComponent>().MyChildObj;
+        Assert.Equal(Text("EquipmentInfo", id + "_name"), Shown(invention, "TextMesh_ChildName"));
+        Click(invention);
+    }
+
+    /// <summary>The player makes the picked invention: money and items are spent, the new part replaces its worn base, the time passes and
+    /// the result tells what was made.</summary>
+    static void Invent(int id)
+    {
+        int money = Pd.Money, inventions = Pd.InventionTime, assessment = Pd.Assessment;
+        var data = GameValues.InventionDataArr.Single(i => i.GotID == id);
+        Click(Inv(InvKey.InventionBtnExecute));
+        Assert.Equal(money - data.NeedMoney, Pd.Money);
+        Assert.DoesNotContain(Pd.HasEquipmentList, e => e.ID == data.BaseEquipment);
+        Assert.Equal(id, Pd.EquipNowList[(int)GlobalFuncs.CheckEquipmentType(id)]);
+        Assert.Equal(Text("ResultMessage", "InventionFinished") + "\n<color=#c770ff>" + Text("EquipmentInfo", id + "_name") + "</color>", ReadResult());
+        Assert.Equal(inventions + 1, Pd.InventionTime);
+        Assert.Equal(assessment + EQUIPMENT_PARAMETER.INVENTION_FINISH_ASSESSMENT[Part(id).Quality], Pd.Assessment);
+        Assert.False(Inv(InvKey.InventionPanel).activeSelf);
+        Assert.True(TestWorld.RunUntil(SlotWaits, 300) >= 0, "no slot waits after the invention\n" + Errors);
     }
 
     [Fact]
-    public void InventsLimbsFromTheWornLimbsAndAnItem()
+    public void InventsLimbsOnceTheirItemIsBoughtThenAHead()
     {
         NewGame();
-        new UpdatePlayerBackpackItem().Add(ref GameValues.PlayerData, 2001); // bought earlier
-        int money = Pd.Money, assessment = Pd.Assessment, inventions = Pd.InventionTime;
+        var execute = Inv(InvKey.InventionBtnExecute);
 
-        PickLimbsInvention();
-        Assert.Equal(3002, GameValues.InventionResultID);
-        Press(Inv(GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute));
-
-        // the new part is made at once: money and the item spent, the worn base replaced by it
-        Assert.Contains(Pd.HasEquipmentList, e => e.ID == 12102);
-        Assert.DoesNotContain(Pd.HasEquipmentList, e => e.ID == 12101);
-        Assert.Equal(12102, Pd.EquipNowList[2]);
-        Assert.Equal(money - 120, Pd.Money);
-        Assert.DoesNotContain(2001, Pd.HasBackpackItemList);
-        // then the time passes and the action is scored
-        int frames = TestWorld.RunUntil(() => Pd.InventionTime == inventions + 1, 600);
-        Assert.True(frames >= 0, "the invention does not finish\n" + string.Join("\n", Engine.Errors));
-        Assert.Equal(assessment + EQUIPMENT_PARAMETER.INVENTION_FINISH_ASSESSMENT[Part(12102).Quality], Pd.Assessment);
-        AssertNoErrors();
-    }
-
-    [Fact]
-    public void AnInventionWaitsForItsItemAndTheMoney()
-    {
-        NewGame();
-        var execute = Inv(GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute);
-
-        // the base part is worn but the item is missing: the execute button stays off
-        PickLimbsInvention();
+        // the limbs want a Cleaner: the execute button stays off
+        PickInvention(2, 12102);
         Assert.False(execute.GetComponent<Button>().interactable);
         Assert.Equal(Text("UIText", "InventBtnNoConcept"), execute.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+        Close<BtnCloseInvention>(Inv(InvKey.InventionPanel));
 
-        // the item is there but the money is not
-        new UpdatePlayerBackpackItem().Add(ref GameValues.PlayerData, 2001);
-        Pd.Money = 100;
-        PickLimbsInvention();
-        Assert.False(execute.GetComponent<Button>().interactable);
-        Assert.Equal(Text("UIText", "InventBtnNoMoney"), execute.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+        var shop = Shop(ShopKey.ShopPanel);
+        Open(shop);
+        Buy(Shop(ShopKey.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>(), Shop(ShopKey.ShoBackpackItemBtnExecute), Text("BackpackItemInfo", "2001_name"));
+        ReadResult();
+        Close<BtnCloseShop>(shop);
 
-        // both: it can be made
-        Pd.Money = 120;
-        PickLimbsInvention();
-        Assert.True(execute.GetComponent<Button>().interactable);
+        PickInvention(2, 12102);
+        Invent(12102);
+        Assert.DoesNotContain(2001, Pd.HasBackpackItemList);
+        PickInvention(0, 10102);
+        Invent(10102);
         AssertNoErrors();
     }
 
@@ -268,7 +324,7 @@ public class ItemTests
         var rows = Rows(window.GetComponent<QuestPanel>());
         Assert.Contains(rows, r => Shown(r, "Textmesh_title").StartsWith(Text("QuestInfo", "6004_title")) && Shown(r, "Textmesh_title").Contains(QUEST_PARAMETER.MESS_NEW));
 
-        Press(window.transform.Find("BtnCloseQuestPanel").gameObject);
+        Click(window.transform.Find("BtnCloseQuestPanel").gameObject);
         Assert.All(Pd.HasQuestNewTipList, t => Assert.Equal(0, t));
         Assert.False(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.NewQuestTip].activeSelf);
         AssertNoErrors();
@@ -278,22 +334,20 @@ public class ItemTests
     public void TheShopListsRowsWhoseStoriesWereSeen()
     {
         NewGame(); // seen: 10001, 10002
-        Open(Shop(GameObjs.ShopPanelObjsDict_ENUM.ShopPanel), Shop(GameObjs.ShopPanelObjsDict_ENUM.ShopBackpackItemListPanel));
-        var list = Shop(GameObjs.ShopPanelObjsDict_ENUM.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>();
+        var window = Shop(ShopKey.ShopPanel);
+        Open(window);
+        var list = Shop(ShopKey.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>();
         // 4001 no condition, 4004 "(19399 or 10002) and 10001"; not 4003 "19301" nor 4005 "10001 and 19399"
         Assert.Equal(new[] { 4001, 4004 }, GameValues.ShopBackpackItemList.Select(s => s.ID));
         Assert.Equal(2, Rows(list).Length);
+        Close<BtnCloseShop>(window);
 
         // seeing 19301 opens 4003 and lights the shop's tip
         new UpdatePlayerAVG().Add(ref GameValues.PlayerData, 19301);
         Assert.True(Pd.SetActiveDict["Btn_Shop_Tip"]);
-        list.updateNewData();
+        Open(window);
         Assert.Equal(new[] { 4001, 4003, 4004 }, GameValues.ShopBackpackItemList.Select(s => s.ID));
-
-        // too little money: the buy button stays off
-        Pd.Money = 10;
-        Press(Rows(list)[1]);
-        Assert.False(Shop(GameObjs.ShopPanelObjsDict_ENUM.ShoBackpackItemBtnExecute).GetComponent<Button>().interactable);
+        Assert.Equal(3, Rows(list).Length);
         AssertNoErrors();
     }
 }
