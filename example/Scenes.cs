@@ -177,6 +177,7 @@ public static partial class Boot
         LayoutDayLoop(init);
         LayoutFight(init);
         LayoutStory(init);
+        LayoutAlbum(init);
         LayoutItems(init);
         LayoutContentCheck(init);
         LayoutTitleLoad(init);
@@ -427,10 +428,24 @@ public static partial class Boot
         rest.thisBtn = rest.GetComponent<UnityEngine.UI.Button>();
     }
 
+    /// <summary>A list panel that builds its rows in a line from a row template (with the components) kept in an inactive holder.</summary>
+    static GameObject Rows(CreateListParent list, string name, params Type[] components)
+    {
+        list.list_group_obj = Child(list.gameObject, "Group", typeof(RectTransform));
+        list.list_group_obj.GetComponent<RectTransform>().sizeDelta = new Vector2(640, 880);
+        var templates = Child(list.gameObject, "RowTemplates", typeof(RectTransform));
+        templates.SetActive(false);
+        var row = Child(templates, name, components.Prepend(typeof(RectTransform)).ToArray());
+        row.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 100);
+        list.create_unit = row;
+        list.list_type = CreateListParent.ListType.InLine;
+        list.on_btn_script = new TextAsset[0];
+        return row;
+    }
+
     /// <summary>The story's controls: the story dialogue UI's subtitle panel (the talk text and the name); the dialogue's auto and
-    /// fast-forward toggles wired to their scripts; the log panel and the album's memory list, each building its rows from a template
-    /// kept in an inactive holder (log: name, text, voice button; memory: a button with its thumbnail); the robot's click button, the
-    /// album tutorial's help button (plays once), the title's album button.</summary>
+    /// fast-forward toggles wired to their scripts; the log panel, building its rows (name, text, voice button) from a template kept in
+    /// an inactive holder; the robot's click button, the album tutorial's help button (plays once).</summary>
     static void LayoutStory(GameInit init)
     {
         var avg = init.AVGPanelObjsDict;
@@ -444,26 +459,10 @@ public static partial class Boot
         var fast = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward];
         fast.GetComponent<UnityEngine.UI.Toggle>().onValueChanged.AddListener(fast.AddComponent<ToggleAVGFastForward>().OnBtn);
 
-        GameObject Rows(CreateListParent list, string name, params Type[] components)
-        {
-            list.list_group_obj = Child(list.gameObject, "Group", typeof(RectTransform));
-            list.list_group_obj.GetComponent<RectTransform>().sizeDelta = new Vector2(640, 880);
-            var templates = Child(list.gameObject, "RowTemplates", typeof(RectTransform));
-            templates.SetActive(false);
-            var row = Child(templates, name, components.Prepend(typeof(RectTransform)).ToArray());
-            row.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 100);
-            list.create_unit = row;
-            list.list_type = CreateListParent.ListType.InLine;
-            list.on_btn_script = new TextAsset[0];
-            return row;
-        }
         var logRow = Rows(avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Panel_Log].GetComponent<LogPanel>(), "LogRow");
         Child(logRow, "TextMesh_name", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI));
         Child(logRow, "TextMesh_dialogue", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI));
         Child(logRow, "Btn_Sound", typeof(RectTransform), typeof(UnityEngine.UI.Button));
-        var memoryRow = Rows(init.AlbumObjsDict[GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelMemory].GetComponent<AlbumMemoryPanel>(), "MemoryUnit",
-            typeof(UnityEngine.UI.Button), typeof(BtnMemoryUnit));
-        Child(memoryRow, "image_thumbnail", typeof(RectTransform), typeof(UnityEngine.UI.Image));
 
         var robot = Child(init.RobotObjsDict[GlobalValues.GameObjs.RobotObjsDict_ENUM.Robot], "BtnClickRobot", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnClickRobot));
         robot.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(robot.GetComponent<BtnClickRobot>().OnBtn);
@@ -471,7 +470,48 @@ public static partial class Boot
         var help = Btn<BtnExecuteTutorial>(buttons, "BtnTutorialAlbum").GetComponent<BtnExecuteTutorial>();
         help.TutorialKey = "1900000";
         help.IsCheckHasTutorialList = true;
-        Btn<BtnAlbum>(buttons, "BtnAlbum");
+    }
+
+    /// <summary>The album (PanelAlbum, in the title menu), opened by the title's album button: its memory and CG tabs (a tab group),
+    /// each showing its list and closing the other; the memory and CG lists, building their rows from templates (a button wired to the
+    /// row's OnBtn, its thumbnail); the CG slide show (its image, arrows and page numbers; a left click shows the next image); the video button.</summary>
+    static void LayoutAlbum(GameInit init)
+    {
+        var album = init.AlbumObjsDict;
+        var panel = album[GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelAlbum];
+        panel.transform.SetParent(init.GetComponent<StartMenuInit>().StartMenuObj.transform, false);
+        var view = panel.AddComponent<Doozy.Engine.UI.UIView>();
+        Btn<BtnAlbum>(new GameObject("AlbumButtons"), "BtnAlbum").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => view.Show());
+
+        var tabs = Child(panel, "Tabs", typeof(RectTransform));
+        var lists = new[] { GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelMemory, GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelCG }.Select(k => album[k]).ToArray();
+        foreach (var list in lists)
+        {
+            list.transform.SetParent(panel.transform, false);
+            var tab = Child(tabs, "Tab_" + list.name, typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(BtnCommonFuncMono));
+            tab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(tab.GetComponent<BtnCommonFuncMono>().Toggle);
+            tab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => { foreach (var other in lists) other.SetActive(other == list); });
+        }
+        var memoryRow = Rows(lists[0].GetComponent<AlbumMemoryPanel>(), "MemoryUnit", typeof(UnityEngine.UI.Button), typeof(BtnMemoryUnit));
+        memoryRow.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(memoryRow.GetComponent<BtnMemoryUnit>().OnBtn);
+        var cgRow = Rows(lists[1].GetComponent<AlbumCGPanel>(), "CGUnit", typeof(UnityEngine.UI.Button), typeof(BtnCGUnit));
+        cgRow.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(cgRow.GetComponent<BtnCGUnit>().OnBtn);
+        foreach (var row in new[] { memoryRow, cgRow }) Child(row, "image_thumbnail", typeof(RectTransform), typeof(UnityEngine.UI.Image));
+
+        var show = album[GlobalValues.GameObjs.AlbumObjsDict_ENUM.Panel_SliderShow_CG];
+        show.transform.SetParent(panel.transform, false);
+        var slides = show.AddComponent<CGSliderShowPanel>();
+        slides.thisPanelUIView = show.AddComponent<Doozy.Engine.UI.UIView>();
+        slides.CGImage = Child(show, "CGImage", typeof(RectTransform), typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+        slides.BtnLeft = Child(show, "BtnLeft", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
+        slides.BtnRight = Child(show, "BtnRight", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
+        slides.TextPageNow = Child(show, "TextPageNow", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        slides.TextPageMax = Child(show, "TextPageMax", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        slides.BtnLeft.onClick.AddListener(slides.OnBtnLeft);
+        slides.BtnRight.onClick.AddListener(slides.OnBtnRight);
+        slides.leftClick.AddListener(slides.MouseLeftClick);
+
+        Btn<BtnOpenVideo>(panel, "BtnOpenVideo");
     }
 
     /// <summary>The item screens. Each list panel fills rows cloned from an inactive unit template that holds the parts its rows fill by

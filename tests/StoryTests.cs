@@ -7,6 +7,7 @@ using GlobalValues;
 using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -189,28 +190,35 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>J21: from the title, the album's memory list replays a memory's conversation; at its end the title and the album
-    /// come back, the replay's log is dropped and nothing is recorded as played.</summary>
+    /// <summary>J21: from the title, the album button opens the album. Its memory tab lists the memories; a row's click replays its
+    /// conversation, and at its end the title and the album come back, the replay's log is dropped and nothing is recorded as played.
+    /// Its CG tab lists one row per CG group (cg_*/aqcg_* images); a row's click opens the slide show on the group's first image and a
+    /// left click past the last one closes it. The video button plays the video, which ends and gives the BGM back.</summary>
     [Fact]
-    public void AlbumReplaysAMemoryAndReturnsToTheAlbum()
+    public void AlbumReplaysAMemoryShowsTheCGsAndPlaysTheVideo()
     {
         TestWorld.BootToTitle();
         var player = GameValues.PlayerData;
         Assert.NotNull(player); // the title's template
         var seen = player.HasAVGList.ToList();
-        Scene<BtnAlbum>().GetComponent<Button>().onClick.Invoke();
-        Assert.True(GameValues.IsAlbumMood);
         var album = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.PanelAlbum];
-        var memories = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.PanelMemory];
-        album.SetActive(true);
-        memories.SetActive(true);
-        Engine.Frame();
+        void Click(GameObject go)
+        {
+            Assert.True(go.activeInHierarchy, go.name + " is not shown");
+            Assert.True(go.GetComponent<Button>().interactable, go.name + " is not interactable");
+            go.GetComponent<Button>().onClick.Invoke();
+            Engine.Frame();
+        }
+        Click(Scene<BtnAlbum>().gameObject);
+        Assert.True(GameValues.IsAlbumMood);
+        Assert.True(album.activeInHierarchy);
 
+        var memories = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.PanelMemory];
+        Click(album.transform.Find("Tabs/Tab_PanelMemory").gameObject);
         var rows = memories.GetComponent<AlbumMemoryPanel>().list_group_obj.transform;
-        int index = Array.FindIndex(GameValues.AlbumMemoryDataArr, m => m.AVGID == 19002);
-        var unit = rows.GetChild(index).GetComponent<BtnMemoryUnit>();
-        Assert.NotNull(unit.transform.Find("image_thumbnail").GetComponent<Image>().sprite);
-        unit.OnBtn();
+        var row = rows.GetChild(Array.FindIndex(GameValues.AlbumMemoryDataArr, m => m.AVGID == 19002));
+        Assert.NotNull(row.Find("image_thumbnail").GetComponent<Image>().sprite);
+        Click(row.gameObject);
         Assert.True(GameValues.IsInAVG);
         Assert.False(GameObjs.StartMenuObj.activeSelf);
         Assert.Equal("Story/19002", DialogueManager.masterDatabase.GetConversation(DialogueManager.currentConversationState.subtitle.dialogueEntry.conversationID).Title);
@@ -219,12 +227,43 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
         Assert.False(GameValues.IsInAVG);
         Assert.True(GameValues.IsAlbumMood);
-        Assert.True(GameObjs.StartMenuObj.activeInHierarchy);
         Assert.True(album.activeInHierarchy);
         Assert.Empty(GameValues.AVGLogList);
         Assert.Same(player, GameValues.PlayerData);
         Assert.Equal(seen, player.HasAVGList);
         Assert.DoesNotContain(19002, GameValues.resultAVGList);
+
+        // the CG tab closes the memories and lists the CG groups, each with its _0 thumbnail
+        var cgs = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.PanelCG];
+        Click(album.transform.Find("Tabs/Tab_PanelCG").gameObject);
+        Assert.False(memories.activeSelf);
+        Assert.Equal(new[] { "cg_1", "aqcg_1" }, GameValues.AlbumCGList.Select(c => c.Name));
+        var cgRows = cgs.GetComponent<AlbumCGPanel>().list_group_obj.transform;
+        var shownRows = Enumerable.Range(0, cgRows.childCount).Select(i => cgRows.GetChild(i)).Where(r => r.gameObject.activeSelf).ToList();
+        Assert.Equal(new[] { GameObjs.SprResLoadDic["cg_1_0"], GameObjs.SprResLoadDic["aqcg_1_0"] },
+            shownRows.Select(r => r.Find("image_thumbnail").GetComponent<Image>().sprite));
+        Click(shownRows[1].gameObject);
+        var show = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.Panel_SliderShow_CG].GetComponent<CGSliderShowPanel>();
+        Assert.True(show.gameObject.activeInHierarchy);
+        Assert.Same(GameObjs.SprResLoadDic["aqcg_1_1"], show.CGImage.sprite);
+        Assert.Equal(("1", "1"), (show.TextPageNow.text, show.TextPageMax.text));
+        ExecuteEvents.Execute(show.gameObject, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
+        Engine.Frame();
+        Assert.False(show.gameObject.activeSelf);
+
+        // the video stops the BGM, plays, ends and gives it back
+        var video = GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.VideoPlayer];
+        var bgm = GameObjs.AudioBGMCtrl;
+        Assert.True(bgm.IsPlaying);
+        bool played = false;
+        GameValues.VideoPlayer.loopPointReached += _ => played = true;
+        Click(album.transform.Find("BtnOpenVideo").gameObject);
+        Assert.False(bgm.IsPlaying);
+        Assert.True(TestWorld.RunUntil(() => played && !video.activeSelf, 10) >= 0, "the video does not end\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => GameObjs.AudioBGMCtrl.IsPlaying, 20) >= 0, "the BGM does not come back");
+        Assert.Equal(bgm.name, GameObjs.AudioBGMCtrl.name);
+        Assert.True(album.activeInHierarchy);
+        Assert.Empty(Engine.Errors);
     }
 
     /// <summary>The message typewriter shows a rich-text message one visible character at a time, its tags kept whole and closed,
