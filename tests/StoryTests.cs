@@ -202,13 +202,7 @@ public class StoryTests
         Assert.NotNull(player); // the title's template
         var seen = player.HasAVGList.ToList();
         var album = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.PanelAlbum];
-        void Click(GameObject go)
-        {
-            Assert.True(go.activeInHierarchy, go.name + " is not shown");
-            Assert.True(go.GetComponent<Button>().interactable, go.name + " is not interactable");
-            go.GetComponent<Button>().onClick.Invoke();
-            Engine.Frame();
-        }
+        void Click(GameObject go) { TestWorld.Click(go); Engine.Frame(); }
         Click(Scene<BtnAlbum>().gameObject);
         Assert.True(GameValues.IsAlbumMood);
         Assert.True(album.activeInHierarchy);
