@@ -105,6 +105,74 @@ public static partial class Boot
         Child(box, "BtnContinue", typeof(UnityEngine.UI.Button));
     }
 
+    /// <summary>A window's close button (its own script's OnBtn already wired, if it has one) hides the window's view, and is the one
+    /// GlobalFuncs.ReturnMainPanel clicks while the window is open.</summary>
+    static void CloseButton(GameInit init, GameObject window, GameObject close)
+    {
+        var view = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
+        (close.GetComponent<UnityEngine.UI.Button>() ?? close.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => view.Hide());
+        close.AddComponent<ForDragToExecuteClicking>();
+        init.ReturnMainPanelValueArr = (init.ReturnMainPanelValueArr ?? new GlobalValues.GameObjs.ReturnMainPanelClass[0]).Append(new GlobalValues.GameObjs.ReturnMainPanelClass
+        {
+            ReturnMainPanelValues = new GlobalValues.GameObjs.ReturnMainPanelValuesClass { MainPanelObjsArr = new[] { window }, CloseBtnObjsArr = new[] { close } }
+        }).ToArray();
+    }
+
+    /// <summary>The main menu (Group_Btns_MainMenu): a button per window that the game opens there (job, equipment with its chip tab,
+    /// invention, outing, shop, backpack, quest), each showing its window's view, and each window's close button; the settings toggle
+    /// (BtnSetting) that opens the settings group, whose buttons switch between the settings, save and load windows.</summary>
+    static void LayoutMainMenu(GameInit init)
+    {
+        var menu = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.Group_Btns_MainMenu];
+        void Opens(GameObject button, GameObject window, GameObject parent)
+        {
+            button.transform.SetParent(parent.transform, false);
+            var view = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
+            (button.GetComponent<UnityEngine.UI.Button>() ?? button.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => view.Show());
+        }
+        GameObject Close<T>(GameObject window) where T : BtnCtrlParent
+        {
+            var close = Btn<T>(window, typeof(T).Name);
+            CloseButton(init, window, close);
+            return close;
+        }
+        var job = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobPanel];
+        Opens(init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.MenuBtn], job, menu);
+        CloseButton(init, job, Child(job, "BtnCloseJobPanel", typeof(RectTransform), typeof(UnityEngine.UI.Button)));
+        Opens(init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.MenuBtn], init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel], menu);
+        var invention = init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel];
+        Opens(init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.MenuBtn], invention, menu);
+        Close<BtnCloseInvention>(invention);
+        var outing = init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.AdventurePanel];
+        Opens(init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn], outing, menu);
+        Close<BtnAdventureClose>(outing);
+        var shop = init.ShopPanelObjsDict[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopPanel];
+        Opens(init.ShopPanelObjsDict[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.MenuBtn], shop, menu);
+        Close<BtnCloseShop>(shop);
+        var backpack = init.BackpackPanelObjsDict[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel];
+        Opens(init.BackpackPanelObjsDict[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.MenuBtn], backpack, menu);
+        Close<BtnCloseBackpack>(backpack);
+        Opens(Child(menu, "BtnQuest", typeof(RectTransform)), init.QuestPanelObjsDict[GlobalValues.GameObjs.QuestPanelObjsDict_ENUM.QuestPanel], menu);
+
+        // the settings toggle opens and closes the settings group; in it the tab buttons show the settings, save or load window
+        var settings = init.SettingPanelObjsDict;
+        var group = settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.GroupPanelSetting];
+        group.SetActive(false);
+        var toggle = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.BtnSetting];
+        (toggle.GetComponent<UnityEngine.UI.Toggle>() ?? toggle.AddComponent<UnityEngine.UI.Toggle>()).onValueChanged.AddListener(toggle.AddComponent<ToggleSetting>().OnBtn);
+        var windows = new[] { (settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.BtnSetting], settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.SettingPanel]),
+            (settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.BtnSave], init.SavePanelObjsDict[GlobalValues.GameObjs.SavePanelObjsDict_ENUM.SavePanel]),
+            (settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.BtnLoad], init.LoadPanelObjsDict[GlobalValues.GameObjs.LoadPanelObjsDict_ENUM.LoadPanel]) };
+        foreach (var (button, window) in windows)
+        {
+            window.transform.SetParent(group.transform, false);
+            Opens(button, window, group);
+            foreach (var (_, other) in windows)
+                if (other != window) button.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => other.GetComponent<Doozy.Engine.UI.UIView>().Hide(true));
+        }
+        settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.SettingPanel].SetActive(true);
+    }
+
     /// <summary>An Animator running the named controller.</summary>
     static void Anime(GameObject go, string controller)
         => (go.GetComponent<Animator>() ?? go.AddComponent<Animator>()).runtimeAnimatorController = RuntimeAnimatorController.Load(controller);
@@ -177,9 +245,11 @@ public static partial class Boot
         LayoutDayLoop(init);
         LayoutFight(init);
         LayoutStory(init);
+        LayoutAlbum(init);
         LayoutItems(init);
         LayoutContentCheck(init);
         LayoutTitleLoad(init);
+        LayoutMainMenu(init);
     }
 
     /// <summary>The explore screen: a canvas (1/100 scale) holding the scroll view, whose map holds the lines, the nodes, the moving
@@ -252,8 +322,13 @@ public static partial class Boot
     static void LayoutMenus(GameInit init)
     {
         var menus = new GameObject("MenuButtons");
-        Btn<BtnDressingFromStartMenu>(menus, "BtnDressingFromStartMenu");
-        Btn<BtnDressingExit>(menus, "BtnDressingExit");
+        // the title's dressing button shows the dressing window's view, then its script refreshes the shown list; the exit hides it
+        var dressingObj = init.DressingObjsDict[GlobalValues.GameObjs.DressingObjsDict_ENUM.DressingPanel];
+        var dressingView = dressingObj.GetComponent<Doozy.Engine.UI.UIView>() ?? dressingObj.AddComponent<Doozy.Engine.UI.UIView>();
+        var toDressing = Child(menus, "BtnDressingFromStartMenu", typeof(RectTransform), typeof(UnityEngine.UI.Button));
+        toDressing.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => dressingView.Show());
+        Btn<BtnDressingFromStartMenu>(toDressing);
+        Btn<BtnDressingExit>(menus, "BtnDressingExit").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => dressingView.Hide());
         Btn<BtnRestart>(menus, "BtnRestart");
         Btn<BtnExitGame>(menus, "BtnExitGame");
 
@@ -262,6 +337,8 @@ public static partial class Boot
         var panel = panelObj.GetComponent<SettingOtherPanel>();
         foreach (var slider in new[] { panel.SliderVolume, panel.SliderBGM, panel.SliderSound, panel.SliderVoice, panel.SliderSpeed, panel.SliderDialogue, panel.SliderAutoWait })
             slider.transform.SetParent(panelObj.transform, false);
+        foreach (var button in new[] { panel.BtnLanguageLeft, panel.BtnLanguageRight, panel.BtnScreenLeft, panel.BtnScreenRight, panel.BtnResolutionLeft, panel.BtnResolutionRight })
+            button.transform.SetParent(panelObj.transform, false);
         panel.SliderVolume.onValueChanged.AddListener(panel.SliderVolume.gameObject.AddComponent<SettingSliderVolumeAll>().OnSliderValueChanged);
         panel.SliderBGM.onValueChanged.AddListener(panel.SliderBGM.gameObject.AddComponent<SettingSliderVolumeBGM>().OnSliderValueChanged);
         panel.SliderSound.onValueChanged.AddListener(panel.SliderSound.gameObject.AddComponent<SettingSliderVolumeSound>().OnSliderValueChanged);
@@ -271,6 +348,10 @@ public static partial class Boot
         panel.SliderAutoWait.onValueChanged.AddListener(panel.AutoWaitOnSliderValueChanged);
         panel.BtnLanguageLeft.onClick.AddListener(panel.OnBtnLanguageLeft);
         panel.BtnLanguageRight.onClick.AddListener(panel.OnBtnLanguageRight);
+        panel.BtnScreenLeft.onClick.AddListener(panel.OnBtnScreenLeft);
+        panel.BtnScreenRight.onClick.AddListener(panel.OnBtnScreenRight);
+        panel.BtnResolutionLeft.onClick.AddListener(panel.OnBtnResolutionLeft);
+        panel.BtnResolutionRight.onClick.AddListener(panel.OnBtnResolutionRight);
         Btn<BtnSettingReset>(panelObj, "BtnSettingReset").GetComponent<BtnSettingReset>().panel = panel;
         var mute = Child(panelObj, "BtnMute", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(BtnMute));
         mute.GetComponent<UnityEngine.UI.Button>().image = mute.GetComponent<UnityEngine.UI.Image>();
@@ -427,10 +508,24 @@ public static partial class Boot
         rest.thisBtn = rest.GetComponent<UnityEngine.UI.Button>();
     }
 
+    /// <summary>A list panel that builds its rows in a line from a row template (with the components) kept in an inactive holder.</summary>
+    static GameObject Rows(CreateListParent list, string name, params Type[] components)
+    {
+        list.list_group_obj = Child(list.gameObject, "Group", typeof(RectTransform));
+        list.list_group_obj.GetComponent<RectTransform>().sizeDelta = new Vector2(640, 880);
+        var templates = Child(list.gameObject, "RowTemplates", typeof(RectTransform));
+        templates.SetActive(false);
+        var row = Child(templates, name, components.Prepend(typeof(RectTransform)).ToArray());
+        row.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 100);
+        list.create_unit = row;
+        list.list_type = CreateListParent.ListType.InLine;
+        list.on_btn_script = new TextAsset[0];
+        return row;
+    }
+
     /// <summary>The story's controls: the story dialogue UI's subtitle panel (the talk text and the name); the dialogue's auto and
-    /// fast-forward toggles wired to their scripts; the log panel and the album's memory list, each building its rows from a template
-    /// kept in an inactive holder (log: name, text, voice button; memory: a button with its thumbnail); the robot's click button, the
-    /// album tutorial's help button (plays once), the title's album button.</summary>
+    /// fast-forward toggles wired to their scripts; the log panel, building its rows (name, text, voice button) from a template kept in
+    /// an inactive holder; the robot's click button, the album tutorial's help button (plays once).</summary>
     static void LayoutStory(GameInit init)
     {
         var avg = init.AVGPanelObjsDict;
@@ -444,26 +539,10 @@ public static partial class Boot
         var fast = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward];
         fast.GetComponent<UnityEngine.UI.Toggle>().onValueChanged.AddListener(fast.AddComponent<ToggleAVGFastForward>().OnBtn);
 
-        GameObject Rows(CreateListParent list, string name, params Type[] components)
-        {
-            list.list_group_obj = Child(list.gameObject, "Group", typeof(RectTransform));
-            list.list_group_obj.GetComponent<RectTransform>().sizeDelta = new Vector2(640, 880);
-            var templates = Child(list.gameObject, "RowTemplates", typeof(RectTransform));
-            templates.SetActive(false);
-            var row = Child(templates, name, components.Prepend(typeof(RectTransform)).ToArray());
-            row.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 100);
-            list.create_unit = row;
-            list.list_type = CreateListParent.ListType.InLine;
-            list.on_btn_script = new TextAsset[0];
-            return row;
-        }
         var logRow = Rows(avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Panel_Log].GetComponent<LogPanel>(), "LogRow");
         Child(logRow, "TextMesh_name", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI));
         Child(logRow, "TextMesh_dialogue", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI));
         Child(logRow, "Btn_Sound", typeof(RectTransform), typeof(UnityEngine.UI.Button));
-        var memoryRow = Rows(init.AlbumObjsDict[GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelMemory].GetComponent<AlbumMemoryPanel>(), "MemoryUnit",
-            typeof(UnityEngine.UI.Button), typeof(BtnMemoryUnit));
-        Child(memoryRow, "image_thumbnail", typeof(RectTransform), typeof(UnityEngine.UI.Image));
 
         var robot = Child(init.RobotObjsDict[GlobalValues.GameObjs.RobotObjsDict_ENUM.Robot], "BtnClickRobot", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnClickRobot));
         robot.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(robot.GetComponent<BtnClickRobot>().OnBtn);
@@ -471,7 +550,48 @@ public static partial class Boot
         var help = Btn<BtnExecuteTutorial>(buttons, "BtnTutorialAlbum").GetComponent<BtnExecuteTutorial>();
         help.TutorialKey = "1900000";
         help.IsCheckHasTutorialList = true;
-        Btn<BtnAlbum>(buttons, "BtnAlbum");
+    }
+
+    /// <summary>The album (PanelAlbum, in the title menu), opened by the title's album button: its memory and CG tabs (a tab group),
+    /// each showing its list and closing the other; the memory and CG lists, building their rows from templates (a button wired to the
+    /// row's OnBtn, its thumbnail); the CG slide show (its image, arrows and page numbers; a left click shows the next image); the video button.</summary>
+    static void LayoutAlbum(GameInit init)
+    {
+        var album = init.AlbumObjsDict;
+        var panel = album[GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelAlbum];
+        panel.transform.SetParent(init.GetComponent<StartMenuInit>().StartMenuObj.transform, false);
+        var view = panel.AddComponent<Doozy.Engine.UI.UIView>();
+        Btn<BtnAlbum>(new GameObject("AlbumButtons"), "BtnAlbum").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => view.Show());
+
+        var tabs = Child(panel, "Tabs", typeof(RectTransform));
+        var lists = new[] { GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelMemory, GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelCG }.Select(k => album[k]).ToArray();
+        foreach (var list in lists)
+        {
+            list.transform.SetParent(panel.transform, false);
+            var tab = Child(tabs, "Tab_" + list.name, typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(BtnCommonFuncMono));
+            tab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(tab.GetComponent<BtnCommonFuncMono>().Toggle);
+            tab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => { foreach (var other in lists) other.SetActive(other == list); });
+        }
+        var memoryRow = Rows(lists[0].GetComponent<AlbumMemoryPanel>(), "MemoryUnit", typeof(UnityEngine.UI.Button), typeof(BtnMemoryUnit));
+        memoryRow.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(memoryRow.GetComponent<BtnMemoryUnit>().OnBtn);
+        var cgRow = Rows(lists[1].GetComponent<AlbumCGPanel>(), "CGUnit", typeof(UnityEngine.UI.Button), typeof(BtnCGUnit));
+        cgRow.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(cgRow.GetComponent<BtnCGUnit>().OnBtn);
+        foreach (var row in new[] { memoryRow, cgRow }) Child(row, "image_thumbnail", typeof(RectTransform), typeof(UnityEngine.UI.Image));
+
+        var show = album[GlobalValues.GameObjs.AlbumObjsDict_ENUM.Panel_SliderShow_CG];
+        show.transform.SetParent(panel.transform, false);
+        var slides = show.AddComponent<CGSliderShowPanel>();
+        slides.thisPanelUIView = show.AddComponent<Doozy.Engine.UI.UIView>();
+        slides.CGImage = Child(show, "CGImage", typeof(RectTransform), typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+        slides.BtnLeft = Child(show, "BtnLeft", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
+        slides.BtnRight = Child(show, "BtnRight", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
+        slides.TextPageNow = Child(show, "TextPageNow", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        slides.TextPageMax = Child(show, "TextPageMax", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        slides.BtnLeft.onClick.AddListener(slides.OnBtnLeft);
+        slides.BtnRight.onClick.AddListener(slides.OnBtnRight);
+        slides.leftClick.AddListener(slides.MouseLeftClick);
+
+        Btn<BtnOpenVideo>(panel, "BtnOpenVideo");
     }
 
     /// <summary>The item screens. Each list panel fills rows cloned from an inactive unit template that holds the parts its rows fill by
@@ -509,19 +629,6 @@ public static partial class Boot
             foreach (var part in shown.Concat(closed)) part.transform.SetParent(window.transform, false);
             foreach (var part in shown) part.SetActive(true);
         }
-        // a window is a view; its close button runs its script and hides it, and is the one GlobalFuncs.ReturnMainPanel clicks
-        GameObject Close<T>(GameObject window) where T : BtnCtrlParent
-        {
-            var view = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
-            var button = Btn<T>(Part(window, typeof(T).Name));
-            button.AddComponent<ForDragToExecuteClicking>();
-            button.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => view.Hide());
-            init.ReturnMainPanelValueArr = (init.ReturnMainPanelValueArr ?? new GlobalValues.GameObjs.ReturnMainPanelClass[0]).Append(new GlobalValues.GameObjs.ReturnMainPanelClass
-            {
-                ReturnMainPanelValues = new GlobalValues.GameObjs.ReturnMainPanelValuesClass { MainPanelObjsArr = new[] { window }, CloseBtnObjsArr = new[] { button } }
-            }).ToArray();
-            return button;
-        }
 
         // equipment: one part list per slot (shown), the chip list (shown by the chip tab), three used-chip slots, the tabs (three slots, then chips), the execute button
         var window = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel];
@@ -551,7 +658,8 @@ public static partial class Boot
             label.btn = label.GetComponent<UnityEngine.UI.Button>();
         }
         Btn<BtnEquipExecute>(eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute]);
-        Close<BtnCloseEquipmentPanel>(window);
+        // the window is a view; its close button reverts the choice and hides it, and is the one GlobalFuncs.ReturnMainPanel clicks
+        CloseButton(init, window, Btn<BtnCloseEquipmentPanel>(Part(window, "BtnCloseEquipmentPanel")));
         var body = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentRobotBody];
         while (body.transform.childCount < 3) Part(body, "Part_" + body.transform.childCount);
         for (int i = 0; i < body.transform.childCount; i++)
@@ -605,7 +713,6 @@ public static partial class Boot
             Text(slot, "Name");
         }
         Btn<BtnInventExecute>(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute]);
-        Close<BtnCloseInvention>(inventWindow);
 
         // shop: the item list (shown) and the chip list, each with its buy button, one at a time (each list refills both lists' data):
         // a tab per list shows it; the description opens on a row's click
@@ -625,7 +732,6 @@ public static partial class Boot
                 foreach (var other in shopLists) other.SetActive(other == list);
             });
         }
-        Close<BtnCloseShop>(shopWindow);
 
         // backpack: the item list (child 0) and the concept list (child 1) share the use button, which sits in the description panel
         // (its text first) that a row's click opens
@@ -635,7 +741,6 @@ public static partial class Boot
         Text(description, "TextMesh_Description");
         var use = Btn<BtnDesBtn>(Part(description, "BtnUse"));
         Text(use, "Text");
-        Close<BtnCloseBackpack>(bagWindow);
         for (int kind = 0; kind < 2; kind++)
         {
             var list = List<BackpackPanel>(Part(bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackListPanel], "BackpackList_" + kind), typeof(BtnBackpackUnit), "textMesh_name", "Image_Icon");
@@ -646,7 +751,7 @@ public static partial class Boot
         // quests: one row per quest line, and the close button
         var quests = init.QuestPanelObjsDict[GlobalValues.GameObjs.QuestPanelObjsDict_ENUM.QuestPanel];
         List<QuestPanel>(quests, typeof(BtnQuestUnit), "Image_BG", "Textmesh_title", "TextmeshNotChangeFont_total", "Image_Icon", "Image_Clear");
-        Btn<BtnCloseQuestPanel>(Part(quests, "BtnCloseQuestPanel"));
+        CloseButton(init, quests, Btn<BtnCloseQuestPanel>(Part(quests, "BtnCloseQuestPanel")));
     }
 
     /// <summary>The fight player's main animator (the one the data check asks for the skills' states) is its unit's animated main part.</summary>

@@ -26,23 +26,17 @@ public class ItemTests
         Assert.False(GameValues.IsFight || GameValues.IsExploreMode, "a fight or an exploration of an earlier test is still running");
     }
 
-    /// <summary>The player opens a window from the main menu; a few frames let its rows start.</summary>
-    static void Open(GameObject window)
+    /// <summary>The player opens a window by its main menu button; a few frames let its rows start.</summary>
+    static void Open(GameObject menuButton, GameObject window)
     {
-        window.GetComponent<Doozy.Engine.UI.UIView>().Show();
+        Click(menuButton);
         Wait(3);
         Assert.True(window.activeInHierarchy, window.name + " does not open");
     }
 
     static void Wait(int frames) => TestWorld.RunUntil(() => false, frames);
 
-    /// <summary>The player clicks a shown, enabled button.</summary>
-    static void Click(GameObject go)
-    {
-        Assert.True(go.activeInHierarchy, go.name + " is not shown");
-        Assert.True(go.GetComponent<Button>().interactable, go.name + " cannot be pressed");
-        go.GetComponent<Button>().onClick.Invoke();
-    }
+    static void Click(GameObject go) => TestWorld.Click(go);
 
     /// <summary>The player closes a window by its close button.</summary>
     static void Close<T>(GameObject window) where T : BtnCtrlParent
@@ -84,6 +78,10 @@ public class ItemTests
 
     static string Text(string table, string key) => GlobalFuncs.GetLangText(table, key);
 
+    static void OpenEquipment() => Open(Eq(EqKey.MenuBtn), Eq(EqKey.EquipmentPanel));
+    static void OpenInvention() => Open(Inv(InvKey.MenuBtn), Inv(InvKey.InventionPanel));
+    static void OpenShop() => Open(Shop(ShopKey.MenuBtn), Shop(ShopKey.ShopPanel));
+
     static GameObject Eq(EqKey key) => GameObjs.EquipmentPanelObjsDict[key];
     static GameObject Inv(InvKey key) => GameObjs.InventionPanelObjsDict[key];
     static GameObject Shop(ShopKey key) => GameObjs.ShopPanelObjsDict[key];
@@ -104,7 +102,7 @@ public class ItemTests
     /// much stability the change cost.</summary>
     static void Equip(int slot, int id)
     {
-        Open(Eq(EqKey.EquipmentPanel));
+        OpenEquipment();
         Click(Eq(EqKey.Group_Btns_Type).transform.GetChild(slot).gameObject);
         var parts = Eq(EqKey.EquipmentListPanel).transform.GetChild(slot).GetComponent<EquipmentPanel>();
         // the worn part's row is marked and cannot be chosen again
@@ -159,7 +157,7 @@ public class ItemTests
         NewGame();
         int money = Pd.Money;
         var window = Shop(ShopKey.ShopPanel);
-        Open(window);
+        OpenShop();
         Click(window.transform.Find("Tab_CHIP").gameObject);
         Wait(2);
         var chips = Shop(ShopKey.ShopChipListPanel).GetComponent<ShopBuyListPanel>();
@@ -179,7 +177,7 @@ public class ItemTests
         Close<BtnCloseShop>(window);
 
         // the chip tab of the equipment window: the Punch Chip goes in the slot
-        Open(Eq(EqKey.EquipmentPanel));
+        OpenEquipment();
         Click(Eq(EqKey.Group_Btns_Type).transform.GetChild(3).gameObject);
         Wait(3);
         var list = Eq(EqKey.ChipPanel).GetComponent<ChipPanel>();
@@ -194,7 +192,7 @@ public class ItemTests
         Assert.Equal(new[] { 0, -1 }, Pd.HasChipList.Select(c => c.InsertIndex));
 
         // opened again on the chip tab: the slot gives the Punch Chip back and takes the Kick Chip
-        Open(Eq(EqKey.EquipmentPanel));
+        OpenEquipment();
         Assert.True(list.gameObject.activeInHierarchy);
         Click(slot.gameObject);
         Assert.Equal(-1, slot.PlayerDataChipIndex);
@@ -211,7 +209,7 @@ public class ItemTests
     {
         NewGame();
         var window = Shop(ShopKey.ShopPanel);
-        Open(window);
+        OpenShop();
         var items = Shop(ShopKey.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>();
         Buy(items, Shop(ShopKey.ShoBackpackItemBtnExecute), Text("BackpackItemInfo", "2002_name"));
         ReadResult();
@@ -220,7 +218,7 @@ public class ItemTests
         Close<BtnCloseShop>(window);
         Assert.Equal(new[] { 2002, 2001 }, Pd.HasBackpackItemList);
 
-        Open(Bag(BagKey.BackpackPanel));
+        Open(Bag(BagKey.MenuBtn), Bag(BagKey.BackpackPanel));
         var bag = Bag(BagKey.BackpackListPanel).transform.GetChild(0).GetComponent<BackpackPanel>();
         var use = bag.DesBtnObj;
         // the Oil Can: strength up and a buff
@@ -249,7 +247,7 @@ public class ItemTests
     /// <summary>In the invention window the player switches to the slot's tab, opens the first series and presses the invention in it.</summary>
     static void PickInvention(int slot, int id)
     {
-        Open(Inv(InvKey.InventionPanel));
+        OpenInvention();
         // the window opens on the tab it was left on
         var tab = Inv(InvKey.InventionBtnTypeList).transform.GetChild(slot).GetComponent<Button>();
         if (tab.interactable) Click(tab.gameObject);
@@ -293,7 +291,7 @@ public class ItemTests
         Close<BtnCloseInvention>(Inv(InvKey.InventionPanel));
 
         var shop = Shop(ShopKey.ShopPanel);
-        Open(shop);
+        OpenShop();
         Buy(Shop(ShopKey.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>(), Shop(ShopKey.ShoBackpackItemBtnExecute), Text("BackpackItemInfo", "2001_name"));
         ReadResult();
         Close<BtnCloseShop>(shop);
@@ -320,7 +318,8 @@ public class ItemTests
         Assert.True(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.NewQuestTip].activeSelf);
 
         var window = GameObjs.QuestPanelObjsDict[GameObjs.QuestPanelObjsDict_ENUM.QuestPanel];
-        Open(window);
+        TestWorld.Click("BtnQuest");
+        Wait(3);
         var rows = Rows(window.GetComponent<QuestPanel>());
         Assert.Contains(rows, r => Shown(r, "Textmesh_title").StartsWith(Text("QuestInfo", "6004_title")) && Shown(r, "Textmesh_title").Contains(QUEST_PARAMETER.MESS_NEW));
 
@@ -335,7 +334,7 @@ public class ItemTests
     {
         NewGame(); // seen: 10001, 10002
         var window = Shop(ShopKey.ShopPanel);
-        Open(window);
+        OpenShop();
         var list = Shop(ShopKey.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>();
         // 4001 no condition, 4004 "(19399 or 10002) and 10001"; not 4003 "19301" nor 4005 "10001 and 19399"
         Assert.Equal(new[] { 4001, 4004 }, GameValues.ShopBackpackItemList.Select(s => s.ID));
@@ -345,7 +344,7 @@ public class ItemTests
         // seeing 19301 opens 4003 and lights the shop's tip
         new UpdatePlayerAVG().Add(ref GameValues.PlayerData, 19301);
         Assert.True(Pd.SetActiveDict["Btn_Shop_Tip"]);
-        Open(window);
+        OpenShop();
         Assert.Equal(new[] { 4001, 4003, 4004 }, GameValues.ShopBackpackItemList.Select(s => s.ID));
         Assert.Equal(3, Rows(list).Length);
         AssertNoErrors();
