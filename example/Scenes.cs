@@ -596,9 +596,11 @@ public static partial class Boot
 
     /// <summary>The item screens. Each list panel fills rows cloned from an inactive unit template that holds the parts its rows fill by
     /// name, under a "List" child; where the code finds a list by child index (equipment slot, backpack kind, invention slot), the panel is
-    /// that child. The equipment window holds its slot lists, the chip list, the used-chip slots, the tabs and the execute button; the
-    /// invention window a tree per slot (InventionListPanel/slot/Tree/ScrollRect/Viewport/Container/row) and the base/concept slots;
-    /// the shop its two lists and buy buttons; the backpack its item and concept lists and the use button; the quests their list and close button.</summary>
+    /// that child. Each window holds the panels it shows with it. The equipment window holds its slot lists, the chip list, the used-chip
+    /// slots, the tabs and the execute button; the invention window a tree per slot (InventionListPanel/slot/Tree/ScrollRect/Viewport/
+    /// Container/row, a series row's button opening it, an invention row's button picking it), a tab per slot and the base/concept slots;
+    /// the shop its two lists, a tab for each and their buy buttons; the backpack its item and concept lists and the description panel
+    /// with the use button; the quests their list and close button.</summary>
     static void LayoutItems(GameInit init)
     {
         var eq = init.EquipmentPanelObjsDict;

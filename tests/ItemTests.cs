@@ -1,7 +1,6 @@
 // The item jobs from a new game's first morning, through the windows' own buttons: invent (J5), equip (J6), the shop and chips (J8, J7),
 // the backpack (J9) and the quests (J18). What a job takes comes by play: a part from the outing's story event, a chip or an item from the
 // shop. A window opens from its main menu button; the player presses a row's button, then the execute button, and reads the result.
-using System;
 using System.Linq;
 using GlobalValues;
 using UnityEngine;
@@ -76,7 +75,13 @@ public class ItemTests
 
     static GameObject Row(CreateListParent list, string part, string text) => Rows(list).Single(r => Shown(r, part) == text);
 
-    static string Text(string table, string key) => GlobalFuncs.GetLangText(table, key);
+    /// <summary>A text of the game's text tables (a missing one reads blank).</summary>
+    static string Text(string table, string key)
+    {
+        string text = GlobalFuncs.GetLangText(table, key);
+        Assert.True(text != "", table + " has no text " + key);
+        return text;
+    }
 
     static void OpenEquipment() => Open(Eq(EqKey.MenuBtn), Eq(EqKey.EquipmentPanel));
     static void OpenInvention() => Open(Inv(InvKey.MenuBtn), Inv(InvKey.InventionPanel));
