@@ -38,7 +38,8 @@ public static partial class Boot
         SceneManager.LoadScene("Logo");
     }
 
-    /// <summary>The project's Soundy databases (contentFolder/Soundy/SoundDatabase_&lt;Kind&gt;.json: the database name and its sound names); no sound is played here.</summary>
+    /// <summary>The project's Soundy databases (contentFolder/Soundy/SoundDatabase_&lt;Kind&gt;.json: the database name and its sound names), each
+    /// sound with a blank placeholder clip named after it; no sound is played here.</summary>
     static void LoadSoundDatabases(string contentFolder)
     {
         var settings = Doozy.Engine.Soundy.SoundySettings.Database;
@@ -52,7 +53,8 @@ public static partial class Boot
             db.name = Path.GetFileNameWithoutExtension(file);
             db.DatabaseName = doc.RootElement.GetProperty("DatabaseName").GetString();
             foreach (var sound in doc.RootElement.GetProperty("Sounds").EnumerateArray())
-                db.Database.Add(new Doozy.Engine.Soundy.SoundGroupData { DatabaseName = db.DatabaseName, SoundName = sound.GetString() });
+                db.Database.Add(new Doozy.Engine.Soundy.SoundGroupData { DatabaseName = db.DatabaseName, SoundName = sound.GetString(),
+                    Sounds = { new Doozy.Engine.Soundy.AudioData(AudioClip.Create(sound.GetString(), 0, 1, 44100, false)) } });
             settings.SoundDatabases.Add(db);
         }
     }

@@ -177,6 +177,7 @@ public static partial class Boot
         LayoutDayLoop(init);
         LayoutFight(init);
         LayoutStory(init);
+        LayoutDialogue(init);
         LayoutItems(init);
         LayoutContentCheck(init);
         LayoutTitleLoad(init);
@@ -472,6 +473,62 @@ public static partial class Boot
         help.TutorialKey = "1900000";
         help.IsCheckHasTutorialList = true;
         Btn<BtnAlbum>(buttons, "BtnAlbum");
+    }
+
+    /// <summary>The story dialogue's controls. The menu and talk frame (a view that stays active when hidden) holds the talk frame and
+    /// the menu group: the log button (opens the log), the auto and fast-forward toggles, the hide-UI button (hides the frame and shows
+    /// the full-screen button that brings it back). The log's close button; the response menu (four buttons, each with its text, a click
+    /// picks its response); the name entry of the opening (closed: its prompt, its input field and its OK button).</summary>
+    static void LayoutDialogue(GameInit init)
+    {
+        var avg = init.AVGPanelObjsDict;
+        var frame = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.MenuAndTalkFrame];
+        View(frame);
+        var frameView = frame.GetComponent<Doozy.Engine.UI.UIView>();
+        avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Talk_Frame].transform.SetParent(frame.transform, false);
+        var menu = Child(frame, "Group_Menu", typeof(RectTransform));
+        foreach (var key in new[] { GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnLog, GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleAuto,
+            GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward, GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Btn_screenshot })
+            avg[key].transform.SetParent(menu.transform, false);
+
+        var log = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Panel_Log];
+        avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnLog].GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => log.SetActive(true));
+        var close = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnClose];
+        close.transform.SetParent(log.transform, false);
+        close.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => log.SetActive(false));
+
+        var back = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Btn_FromScreenToShowAVGTalk];
+        back.SetActive(false);
+        var hide = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Btn_screenshot].GetComponent<UnityEngine.UI.Button>();
+        hide.onClick.AddListener(hide.gameObject.AddComponent<BtnAVGScreenClose>().OnBtn);
+        hide.onClick.AddListener(() => frameView.Hide());
+        hide.onClick.AddListener(() => back.SetActive(true));
+        var show = back.GetComponent<UnityEngine.UI.Button>();
+        show.onClick.AddListener(back.AddComponent<BtnScreenToShowAVGTalk>().OnBtn);
+        show.onClick.AddListener(() => frameView.Show());
+        show.onClick.AddListener(() => back.SetActive(false));
+
+        var responses = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Group_Response].AddComponent<StandardUIMenuPanel>();
+        responses.buttons = Enumerable.Range(0, 4).Select(i =>
+        {
+            var b = Child(responses.gameObject, "Response_" + i, typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(StandardUIResponseButton));
+            b.SetActive(false);
+            var unit = b.GetComponent<StandardUIResponseButton>();
+            unit.button = b.GetComponent<UnityEngine.UI.Button>();
+            unit.label = new PixelCrushers.UITextField(Child(b, "Text", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>());
+            unit.button.onClick.AddListener(unit.OnClick);
+            return unit;
+        }).ToArray();
+        avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.StandStandardDialogueUI].GetComponent<StandardDialogueUI>().conversationUIElements.defaultMenuPanel = responses;
+
+        var nameEntry = new GameObject("NameInput", typeof(RectTransform), typeof(StandardUIInputField));
+        nameEntry.SetActive(false);
+        var entry = nameEntry.GetComponent<StandardUIInputField>();
+        var prompt = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.InPutNameText];
+        prompt.transform.SetParent(nameEntry.transform, false);
+        entry.label = new PixelCrushers.UITextField(prompt.GetComponent<TMPro.TextMeshProUGUI>());
+        entry.inputField = new PixelCrushers.UIInputField(Child(nameEntry, "InputField", typeof(RectTransform), typeof(UnityEngine.UI.InputField)).GetComponent<UnityEngine.UI.InputField>());
+        Child(nameEntry, "BtnOK", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(entry.AcceptTextInput);
     }
 
     /// <summary>The item screens. Each list panel fills rows cloned from an inactive unit template that holds the parts its rows fill by

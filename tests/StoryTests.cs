@@ -1,5 +1,6 @@
-// The story (issue 7; jobs J15-J17, J19, J21): the game's conversations from src/Content/Dialogue/story.json run through the Dialogue System
-// replacement with the game's Lua functions, sequencer commands and MyDialogueEvent; the log and auto play; robot talk; tutorials; the album.
+// The story (issues 7, 18, 19; jobs J15-J17, J19, J21): the game's conversations from src/Content/Dialogue/story.json run through the Dialogue System
+// replacement with the game's Lua functions, sequencer commands and MyDialogueEvent; the name entry; fast-forward, auto play, the log and hiding
+// the UI; player choices; robot talk; tutorials; the album.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +8,7 @@ using GlobalValues;
 using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -23,20 +25,40 @@ public class StoryTests
 
     static T Scene<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>(true);
 
-    /// <summary>Issue 7: a story event runs its conversation: a line's Lua script calls the game's SetPlayerAttr and sets a variable,
-    /// the next line's condition reads it, the StopFastForward command runs, and the end copies the Lua variables into PlayerData.</summary>
+    static GameObject Avg(GameObjs.AVGPanelObjsDict_ENUM key) => GameObjs.AVGPanelObjsDict[key];
+
+    /// <summary>The player's click on a button or toggle of the scene, which must be shown and interactable.</summary>
+    static void Click(GameObject go)
+    {
+        var target = go.GetComponent<Selectable>();
+        Assert.True(go.activeInHierarchy && target.IsInteractable(), go.name + " is not there to click");
+        ((IPointerClickHandler)target).OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
+    /// <summary>Runs the frames without a click.</summary>
+    static void Wait(int frames) => TestWorld.RunUntil(() => false, frames, false);
+
+    /// <summary>Issues 7, 18: the opening's name entry names the player and ends name-entry mode. A story event runs its conversation: a
+    /// line's Lua script calls the game's SetPlayerAttr and sets a variable, the next line's condition reads it, the StopFastForward command
+    /// runs, and the end copies the Lua variables into PlayerData. Once read, fast-forward skips its lines without a click until
+    /// StopFastForward stops it, and held Ctrl skips on to the end.</summary>
     [Fact]
     public void StoryEventRunsLuaAndSequencerCommandsAndKeepsTheVariables()
     {
         var pd = NewGame();
+        Assert.False(GameValues.IsInPlayerTypeNameMode);
+        Assert.Equal(1f, Avg(GameObjs.AVGPanelObjsDict_ENUM.MenuAndTalkFrame).GetComponent<CanvasGroup>().alpha);
+        Assert.Equal(TestWorld.PlayerName, pd.DialogueVarDict["PlayerName"]);
+        Assert.Contains(GameValues.AVGLogList, u => u.Talk == "Good morning, " + TestWorld.PlayerName + ". I am your new robot.");
         int money = pd.Money;
         Assert.NotEqual("3", pd.DialogueVarDict.TryGetValue("StoryMood", out var before) ? before : "0");
 
         bool ended = false;
         GameValues.FightManager.avgManager.CheckAVGIDAndExexute(19001, t => ended = true);
         // the player turns fast-forward on during the first line
+        var fast = Avg(GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward);
         Assert.True(TestWorld.RunUntil(() => LineShown() == 1, 100, false) >= 0, Errors());
-        GameObjs.AVGPanelObjsDict[GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward].GetComponent<Toggle>().isOn = true;
+        Click(fast);
         Assert.True(GameValues.BtnFastForwardOn);
         Assert.False(GameValues.IsAVGCommandStopFastForwardAWhile);
 
@@ -51,32 +73,47 @@ public class StoryTests
         Assert.False(GameValues.IsInAVG);
         // the third line's condition (Variable["StoryMood"] == 3) held, so it was shown and logged
         Assert.Equal(new[] { 1, 2, 3 }, GameValues.AVGLogList.Where(u => u.ConverSationTitle == "Story/19001").Select(u => u.NodeID));
+
+        // read now: fast-forward skips the first line without a click, StopFastForward stops it on the second, held Ctrl skips on
+        ended = false;
+        GameValues.FightManager.avgManager.CheckAVGIDAndExexute(19001, t => ended = true);
+        // (StopFastForward keeps the toggle off for a second)
+        Assert.True(TestWorld.RunUntil(() => LineShown() == 1 && fast.GetComponent<Toggle>().interactable, 100, false) >= 0, Errors());
+        Click(fast);
+        Assert.True(TestWorld.RunUntil(() => LineShown() == 2, 20, false) >= 0, "fast-forward does not skip a read line\n" + Errors());
+        Wait(20);
+        Assert.Equal(2, LineShown());
+        Assert.False(GameValues.BtnFastForwardOn);
+        Input.SetKey(KeyCode.LeftControl, true);
+        try { Assert.True(TestWorld.RunUntil(() => ended, 20, false) >= 0, "held Ctrl does not skip a read line\n" + Errors()); }
+        finally { Input.SetKey(KeyCode.LeftControl, false); }
+        Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>J15: each typed line goes into the log; with auto play on, the lines move on by themselves after the auto wait;
-    /// the log panel lists the log and turns auto play off.</summary>
+    /// <summary>J15, issue 18: each typed line goes into the log; with auto play on, the lines move on by themselves after the auto wait.
+    /// The wheel and the log button open the log, which lists the lines so far and turns auto play off; its close button closes it.
+    /// A right click hides the menu and talk frame, and a click brings it back.</summary>
     [Fact]
-    public void AutoPlayContinuesTheLinesAndTheLogPanelListsThem()
+    public void AutoPlayContinuesTheLinesAndTheLogAndHideUIAnswer()
     {
         NewGame();
         int logged = GameValues.AVGLogList.Count;
         bool ended = false;
         GameValues.FightManager.avgManager.CheckAVGIDAndExexute(19001, t => ended = true);
-        var typewriter = GameObjs.AVGPanelObjsDict[GameObjs.AVGPanelObjsDict_ENUM.Text_Talk].GetComponent<TextMeshProTypewriterEffect>();
+        var typewriter = Avg(GameObjs.AVGPanelObjsDict_ENUM.Text_Talk).GetComponent<TextMeshProTypewriterEffect>();
         Assert.True(TestWorld.RunUntil(() => LineShown() == 1 && !typewriter.isPlaying, 100, false) >= 0, Errors());
 
-        // the player turns auto play on; from here nobody clicks
-        var auto = GameObjs.AVGPanelObjsDict[GameObjs.AVGPanelObjsDict_ENUM.ToggleAuto].GetComponent<Toggle>();
-        auto.isOn = true;
+        // the player turns auto play on; from here nobody clicks until the last line is logged
+        var auto = Avg(GameObjs.AVGPanelObjsDict_ENUM.ToggleAuto).GetComponent<Toggle>();
+        Click(auto.gameObject);
         Assert.True(GameValues.IsAutoPlay);
         var shownAt = new Dictionary<int, float>();
         int frames = TestWorld.RunUntil(() =>
         {
             if (LineShown() is int id && !shownAt.ContainsKey(id)) shownAt[id] = Time.time;
-            return ended;
+            return GameValues.AVGLogList.Count == logged + 3;
         }, 200, false);
-        Assert.True(frames >= 0, "auto play does not finish the event\n" + Errors());
-        Assert.Empty(Engine.Errors);
+        Assert.True(frames >= 0, "auto play does not reach the last line\n" + Errors());
         float wait = GlobalFuncs.GetMySliderRealValue(GlobalFuncs.GetSettingValue<float>(SETTING_PARAMETER.GET_VALUE_ENUM.AUTO_WAIT_SPEED),
             SETTING_PARAMETER.AUTO_WAIT_SPEED_RANGE_ARR[0], SETTING_PARAMETER.AUTO_WAIT_SPEED_RANGE_ARR[1], SETTING_PARAMETER.AUTO_WAIT_SPEED_RANGE_ARR[2], false);
         Assert.True(wait > 0);
@@ -88,9 +125,13 @@ public class StoryTests
         Assert.Equal(EventLines, log.Select(u => u.Talk));
         Assert.All(log, u => Assert.Equal("Synenix", u.Name));
 
-        // the log panel lists every unit, and opening it stops auto play
-        var panel = GameObjs.AVGPanelObjsDict[GameObjs.AVGPanelObjsDict_ENUM.Panel_Log];
-        panel.SetActive(true);
+        // the wheel opens the log: it lists every unit, and opening it stops auto play; its close button closes it
+        var panel = Avg(GameObjs.AVGPanelObjsDict_ENUM.Panel_Log);
+        var close = Avg(GameObjs.AVGPanelObjsDict_ENUM.BtnClose);
+        Input.SetAxis("Mouse ScrollWheel", 0.1f);
+        Wait(1);
+        Input.SetAxis("Mouse ScrollWheel", 0f);
+        Assert.True(panel.activeInHierarchy && GameValues.IsAVGLog);
         var rows = panel.GetComponent<LogPanel>().list_group_obj.transform;
         var shown = Enumerable.Range(0, rows.childCount).Select(i => rows.GetChild(i)).Where(r => r.gameObject.activeSelf)
             .Select(r => r.Find("TextMesh_dialogue").GetComponent<TextMeshProUGUI>().text).ToList();
@@ -98,8 +139,65 @@ public class StoryTests
         Assert.Equal(EventLines, shown.Skip(logged));
         Assert.False(GameValues.IsAutoPlay);
         Assert.False(auto.isOn);
+        Click(close);
+        Assert.False(panel.activeSelf || GameValues.IsAVGLog);
+        Click(Avg(GameObjs.AVGPanelObjsDict_ENUM.BtnLog));
+        Assert.True(panel.activeInHierarchy && GameValues.IsAVGLog);
+        Click(close);
+
+        // a right click hides the menu and talk frame; the button that covers the screen brings it back
+        var frame = Avg(GameObjs.AVGPanelObjsDict_ENUM.MenuAndTalkFrame).GetComponent<Doozy.Engine.UI.UIView>();
+        var back = Avg(GameObjs.AVGPanelObjsDict_ENUM.Btn_FromScreenToShowAVGTalk);
+        Assert.True(frame.IsVisible);
+        Input.SetKey(KeyCode.Mouse1, true);
+        Wait(1);
+        Input.SetKey(KeyCode.Mouse1, false);
+        Wait(3);
+        Assert.True(frame.IsHidden && GameValues.IsAVGScreenClose);
+        Click(back);
+        Wait(3);
+        Assert.True(frame.IsVisible && !back.activeSelf && !GameValues.IsAVGScreenClose);
+        Assert.Equal(3, LineShown());
+        Assert.True(TestWorld.RunUntil(() => ended, 100) >= 0, "the event does not end\n" + Errors());
         Assert.Empty(Engine.Errors);
     }
+
+    /// <summary>Issues 19, 18: a story whose first line plays a voice and offers two choices on the response buttons; in two runs the
+    /// player clicks each, and each plays its branch with its result. The voice stops at the end, and each run ends without an exception.
+    /// Fast-forward turned on after the choice skips no line of the unread story (first run) and every line of the read one.</summary>
+    [Fact]
+    public void EachChoiceOfAStoryPlaysItsBranch()
+    {
+        var pd = NewGame();
+        var menu = Avg(GameObjs.AVGPanelObjsDict_ENUM.Group_Response).transform;
+        GameObject[] Choices() => Enumerable.Range(0, menu.childCount).Select(i => menu.GetChild(i).gameObject).Where(b => b.activeSelf).ToArray();
+        var fast = Avg(GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward);
+        foreach (var (choice, delta, branch) in new[] { (0, 10, 4), (1, -10, 5) })
+        {
+            bool read = choice == 1;
+            int money = pd.Money;
+            bool ended = false;
+            GameValues.FightManager.avgManager.CheckAVGIDAndExexute(19003, t => ended = true);
+            Assert.True(TestWorld.RunUntil(() => Choices().Length > 0, 100) >= 0, "the choices are not shown\n" + Errors());
+            Assert.Equal(new[] { "Open the gate.", "Let it ring." }, Choices().Select(b => b.GetComponentInChildren<TextMeshProUGUI>().text));
+            Assert.Contains(SoundyController(), c => c.name == "SoundyController [NV_103]" && c.IsPlaying);
+            TestWorld.RunUntil(() => false, 10); // clicking continue does not pass the choice
+            Assert.Equal(1, LineShown());
+            Click(Choices()[choice]);
+            Assert.Empty(Choices());
+            Click(fast);
+            Wait(20);
+            Assert.Equal(read, ended);
+            Assert.True(TestWorld.RunUntil(() => ended, 100) >= 0, "the story does not end\n" + Errors());
+            Assert.Empty(Engine.Errors);
+            Assert.Equal(money + delta, pd.Money);
+            Assert.Equal(new[] { 1, 2 + choice, branch }, GameValues.AVGLogList.TakeLast(3).Select(u => u.NodeID));
+            Assert.DoesNotContain(SoundyController(), c => c.IsPlaying && c.name == "SoundyController [NV_103]");
+        }
+    }
+
+    static IEnumerable<Doozy.Engine.Soundy.SoundyController> SoundyController()
+        => Doozy.Engine.Soundy.SoundyManager.Instance.GetComponentsInChildren<Doozy.Engine.Soundy.SoundyController>(true);
 
     /// <summary>J16: the Lua functions a conversation's conditions and scripts call: HasID ('&amp;' groups must all hold, one ID of an
     /// "or" group is enough, any case), GetPlayerAttr, SetPlayerAttr with "+n" (add), "-n" (subtract), "n" (set), and a stat with a

@@ -38,12 +38,21 @@ public static class TestWorld
         if (!up) throw new Exception("The title menu is not up after " + Boot.Frames + " frames.\n" + string.Join("\n", Engine.Errors));
     }
 
-    /// <summary>A new game from the title's start button (GameInit.GameStart), the opening and the tutorial clicked through, up to the
-    /// first morning's first action slot; throws with the game's exceptions when it does not get there.</summary>
+    /// <summary>The name the player types at the opening.</summary>
+    public const string PlayerName = "Ada";
+
+    /// <summary>A new game from the title's start button (GameInit.GameStart), the player's name typed into the opening's name entry and
+    /// confirmed with its OK button, the opening and the tutorial clicked through, up to the first morning's first action slot; throws
+    /// with the game's exceptions when it does not get there.</summary>
     public static PlayerData NewGame()
     {
         BootToTitle();
         UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
+        var nameEntry = UnityEngine.Object.FindObjectOfType<StandardUIInputField>(true);
+        if (RunUntil(() => nameEntry.gameObject.activeInHierarchy, 600, false) < 0)
+            throw new Exception("The opening does not ask the player's name.\n" + string.Join("\n", Engine.Errors));
+        nameEntry.transform.Find("InputField").GetComponent<UnityEngine.UI.InputField>().text = PlayerName;
+        nameEntry.transform.Find("BtnOK").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
         int frames = RunUntil(() => FirstActionSlotWaits() && GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000")
             && DialogueManager.currentConversationState == null, 600);
         if (frames < 0) throw new Exception("The first action slot does not wait for the player.\n" + string.Join("\n", Engine.Errors));

@@ -1,4 +1,4 @@
-// Stand-in of the Dialogue System sequencer (Sequencer, SequencerCommand, the built-in None/Delay/Continue commands): parses `[required] Command(args)[@time|@Message(m)][->Message(m)];` and runs each command as its SequencerCommand<Name> component.
+// Stand-in of the Dialogue System sequencer (Sequencer, SequencerCommand, the built-in None/Delay/Continue/TextInput commands): parses `[required] Command(args)[@time|@Message(m)][->Message(m)];` and runs each command as its SequencerCommand<Name> component.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -313,6 +313,42 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
         float stopTime;
         void Awake() => stopTime = DialogueTime.time + GetParameterAsFloat(0);
         void Update() { if (DialogueTime.time >= stopTime) Stop(); }
+    }
+
+    /// <summary>TextInput(textFieldUI, label, variableName[, maxLength[, clear]]): shows the named StandardUIInputField with the
+    /// variable's text (none with "clear") and waits; the accepted text goes into the Lua variable. Stopped before, it cancels the input.</summary>
+    public class SequencerCommandTextInput : SequencerCommand
+    {
+        StandardUIInputField field;
+        string variableName;
+        bool accepted;
+
+        void Awake()
+        {
+            var subject = GetSubject(0);
+            field = subject != null ? subject.GetComponent<StandardUIInputField>() : null;
+            variableName = GetParameter(2, string.Empty);
+            if (field == null)
+            {
+                if (DialogueDebug.logWarnings) Debug.LogWarning(DialogueDebug.Prefix + ": Sequencer: TextInput(): can't find a StandardUIInputField named " + GetParameter(0));
+                Stop();
+                return;
+            }
+            bool clear = string.Equals(GetParameter(4), "clear", System.StringComparison.OrdinalIgnoreCase);
+            field.StartTextInput(GetParameter(1, string.Empty), clear ? string.Empty : DialogueLua.GetVariable(variableName).asString, OnAcceptedText);
+        }
+
+        void OnAcceptedText(string text)
+        {
+            accepted = true;
+            DialogueLua.SetVariable(variableName, text);
+            Stop();
+        }
+
+        void OnDestroy()
+        {
+            if (!accepted && field != null) field.CancelTextInput();
+        }
     }
 
     /// <summary>Continue(): as if the continue button were clicked.</summary>

@@ -1,4 +1,4 @@
-// Stand-in of the Dialogue System's standard UI (IDialogueUI, StandardDialogueUI, StandardUISubtitlePanel, UITextField, UIPanel, DialogueActor, TextMeshProTypewriterEffect): shows subtitles as text and types them out over one frame.
+// Stand-in of the Dialogue System's standard UI (IDialogueUI, StandardDialogueUI, StandardUISubtitlePanel, StandardUIMenuPanel, StandardUIResponseButton, StandardUIInputField, UITextField, UIInputField, UIPanel, DialogueActor, TextMeshProTypewriterEffect): shows subtitles as text and types them out over one frame, shows the player's responses on buttons, takes typed text.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,6 +32,27 @@ namespace PixelCrushers
 
         public GameObject gameObject => textMeshProUGUI != null ? textMeshProUGUI.gameObject : uiText != null ? uiText.gameObject : null;
         public void SetActive(bool value) => Tools.SetGameObjectActive(gameObject, value);
+    }
+
+    /// <summary>An input field that is a UI InputField; keeps its text when it has none.</summary>
+    [Serializable]
+    public class UIInputField
+    {
+        public UnityEngine.UI.InputField inputField;
+        string m_text = string.Empty;
+
+        public UIInputField() { }
+        public UIInputField(UnityEngine.UI.InputField inputField) { this.inputField = inputField; }
+
+        public string text
+        {
+            get => inputField != null ? inputField.text : m_text;
+            set
+            {
+                m_text = value ?? string.Empty;
+                if (inputField != null) inputField.text = m_text;
+            }
+        }
     }
 
     /// <summary>The panel GameObject of a subtitle panel.</summary>
@@ -95,14 +116,16 @@ namespace PixelCrushers.DialogueSystem
         public StandardUISubtitlePanel[] subtitlePanels = new StandardUISubtitlePanel[0];
         public StandardUISubtitlePanel defaultNPCSubtitlePanel;
         public StandardUISubtitlePanel defaultPCSubtitlePanel;
+        public StandardUIMenuPanel defaultMenuPanel;
         readonly StandardUISubtitleControls m_subtitleControls = new StandardUISubtitleControls();
         public StandardUISubtitleControls standardSubtitleControls { get { m_subtitleControls.owner = this; return m_subtitleControls; } }
     }
 
     /// <summary>
     /// The dialogue UI: each subtitle goes to its panel; OnContinueConversation moves the active
-    /// conversation on; OnClick(response) picks a response. Without assigned panels it uses the
-    /// StandardUISubtitlePanels among its children.
+    /// conversation on; the player's responses go to the menu panel, whose buttons call OnClick(response)
+    /// to pick one. Without assigned panels it uses the StandardUISubtitlePanels and the
+    /// StandardUIMenuPanel among its children.
     /// </summary>
     public class StandardDialogueUI : MonoBehaviour, IDialogueUI
     {
@@ -114,6 +137,7 @@ namespace PixelCrushers.DialogueSystem
             var c = conversationUIElements;
             if (c.subtitlePanels == null || c.subtitlePanels.Length == 0 || c.subtitlePanels.All(p => p == null))
                 c.subtitlePanels = GetComponentsInChildren<StandardUISubtitlePanel>(true);
+            if (c.defaultMenuPanel == null) c.defaultMenuPanel = GetComponentInChildren<StandardUIMenuPanel>(true);
         }
 
         public virtual void Open() => EnsurePanels();
@@ -139,8 +163,16 @@ namespace PixelCrushers.DialogueSystem
             if (panel != null) panel.HideSubtitle(subtitle);
         }
 
-        public virtual void ShowResponses(Subtitle subtitle, Response[] responses, float timeout) { }
-        public virtual void HideResponses() { }
+        public virtual void ShowResponses(Subtitle subtitle, Response[] responses, float timeout)
+        {
+            EnsurePanels();
+            if (conversationUIElements.defaultMenuPanel != null) conversationUIElements.defaultMenuPanel.ShowResponses(subtitle, responses, transform);
+        }
+
+        public virtual void HideResponses()
+        {
+            if (conversationUIElements.defaultMenuPanel != null) conversationUIElements.defaultMenuPanel.HideResponses();
+        }
 
         /// <summary>The continue button of the current line.</summary>
         public virtual void OnContinueConversation() => DialogueManager.conversationController?.OnContinue();
@@ -205,6 +237,84 @@ namespace PixelCrushers.DialogueSystem
         {
             accumulatedText = string.Empty;
             subtitleText.text = string.Empty;
+        }
+    }
+
+    /// <summary>The player's response menu: its buttons, laid out in the scene, show one response each (the rest are hidden).</summary>
+    public class StandardUIMenuPanel : MonoBehaviour
+    {
+        public StandardUIResponseButton[] buttons = new StandardUIResponseButton[0];
+
+        public virtual void ShowResponses(Subtitle subtitle, Response[] responses, Transform target)
+        {
+            Tools.SetGameObjectActive(gameObject, true);
+            for (int i = 0; i < buttons.Length; i++)
+            {
+                var b = buttons[i];
+                if (b == null) continue;
+                bool shown = i < responses.Length;
+                b.response = shown ? responses[i] : null;
+                b.target = shown ? target : null;
+                if (shown)
+                {
+                    b.label.text = responses[i].formattedText.text;
+                    if (b.button != null) b.button.interactable = responses[i].enabled;
+                }
+                Tools.SetGameObjectActive(b, shown);
+            }
+        }
+
+        public virtual void HideResponses()
+        {
+            foreach (var b in buttons)
+                if (b != null) { b.response = null; Tools.SetGameObjectActive(b, false); }
+        }
+    }
+
+    /// <summary>A response button: its click sends OnClick(response) to the dialogue UI that showed it.</summary>
+    public class StandardUIResponseButton : MonoBehaviour
+    {
+        public UnityEngine.UI.Button button;
+        public UITextField label = new UITextField();
+        public Response response { get; set; }
+        public Transform target { get; set; }
+
+        public virtual void OnClick()
+        {
+            if (target != null && response != null) target.SendMessage("OnClick", response, SendMessageOptions.RequireReceiver);
+        }
+    }
+
+    public delegate void AcceptedTextDelegate(string text);
+
+    /// <summary>A text input (the TextInput() sequencer command's UI): shown with its label and the text to edit; its accept button
+    /// hands the typed text back and hides it.</summary>
+    public class StandardUIInputField : MonoBehaviour
+    {
+        public UITextField label = new UITextField();
+        public UIInputField inputField = new UIInputField();
+        AcceptedTextDelegate m_acceptedText;
+
+        public void StartTextInput(string labelText, string text, AcceptedTextDelegate acceptedText)
+        {
+            label.text = labelText;
+            inputField.text = text;
+            m_acceptedText = acceptedText;
+            Tools.SetGameObjectActive(gameObject, true);
+        }
+
+        public void CancelTextInput()
+        {
+            m_acceptedText = null;
+            Tools.SetGameObjectActive(gameObject, false);
+        }
+
+        public void AcceptTextInput()
+        {
+            var accepted = m_acceptedText;
+            m_acceptedText = null;
+            Tools.SetGameObjectActive(gameObject, false);
+            accepted?.Invoke(inputField.text);
         }
     }
 
