@@ -123,9 +123,9 @@ namespace PixelCrushers.DialogueSystem
 
     /// <summary>
     /// The dialogue UI: each subtitle goes to its panel; OnContinueConversation moves the active
-    /// conversation on; the player's responses go to the menu panel, whose buttons call OnClick(response)
-    /// to pick one. Without assigned panels it uses the StandardUISubtitlePanels and the
-    /// StandardUIMenuPanel among its children.
+    /// conversation on; the player's responses go to the default menu panel, whose buttons call
+    /// OnClick(response) to pick one. Without assigned subtitle panels it uses the
+    /// StandardUISubtitlePanels among its children.
     /// </summary>
     public class StandardDialogueUI : MonoBehaviour, IDialogueUI
     {
@@ -137,7 +137,6 @@ namespace PixelCrushers.DialogueSystem
             var c = conversationUIElements;
             if (c.subtitlePanels == null || c.subtitlePanels.Length == 0 || c.subtitlePanels.All(p => p == null))
                 c.subtitlePanels = GetComponentsInChildren<StandardUISubtitlePanel>(true);
-            if (c.defaultMenuPanel == null) c.defaultMenuPanel = GetComponentInChildren<StandardUIMenuPanel>(true);
         }
 
         public virtual void Open() => EnsurePanels();
@@ -165,7 +164,6 @@ namespace PixelCrushers.DialogueSystem
 
         public virtual void ShowResponses(Subtitle subtitle, Response[] responses, float timeout)
         {
-            EnsurePanels();
             if (conversationUIElements.defaultMenuPanel != null) conversationUIElements.defaultMenuPanel.ShowResponses(subtitle, responses, transform);
         }
 
