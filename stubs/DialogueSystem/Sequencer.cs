@@ -316,7 +316,8 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
     }
 
     /// <summary>TextInput(textFieldUI, label, variableName[, maxLength[, clear]]): shows the named StandardUIInputField with the
-    /// variable's text (none with "clear") and waits; the accepted text goes into the Lua variable. Stopped before, it cancels the input.</summary>
+    /// variable's text (none with "clear"; no length limit here) and waits; the accepted text goes into the Lua variable. Stopped
+    /// before, it cancels the input.</summary>
     public class SequencerCommandTextInput : SequencerCommand
     {
         StandardUIInputField field;
