@@ -245,6 +245,8 @@ public static partial class Boot
         LayoutDayLoop(init);
         LayoutFight(init);
         LayoutStory(init);
+        LayoutDialogue(init);
+        LayoutAlbum(init);
         LayoutItems(init);
         LayoutContentCheck(init);
         LayoutTitleLoad(init);
@@ -507,10 +509,24 @@ public static partial class Boot
         rest.thisBtn = rest.GetComponent<UnityEngine.UI.Button>();
     }
 
+    /// <summary>A list panel that builds its rows in a line from a row template (with the components) kept in an inactive holder.</summary>
+    static GameObject Rows(CreateListParent list, string name, params Type[] components)
+    {
+        list.list_group_obj = Child(list.gameObject, "Group", typeof(RectTransform));
+        list.list_group_obj.GetComponent<RectTransform>().sizeDelta = new Vector2(640, 880);
+        var templates = Child(list.gameObject, "RowTemplates", typeof(RectTransform));
+        templates.SetActive(false);
+        var row = Child(templates, name, components.Prepend(typeof(RectTransform)).ToArray());
+        row.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 100);
+        list.create_unit = row;
+        list.list_type = CreateListParent.ListType.InLine;
+        list.on_btn_script = new TextAsset[0];
+        return row;
+    }
+
     /// <summary>The story's controls: the story dialogue UI's subtitle panel (the talk text and the name); the dialogue's auto and
-    /// fast-forward toggles wired to their scripts; the log panel and the album's memory list, each building its rows from a template
-    /// kept in an inactive holder (log: name, text, voice button; memory: a button with its thumbnail); the robot's click button, the
-    /// album tutorial's help button (plays once), the title's album button.</summary>
+    /// fast-forward toggles wired to their scripts; the log panel, building its rows (name, text, voice button) from a template kept in
+    /// an inactive holder; the robot's click button, the album tutorial's help button (plays once).</summary>
     static void LayoutStory(GameInit init)
     {
         var avg = init.AVGPanelObjsDict;
@@ -524,26 +540,10 @@ public static partial class Boot
         var fast = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward];
         fast.GetComponent<UnityEngine.UI.Toggle>().onValueChanged.AddListener(fast.AddComponent<ToggleAVGFastForward>().OnBtn);
 
-        GameObject Rows(CreateListParent list, string name, params Type[] components)
-        {
-            list.list_group_obj = Child(list.gameObject, "Group", typeof(RectTransform));
-            list.list_group_obj.GetComponent<RectTransform>().sizeDelta = new Vector2(640, 880);
-            var templates = Child(list.gameObject, "RowTemplates", typeof(RectTransform));
-            templates.SetActive(false);
-            var row = Child(templates, name, components.Prepend(typeof(RectTransform)).ToArray());
-            row.GetComponent<RectTransform>().sizeDelta = new Vector2(600, 100);
-            list.create_unit = row;
-            list.list_type = CreateListParent.ListType.InLine;
-            list.on_btn_script = new TextAsset[0];
-            return row;
-        }
         var logRow = Rows(avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Panel_Log].GetComponent<LogPanel>(), "LogRow");
         Child(logRow, "TextMesh_name", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI));
         Child(logRow, "TextMesh_dialogue", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI));
         Child(logRow, "Btn_Sound", typeof(RectTransform), typeof(UnityEngine.UI.Button));
-        var memoryRow = Rows(init.AlbumObjsDict[GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelMemory].GetComponent<AlbumMemoryPanel>(), "MemoryUnit",
-            typeof(UnityEngine.UI.Button), typeof(BtnMemoryUnit));
-        Child(memoryRow, "image_thumbnail", typeof(RectTransform), typeof(UnityEngine.UI.Image));
 
         var robot = Child(init.RobotObjsDict[GlobalValues.GameObjs.RobotObjsDict_ENUM.Robot], "BtnClickRobot", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnClickRobot));
         robot.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(robot.GetComponent<BtnClickRobot>().OnBtn);
@@ -551,14 +551,113 @@ public static partial class Boot
         var help = Btn<BtnExecuteTutorial>(buttons, "BtnTutorialAlbum").GetComponent<BtnExecuteTutorial>();
         help.TutorialKey = "1900000";
         help.IsCheckHasTutorialList = true;
-        Btn<BtnAlbum>(buttons, "BtnAlbum");
+    }
+
+    /// <summary>The album (PanelAlbum, in the title menu), opened by the title's album button: its memory and CG tabs (a tab group),
+    /// each showing its list and closing the other; the memory and CG lists, building their rows from templates (a button wired to the
+    /// row's OnBtn, its thumbnail); the CG slide show (its image, arrows and page numbers; a left click shows the next image); the video button.</summary>
+    static void LayoutAlbum(GameInit init)
+    {
+        var album = init.AlbumObjsDict;
+        var panel = album[GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelAlbum];
+        panel.transform.SetParent(init.GetComponent<StartMenuInit>().StartMenuObj.transform, false);
+        var view = panel.AddComponent<Doozy.Engine.UI.UIView>();
+        Btn<BtnAlbum>(new GameObject("AlbumButtons"), "BtnAlbum").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => view.Show());
+
+        var tabs = Child(panel, "Tabs", typeof(RectTransform));
+        var lists = new[] { GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelMemory, GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelCG }.Select(k => album[k]).ToArray();
+        foreach (var list in lists)
+        {
+            list.transform.SetParent(panel.transform, false);
+            var tab = Child(tabs, "Tab_" + list.name, typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(BtnCommonFuncMono));
+            tab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(tab.GetComponent<BtnCommonFuncMono>().Toggle);
+            tab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => { foreach (var other in lists) other.SetActive(other == list); });
+        }
+        var memoryRow = Rows(lists[0].GetComponent<AlbumMemoryPanel>(), "MemoryUnit", typeof(UnityEngine.UI.Button), typeof(BtnMemoryUnit));
+        memoryRow.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(memoryRow.GetComponent<BtnMemoryUnit>().OnBtn);
+        var cgRow = Rows(lists[1].GetComponent<AlbumCGPanel>(), "CGUnit", typeof(UnityEngine.UI.Button), typeof(BtnCGUnit));
+        cgRow.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(cgRow.GetComponent<BtnCGUnit>().OnBtn);
+        foreach (var row in new[] { memoryRow, cgRow }) Child(row, "image_thumbnail", typeof(RectTransform), typeof(UnityEngine.UI.Image));
+
+        var show = album[GlobalValues.GameObjs.AlbumObjsDict_ENUM.Panel_SliderShow_CG];
+        show.transform.SetParent(panel.transform, false);
+        var slides = show.AddComponent<CGSliderShowPanel>();
+        slides.thisPanelUIView = show.AddComponent<Doozy.Engine.UI.UIView>();
+        slides.CGImage = Child(show, "CGImage", typeof(RectTransform), typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+        slides.BtnLeft = Child(show, "BtnLeft", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
+        slides.BtnRight = Child(show, "BtnRight", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
+        slides.TextPageNow = Child(show, "TextPageNow", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        slides.TextPageMax = Child(show, "TextPageMax", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        slides.BtnLeft.onClick.AddListener(slides.OnBtnLeft);
+        slides.BtnRight.onClick.AddListener(slides.OnBtnRight);
+        slides.leftClick.AddListener(slides.MouseLeftClick);
+
+        Btn<BtnOpenVideo>(panel, "BtnOpenVideo");
+    }
+
+    /// <summary>The story dialogue's controls. The menu and talk frame (a view that stays active when hidden) holds the talk frame and
+    /// the menu group: the log button (opens the log), the auto and fast-forward toggles, the hide-UI button (hides the frame and shows
+    /// the full-screen button that brings it back). The log's close button; the response menu (four buttons, each with its text, a click
+    /// picks its response); the name entry of the opening (closed: its prompt, its input field and its OK button).</summary>
+    static void LayoutDialogue(GameInit init)
+    {
+        var avg = init.AVGPanelObjsDict;
+        var frame = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.MenuAndTalkFrame];
+        View(frame);
+        var frameView = frame.GetComponent<Doozy.Engine.UI.UIView>();
+        avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Talk_Frame].transform.SetParent(frame.transform, false);
+        var menu = Child(frame, "Group_Menu", typeof(RectTransform));
+        foreach (var key in new[] { GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnLog, GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleAuto,
+            GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward, GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Btn_screenshot })
+            avg[key].transform.SetParent(menu.transform, false);
+
+        var log = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Panel_Log];
+        avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnLog].GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => log.SetActive(true));
+        var close = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnClose];
+        close.transform.SetParent(log.transform, false);
+        close.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => log.SetActive(false));
+
+        var back = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Btn_FromScreenToShowAVGTalk];
+        back.SetActive(false);
+        var hide = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Btn_screenshot].GetComponent<UnityEngine.UI.Button>();
+        hide.onClick.AddListener(hide.gameObject.AddComponent<BtnAVGScreenClose>().OnBtn);
+        hide.onClick.AddListener(() => frameView.Hide());
+        hide.onClick.AddListener(() => back.SetActive(true));
+        var show = back.GetComponent<UnityEngine.UI.Button>();
+        show.onClick.AddListener(back.AddComponent<BtnScreenToShowAVGTalk>().OnBtn);
+        show.onClick.AddListener(() => frameView.Show());
+        show.onClick.AddListener(() => back.SetActive(false));
+
+        var responses = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Group_Response].AddComponent<StandardUIMenuPanel>();
+        responses.buttons = Enumerable.Range(0, 4).Select(i =>
+        {
+            var b = Child(responses.gameObject, "Response_" + i, typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(StandardUIResponseButton));
+            b.SetActive(false);
+            var unit = b.GetComponent<StandardUIResponseButton>();
+            unit.button = b.GetComponent<UnityEngine.UI.Button>();
+            unit.label = new PixelCrushers.UITextField(Child(b, "Text", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>());
+            unit.button.onClick.AddListener(unit.OnClick);
+            return unit;
+        }).ToArray();
+        avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.StandStandardDialogueUI].GetComponent<StandardDialogueUI>().conversationUIElements.defaultMenuPanel = responses;
+
+        var nameEntry = new GameObject("NameInput", typeof(RectTransform), typeof(StandardUIInputField));
+        nameEntry.SetActive(false);
+        var entry = nameEntry.GetComponent<StandardUIInputField>();
+        var prompt = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.InPutNameText];
+        prompt.transform.SetParent(nameEntry.transform, false);
+        entry.label = new PixelCrushers.UITextField(prompt.GetComponent<TMPro.TextMeshProUGUI>());
+        entry.inputField = new PixelCrushers.UIInputField(Child(nameEntry, "InputField", typeof(RectTransform), typeof(UnityEngine.UI.InputField)).GetComponent<UnityEngine.UI.InputField>());
+        Child(nameEntry, "BtnOK", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(entry.AcceptTextInput);
     }
 
     /// <summary>The item screens. Each list panel fills rows cloned from an inactive unit template that holds the parts its rows fill by
     /// name, under a "List" child; where the code finds a list by child index (equipment slot, backpack kind, invention slot), the panel is
-    /// that child. The equipment window holds its slot lists, the chip list, the used-chip slots, the tabs and the execute button; the
-    /// invention window a tree per slot (InventionListPanel/slot/Tree/ScrollRect/Viewport/Container/row) and the base/concept slots;
-    /// the shop its two lists and buy buttons; the backpack its item and concept lists and the use button; the quests their list and close button.</summary>
+    /// that child. Each window holds the panels it shows with it. The equipment window holds its slot lists, the chip list, the used-chip
+    /// slots, the tabs and the execute button; the invention window a tree per slot (InventionListPanel/slot/Tree/ScrollRect/Viewport/
+    /// Container/row, a series row's button opening it, an invention row's button picking it), a tab per slot and the base/concept slots;
+    /// the shop its two lists, a tab for each and their buy buttons; the backpack its item and concept lists and the description panel
+    /// with the use button; the quests their list and close button.</summary>
     static void LayoutItems(GameInit init)
     {
         var eq = init.EquipmentPanelObjsDict;
@@ -583,13 +682,18 @@ public static partial class Boot
             return list;
         }
         TMPro.TextMeshProUGUI Text(GameObject parent, string name) => Part(parent, name, typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        // the parts a window shows with it (open unless listed)
+        void Inside(GameObject window, GameObject[] shown, params GameObject[] closed)
+        {
+            foreach (var part in shown.Concat(closed)) part.transform.SetParent(window.transform, false);
+            foreach (var part in shown) part.SetActive(true);
+        }
 
-        // equipment: one part list per slot, the chip list, three used-chip slots, the tabs (three slots, then chips), the execute button
+        // equipment: one part list per slot (shown), the chip list (shown by the chip tab), three used-chip slots, the tabs (three slots, then chips), the execute button
         var window = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel];
-        foreach (var key in new[] { GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.ChipPanel,
-            GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_UsedChip, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_Btns_Type,
-            GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute })
-            eq[key].transform.SetParent(window.transform, false);
+        Inside(window, new[] { GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_UsedChip,
+            GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_Btns_Type, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute }.Select(key => eq[key]).ToArray(),
+            eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.ChipPanel]);
         var partLists = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel];
         for (int i = 0; i < 3; i++)
             List<EquipmentPanel>(Part(partLists, "PartList_" + i), typeof(BtnEquipmentUnit), "textMesh_name", "Image_NewChipSpot", "textMesh_Set");
@@ -620,8 +724,12 @@ public static partial class Boot
         for (int i = 0; i < body.transform.childCount; i++)
             if (body.transform.GetChild(i).GetComponent<UnityEngine.UI.Text>() == null) body.transform.GetChild(i).gameObject.AddComponent<UnityEngine.UI.Text>();
 
-        // invention: per slot a tree whose rows show a series (opened by the row's toggle) or an invention (its button, its index data)
+        // invention: per slot a tree whose rows show a series (its button opens it) or an invention (its button, its index data); a tab
+        // per slot switches to its tree (the first shown)
+        var inventWindow = inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel];
         var inventions = inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionListPanel];
+        var inventTabs = inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnTypeList];
+        Inside(inventWindow, new[] { inventions, inventTabs, inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute] });
         for (int type = 0; type < 3; type++)
         {
             var tree = Part(Part(inventions, "InventionType_" + type), "Tree");
@@ -635,9 +743,10 @@ public static partial class Boot
             rowView.Icon = row.GetComponent<UnityEngine.UI.Image>();
             rowView.TextAdapter = row.GetComponent<UIWidgets.TextAdapter>();
             rowView.MyParentObj = Part(row, "Series", typeof(UnityEngine.UI.Button));
+            rowView.MyParentObj.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(rowView.ToggleNode);
             Text(rowView.MyParentObj, "TextMesh_ParentName");
             Part(rowView.MyParentObj, "ImageShow_Spot");
-            rowView.MyChildObj = Part(row, "Invention", typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(BtnInventionUnit));
+            rowView.MyChildObj = Btn<BtnInventionUnit>(Part(row, "Invention", typeof(UnityEngine.UI.Image)));
             rowView.MyChildObj.GetComponent<UnityEngine.UI.Button>().targetGraphic = rowView.MyChildObj.GetComponent<UnityEngine.UI.Image>();
             Text(rowView.MyChildObj, "TextMesh_ChildName");
             Part(rowView.MyChildObj, "ImageShow_Spot");
@@ -646,6 +755,14 @@ public static partial class Boot
             sample.DefaultItem = rowView;
             var view = tree.AddComponent<InventionTreeView>();
             typeof(TreeViewMySampleData).GetField("TreeViewMySample", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(view, sample);
+            var tab = Btn<BtnInventionLabel>(Part(inventTabs, "Tab_" + type));
+            int shown = type;
+            tab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+            {
+                for (int i = 0; i < inventions.transform.childCount; i++) inventions.transform.GetChild(i).gameObject.SetActive(i == shown);
+            });
+            tab.GetComponent<UnityEngine.UI.Button>().interactable = type != 0;
+            inventions.transform.GetChild(type).gameObject.SetActive(type == 0);
         }
         for (int i = 0; i < 3; i++)
         {
@@ -654,21 +771,34 @@ public static partial class Boot
             Part(slot, "Icon", typeof(UnityEngine.UI.Image));
             Text(slot, "Name");
         }
-        var invent = Btn<BtnInventExecute>(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute]);
-        invent.transform.SetParent(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel].transform, false);
+        Btn<BtnInventExecute>(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute]);
 
-        // shop: the item list and the chip list, each with its buy button
-        foreach (var (key, type, buy) in new[] {
-            (GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopBackpackItemListPanel, GlobalValues.SHOP_PARAMETER.TYPE_ENUM.BACKPACKITEM, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShoBackpackItemBtnExecute),
-            (GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipListPanel, GlobalValues.SHOP_PARAMETER.TYPE_ENUM.CHIP, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipBtnExecute) })
+        // shop: the item list (shown) and the chip list, each with its buy button, one at a time (each list refills both lists' data):
+        // a tab per list shows it; the description opens on a row's click
+        var shopWindow = shop[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopPanel];
+        var shopLists = new[] { GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopBackpackItemListPanel, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipListPanel }.Select(key => shop[key]).ToArray();
+        Inside(shopWindow, new[] { shopLists[0] }, shopLists[1], shop[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopDescriptionPanel]);
+        foreach (var (list, type, buy) in new[] {
+            (shopLists[0], GlobalValues.SHOP_PARAMETER.TYPE_ENUM.BACKPACKITEM, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShoBackpackItemBtnExecute),
+            (shopLists[1], GlobalValues.SHOP_PARAMETER.TYPE_ENUM.CHIP, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipBtnExecute) })
         {
-            List<ShopBuyListPanel>(shop[key], typeof(BtnShopBuyUnit), "TextMesh_ItemName", "TextmeshNotChangeFont_money", "TextmeshNotChangeFont_inventory",
+            List<ShopBuyListPanel>(list, typeof(BtnShopBuyUnit), "TextMesh_ItemName", "TextmeshNotChangeFont_money", "TextmeshNotChangeFont_inventory",
                 "TextmeshNotChangeFont_inventoryMax", "Image_ItemIcon").Type = type;
+            Inside(list, new[] { shop[buy] });
             Btn<BtnShopBuyExecute>(shop[buy]).GetComponent<BtnShopBuyExecute>().Type = type;
+            Part(shopWindow, "Tab_" + type, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+            {
+                foreach (var other in shopLists) other.SetActive(other == list);
+            });
         }
 
-        // backpack: the item list (child 0) and the concept list (child 1) share the use button
-        var use = Btn<BtnDesBtn>(Part(bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel], "BtnUse"));
+        // backpack: the item list (child 0) and the concept list (child 1) share the use button, which sits in the description panel
+        // (its text first) that a row's click opens
+        var bagWindow = bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel];
+        var description = bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.DescriptionPanel];
+        Inside(bagWindow, new[] { bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackListPanel] }, description);
+        Text(description, "TextMesh_Description");
+        var use = Btn<BtnDesBtn>(Part(description, "BtnUse"));
         Text(use, "Text");
         for (int kind = 0; kind < 2; kind++)
         {
