@@ -34,20 +34,6 @@ public class MenuTests : IDisposable
 
     static void Click(GameObject go) => go.GetComponent<Button>().onClick.Invoke();
 
-    // a left-button pointer event as the event system's input module sends it: to each enabled handler on the object
-    static void Send<T>(GameObject target, Action<T, PointerEventData> handle) where T : IEventSystemHandler
-    {
-        foreach (var h in target.GetComponents<T>())
-            if (!(h is Behaviour b) || b.isActiveAndEnabled) handle(h, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
-    }
-    static void PointerDown(GameObject target) => Send<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e));
-    // a release: pointer up, then the click
-    static void PointerUp(GameObject target)
-    {
-        Send<IPointerUpHandler>(target, (h, e) => h.OnPointerUp(e));
-        Send<IPointerClickHandler>(target, (h, e) => h.OnPointerClick(e));
-    }
-
     /// <summary>The title's dressing button: its view opens, then its OnBtn refreshes the first list.</summary>
     static GameObject OpenDressing()
     {
@@ -85,9 +71,9 @@ public class MenuTests : IDisposable
         // a click: pointer down, up and the button's click, as the event system sends them
         string log = Captured(() =>
         {
-            PointerDown(units[1]);
+            TestWorld.PointerDown(units[1]);
             Engine.Frame();
-            PointerUp(units[1]);
+            TestWorld.PointerUp(units[1]);
         });
         Assert.Equal(heads[1], GameValues.PlayerData.EquipNowList[0]);
         Assert.DoesNotContain("longPress", log);
@@ -96,16 +82,16 @@ public class MenuTests : IDisposable
         int frames = (int)Math.Ceiling(BtnValues.LONG_PRESSED_SECOND / TestWorld.FrameTime) + 5;
         log = Captured(() =>
         {
-            PointerDown(units[0]);
+            TestWorld.PointerDown(units[0]);
             for (int i = 0; i < frames; i++) Engine.Frame();
-            PointerUp(units[0]);
+            TestWorld.PointerUp(units[0]);
         });
         Assert.Equal(1, log.Split('\n').Count(l => l.Trim() == "longPress"));
         Assert.Equal(heads[1], GameValues.PlayerData.EquipNowList[0]);
 
         // the next plain click on it is a click again
-        PointerDown(units[0]);
-        PointerUp(units[0]);
+        TestWorld.PointerDown(units[0]);
+        TestWorld.PointerUp(units[0]);
         Assert.Equal(heads[0], GameValues.PlayerData.EquipNowList[0]);
         Assert.Empty(Engine.Errors);
     }

@@ -338,7 +338,8 @@ public class StoryTests
         Assert.True(show.gameObject.activeInHierarchy);
         Assert.Same(GameObjs.SprResLoadDic["aqcg_1_1"], show.CGImage.sprite);
         Assert.Equal(("1", "1"), (show.TextPageNow.text, show.TextPageMax.text));
-        ExecuteEvents.Execute(show.gameObject, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
+        TestWorld.PointerDown(show.gameObject);
+        TestWorld.PointerUp(show.gameObject);
         Engine.Frame();
         Assert.False(show.gameObject.activeSelf);
 

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 // The game and the engine stand-in keep static state: tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -70,6 +71,21 @@ public static class TestWorld
 
     /// <summary>The player's click on the one shown scene button of that name.</summary>
     public static void Click(string name) => Click(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>(true).Single(b => b.name == name && b.gameObject.activeInHierarchy).gameObject);
+
+    /// <summary>A left-button pointer event as the event system's input module sends it: to each enabled handler on the object.</summary>
+    static void Send<T>(GameObject target, Action<T, PointerEventData> handle) where T : IEventSystemHandler
+    {
+        foreach (var h in target.GetComponents<T>())
+            if (!(h is Behaviour b) || b.isActiveAndEnabled) handle(h, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
+    }
+    /// <summary>The player presses the mouse button on the object.</summary>
+    public static void PointerDown(GameObject target) => Send<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e));
+    /// <summary>The player releases it there: pointer up, then the click.</summary>
+    public static void PointerUp(GameObject target)
+    {
+        Send<IPointerUpHandler>(target, (h, e) => h.OnPointerUp(e));
+        Send<IPointerClickHandler>(target, (h, e) => h.OnPointerClick(e));
+    }
 
     /// <summary>The player's click on the dialogue's continue button, when a conversation shows a line.</summary>
     public static void ContinueDialogue()

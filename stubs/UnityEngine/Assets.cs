@@ -59,6 +59,8 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; internal set; }
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+            => new AudioClip { name = name, length = frequency > 0 ? (float)lengthSamples / frequency : 0 };
     }
 
     public class TextAsset : Object

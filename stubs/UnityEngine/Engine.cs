@@ -38,6 +38,7 @@ namespace UnityEngine
             PlayerPrefs.Load(string.IsNullOrEmpty(dataPath) ? null : Path.Combine(dataPath, "PlayerPrefs.txt"));
             SceneManagement.SceneManager.ResetState();
             AddressableAssets.Addressables.ResetState();
+            Input.ResetState();
             context.Clear();
             SynchronizationContext.SetSynchronizationContext(context);
             context.thread = Thread.CurrentThread;
@@ -107,6 +108,7 @@ namespace UnityEngine
             context.Pump();
             Scheduler.Tick(true);
             World.ProcessDestroys();
+            Input.EndFrame();
         }
 
         public static bool RunUntil(Func<bool> done, int maxFrames)

@@ -63,20 +63,34 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool fullscreen) { PlayerPrefs.SetInt(Width, w); PlayerPrefs.SetInt(Height, h); fullScreen = fullscreen; }
     }
 
-    public enum KeyCode { A = 97, Q = 113, RightControl = 305, LeftControl = 306, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325 }
+    public enum KeyCode { Escape = 27, A = 97, Q = 113, RightControl = 305, LeftControl = 306, Mouse0 = 323, Mouse1 = 324, Mouse2 = 325 }
 
-    /// <summary>Headless there is no keyboard or mouse: no key or button is down, the pointer and the axes rest at zero.</summary>
+    /// <summary>Nothing is pressed unless a caller sets it through the stand-in-only SetKey / SetAxis.</summary>
     public static class Input
     {
-        public static Vector3 mousePosition => Vector3.zero;
-        public static bool GetKey(KeyCode key) => false;
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyUp(KeyCode key) => false;
-        public static bool GetKey(string name) => false;
-        public static bool GetKeyDown(string name) => false;
-        public static bool GetMouseButton(int button) => false;
-        public static bool GetMouseButtonUp(int button) => false;
-        public static float GetAxis(string axisName) => 0f;
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+        public static Vector3 mousePosition { get; set; }
+        internal static void ResetState() { held.Clear(); down.Clear(); up.Clear(); axes.Clear(); mousePosition = default; }
+        internal static void EndFrame() { down.Clear(); up.Clear(); }
+
+        /// <summary>Stand-in only: presses (down this frame, held after) or releases a key; mouse buttons are Mouse0..Mouse2.</summary>
+        public static void SetKey(KeyCode key, bool pressed)
+        {
+            if (pressed) { if (held.Add(key)) down.Add(key); }
+            else if (held.Remove(key)) up.Add(key);
+        }
+        /// <summary>Stand-in only: the value GetAxis answers for the axis.</summary>
+        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
+
+        public static bool GetKey(KeyCode key) => held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
+        public static bool GetKey(string name) => Enum.TryParse(name, true, out KeyCode k) && GetKey(k);
+        public static bool GetKeyDown(string name) => Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k);
+        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
+        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
     }
 
     /// <summary>Keys kept in a file (PlayerPrefs.txt: type, key, value per line) in Application.dataPath; written on every change.</summary>

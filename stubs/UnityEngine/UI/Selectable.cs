@@ -1,4 +1,4 @@
-// Stand-in of UnityEngine.UI selectables (Selectable, Button, Toggle, Slider, InputField and their ColorBlock/SpriteState/AnimationTriggers): values are kept, a click (Button.OnPointerClick or onClick.Invoke) calls the listeners, Toggle/Slider changes raise onValueChanged.
+// Stand-in of UnityEngine.UI selectables (Selectable, Button, Toggle, Slider, InputField and their ColorBlock/SpriteState/AnimationTriggers): values are kept, a click (OnPointerClick or onClick.Invoke) calls the listeners, Toggle/Slider changes raise onValueChanged.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -105,7 +105,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Toggle : Selectable
+    public class Toggle : Selectable, IPointerClickHandler
     {
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
 
@@ -119,6 +119,18 @@ namespace UnityEngine.UI
             if (m_IsOn == value) return;
             m_IsOn = value;
             if (sendCallback) onValueChanged.Invoke(m_IsOn);
+        }
+
+        void InternalToggle()
+        {
+            if (!IsActive() || !IsInteractable()) return;
+            isOn = !isOn;
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left) return;
+            InternalToggle();
         }
     }
 
