@@ -251,10 +251,39 @@ public static partial class Boot
         LayoutMainMenu(init);
     }
 
-    /// <summary>The explore screen: a canvas (1/100 scale) holding the scroll view, whose map holds the lines, the nodes, the moving
-    /// marker and the robot; the result message box (its text typed out, a continue button); the before-explore animation.</summary>
+    /// <summary>The outing window: a custom list of one spot per place, read by index; a spot's click goes out there; the pointer over
+    /// it shows its outer buttons (MouseEnter keeps the explore button to a turn with a map there), leaving it hides them; the explore
+    /// button starts the map. The explore screen: a canvas (1/100 scale) holding the scroll view, whose map holds the lines, the nodes,
+    /// the moving marker and the robot; the result message box (its text typed out, a continue button); the exit button; the equip
+    /// button, which swaps the screen for the equipment window; the before-explore animation.</summary>
     static void LayoutExplore(GameInit init)
     {
+        var outing = init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.AdventurePanel];
+        var places = outing.GetComponent<AdventurePanel>();
+        places.is_custom = true;
+        places.list_group_obj.transform.SetParent(outing.transform, false);
+        places.custom_create_units = new GameObject[2];
+        for (int i = 0; i < places.custom_create_units.Length; i++)
+        {
+            var spot = Btn<BtnAdventureUnitCtrl>(places.list_group_obj, "Spot_" + i).GetComponent<BtnAdventureUnitCtrl>();
+            Child(spot.gameObject, "image_mark", typeof(RectTransform), typeof(UnityEngine.UI.Image));
+            foreach (var fx in new[] { "FX_Mark", "FX_Node", "FX_H" }) Child(spot.gameObject, fx, typeof(RectTransform));
+            spot.GroupOuterBtnObj = Child(spot.gameObject, "GroupOuterBtn", typeof(RectTransform));
+            spot.GroupOuterBtnObj.SetActive(false);
+            spot.TextBtnAVG = Child(spot.GroupOuterBtnObj, "TextBtnAVG", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+            spot.BtnExploreObj = Child(spot.GroupOuterBtnObj, "BtnExplore", typeof(RectTransform), typeof(UnityEngine.UI.Button));
+            spot.BtnExploreObj.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(spot.ExploreOnBtn);
+            spot.TextBtnExplore = Child(spot.BtnExploreObj, "TextBtnExplore", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+            var pointer = spot.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+            var enter = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = UnityEngine.EventSystems.EventTriggerType.PointerEnter };
+            enter.callback.AddListener(_ => { spot.GroupOuterBtnObj.SetActive(true); spot.MouseEnter(); });
+            var exit = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = UnityEngine.EventSystems.EventTriggerType.PointerExit };
+            exit.callback.AddListener(_ => spot.MouseExit());
+            pointer.triggers.Add(enter);
+            pointer.triggers.Add(exit);
+            places.custom_create_units[i] = spot.gameObject;
+        }
+
         var group = init.ExploreObjsDict[GlobalValues.GameObjs.ExploreObjsDict_ENUM.AllObjsGroup1];
         var explore = group.GetComponent<ExploreHandle>();
         group.transform.localScale = Vector3.one * 0.01f;
@@ -269,6 +298,13 @@ public static partial class Boot
         explore.RobotTra.SetParent(map, false);
 
         ResultBox(explore.ResultMessageObj);
+        Child(group, "BtnExitExplore", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(explore.ExitExplore);
+        var equipment = init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel];
+        Btn<BtnExploreEquip>(group, "BtnExploreEquip").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+        {
+            (equipment.GetComponent<Doozy.Engine.UI.UIView>() ?? equipment.AddComponent<Doozy.Engine.UI.UIView>()).Show();
+            group.GetComponent<Doozy.Engine.UI.UIView>().Hide();
+        });
 
         Anime(init.AnimePanelObjsDict[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.BeforeExplorePanel], "BeforeExplore");
     }
@@ -381,8 +417,8 @@ public static partial class Boot
             foreach (var part in new[] { "Head", "Body", "Limbs" }) Child(body, part, typeof(RectTransform));
     }
 
-    /// <summary>The fight scene (hidden until a fight opens): three enemy slots and the robot's slot, each with an animated main
-    /// part; three equipment parts with two skill toggles each and three chip slots (each toggle calls its OnBtn and is its own
+    /// <summary>The fight scene (hidden until a fight opens): the start panel's button, the act and escape buttons; three enemy slots
+    /// and the robot's slot, each with an animated main part; three equipment parts with two skill toggles each and three chip slots (each toggle calls its OnBtn and is its own
     /// origin); the result message box; the escape confirm box; the before-fight, win and lose animations.</summary>
     static void LayoutFight(GameInit init)
     {
@@ -395,8 +431,14 @@ public static partial class Boot
         fight.FightScene = scene;
         // the fight's graph, which the scene gave FightHandle's FSMOwner
         fight.FSMOwner.graph = NodeCanvas.StateMachines.FSM.FromJson(File.ReadAllText(Path.Combine(Engine.ContentPath, "FightFSM", "Fight.json")));
-        // the act button hands the player's picks to the graph
+        // the start panel's button starts the graph and closes the panel; the act button hands the player's picks to the graph; the
+        // escape button asks to flee
+        var begin = Child(scene.StartChooseObj, "BtnBegin", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
+        begin.onClick.AddListener(scene.StartFSM);
+        begin.onClick.AddListener(() => scene.StartChooseObj.SetActive(false));
         scene.BtnStartFight.onClick.AddListener(fight.PlayerAct);
+        scene.BtnEscape.onClick.AddListener(fight.Escape);
+        foreach (var part in new[] { scene.StartChooseObj.transform, scene.BtnStartFight.transform, scene.BtnEscape.transform }) part.SetParent(sceneObj.transform, false);
         // a unit's animated main part; its HP, HP max and overload numbers count from "0"; its number popups
         Transform Main(FightContainerUnitParent unit)
         {
@@ -473,7 +515,7 @@ public static partial class Boot
 
     /// <summary>The day's actions: the job panel as a custom list of six job rows (title, icon, background, "unknown" mark and the level-1
     /// button group carrying the job button) and its execute button; the main result message box (its text typed out, a continue button);
-    /// the outing spot buttons (one, by sibling index) and the rest (day skip) button, their clicks wired to OnBtn.</summary>
+    /// the rest (day skip) button, its click wired to OnBtn.</summary>
     static void LayoutDayLoop(GameInit init)
     {
         var jobs = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobPanel].GetComponent<JobPanel>();
@@ -496,12 +538,6 @@ public static partial class Boot
         Child(execute, "Text", typeof(TMPro.TextMeshProUGUI));
 
         ResultBox(init.MainTextObjsDict[GlobalValues.GameObjs.MainTextObjsDict_ENUM.ResultMessage]);
-
-        var spot = Btn<BtnAdventureUnitCtrl>(new GameObject("AdventureSpots"), "Spot_0").GetComponent<BtnAdventureUnitCtrl>();
-        spot.GroupOuterBtnObj = Child(spot.gameObject, "GroupOuterBtn", typeof(RectTransform));
-        spot.BtnExploreObj = Child(spot.GroupOuterBtnObj, "BtnExplore", typeof(UnityEngine.UI.Button));
-        spot.TextBtnAVG = Child(spot.GroupOuterBtnObj, "TextBtnAVG", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
-        spot.TextBtnExplore = Child(spot.BtnExploreObj, "TextBtnExplore", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
 
         var rest = Btn<BtnDaySkip>(new GameObject("DaySkip"), "BtnDaySkip").GetComponent<BtnDaySkip>();
         rest.thisBtn = rest.GetComponent<UnityEngine.UI.Button>();

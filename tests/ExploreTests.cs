@@ -1,188 +1,192 @@
-// Exploring a map (issue 9): from the booted game's first action slot, the outing's explore button opens map 9001 (src/Content/ExploreFSM/9001.json),
-// the player clicks its nodes through BtnExploreNodeUnit and closes the result messages, and the map is left through ExitExplore.
+// Outings and exploring a map (J10, J11): from a new game's first action slot, the main menu's outing button opens the outing window,
+// one spot per place; the pointer over a spot shows its outer buttons, its click plays the place's outing event, its explore button opens
+// map 9001 (src/Content/ExploreFSM/9001.json). The player clicks the map's nodes through BtnExploreNodeUnit and closes the result
+// messages, and leaves by reaching the exit or by the explore screen's exit button (ExitExplore).
 using System;
 using System.Linq;
 using GlobalValues;
-using NodeCanvas.StateMachines;
-using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
 public class ExploreTests
 {
     const int MapID = 9001;
+    const int Cache = 1, Gate = 2, Exit = 3, Shed = 4, Guard = 5;
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    static BtnExploreNodeUnit Node(int id)
+    internal static BtnExploreNodeUnit Node(int id)
         => GameValues.ExploreManager.MapPointGroupTra.GetComponentsInChildren<BtnExploreNodeUnit>(true).Single(x => x.thisNodeID == id);
 
-    static string Text(string key) => GlobalFuncs.GetLangText("ExploreInfo", key);
+    internal static string Text(string key) => GlobalFuncs.GetLangText("ExploreInfo", key);
 
-    /// <summary>The player clicks a node's button; true when the click was taken (the button could be pressed and node clicks were open).</summary>
-    static void ClickNode(int id)
+    static GameObject Outing(GameObjs.AdventurePanelObjsDict_ENUM key) => GameObjs.AdventurePanelObjsDict[key];
+
+    static BtnAdventureUnitCtrl Spot(int i) => Outing(GameObjs.AdventurePanelObjsDict_ENUM.AdventurePanel).GetComponent<AdventurePanel>().custom_create_units[i].GetComponent<BtnAdventureUnitCtrl>();
+
+    /// <summary>The pointer moves onto the spot.</summary>
+    static void Hover(BtnAdventureUnitCtrl spot)
     {
-        var btn = Node(id).GetComponent<Button>();
-        Assert.True(btn.interactable, "node " + id + " cannot be clicked");
+        ExecuteEvents.Execute(spot.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
+        TestWorld.RunUntil(() => false, 2);
+    }
+
+    /// <summary>A new game up to its first action slot; the main menu's outing button opens the outing window.</summary>
+    static PlayerData OpenOuting()
+    {
+        var pd = TestWorld.NewGame();
+        Assert.False(GameValues.IsFight || GameValues.IsExploreMode, "a fight or an exploration of an earlier test is still running");
+        TestWorld.Click(Outing(GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn));
+        TestWorld.RunUntil(() => false, 3);
+        return pd;
+    }
+
+    /// <summary>From a new game's outing window, the first spot's explore button opens map 9001 through the before-explore animation.</summary>
+    internal static PlayerData OpenMap()
+    {
+        var pd = OpenOuting();
+        Hover(Spot(0));
+        TestWorld.Click(Spot(0).BtnExploreObj);
+        Assert.True(TestWorld.RunUntil(() => GameValues.IsExploreMode && GameValues.IsCouldClickExploreNodeBtn, 60) >= 0, "the map does not open\n" + string.Join("\n", Engine.Errors));
+        Assert.Equal(MapID, GameValues.NowExploreID);
+        return pd;
+    }
+
+    /// <summary>The player clicks a node's button, which must be shown and enabled, with node clicks open.</summary>
+    internal static void ClickNode(int id)
+    {
         Assert.True(GameValues.IsCouldClickExploreNodeBtn, "node clicks are blocked");
-        btn.onClick.Invoke();
+        TestWorld.Click(Node(id).gameObject);
     }
 
     /// <summary>Waits until the result message box has typed the text, then clicks its continue button and lets it close.</summary>
-    static void ReadMessage(string expected)
+    internal static void ReadMessage(string expected)
     {
         var box = GameValues.ExploreManager.ResultMessageObj;
         var text = box.GetComponent<ResultMessageData>().TextResult;
         var btn = box.GetComponentInChildren<Button>(true);
         int frames = TestWorld.RunUntil(() => box.activeInHierarchy && text.text == expected && btn.interactable, 600);
         Assert.True(frames >= 0, "the message [" + expected + "] is not shown (shown: [" + text.text + "])\n" + string.Join("\n", Engine.Errors));
-        btn.onClick.Invoke();
+        TestWorld.Click(btn.gameObject);
         TestWorld.RunUntil(() => false, 15);
+    }
+
+    /// <summary>The Cache: the marker walks there, one AP is spent, the money and the fighter body are found.</summary>
+    internal static void TakeTheCache()
+    {
+        ClickNode(Cache);
+        ReadMessage(string.Format(Text("Explore_9001_Cache"), "50"));
+        ReadMessage(Text("GetResultTitle") + "\n" + GlobalFuncs.GetLangText("EquipmentInfo", "11901_name") + "\n");
     }
 
     static PlayerHasExploreNodesChosenDataUnit Visits(int nodeID, int index)
         => GameValues.PlayerData.HasExploreIDList.Single(x => x.ID == MapID).NodesList.Single(x => x.NodeID == nodeID).ChosenDataList.Single(x => x.Index == index);
 
-    /// <summary>The walk over map 9001: Cache, Gate, Exit.</summary>
-    static void Walk(int moneyBefore)
+    [Fact]
+    public void TheOutingWindowOffersTwoPlacesAndEachPlaysItsEvent()
     {
-        var pd = GameValues.PlayerData;
+        var pd = OpenOuting();
+        int money = pd.Money;
+        var location = Outing(GameObjs.AdventurePanelObjsDict_ENUM.Location).GetComponentInChildren<TMPro.TextMeshProUGUI>();
+
+        // both places are open; the pointer over a spot names the place, and only the town has a map this turn
+        Assert.True(Spot(0).gameObject.activeInHierarchy && Spot(1).gameObject.activeInHierarchy);
+        Hover(Spot(1));
+        Assert.Equal(GlobalFuncs.GetLangText("AdventureInfo", "5002_name"), location.text);
+        Assert.False(Spot(1).BtnExploreObj.activeInHierarchy);
+        Hover(Spot(0));
+        Assert.Equal(GlobalFuncs.GetLangText("AdventureInfo", "5001_name"), location.text);
+        Assert.True(Spot(0).BtnExploreObj.activeInHierarchy);
+
+        // the riverside's event (AVGData 15001: "1^4^5002") plays, pays 995^50 and takes the outing's slot
+        Assert.Equal(15001, pd.ThisTurnAdventureAVGIDList[1]);
+        TestWorld.Click(Spot(1).gameObject);
+        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && pd.ActionTimeNow == 2 && !GameValues.IsRunningTimeState
+            && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 600) >= 0, "the outing does not end\n" + string.Join("\n", Engine.Errors));
+        Assert.Equal(money + 50, pd.Money);
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void ExploresTheScrapyardFromTheOutingSpot()
+    {
+        var pd = OpenMap();
         var explore = GameValues.ExploreManager;
-        FSM fsm = GameValues.NowExploreFSM;
-        int ap = pd.ExploreAP;
-        // one node object per FSM node, in ID order, and one line per connection
-        Assert.Equal(4, explore.MapPointGroupTra.childCount);
-        Assert.NotNull(explore.MapLineGroupTra.Find("0to1"));
+        int ap = pd.ExploreAP, money = pd.Money, timeBefore = pd.ActionTimeNow;
+        Assert.Equal(Text("Explore_9001_name"), explore.TextName.text);
+        Assert.Equal(1, pd.HasExploreIDList.Single(x => x.ID == MapID).EnterTime);
+        // one node object per FSM node, one line per connection
+        Assert.Equal(6, explore.MapPointGroupTra.childCount);
+        Assert.NotNull(explore.MapLineGroupTra.Find("1to5"));
         Assert.NotNull(explore.MapLineGroupTra.Find("2to3"));
 
-        // the start is passed; the Cache can be taken; the Gate's first choice (needs the Cache passed) is refused, so its trap is the choice
+        // the start is passed; the Guard is out of reach (its only way in, the Cache, is not passed); the Exit is locked;
+        // the Gate's first choice (needs the Cache passed) is refused, so its trap is the choice
         Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.PASSED, Node(0).status);
-        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.SHOW, Node(1).status);
-        Assert.False(explore.CheckNodeCondition(Node(2).AllData.ActNodeDataList[0].ChosenConditionList, fsm, 2, 0));
-        Assert.Equal(1, Node(2).ChosenNodeDataIndex);
-        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.HIDE_LEVEL_1, Node(2).status);
-        // the Exit is locked (its unlock condition needs the Gate's first choice passed) and out of reach
-        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.LOCK, Node(3).status);
-        Assert.False(Node(3).GetComponent<Button>().interactable);
+        Assert.False(Node(Guard).GetComponent<Button>().interactable);
+        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.LOCK, Node(Exit).status);
+        Assert.Equal(1, Node(Gate).ChosenNodeDataIndex);
+        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.HIDE_LEVEL_1, Node(Gate).status);
 
-        // the Cache: the marker walks there, one AP is spent, the money is found
-        ClickNode(1);
-        Assert.Equal(1, Visits(1, 0).EnterTime);
-        ReadMessage(string.Format(Text("Explore_9001_Cache"), "50"));
+        // the Cache: one AP, the money and the fighter body; now the Guard is within reach and the Gate's first choice is shown
+        TakeTheCache();
         Assert.Equal(ap - EXPLORE_PARAMETER.AP_NORMAL_DOWN, pd.ExploreAP);
-        Assert.Equal(moneyBefore + 50, pd.Money);
-        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.PASSED, Node(1).status);
-        Assert.Equal(1, Visits(1, 0).PassedTime);
-        Assert.True(GameValues.IsCouldClickExploreNodeBtn);
-
-        // now the Gate's first choice is allowed and shown
-        Assert.True(explore.CheckNodeCondition(Node(2).AllData.ActNodeDataList[0].ChosenConditionList, fsm, 2, 0));
-        Assert.Equal(0, Node(2).ChosenNodeDataIndex);
-        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.SHOW, Node(2).status);
+        Assert.Equal(money + 50, pd.Money);
+        Assert.Contains(pd.HasEquipmentList, e => e.ID == 11901);
+        Assert.Equal((1, 1), (Visits(Cache, 0).EnterTime, Visits(Cache, 0).PassedTime));
+        Assert.True(Node(Guard).GetComponent<Button>().interactable);
+        Assert.Equal(0, Node(Gate).ChosenNodeDataIndex);
+        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.SHOW, Node(Gate).status);
 
         // the Gate opens: one AP spent, two given back, a spare part found
-        ClickNode(2);
+        ClickNode(Gate);
         ReadMessage(Text("Explore_9001_GateOpen"));
         ReadMessage(Text("GetResultTitle") + "\n" + GlobalFuncs.GetLangText("BackpackItemInfo", "2001_name") + "\n");
         Assert.Equal(ap - 2 * EXPLORE_PARAMETER.AP_NORMAL_DOWN + 2, pd.ExploreAP);
         Assert.Contains(2001, pd.HasBackpackItemList);
-        Assert.Equal(1, Visits(2, 0).EnterTime);
-        Assert.Equal(1, Visits(2, 0).PassedTime);
 
-        // the Exit is unlocked and within reach; reaching it finishes the map, and closing the last message leaves through ExitExplore
-        Assert.NotEqual(EXPLORE_PARAMETER.NODE_STATUS.LOCK, Node(3).status);
-        Assert.True(Node(3).GetComponent<Button>().interactable);
-        ClickNode(3);
+        // the Exit is unlocked; reaching it finishes the map, and closing the last message leaves through ExitExplore
+        Assert.NotEqual(EXPLORE_PARAMETER.NODE_STATUS.LOCK, Node(Exit).status);
+        ClickNode(Exit);
         ReadMessage(Text("Explore_9001_Exit"));
         Assert.True(GameValues.IsFinishedThisExplore);
-        Assert.Equal(ap - 3 * EXPLORE_PARAMETER.AP_NORMAL_DOWN + 2, pd.ExploreAP);
         ReadMessage(Text("ExploreFinish"));
-
         Assert.False(GameValues.IsExploreMode);
         Assert.Null(GameValues.ThisExploreEndAction);
         var record = pd.HasExploreIDList.Single(x => x.ID == MapID);
-        Assert.Equal(1, record.EnterTime);
-        Assert.Equal(1, record.FinishTime);
-        Assert.Equal(0, record.NotFinishTime);
-        Assert.Equal(new[] { 1, 2, 3 }, record.NodesList.Select(x => x.NodeID).OrderBy(x => x));
-        Assert.Equal(1, Visits(3, 0).PassedTime);
-    }
-
-    /// <summary>A new game up to its first action slot; then the outing to spot 5001 offers map 9001 and its explore button opens it.</summary>
-    static void StartFromTheOuting()
-    {
-        var pd = TestWorld.NewGame();
-
-        // this turn's outing to spot 5001 offers map 9001 (ExploreData row 9001: "1^4^5001")
-        AVGManager.CheckAdventureAVG(false, false);
-        Assert.Equal(5001, GameValues.AdventureDataArr[0].ID);
-        Assert.Equal(MapID, pd.ThisTurnAdventureExploreIDList[0]);
-
-        // the spot's explore button: the before-explore animation ends in StartNewExplore
-        var spots = new GameObject("AdventureSpots");
-        var spot = Child(spots, "Spot_5001").AddComponent<BtnAdventureUnitCtrl>();
-        TestWorld.RunUntil(() => false, 1);
-        spot.ExploreOnBtn();
-        Assert.True(TestWorld.RunUntil(() => GameValues.IsExploreMode && GameValues.IsCouldClickExploreNodeBtn, 60) >= 0, "the map does not open\n" + string.Join("\n", Engine.Errors));
-
-        Assert.Equal(MapID.ToString(), GameValues.NowExploreFSM.name);
-        Assert.Equal(MapID, GameValues.NowExploreID);
-        Assert.Equal(Text("Explore_9001_name"), GameValues.ExploreManager.TextName.text);
-        Assert.Equal(1, pd.HasExploreIDList.Single(x => x.ID == MapID).EnterTime);
-        Assert.True(pd.ExploreAP >= EXPLORE_PARAMETER.AP_INIT_BASIC);
-    }
-
-    [Fact]
-    public void ExploresTheScrapyardFromTheOuting()
-    {
-        StartFromTheOuting();
-        var pd = GameValues.PlayerData;
-        int timeBefore = pd.ActionTimeNow;
-
-        Walk(pd.Money);
-
+        Assert.Equal((1, 1, 0), (record.EnterTime, record.FinishTime, record.NotFinishTime));
+        Assert.Equal(new[] { Cache, Gate, Exit }, record.NodesList.Select(x => x.NodeID).OrderBy(x => x));
         // the outing's end action spent the time of the outing
         Assert.NotEqual(timeBefore, pd.ActionTimeNow);
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void TheTrappedGateKeepsTheExitLockedAndLeavingCountsAsNotFinished()
+    public void TheTrappedGateKeepsTheExitLockedAndTheExitButtonLeavesUnfinished()
     {
-        StartFromTheOuting();
-        var pd = GameValues.PlayerData;
-        var explore = GameValues.ExploreManager;
+        var pd = OpenMap();
         int ap = pd.ExploreAP, timeBefore = pd.ActionTimeNow;
 
         // the Gate before the Cache: its refused first choice leaves the trap
-        Assert.Equal(1, Node(2).ChosenNodeDataIndex);
-        ClickNode(2);
+        ClickNode(Gate);
         ReadMessage(Text("Explore_9001_GateShut"));
         Assert.Equal(ap - EXPLORE_PARAMETER.AP_NORMAL_DOWN - 1, pd.ExploreAP);
-        Assert.Equal(1, Visits(2, 1).PassedTime);
+        Assert.Equal(1, Visits(Gate, 1).PassedTime);
 
         // the Exit is within reach but stays locked: its click only lists the unmet condition
-        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.LOCK, Node(3).status);
-        ClickNode(3);
+        ClickNode(Exit);
         ReadMessage(Text("UnlockStr_Opening") + "\n1. " + Text("Explore_9001_ExitLocked"));
         Assert.Equal(ap - EXPLORE_PARAMETER.AP_NORMAL_DOWN - 1, pd.ExploreAP);
-        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.LOCK, Node(3).status);
-        Assert.Null(pd.HasExploreIDList.Single(x => x.ID == MapID).NodesList.Find(x => x.NodeID == 3));
+        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.LOCK, Node(Exit).status);
+        Assert.Null(pd.HasExploreIDList.Single(x => x.ID == MapID).NodesList.Find(x => x.NodeID == Exit));
 
         // the explore screen's exit button
-        explore.ExitExplore();
+        TestWorld.Click("BtnExitExplore");
         TestWorld.RunUntil(() => false, 15);
         Assert.False(GameValues.IsExploreMode);
         Assert.Null(GameValues.ThisExploreEndAction);
         var record = pd.HasExploreIDList.Single(x => x.ID == MapID);
-        Assert.Equal(0, record.FinishTime);
-        Assert.Equal(1, record.NotFinishTime);
+        Assert.Equal((0, 1), (record.FinishTime, record.NotFinishTime));
         Assert.NotEqual(timeBefore, pd.ActionTimeNow);
         Assert.Empty(Engine.Errors);
     }

@@ -1,4 +1,4 @@
-// Stand-in of UnityEngine.EventSystems (UIBehaviour, EventSystem, event data and the pointer/submit handler interfaces the scripts implement); no input module, handlers run only when called.
+// Stand-in of UnityEngine.EventSystems (UIBehaviour, EventSystem, event data, the pointer/submit handler interfaces the scripts implement and the EventTrigger a scene wires them with); no input module, handlers run only when called.
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
@@ -45,6 +45,31 @@ namespace UnityEngine.EventSystems
     }
 
     public abstract class BaseRaycaster : UIBehaviour { }
+
+    public enum EventTriggerType { PointerEnter = 0, PointerExit = 1 }
+
+    // The scene's per-object pointer events: each entry's callback runs when the pointer event of its type reaches the object.
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+        public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerEnter;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public System.Collections.Generic.List<Entry> triggers { get; set; } = new System.Collections.Generic.List<Entry>();
+
+        void Execute(EventTriggerType id, BaseEventData eventData)
+        {
+            foreach (var entry in triggers.ToArray())
+                if (entry.eventID == id) entry.callback.Invoke(eventData);
+        }
+
+        public virtual void OnPointerEnter(PointerEventData eventData) => Execute(EventTriggerType.PointerEnter, eventData);
+        public virtual void OnPointerExit(PointerEventData eventData) => Execute(EventTriggerType.PointerExit, eventData);
+    }
 
     // What an input module does with a pointer or submit: the handler on every active, enabled
     // component of the target object is called (a click is down, up, then click).
