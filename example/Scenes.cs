@@ -269,7 +269,6 @@ public static partial class Boot
             Child(spot.gameObject, "image_mark", typeof(RectTransform), typeof(UnityEngine.UI.Image));
             foreach (var fx in new[] { "FX_Mark", "FX_Node", "FX_H" }) Child(spot.gameObject, fx, typeof(RectTransform));
             spot.GroupOuterBtnObj = Child(spot.gameObject, "GroupOuterBtn", typeof(RectTransform));
-            spot.GroupOuterBtnObj.SetActive(false);
             spot.TextBtnAVG = Child(spot.GroupOuterBtnObj, "TextBtnAVG", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
             spot.BtnExploreObj = Child(spot.GroupOuterBtnObj, "BtnExplore", typeof(RectTransform), typeof(UnityEngine.UI.Button));
             spot.BtnExploreObj.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(spot.ExploreOnBtn);
@@ -299,12 +298,6 @@ public static partial class Boot
 
         ResultBox(explore.ResultMessageObj);
         Child(group, "BtnExitExplore", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(explore.ExitExplore);
-        var equipment = init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel];
-        Btn<BtnExploreEquip>(group, "BtnExploreEquip").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
-        {
-            (equipment.GetComponent<Doozy.Engine.UI.UIView>() ?? equipment.AddComponent<Doozy.Engine.UI.UIView>()).Show();
-            group.GetComponent<Doozy.Engine.UI.UIView>().Hide();
-        });
 
         Anime(init.AnimePanelObjsDict[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.BeforeExplorePanel], "BeforeExplore");
     }

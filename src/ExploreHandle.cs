@@ -69,28 +69,10 @@ public class ExploreHandle : MyMonoBehaviour
     {
         if (exploreID != -1)
         {
-            string exploreKey = exploreID.ToString().ToLower();
-            if (!GlobalValues.GameObjs.ExploreFSMResLoadDic.ContainsKey(exploreKey))
-            {
-                string errStr = "探索ID[" + exploreKey + "]不存在於ExploreFSM Addressable";
-                GlobalFuncs.SystemMsgAddWords(errStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
-                Debug.LogError(errStr);
-                CloseBeforeExplorePanel();
-                RunExploreEndAction();
-                return;
-            }
-            GlobalValues.GameValues.NowExploreFSM = GlobalValues.GameObjs.ExploreFSMResLoadDic[exploreKey];
+            GlobalValues.GameValues.NowExploreFSM = GlobalValues.GameObjs.ExploreFSMResLoadDic[exploreID.ToString().ToLower()];
         }
         FSM fsm = GlobalValues.GameValues.NowExploreFSM;
-        int fsmID;
-        GlobalValues.GameValues.NowExploreID = int.TryParse(fsm.name, out fsmID) ? fsmID : exploreID;
-        if (fsm.GetNodeWithID(nodeID) == null)
-        {
-            string errStr = "ExploreFSM檔案[" + fsm.name + "]沒有開始的Node ID[" + nodeID + "],改從START開始";
-            GlobalFuncs.SystemMsgAddWords(errStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
-            Debug.LogError(errStr);
-            nodeID = (int)GlobalValues.EXPLORE_PARAMETER.FSM_NODE_ID_ENUM.START;
-        }
+        GlobalValues.GameValues.NowExploreID = int.Parse(fsm.name);
 
         GlobalValues.GameValues.IsExploreMode = true;
         GlobalValues.GameValues.IsFinishedThisExplore = false;
@@ -103,14 +85,8 @@ public class ExploreHandle : MyMonoBehaviour
         #region 地圖資料(名稱、音樂)
         GlobalValues.ExploreInitData initData = null;
         GlobalFuncs.CheckFSMNodeHasValueName(fsm, (int)GlobalValues.EXPLORE_PARAMETER.FSM_NODE_ID_ENUM.START, "ExploreInitData", ref initData);
-        if (initData != null)
-        {
-            GlobalValues.GameValues.NowExploreTitleKey = initData.NameKey;
-            if (initData.BGMFile != "")
-            {
-                GlobalValues.GameValues.NowExploreBGMFile = initData.BGMFile;
-            }
-        }
+        GlobalValues.GameValues.NowExploreTitleKey = initData.NameKey;
+        GlobalValues.GameValues.NowExploreBGMFile = initData.BGMFile;
         GlobalFuncs.SetText(TextName.gameObject, GlobalFuncs.GetLangText("ExploreInfo", GlobalValues.GameValues.NowExploreTitleKey));
         GlobalFuncs.PlayAudio("BGM", GlobalValues.GameValues.NowExploreBGMFile, false, 0.5f, 0.5f);
         #endregion
@@ -141,11 +117,7 @@ public class ExploreHandle : MyMonoBehaviour
         MoveCtrlObj.GetComponent<ChangeMirror>().IsMoving = false;
         GameObject groupObj = GlobalValues.GameObjs.ExploreObjsDict[GlobalValues.GameObjs.ExploreObjsDict_ENUM.AllObjsGroup1];
         groupObj.SetActive(true);
-        UIView groupUIView = groupObj.GetComponent<UIView>();
-        if (groupUIView != null)
-        {
-            groupUIView.Show();
-        }
+        groupObj.GetComponent<UIView>().Show();
         CloseBeforeExplorePanel();
         #endregion
 
@@ -162,10 +134,6 @@ public class ExploreHandle : MyMonoBehaviour
     /// </summary>
     public void ExitExplore()
     {
-        if (!GlobalValues.GameValues.IsExploreMode)
-        {
-            return;
-        }
         if (!GlobalValues.GameValues.IsFinishedThisExplore)
         {
             AddExploreTime(GlobalValues.GameValues.NowExploreID, 0, 0, 1);
@@ -181,7 +149,7 @@ public class ExploreHandle : MyMonoBehaviour
 
         GameObject groupObj = GlobalValues.GameObjs.ExploreObjsDict[GlobalValues.GameObjs.ExploreObjsDict_ENUM.AllObjsGroup1];
         UIView groupUIView = groupObj.GetComponent<UIView>();
-        if (groupUIView != null && groupUIView.gameObject.activeInHierarchy)
+        if (groupUIView.gameObject.activeInHierarchy)
         {
             groupUIView.HideBehavior.OnFinished.Action = (obj) =>
             {
@@ -204,7 +172,7 @@ public class ExploreHandle : MyMonoBehaviour
         GlobalValues.GameObjs.SettingPanelObjsDict[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.BtnLoad].SetActive(true);
         GlobalValues.GameObjs.SettingPanelObjsDict[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.BtnSave].SetActive(true);
         GlobalFuncs.PlayAudio("BGM", GlobalValues.GAME_PARAMETER.BGM_INGAME, false, 0.5f, 0.5f);
-        GlobalFuncs.SystemMsgAddWords("離開探索[" + (GlobalValues.GameValues.NowExploreFSM != null ? GlobalValues.GameValues.NowExploreFSM.name : "") + "]", GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.NOTHING);
+        GlobalFuncs.SystemMsgAddWords("離開探索[" + GlobalValues.GameValues.NowExploreFSM.name + "]", GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.NOTHING);
 
         RunExploreEndAction();
     }
@@ -225,10 +193,6 @@ public class ExploreHandle : MyMonoBehaviour
     private void CloseBeforeExplorePanel()
     {
         GameObject beforeObj = GlobalValues.GameObjs.AnimePanelObjsDict[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.BeforeExplorePanel];
-        if (!beforeObj.activeInHierarchy)
-        {
-            return;
-        }
         UIView beforeUIView = beforeObj.GetComponentInChildren<UIView>();
         beforeUIView.HideBehavior.OnFinished.Action = (obj) =>
         {
@@ -251,10 +215,6 @@ public class ExploreHandle : MyMonoBehaviour
         {
             exploreIDList.Add(-1);
         }
-        if (GlobalValues.GameValues.ExploreDataArr == null)
-        {
-            return;
-        }
         GlobalValues.GAME_PARAMETER.PlayerAction_ENUM playerActionNow = GlobalValues.GameValues.PlayerActionNow;
         int adventureBtnIndex = GlobalValues.GameValues.AdventureBtnIndex;
         for (int k = 0; k < GlobalValues.GameValues.AdventureDataArr.Length; k++)
@@ -265,10 +225,6 @@ public class ExploreHandle : MyMonoBehaviour
             for (int i = 0; i < GlobalValues.GameValues.ExploreDataArr.Length; i++)
             {
                 ExploreData exploreData = GlobalValues.GameValues.ExploreDataArr[i];
-                if (!GlobalValues.GameObjs.ExploreFSMResLoadDic.ContainsKey(exploreData.ID.ToString().ToLower()))
-                {
-                    continue;
-                }
                 if (exploreData.ModeType == 2 && !GlobalValues.GameValues.PlayerData.IsAfterFinish)
                 {
                     continue;
@@ -316,14 +272,7 @@ public class ExploreHandle : MyMonoBehaviour
 
     private static int[] SplitOrInt(string str)
     {
-        try
-        {
-            return Regex.Split(str, "or", RegexOptions.IgnoreCase).Select(int.Parse).ToArray();
-        }
-        catch (Exception)
-        {
-            return new int[0];
-        }
+        return Regex.Split(str, "or", RegexOptions.IgnoreCase).Select(int.Parse).ToArray();
     }
     #endregion
 
@@ -382,10 +331,6 @@ public class ExploreHandle : MyMonoBehaviour
     public bool IsCheckInConectHasPassedMark(FSM fsm, int nodeID)
     {
         Node node = fsm.GetNodeWithID(nodeID);
-        if (node == null)
-        {
-            return false;
-        }
         for (int i = 0; i < node.inConnections.Count; i++)
         {
             BtnExploreNodeUnit sourceBtn = GetNodeBtn(node.inConnections[i].sourceNode.ID);
@@ -404,13 +349,6 @@ public class ExploreHandle : MyMonoBehaviour
     public void ResetNodeRealDisplay(FSM fsm, int nodeID, bool isInConnectHasPassedMark, bool isRefresh)
     {
         BtnExploreNodeUnit btn = GetNodeBtn(nodeID);
-        if (btn == null)
-        {
-            string errStr = "ExploreFSM檔案[" + fsm.name + "]裡ID[" + nodeID + "]不存在場上";
-            GlobalFuncs.SystemMsgAddWords(errStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
-            Debug.LogError(errStr);
-            return;
-        }
         GlobalValues.EXPLORE_PARAMETER.NODE_STATUS realStatus = GetNodeRealStatus(fsm, btn);
         if (isRefresh || btn.status != realStatus)
         {
@@ -457,10 +395,6 @@ public class ExploreHandle : MyMonoBehaviour
     public void SetInComingLinesDefault(FSM fsm, int nodeID)
     {
         Node node = fsm.GetNodeWithID(nodeID);
-        if (node == null)
-        {
-            return;
-        }
         for (int i = 0; i < node.inConnections.Count; i++)
         {
             string lineName = node.inConnections[i].sourceNode.ID + "to" + nodeID;
@@ -485,13 +419,6 @@ public class ExploreHandle : MyMonoBehaviour
     public void SetRoleOnTheNode(FSM fsm, int nowNodeID, int lastNodeID)
     {
         BtnExploreNodeUnit nowBtn = GetNodeBtn(nowNodeID);
-        if (nowBtn == null)
-        {
-            string errStr = "ExploreFSM檔案[" + fsm.name + "]裡ID[" + nowNodeID + "]不存在場上";
-            GlobalFuncs.SystemMsgAddWords(errStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
-            Debug.LogError(errStr);
-            return;
-        }
         Vector2 nodePos = nowBtn.transform.parent.GetComponent<RectTransform>().anchoredPosition;
         RobotTra.localPosition = nodePos;
         MoveCtrlObjRectTra.anchoredPosition = nodePos;
@@ -530,12 +457,11 @@ public class ExploreHandle : MyMonoBehaviour
     #region 條件
     /// <summary>
     /// 條件是否全部符合; index為-1是節點的解鎖條件,否則是第index個行動的選擇條件。
-    /// 資料有誤時記錄錯誤並當作不符合;沒有PlayerData時(開機檢查)只檢查資料
+    /// 沒有PlayerData時(開機檢查)當作不符合
     /// </summary>
     public bool CheckNodeCondition<T>(List<T> conditionList, FSM fsm, int nodeID, int index) where T : ExploreNodeConditionUnitParent
     {
         bool isMatch = true;
-        string where = "ExploreFSM檔案[" + fsm.name + "]裡Node ID[" + nodeID + "]的" + (index == -1 ? "UnlockConditionList" : "ActNodeDataList[" + index + "].ChosenConditionList");
         PlayerData playerData = GlobalValues.GameValues.PlayerData;
         for (int i = 0; i < conditionList.Count; i++)
         {
@@ -544,79 +470,64 @@ public class ExploreHandle : MyMonoBehaviour
             switch (condition.NodeCondition)
             {
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.HAS_AVG:
-                    result = playerData != null && CheckAndOrIDs(playerData.HasAVGList, condition.HasAVGStr, where);
+                    result = playerData != null && CheckAndOrIDs(playerData.HasAVGList, condition.HasAVGStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_AVG:
-                    result = playerData != null && !CheckAndOrIDs(playerData.HasAVGList, condition.NoAVGStr, where);
+                    result = playerData != null && !CheckAndOrIDs(playerData.HasAVGList, condition.NoAVGStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.EQUIP_NOW:
-                    result = playerData != null && CheckAndOrIDs(playerData.EquipNowList, condition.EquipNowStr, where);
+                    result = playerData != null && CheckAndOrIDs(playerData.EquipNowList, condition.EquipNowStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_EQUIP_NOW:
-                    result = playerData != null && !CheckAndOrIDs(playerData.EquipNowList, condition.NoEquipNowStr, where);
+                    result = playerData != null && !CheckAndOrIDs(playerData.EquipNowList, condition.NoEquipNowStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.HAS_SKILL:
-                    result = playerData != null && CheckAndOrIDs(playerData.HasSkillList.Concat(playerData.HasPassiveSkillList).ToList(), condition.HasSkillValue, where);
+                    result = playerData != null && CheckAndOrIDs(playerData.HasSkillList.Concat(playerData.HasPassiveSkillList).ToList(), condition.HasSkillValue);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_SKILL:
-                    result = playerData != null && !CheckAndOrIDs(playerData.HasSkillList.Concat(playerData.HasPassiveSkillList).ToList(), condition.NoSkillValue, where);
+                    result = playerData != null && !CheckAndOrIDs(playerData.HasSkillList.Concat(playerData.HasPassiveSkillList).ToList(), condition.NoSkillValue);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.HAS_BACKPACK_ITEM:
-                    result = playerData != null && CheckAndOrIDs(playerData.HasBackpackItemList.Concat(playerData.HasConceptList).ToList(), condition.HasBackPackItemStr, where);
+                    result = playerData != null && CheckAndOrIDs(playerData.HasBackpackItemList.Concat(playerData.HasConceptList).ToList(), condition.HasBackPackItemStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_BACKPACK_ITEM:
-                    result = playerData != null && !CheckAndOrIDs(playerData.HasBackpackItemList.Concat(playerData.HasConceptList).ToList(), condition.NoBackPackItemStr, where);
+                    result = playerData != null && !CheckAndOrIDs(playerData.HasBackpackItemList.Concat(playerData.HasConceptList).ToList(), condition.NoBackPackItemStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.HAS_EQUIPMENT:
-                    result = playerData != null && CheckAndOrIDs(playerData.HasEquipmentList.Select(x => x.ID).ToList(), condition.HasEquipmentStr, where);
+                    result = playerData != null && CheckAndOrIDs(playerData.HasEquipmentList.Select(x => x.ID).ToList(), condition.HasEquipmentStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_EQUIPMENT:
-                    result = playerData != null && !CheckAndOrIDs(playerData.HasEquipmentList.Select(x => x.ID).ToList(), condition.NoEquipmentStr, where);
+                    result = playerData != null && !CheckAndOrIDs(playerData.HasEquipmentList.Select(x => x.ID).ToList(), condition.NoEquipmentStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.HAS_CHIP:
-                    result = playerData != null && CheckAndOrIDs(playerData.HasChipList.Select(x => x.ID).ToList(), condition.HasChipStr, where);
+                    result = playerData != null && CheckAndOrIDs(playerData.HasChipList.Select(x => x.ID).ToList(), condition.HasChipStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_CHIP:
-                    result = playerData != null && !CheckAndOrIDs(playerData.HasChipList.Select(x => x.ID).ToList(), condition.NoChipStr, where);
+                    result = playerData != null && !CheckAndOrIDs(playerData.HasChipList.Select(x => x.ID).ToList(), condition.NoChipStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.TEAM_MEMBER:
-                    result = CheckAndOrIDs(GlobalValues.GameValues.NowExploreTeamMemberList, condition.HasTeamMemberStr, where);
+                    result = CheckAndOrIDs(GlobalValues.GameValues.NowExploreTeamMemberList, condition.HasTeamMemberStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_TEAM_MEMBER:
-                    result = !CheckAndOrIDs(GlobalValues.GameValues.NowExploreTeamMemberList, condition.NoTeamMemberStr, where);
+                    result = !CheckAndOrIDs(GlobalValues.GameValues.NowExploreTeamMemberList, condition.NoTeamMemberStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.WEEK:
-                    result = playerData != null && CheckAndOrIDs(new List<int> { playerData.Week }, condition.WeekStr, where);
+                    result = playerData != null && CheckAndOrIDs(new List<int> { playerData.Week }, condition.WeekStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_WEEK:
-                    result = playerData != null && !CheckAndOrIDs(new List<int> { playerData.Week }, condition.NoWeekStr, where);
+                    result = playerData != null && !CheckAndOrIDs(new List<int> { playerData.Week }, condition.NoWeekStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.TIME_NOW:
-                    result = playerData != null && CheckAndOrIDs(new List<int> { playerData.TimeNow }, condition.TimeNowStr, where);
+                    result = playerData != null && CheckAndOrIDs(new List<int> { playerData.TimeNow }, condition.TimeNowStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_TIME_NOW:
-                    result = playerData != null && !CheckAndOrIDs(new List<int> { playerData.TimeNow }, condition.NoTimeNowStr, where);
+                    result = playerData != null && !CheckAndOrIDs(new List<int> { playerData.TimeNow }, condition.NoTimeNowStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.PLAYER_DATA_INT:
-                    {
-                        PropertyInfo property = typeof(PlayerData).GetProperty(condition.PlayerDataIntKind.ToString());
-                        if (property == null || property.PropertyType != typeof(int))
-                        {
-                            LogConditionError(where + "的PLAYER_DATA_INT[" + condition.PlayerDataIntKind + "]不存在於PlayerData");
-                            result = false;
-                        }
-                        else
-                        {
-                            result = playerData != null && CompareValue((int)property.GetValue(playerData), condition.PlayerDataValue, condition.PlayerDataIntMoreOrLess);
-                        }
-                    }
+                    result = playerData != null && CompareValue((int)typeof(PlayerData).GetProperty(condition.PlayerDataIntKind.ToString()).GetValue(playerData), condition.PlayerDataValue, condition.PlayerDataIntMoreOrLess);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.JOB_GOOD_TIME:
                     {
-                        if (GlobalValues.GameValues.JobDataArr != null && Array.Find(GlobalValues.GameValues.JobDataArr, x => x.ID == condition.JobID) == null)
-                        {
-                            LogConditionError(where + "的JobID[" + condition.JobID + "]不存在於JobData");
-                        }
                         int goodTime = 0;
                         PlayerHasJobUnit hasJob = playerData?.HasJobList.Find(x => x.ID == condition.JobID);
                         if (hasJob != null)
@@ -656,10 +567,6 @@ public class ExploreHandle : MyMonoBehaviour
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.FIGHT:
                     {
-                        if (GlobalValues.GameValues.FightDataArr != null && GlobalValues.GameValues.FightDataArr.Find(x => x.ID == condition.FightID) == null)
-                        {
-                            LogConditionError(where + "的FightID[" + condition.FightID + "]不存在於FightData");
-                        }
                         PlayerHasFightUnit hasFight = playerData?.HasFightIDList.Find(x => x.ID == condition.FightID);
                         int times = 0;
                         if (hasFight != null)
@@ -716,26 +623,12 @@ public class ExploreHandle : MyMonoBehaviour
     /// <summary>
     /// "1or2&amp;3": 每個&amp;群組裡至少有一個or的ID在清單裡(同BtnExploreNodeUnit.UnlockTextAndOr的寫法)
     /// </summary>
-    private static bool CheckAndOrIDs(List<int> hasIDList, string andOrStr, string where)
+    private static bool CheckAndOrIDs(List<int> hasIDList, string andOrStr)
     {
-        if (string.IsNullOrEmpty(andOrStr))
-        {
-            LogConditionError(where + "的條件沒有填ID");
-            return false;
-        }
         string[] ands = andOrStr.Split('&');
         for (int i = 0; i < ands.Length; i++)
         {
-            int[] ors;
-            try
-            {
-                ors = Regex.Split(ands[i], "or", RegexOptions.IgnoreCase).Select(x => int.Parse(x.Trim())).ToArray();
-            }
-            catch (Exception e)
-            {
-                LogConditionError(where + "的條件[" + andOrStr + "]格式有誤(非數字或多打&與or)\n" + e);
-                return false;
-            }
+            int[] ors = Regex.Split(ands[i], "or", RegexOptions.IgnoreCase).Select(x => int.Parse(x.Trim())).ToArray();
             if (!ors.Any(x => hasIDList.Contains(x)))
             {
                 return false;
@@ -745,52 +638,35 @@ public class ExploreHandle : MyMonoBehaviour
     }
 
     /// <summary>
-    /// 一串ID的結果: 不存在於資料表的ID記錯誤並跳過, 其餘寫進訊息, 不是只檢查時逐一執行apply
+    /// 一串ID的結果: 寫進訊息, 不是只檢查時逐一執行apply
     /// </summary>
-    private static string DealIDList<T>(string title, List<int> idList, T[] dataArr, string idName, string where, bool isJustCheck, Action<T> apply) where T : DataParent
+    private static string DealIDList<T>(string title, List<int> idList, T[] dataArr, bool isJustCheck, Action<T> apply) where T : DataParent
     {
         string msg = title;
         for (int k = 0; k < idList.Count; k++)
         {
             int id = idList[k];
-            T data = Array.Find(dataArr, x => x.ID == id);
-            if (data == null)
-            {
-                LogConditionError(where + "的" + idName + "ID[" + id + "]不存在於" + typeof(T).Name);
-                continue;
-            }
             msg += id + ",";
             if (!isJustCheck)
             {
-                apply(data);
+                apply(Array.Find(dataArr, x => x.ID == id));
             }
         }
         return msg + "\n";
-    }
-
-    private static void LogConditionError(string errStr)
-    {
-        GlobalFuncs.SystemMsgAddWords(errStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
-        Debug.LogError(errStr);
     }
     #endregion
 
     #region 結果
     /// <summary>
-    /// 執行節點行動的結果並回傳結果訊息(系統訊息用); isJustCheck時只檢查資料,不改PlayerData也不開劇情或戰鬥。
+    /// 執行節點行動的結果並回傳結果訊息(系統訊息用); isJustCheck時只組訊息,不改PlayerData也不開劇情或戰鬥。
     /// 有劇情(START_AVG)時先開劇情,有戰鬥(START_FIGHT)時劇情後(或直接)進入戰鬥,onComplete在劇情/戰鬥結束後呼叫;
     /// 都沒有時結果處理完立刻呼叫onComplete。isForce時劇情和戰鬥也跳過,直接呼叫onComplete
     /// </summary>
     public string DealAndGetResultMSG(FSM fsm, int nodeID, GlobalValues.ExploreNodeDataUnit nodeData, UnityAction<Transform> onComplete, bool isForce, bool isJustCheck, int chosenIndex)
     {
         string msg = "";
-        string where = "ExploreFSM檔案[" + fsm.name + "]裡Node ID[" + nodeID + "]的ActNodeDataList[" + chosenIndex + "]";
         int startAVGID = -1;
         int startFightID = -1;
-        if (nodeData.ResultList == null)
-        {
-            nodeData.ResultList = new List<ExploreNodeResultDataUnit>();
-        }
         for (int i = 0; i < nodeData.ResultList.Count; i++)
         {
             ExploreNodeResultDataUnit result = nodeData.ResultList[i];
@@ -801,11 +677,6 @@ public class ExploreHandle : MyMonoBehaviour
                     {
                         string kind = result.PlayerDataIntList[k].PlayerDataIntKind.ToString();
                         PropertyInfo property = typeof(PlayerData).GetProperty(kind);
-                        if (property == null || property.PropertyType != typeof(int) || !property.CanWrite)
-                        {
-                            LogConditionError(where + "的PLAYER_DATA_INT[" + kind + "]不存在於PlayerData");
-                            continue;
-                        }
                         int addValue = result.PlayerDataIntList[k].PlayerDataAddValue;
                         msg += kind + (addValue < 0 ? "減少" : "增加") + Mathf.Abs(addValue) + "\n";
                         if (!isJustCheck)
@@ -819,7 +690,7 @@ public class ExploreHandle : MyMonoBehaviour
                     {
                         bool isGet = result.NodeResult == GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.GET_BACKPACK_ITEM;
                         msg += DealIDList(isGet ? "獲得道具:" : "移除背包道具:", isGet ? result.GetBackPackItemList : result.RemoveBackPackItemList,
-                            GlobalValues.GameValues.BackpackItemDataArr, "道具", where, isJustCheck, itemData =>
+                            GlobalValues.GameValues.BackpackItemDataArr, isJustCheck, itemData =>
                         {
                             if (itemData.Type == 0)
                             {
@@ -835,33 +706,28 @@ public class ExploreHandle : MyMonoBehaviour
                     }
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.GET_EQUIPMENT:
-                    msg += DealIDList("獲得裝備:", result.GetEquipmentList, GlobalValues.GameValues.EquipmentDataArr, "裝備", where, isJustCheck,
+                    msg += DealIDList("獲得裝備:", result.GetEquipmentList, GlobalValues.GameValues.EquipmentDataArr, isJustCheck,
                         data => new UpdatePlayerEquipment().Add(ref GlobalValues.GameValues.PlayerData, data.ID, true, null));
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.GET_CHIP:
-                    msg += DealIDList("獲得晶片:", result.GetChipList, GlobalValues.GameValues.ChipDataArr, "晶片", where, isJustCheck,
+                    msg += DealIDList("獲得晶片:", result.GetChipList, GlobalValues.GameValues.ChipDataArr, isJustCheck,
                         data => new UpdatePlayerChip().Add(ref GlobalValues.GameValues.PlayerData, data.ID, true, null));
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.JOB_OPEN:
-                    msg += DealIDList("開啟工作:", result.OpenJobIDList, GlobalValues.GameValues.JobDataArr, "工作", where, isJustCheck, data =>
+                    msg += DealIDList("開啟工作:", result.OpenJobIDList, GlobalValues.GameValues.JobDataArr, isJustCheck, data =>
                     {
                         new UpdatePlayerJob().Add(ref GlobalValues.GameValues.PlayerData, data.ID, false, null);
                         GlobalValues.GameValues.DayJobIDUnlockList.Add(data.ID);
                     });
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.ADVENTURE_OPEN:
-                    msg += DealIDList("開啟外出:", result.OpenAdventureIDList, GlobalValues.GameValues.AdventureDataArr, "外出", where, isJustCheck, data =>
+                    msg += DealIDList("開啟外出:", result.OpenAdventureIDList, GlobalValues.GameValues.AdventureDataArr, isJustCheck, data =>
                     {
                         new UpdatePlayerAdventure().Add(ref GlobalValues.GameValues.PlayerData, data.ID, false, null);
                         GlobalValues.GameValues.DayAdventureIDUnlockList.Add(data.ID);
                     });
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.START_COUNTDOWN_AVG:
-                    if (Array.Find(GlobalValues.GameValues.AVGDataArr, x => x.ID == result.AVGIDCountDown) == null)
-                    {
-                        LogConditionError(where + "的倒數AVG ID[" + result.AVGIDCountDown + "]不存在於AVGData");
-                        break;
-                    }
                     msg += result.TurnsCountDown + "回合後會啟動事件ID為" + result.AVGIDCountDown + "的AVG\n";
                     if (!isJustCheck && !GlobalValues.GameValues.PlayerData.CountdownAVGTurnDict.ContainsKey(result.AVGIDCountDown))
                     {
@@ -869,16 +735,11 @@ public class ExploreHandle : MyMonoBehaviour
                     }
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.REMOVE_PASSED_MARK:
-                    if (fsm.GetNodeWithID(result.RemoveMarkedNodeID) == null)
-                    {
-                        LogConditionError(where + "要移除通過標記的Node ID[" + result.RemoveMarkedNodeID + "]不存在");
-                        break;
-                    }
                     msg += "移除節點[" + result.RemoveMarkedNodeID + "]的通過標記\n";
                     if (!isJustCheck)
                     {
                         BtnExploreNodeUnit removeBtn = GetNodeBtn(result.RemoveMarkedNodeID);
-                        if (removeBtn != null && removeBtn.status == GlobalValues.EXPLORE_PARAMETER.NODE_STATUS.PASSED)
+                        if (removeBtn.status == GlobalValues.EXPLORE_PARAMETER.NODE_STATUS.PASSED)
                         {
                             // 先離開PASSED,BtnExploreNodeUnit.SetStatus會修復自己和相鄰節點的顯示與線
                             removeBtn.status = GlobalValues.EXPLORE_PARAMETER.NODE_STATUS.SHOW;
@@ -896,20 +757,10 @@ public class ExploreHandle : MyMonoBehaviour
                     }
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.START_AVG:
-                    if (Array.Find(GlobalValues.GameValues.AVGDataArr, x => x.ID == result.AVGID) == null)
-                    {
-                        LogConditionError(where + "的AVG ID[" + result.AVGID + "]不存在於AVGData");
-                        break;
-                    }
                     msg += "開啟劇情ID:" + result.AVGID + "\n";
                     startAVGID = result.AVGID;
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_RESULT_ENUM.START_FIGHT:
-                    if (GlobalValues.GameValues.FightDataArr.Find(x => x.ID == result.FightID) == null)
-                    {
-                        LogConditionError(where + "的戰鬥ID[" + result.FightID + "]不存在於FightData");
-                        break;
-                    }
                     msg += "開啟戰鬥ID:" + result.FightID + "\n";
                     startFightID = result.FightID;
                     break;
@@ -956,12 +807,7 @@ public class ExploreHandle : MyMonoBehaviour
     /// </summary>
     public void AddExploreData(string fsmName, int nodeID, int chosenIndex, int enterTimeAdd, int finishTimeAdd, int notFinishTimeAdd)
     {
-        int exploreID;
-        if (!int.TryParse(fsmName, out exploreID))
-        {
-            exploreID = GlobalValues.GameValues.NowExploreID;
-        }
-        PlayerHasExploreUnit hasExplore = GetPlayerHasExploreUnit(exploreID);
+        PlayerHasExploreUnit hasExplore = GetPlayerHasExploreUnit(int.Parse(fsmName));
         PlayerHasExploreNodesUnit hasNode = hasExplore.NodesList.Find(x => x.NodeID == nodeID);
         if (hasNode == null)
         {
@@ -1007,7 +853,7 @@ public class ExploreHandle : MyMonoBehaviour
 
     #region 產生地圖
     /// <summary>
-    /// 場上節點按鈕,找不到回傳null
+    /// 場上節點按鈕
     /// </summary>
     private BtnExploreNodeUnit GetNodeBtn(int nodeID)
     {
@@ -1041,12 +887,7 @@ public class ExploreHandle : MyMonoBehaviour
     private Vector2 GetNodePosition(FSM fsm, int nodeID)
     {
         Vector2 pos = Vector2.zero;
-        if (!GlobalFuncs.CheckFSMNodeHasValueName(fsm, nodeID, "Position", ref pos))
-        {
-            string errStr = "ExploreFSM檔案[" + fsm.name + "]的Node ID[" + nodeID + "]不存在Position資料";
-            GlobalFuncs.SystemMsgAddWords(errStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
-            Debug.LogError(errStr);
-        }
+        GlobalFuncs.CheckFSMNodeHasValueName(fsm, nodeID, "Position", ref pos);
         return pos;
     }
 

@@ -31,25 +31,37 @@ public class ExploreTests
         TestWorld.RunUntil(() => false, 2);
     }
 
-    /// <summary>A new game up to its first action slot; the main menu's outing button opens the outing window.</summary>
-    static PlayerData OpenOuting()
+    /// <summary>A new game up to its first action slot, with no fight or map of an earlier test left running.</summary>
+    static PlayerData NewGame()
     {
         var pd = TestWorld.NewGame();
         Assert.False(GameValues.IsFight || GameValues.IsExploreMode, "a fight or an exploration of an earlier test is still running");
-        TestWorld.Click(Outing(GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn));
-        TestWorld.RunUntil(() => false, 3);
         return pd;
     }
 
-    /// <summary>From a new game's outing window, the first spot's explore button opens map 9001 through the before-explore animation.</summary>
+    /// <summary>The main menu's outing button opens the outing window.</summary>
+    static void OpenOuting()
+    {
+        TestWorld.Click(Outing(GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn));
+        TestWorld.RunUntil(() => false, 3);
+    }
+
+    /// <summary>A new game's map 9001, entered from the outing window.</summary>
     internal static PlayerData OpenMap()
     {
-        var pd = OpenOuting();
+        var pd = NewGame();
+        EnterMap();
+        return pd;
+    }
+
+    /// <summary>The outing window, the pointer over the first spot, its explore button: map 9001 opens through the before-explore animation.</summary>
+    internal static void EnterMap()
+    {
+        OpenOuting();
         Hover(Spot(0));
         TestWorld.Click(Spot(0).BtnExploreObj);
         Assert.True(TestWorld.RunUntil(() => GameValues.IsExploreMode && GameValues.IsCouldClickExploreNodeBtn, 60) >= 0, "the map does not open\n" + string.Join("\n", Engine.Errors));
         Assert.Equal(MapID, GameValues.NowExploreID);
-        return pd;
     }
 
     /// <summary>The player clicks a node's button, which must be shown and enabled, with node clicks open.</summary>
@@ -59,17 +71,19 @@ public class ExploreTests
         TestWorld.Click(Node(id).gameObject);
     }
 
-    /// <summary>Waits until the result message box has typed the text, then clicks its continue button and lets it close.</summary>
-    internal static void ReadMessage(string expected)
+    /// <summary>Waits until the message box has typed the text, lets its continue button take clicks, clicks it and lets it close.</summary>
+    internal static void Read(GameObject box, string expected)
     {
-        var box = GameValues.ExploreManager.ResultMessageObj;
         var text = box.GetComponent<ResultMessageData>().TextResult;
-        var btn = box.GetComponentInChildren<Button>(true);
-        int frames = TestWorld.RunUntil(() => box.activeInHierarchy && text.text == expected && btn.interactable, 600);
+        int frames = TestWorld.RunUntil(() => box.activeInHierarchy && text.text == expected, 600);
         Assert.True(frames >= 0, "the message [" + expected + "] is not shown (shown: [" + text.text + "])\n" + string.Join("\n", Engine.Errors));
-        TestWorld.Click(btn.gameObject);
+        TestWorld.RunUntil(() => false, 5);
+        TestWorld.Click(box.GetComponentInChildren<Button>(true).gameObject);
         TestWorld.RunUntil(() => false, 15);
     }
+
+    /// <summary>The explore screen's result message.</summary>
+    static void ReadMessage(string expected) => Read(GameValues.ExploreManager.ResultMessageObj, expected);
 
     /// <summary>The Cache: the marker walks there, one AP is spent, the money and the fighter body are found.</summary>
     internal static void TakeTheCache()
@@ -85,7 +99,8 @@ public class ExploreTests
     [Fact]
     public void TheOutingWindowOffersTwoPlacesAndEachPlaysItsEvent()
     {
-        var pd = OpenOuting();
+        var pd = NewGame();
+        OpenOuting();
         int money = pd.Money;
         var location = Outing(GameObjs.AdventurePanelObjsDict_ENUM.Location).GetComponentInChildren<TMPro.TextMeshProUGUI>();
 

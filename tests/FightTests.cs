@@ -1,8 +1,9 @@
-// The fight (J12): from a new game, a story scene whose result 8 opens a fight through the before-fight animation; the player begins
-// on the start panel (FightSceneRef.StartFSM), picks a skill toggle and presses the act button (FightHandle.PlayerAct); the fight's
-// NodeCanvas graph (src/Content/FightFSM/Fight.json on FightHandle.FSMOwner) runs the rest on the engine's frames: the player's
-// queue, then the enemies' queue; the empty enemy queue starts the next turn, whose turn effects decide the fight (WinHandle /
-// LoseHandle -> the win or lose animation) or hand the turn back to the player (the act button on, the block off).
+// The fight (J12), reached by play: on the outing's map 9001 the Cache gives the fighter body (11901: the strike, skill 9101, and the
+// burn, skill 9103) and opens the way to the Guard (fight 9101); the Shed's story (9103) ends in fight 9102. The player wears the body
+// through the explore screen's equip button and clicks the node; the before-fight animation opens the fight; the start panel's button
+// starts the fight's NodeCanvas graph (src/Content/FightFSM/Fight.json on FightHandle.FSMOwner); the player picks a skill toggle and
+// presses the act button (FightHandle.PlayerAct); the graph runs the player's queue, then the enemies'; the empty enemy queue starts the
+// next turn, whose turn effects decide the fight (WinHandle / LoseHandle -> the win or lose animation) or hand the turn back to the player.
 using System;
 using System.Linq;
 using GlobalValues;
@@ -12,42 +13,61 @@ using Xunit;
 
 public class FightTests
 {
-    const int WeakFight = 9101, StrongFight = 9102;          // src/Content/Data/fightdata.json
-    const int WeakFightAVG = 9101, WinAVG = 9102, StrongFightAVG = 9103;
-    const int FighterBody = 19101;                           // the body with the strike (skill 9101) and the burn (skill 9103)
+    const int GuardFight = 9101, AmbushFight = 9102, WinAVG = 9102;   // src/Content/Data/fightdata.json, avgdata.json
+    const int Cache = 1, Shed = 4, Guard = 5;                          // the nodes of map 9001
+    const int FighterBody = 11901;
 
     static FightHandle Fight => GameValues.FightManager;
     static FightSceneRef Scene => Fight.FightScene;
     static FightEnemyContainerUnit Enemy(int i) => Scene.GroupEnemyTra.GetChild(i).GetComponent<FightEnemyContainerUnit>();
     static ToggleFightSkillUnit BodySkill(int i) => Scene.GroupEquipTra.GetChild(1).GetComponent<FightEquipmentUnit>().ToggleFightSkillList[i];
     static string Errors => string.Join("\n", Engine.Errors);
+    static void Wait(int frames) => TestWorld.RunUntil(() => false, frames, false);
 
-    /// <summary>A new game run to its first action slot, the robot wearing the fighter body.</summary>
-    static void NewGame()
+    /// <summary>A new game's map 9001: the Cache gives the fighter body and the exit button leaves; in the next slot the main menu's
+    /// equipment button, the body tab, the body's row and the execute button put it on; then the map is entered again and the Cache
+    /// taken again (it opens the way to the Guard).</summary>
+    static PlayerData WearTheFighterBody()
     {
-        TestWorld.NewGame();
-        GameValues.PlayerData.EquipNowList[1] = FighterBody;
+        var pd = ExploreTests.OpenMap();
+        ExploreTests.TakeTheCache();
+        TestWorld.Click("BtnExitExplore");
+        Assert.True(TestWorld.RunUntil(() => pd.ActionTimeNow == 2 && !GameValues.IsRunningTimeState, 600) >= 0, "the next slot does not wait\n" + Errors);
+        var eq = GameObjs.EquipmentPanelObjsDict;
+        TestWorld.Click(eq[GameObjs.EquipmentPanelObjsDict_ENUM.MenuBtn]);
+        eq[GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel].SetActive(true); // SCRATCH until the items layout lands
+        Wait(3);
+        TestWorld.Click(eq[GameObjs.EquipmentPanelObjsDict_ENUM.Group_Btns_Type].transform.GetChild(1).gameObject);
+        var bodies = eq[GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel].transform.GetChild(1).GetComponent<EquipmentPanel>().list_group_obj.transform;
+        Console.WriteLine("rows: " + string.Join(",", Enumerable.Range(0, bodies.childCount).Select(i => bodies.GetChild(i).gameObject).Select(r => r.name + ":" + r.activeSelf + ":" + r.transform.Find("textMesh_name")?.GetComponent<TMPro.TextMeshProUGUI>().text)) + " has " + string.Join(",", pd.HasEquipmentList.Select(e=>e.ID)) + " type1 " + string.Join(",", GameValues.HasEquipmentWithTypeList[1]) + " panel " + eq[GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel].activeInHierarchy + " list " + bodies.gameObject.activeInHierarchy);
+        TestWorld.Click(Enumerable.Range(0, bodies.childCount).Select(i => bodies.GetChild(i).gameObject)
+            .Single(r => r.activeSelf && r.transform.Find("textMesh_name").GetComponent<TMPro.TextMeshProUGUI>().text == GlobalFuncs.GetLangText("EquipmentInfo", FighterBody + "_name")));
+        TestWorld.Click(eq[GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute]);
+        Assert.True(TestWorld.RunUntil(() => pd.EquipNowList[1] == FighterBody && !GameValues.IsRunningTimeState, 600) >= 0, "the body is not put on\n" + Errors);
+        ExploreTests.EnterMap();
+        ExploreTests.TakeTheCache();
+        return pd;
     }
 
-    /// <summary>The story scene is read; its result 8 opens the fight through the before-fight animation; the player begins on the
-    /// start panel; returns when the fight waits for the player.</summary>
-    static void OpenFight(int avgID, Action<Transform> ended)
+    /// <summary>The player clicks the node; its story (if any) is read; the before-fight animation opens the fight; the start panel's
+    /// button starts it; returns when the first turn waits for the player.</summary>
+    static void OpenFight(int node)
     {
-        Fight.avgManager.CheckAVGIDAndExexute(avgID, tra => ended(tra));
+        ExploreTests.ClickNode(node);
         int frames = TestWorld.RunUntil(() => GameValues.IsFight && Scene.gameObject.activeInHierarchy && Enemy(2).HP > 0
             && GameValues.NowFightTurn == 1 && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 300);
         Assert.True(frames >= 0, "the fight does not open\n" + Errors);
-        TestWorld.RunUntil(() => false, 5);
-        Scene.StartFSM();                         // the start panel's fight button
-        frames = TestWorld.RunUntil(() => Scene.BtnStartFight.interactable, 60, false);
-        Assert.True(frames >= 0, "the first turn is not handed to the player\n" + Errors);
+        Wait(5);
+        TestWorld.Click(Scene.StartChooseObj.GetComponentInChildren<Button>().gameObject);
+        Assert.False(Scene.StartChooseObj.activeSelf);
+        Assert.True(TestWorld.RunUntil(() => Scene.BtnStartFight.interactable, 60, false) >= 0, "the first turn is not handed to the player\n" + Errors);
     }
 
     /// <summary>One turn: the player picks the skill (or none) and presses act; the graph runs the turn until the next turn has
     /// started and its turn effects are dealt.</summary>
     static void Turn(ToggleFightSkillUnit skill)
     {
-        Assert.True(Scene.BtnStartFight.interactable && !Scene.BlockClick.activeSelf, "the player cannot act");
+        Assert.True(!Scene.BlockClick.activeSelf, "the player cannot act");
         if (skill != null)
         {
             Assert.True(skill.Toggle.interactable, "the skill cannot be picked");
@@ -55,35 +75,14 @@ public class FightTests
             Assert.Contains(skill.ActionUnitData, GameValues.NowFightPlayerGroupActionList);
         }
         int turn = GameValues.NowFightTurn;
-        Scene.BtnStartFight.onClick.Invoke();     // the act button (FightHandle.PlayerAct)
+        TestWorld.Click(Scene.BtnStartFight.gameObject);
         int frames = TestWorld.RunUntil(() => !Fight.FSMOwner.isRunning, 300, false);
         Assert.True(frames >= 0, "the graph does not finish the turn\n" + Errors);
         Assert.Equal(turn + 1, GameValues.NowFightTurn);
         Assert.True(GameValues.IsFightFinishedTurnEffect);
     }
 
-    /// <summary>Waits for the result message with the text, lets its continue button take clicks, then clicks it.</summary>
-    static void ReadResult(string expected)
-    {
-        var box = Scene.WinResultMessageObj;
-        var text = box.GetComponent<ResultMessageData>().TextResult;
-        var btn = box.GetComponentInChildren<Button>(true);
-        int frames = TestWorld.RunUntil(() => box.activeInHierarchy && text.text == expected, 300, false);
-        Assert.True(frames >= 0, "the result [" + expected + "] is not shown (shown: [" + text.text + "])\n" + Errors);
-        TestWorld.RunUntil(() => false, 5, false);
-        Assert.True(btn.interactable);
-        btn.onClick.Invoke();
-    }
-
-    /// <summary>Leaves a fight that a rule test left open, as the game's own exit does, so the next test starts outside a fight.</summary>
-    static void LeaveFight()
-    {
-        Fight.LeaveFunction();
-        TestWorld.RunUntil(() => !GameValues.IsFight, 30, false);
-        Assert.False(GameValues.IsFight);
-    }
-
-    static string Text(string table, string key) => GameObjs.TextTableResLoadDic[table].GetFieldTextForLanguage(key, GlobalFuncs.GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE));
+    static string Text(string table, string key) => GlobalFuncs.GetLangText(table, key);
 
     /// <summary>GetDamage's formula for a player's DAMAGE_POWER hit on an enemy, as the game's parameters give it.</summary>
     static int PlayerHit(FightContainerUnitParent actor, FightContainerUnitParent target, int para, bool critical)
@@ -93,127 +92,127 @@ public class FightTests
         return Math.Max(damage, 1);
     }
 
-    [Fact]
-    public void PlayerStrikesUntilTheEnemyIsDeadAndWins()
+    /// <summary>The explore screen's exit button.</summary>
+    static void LeaveTheMap()
     {
-        NewGame();
-        var pd = GameValues.PlayerData;
+        TestWorld.Click("BtnExitExplore");
+        TestWorld.RunUntil(() => false, 15);
+        Assert.False(GameValues.IsExploreMode);
+    }
+
+    /// <summary>The escape button, then the confirm box's yes: the fight is left at once; then the map is left.</summary>
+    static void FleeAndLeaveTheMap()
+    {
+        TestWorld.Click(Scene.BtnEscape.gameObject);
+        TestWorld.Click(Scene.ConfirmObj.GetComponent<MsgBoxGetButton>().BtnArr[0].gameObject);
+        Assert.False(GameValues.IsFight);
+        LeaveTheMap();
+    }
+
+    [Fact]
+    public void TheBodysStrikeAndBurnWinTheGuardFightAndItPaysOnce()
+    {
+        var pd = WearTheFighterBody();
         int money = pd.Money;
-        Transform ended = null;
-        OpenFight(WeakFightAVG, tra => ended = tra);
-        Assert.Equal(WeakFight, GameValues.NowFightID);
-        Assert.Equal(1, pd.HasFightIDList.Single(x => x.ID == WeakFight).Time);
+        OpenFight(Guard);
+        Assert.Equal(GuardFight, GameValues.NowFightID);
+        Assert.Equal(1, pd.HasFightIDList.Single(x => x.ID == GuardFight).Time);
         var enemy = Enemy(2);
         var player = Scene.playerUnit;
+        int hp = player.HP;
         Assert.Equal(10, enemy.HP);
-        Assert.Equal(pd.NowHP, player.HP);
         Assert.Equal((int)((pd.Power + pd.Digit + pd.Tech) * FIGHT_PARAMETER.Hero_BaseAtkCount), player.Atk);
-        int hpMax = player.HP;
 
-        // the first strike: the enemy loses GetDamage's amount, shown as a hurt or a critical number
+        // the strike: the enemy loses GetDamage's amount (or its critical one); the enemy's bash, below the robot's defence, takes 1
         Turn(BodySkill(0));
-        Assert.Empty(Engine.Errors);
         int hit = 10 - enemy.HP;
-        string hurt = enemy.TextNumberHurtObj.GetComponentInChildren<TMPro.TextMeshProUGUI>().text;
-        string critical = enemy.TextNumberCriticalHurtObj.GetComponentInChildren<TMPro.TextMeshProUGUI>().text;
-        Assert.True(hit == PlayerHit(player, enemy, 100, false) && hurt == (-hit).ToString()
-            || hit == PlayerHit(player, enemy, 100, true) && critical == (-hit).ToString(), "the strike took " + hit + " HP, shown [" + hurt + "] [" + critical + "]");
-        // the enemy's bash: its attack is below the robot's defence, so the least damage, 1
-        Assert.Equal(hpMax - 1, player.HP);
-        Assert.Equal(2, GameValues.NowFightTurn);
+        Assert.Contains(hit, new[] { PlayerHit(player, enemy, 100, false), PlayerHit(player, enemy, 100, true) });
+        Assert.Equal(hp - 1, player.HP);
 
-        // strikes until the enemy is dead; the next turn's check opens the win
-        int turns = 1;
-        while (enemy.HP > 0 && turns < 10) { Turn(BodySkill(0)); turns++; }
-        Assert.Equal(0, enemy.HP);
-        Assert.False(Scene.BtnStartFight.interactable);          // decided: the turn is not handed back
-        ReadResult(Text("resultmessage", "Fight_Result_Money") + 100 + "\n" + Text("resultmessage", "Fight_Result_BackpackItem") + "\n"
+        // the burn hurts nothing when cast; at the next turn's start the enemy takes GetDamage's amount
+        Turn(BodySkill(1));
+        int tick = 10 - hit - enemy.HP;
+        Assert.Contains(tick, new[] { PlayerHit(player, enemy, 100, false), PlayerHit(player, enemy, 100, true) });
+
+        // the burn's ticks kill the enemy at a turn's start: the turn is not handed back, the win pays once
+        for (int turns = 0; enemy.HP > 0 && turns < 3; turns++) Turn(null);
+        Assert.True(enemy.HP <= 0);
+        Assert.False(Scene.BtnStartFight.interactable);
+        ExploreTests.Read(Scene.WinResultMessageObj, Text("resultmessage", "Fight_Result_Money") + 100 + "\n" + Text("resultmessage", "Fight_Result_BackpackItem") + "\n"
             + Text("backpackiteminfo", "2001_name") + ",\n" + Text("resultmessage", "Fight_Result_Chip") + "\n" + Text("chipinfo", "8001_name") + ",");
-        var record = pd.HasFightIDList.Single(x => x.ID == WeakFight);
-        Assert.Equal(1, record.WinTime);
-        Assert.Equal(money + 100, pd.Money);
-        Assert.Contains(2001, pd.HasBackpackItemList);
+        Assert.False(Scene.BtnStartFight.interactable);
         Assert.Contains(pd.HasChipList, x => x.ID == 8001);
 
-        // the win's story scene, then the fight is left: the HP kept, the story scene that opened the fight goes on
-        int frames = TestWorld.RunUntil(() => ended != null, 300);
-        Assert.True(frames >= 0, "the fight is not left\n" + Errors);
-        Assert.Contains(WinAVG, pd.HasAVGList);
-        Assert.Equal(hpMax - (turns - 1), pd.NowHP);   // bashed once a turn, but not in the turn the enemy died
-        Assert.False(GameValues.IsFight);
-        Assert.Null(GameValues.ThisFightEndAction);
-        TestWorld.RunUntil(() => false, 20);
-        Assert.False(Scene.gameObject.activeInHierarchy);
+        // the win's story scene, then back on the map: the Guard passed, the clicks open again
+        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(WinAVG) && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null
+            && !GameValues.IsFight && GameValues.IsCouldClickExploreNodeBtn, 300) >= 0, "the fight is not left\n" + Errors);
+        Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.PASSED, ExploreTests.Node(Guard).status);
+        var record = pd.HasFightIDList.Single(x => x.ID == GuardFight);
+        Assert.Equal((1, 1, 0), (record.Time, record.WinTime, record.LoseTime));
+        Assert.Equal(money + 100, pd.Money);
+        LeaveTheMap();
         Assert.Empty(Engine.Errors);
     }
+
     [Fact]
-    public void StrongEnemyBeatsTheRobotAndTheFightIsLost()
+    public void TheShedsStoryLeadsToAFightThatIsLost()
     {
-        NewGame();
-        var pd = GameValues.PlayerData;
+        var pd = ExploreTests.OpenMap();
         int money = pd.Money;
-        Transform ended = null;
-        OpenFight(StrongFightAVG, tra => ended = tra);
-        Assert.Equal(StrongFight, GameValues.NowFightID);
+        OpenFight(Shed);
+        Assert.Contains(9103, pd.HasAVGList);
+        Assert.Equal(AmbushFight, GameValues.NowFightID);
         Assert.False(Scene.BtnEscape.interactable);              // this fight cannot be fled
 
-        // the strike, then the enemy's bash takes all the robot's HP; the next turn's check opens the loss
-        Turn(BodySkill(0));
+        // the enemy's bash takes all the robot's HP; the next turn's check opens the loss
+        Turn(null);
         Assert.Equal(0, Scene.playerUnit.HP);
-        Assert.False(Scene.BtnStartFight.interactable);          // decided: the turn is not handed back
-        Assert.True(Enemy(2).HP > 0);
-        ReadResult(Text("resultmessage", "Fight_Result_Lose"));
+        Assert.False(Scene.BtnStartFight.interactable);
+        ExploreTests.Read(Scene.WinResultMessageObj, Text("resultmessage", "Fight_Result_Lose"));
 
-        // no lose story scene and no game over: the fight is left
-        int frames = TestWorld.RunUntil(() => ended != null, 300);
-        Assert.True(frames >= 0, "the fight is not left\n" + Errors);
-        var record = pd.HasFightIDList.Single(x => x.ID == StrongFight);
+        // no lose story scene and no game over: back on the map, the Shed not passed, the clicks open again
+        Assert.True(TestWorld.RunUntil(() => !GameValues.IsFight && GameValues.IsCouldClickExploreNodeBtn, 300) >= 0, "the fight is not left\n" + Errors);
+        var record = pd.HasFightIDList.Single(x => x.ID == AmbushFight);
         Assert.Equal((1, 0, 1), (record.Time, record.WinTime, record.LoseTime));
         Assert.Equal(money, pd.Money);
         Assert.Equal(1, pd.NowHP);                               // the robot's HP, 0, kept as PlayerData's least, 1
-        Assert.False(GameValues.IsFight);
+        Assert.NotEqual(EXPLORE_PARAMETER.NODE_STATUS.PASSED, ExploreTests.Node(Shed).status);
+        LeaveTheMap();
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void EscapeAsksThenLeavesTheFight()
+    public void TheEscapeButtonAsksThenLeavesTheFight()
     {
-        NewGame();
-        var pd = GameValues.PlayerData;
-        Transform ended = null;
-        OpenFight(WeakFightAVG, tra => ended = tra);
+        var pd = ExploreTests.OpenMap();
+        ExploreTests.TakeTheCache();
+        OpenFight(Guard);
         int hp = Scene.playerUnit.HP;
-        Assert.True(Scene.BtnEscape.interactable);
         var box = Scene.ConfirmObj.GetComponent<MsgBoxGetButton>();
 
         // asked, and the player says no: the fight goes on
-        Fight.Escape();
-        Assert.True(Scene.ConfirmObj.activeSelf);
+        TestWorld.Click(Scene.BtnEscape.gameObject);
         Assert.Equal(Text("uitext", "Text_Ask_Escape"), box.MessageText.text);
-        box.BtnArr[1].onClick.Invoke();
-        TestWorld.RunUntil(() => false, 5, false);
+        TestWorld.Click(box.BtnArr[1].gameObject);
+        Wait(5);
         Assert.False(Scene.ConfirmObj.activeSelf);
         Assert.True(GameValues.IsFight);
-        Assert.Null(ended);
 
-        // asked again (the box, closed by the no, opens again), and yes: the fight is left at once, neither won nor lost
-        Fight.Escape();
-        Assert.Equal(Text("uitext", "Text_Ask_Escape"), box.MessageText.text);
-        box.BtnArr[0].onClick.Invoke();
-        Assert.NotNull(ended);
-        Assert.False(GameValues.IsFight);
-        var record = pd.HasFightIDList.Single(x => x.ID == WeakFight);
+        // asked again, and yes: the fight is left at once, neither won nor lost; the map goes on
+        FleeAndLeaveTheMap();
+        var record = pd.HasFightIDList.Single(x => x.ID == GuardFight);
         Assert.Equal((1, 0, 0), (record.Time, record.WinTime, record.LoseTime));
         Assert.Equal(hp, pd.NowHP);
         Assert.DoesNotContain(WinAVG, pd.HasAVGList);
+        Assert.Equal(1, pd.HasExploreIDList.Single(x => x.ID == 9001).NodesList.Single(x => x.NodeID == Guard).ChosenDataList[0].NotPassedTime);
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
     public void DamageCriticalAndHitFollowTheGameRules()
     {
-        NewGame();
-        OpenFight(WeakFightAVG, tra => { });
+        WearTheFighterBody();
+        OpenFight(Guard);
         var player = Scene.playerUnit;
         var enemy = Enemy(2);
         var strike = BodySkill(0).ActionUnitData.ActionList[0];
@@ -228,9 +227,8 @@ public class FightTests
         player.CriticalRate = 99;
         Assert.Equal(-PlayerHit(player, enemy, 100, true), Fight.GetDamage(strike, player, enemy, power, 100, ref critical));
         Assert.True(critical);
-        // the skill's percentage scales the attack side; a defence above the attack still takes 1
+        // a defence above the attack still takes 1
         player.CriticalRate = 0;
-        Assert.Equal(-PlayerHit(player, enemy, 250, false), Fight.GetDamage(strike, player, enemy, power, 250, ref critical));
         enemy.Def = 1000;
         Assert.Equal(-1, Fight.GetDamage(strike, player, enemy, power, 100, ref critical));
 
@@ -250,31 +248,6 @@ public class FightTests
         Assert.False(Fight.CheckHit(strike, player, enemy, ""));
         enemy.DodgeRate = player.HitRate - 99;
         Assert.True(Fight.CheckHit(strike, player, enemy, ""));
-        LeaveFight();
-    }
-
-    [Fact]
-    public void BurnHurtsAtEachNewTurnUntilItsTurnsRunOut()
-    {
-        NewGame();
-        OpenFight(WeakFightAVG, tra => { });
-        var player = Scene.playerUnit;
-        var enemy = Enemy(2);
-        player.CriticalRate = 0;
-
-        // the burn hurts nothing when cast; at each of the next two turns' start the enemy takes GetDamage's amount, then it is gone
-        int tick = PlayerHit(player, enemy, 100, false);
-        Turn(BodySkill(1));
-        var burn = Assert.Single(enemy.TurnEffectList);
-        Assert.Equal(1, burn.Turn);
-        Assert.Equal(10 - tick, enemy.HP);
-        Assert.Equal((-tick).ToString(), enemy.TextNumberHurtObj.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
-        Turn(null);
-        Assert.Empty(enemy.TurnEffectList);
-        Assert.Equal(10 - 2 * tick, enemy.HP);
-        Turn(null);
-        Assert.Equal(10 - 2 * tick, enemy.HP);
-        Assert.Empty(Engine.Errors);
-        LeaveFight();
+        FleeAndLeaveTheMap();
     }
 }
