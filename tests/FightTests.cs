@@ -24,26 +24,16 @@ public class FightTests
     static string Errors => string.Join("\n", Engine.Errors);
     static void Wait(int frames) => TestWorld.RunUntil(() => false, frames, false);
 
-    /// <summary>A new game's map 9001: the Cache gives the fighter body and the exit button leaves; in the next slot the main menu's
-    /// equipment button, the body tab, the body's row and the execute button put it on; then the map is entered again and the Cache
-    /// taken again (it opens the way to the Guard).</summary>
+    /// <summary>A new game's map 9001: the Cache gives the fighter body and the exit button leaves; in the next slot the equipment
+    /// window puts it on (ItemTests.Equip); then the map is entered again and the Cache taken again (it opens the way to the Guard).</summary>
     static PlayerData WearTheFighterBody()
     {
         var pd = ExploreTests.OpenMap();
         ExploreTests.TakeTheCache();
         TestWorld.Click("BtnExitExplore");
         Assert.True(TestWorld.RunUntil(() => pd.ActionTimeNow == 2 && !GameValues.IsRunningTimeState, 600) >= 0, "the next slot does not wait\n" + Errors);
-        var eq = GameObjs.EquipmentPanelObjsDict;
-        TestWorld.Click(eq[GameObjs.EquipmentPanelObjsDict_ENUM.MenuBtn]);
-        eq[GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel].SetActive(true); // SCRATCH until the items layout lands
-        Wait(3);
-        TestWorld.Click(eq[GameObjs.EquipmentPanelObjsDict_ENUM.Group_Btns_Type].transform.GetChild(1).gameObject);
-        var bodies = eq[GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel].transform.GetChild(1).GetComponent<EquipmentPanel>().list_group_obj.transform;
-        Console.WriteLine("rows: " + string.Join(",", Enumerable.Range(0, bodies.childCount).Select(i => bodies.GetChild(i).gameObject).Select(r => r.name + ":" + r.activeSelf + ":" + r.transform.Find("textMesh_name")?.GetComponent<TMPro.TextMeshProUGUI>().text)) + " has " + string.Join(",", pd.HasEquipmentList.Select(e=>e.ID)) + " type1 " + string.Join(",", GameValues.HasEquipmentWithTypeList[1]) + " panel " + eq[GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel].activeInHierarchy + " list " + bodies.gameObject.activeInHierarchy);
-        TestWorld.Click(Enumerable.Range(0, bodies.childCount).Select(i => bodies.GetChild(i).gameObject)
-            .Single(r => r.activeSelf && r.transform.Find("textMesh_name").GetComponent<TMPro.TextMeshProUGUI>().text == GlobalFuncs.GetLangText("EquipmentInfo", FighterBody + "_name")));
-        TestWorld.Click(eq[GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute]);
-        Assert.True(TestWorld.RunUntil(() => pd.EquipNowList[1] == FighterBody && !GameValues.IsRunningTimeState, 600) >= 0, "the body is not put on\n" + Errors);
+        ItemTests.Equip(1, FighterBody);
+        Assert.True(TestWorld.RunUntil(() => !GameValues.IsRunningTimeState, 600) >= 0, "the slot does not wait\n" + Errors);
         ExploreTests.EnterMap();
         ExploreTests.TakeTheCache();
         return pd;
