@@ -13,7 +13,7 @@ using Xunit;
 public class ExploreTests
 {
     const int MapID = 9001;
-    const int Cache = 1, Gate = 2, Exit = 3, Shed = 4, Guard = 5;
+    const int Cache = 1, Gate = 2, Exit = 3, Guard = 5;
 
     internal static BtnExploreNodeUnit Node(int id)
         => GameValues.ExploreManager.MapPointGroupTra.GetComponentsInChildren<BtnExploreNodeUnit>(true).Single(x => x.thisNodeID == id);

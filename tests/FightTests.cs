@@ -14,7 +14,7 @@ using Xunit;
 public class FightTests
 {
     const int GuardFight = 9101, AmbushFight = 9102, WinAVG = 9102;   // src/Content/Data/fightdata.json, avgdata.json
-    const int Cache = 1, Shed = 4, Guard = 5;                          // the nodes of map 9001
+    const int Shed = 4, Guard = 5;                                     // the nodes of map 9001
     const int FighterBody = 11901;
 
     static FightHandle Fight => GameValues.FightManager;
