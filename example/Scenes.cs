@@ -253,11 +253,11 @@ public static partial class Boot
         LayoutMainMenu(init);
     }
 
-    /// <summary>The outing window: a custom list of one spot per place, read by index; a spot's click goes out there; the pointer over
-    /// it shows its outer buttons (MouseEnter keeps the explore button to a turn with a map there), leaving it hides them; the explore
-    /// button starts the map. The explore screen: a canvas (1/100 scale) holding the scroll view, whose map holds the lines, the nodes,
-    /// the moving marker and the robot; the result message box (its text typed out, a continue button); the exit button; the equip
-    /// button, which swaps the screen for the equipment window; the before-explore animation.</summary>
+    /// <summary>The outing window: a custom list of one spot per place, read by index, each with the mark and effects the window sets;
+    /// a spot's click goes out there; the pointer over it shows its outer buttons (MouseEnter keeps the explore button to a turn with a
+    /// map there), leaving it hides them; the explore button starts the map. The explore screen: a canvas (1/100 scale) holding the
+    /// scroll view, whose map holds the lines, the nodes, the moving marker and the robot; the result message box (its text typed out,
+    /// a continue button); the exit button; the before-explore animation.</summary>
     static void LayoutExplore(GameInit init)
     {
         var outing = init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.AdventurePanel];
@@ -413,8 +413,9 @@ public static partial class Boot
     }
 
     /// <summary>The fight scene (hidden until a fight opens): the start panel's button, the act and escape buttons; three enemy slots
-    /// and the robot's slot, each with an animated main part; three equipment parts with two skill toggles each and three chip slots (each toggle calls its OnBtn and is its own
-    /// origin); the result message box; the escape confirm box; the before-fight, win and lose animations.</summary>
+    /// and the robot's slot, each with an animated main part; three equipment parts with two skill toggles each and three chip slots
+    /// (each toggle calls its OnBtn and is its own origin); the result message box; the escape confirm box; the before-fight, win and
+    /// lose animations.</summary>
     static void LayoutFight(GameInit init)
     {
         const string root = "FightCanvas/FightScene";

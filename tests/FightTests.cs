@@ -1,6 +1,6 @@
 // The fight (J12), reached by play: on the outing's map 9001 the Cache gives the fighter body (11901: the strike, skill 9101, and the
-// burn, skill 9103) and opens the way to the Guard (fight 9101); the Shed's story (9103) ends in fight 9102. The player wears the body
-// through the explore screen's equip button and clicks the node; the before-fight animation opens the fight; the start panel's button
+// burn, skill 9103) and opens the way to the Guard (fight 9101); the Shed's story (9103) ends in fight 9102. The player puts the body on
+// in the equipment window between two walks and clicks the node; the before-fight animation opens the fight; the start panel's button
 // starts the fight's NodeCanvas graph (src/Content/FightFSM/Fight.json on FightHandle.FSMOwner); the player picks a skill toggle and
 // presses the act button (FightHandle.PlayerAct); the graph runs the player's queue, then the enemies'; the empty enemy queue starts the
 // next turn, whose turn effects decide the fight (WinHandle / LoseHandle -> the win or lose animation) or hand the turn back to the player.
