@@ -96,16 +96,17 @@ public class ItemTests
 
     static void AssertNoErrors() => Assert.True(Engine.Errors.Count == 0, Errors);
 
-    /// <summary>The outing to spot 5001 from the first slot: its story event 13001 plays and gives what its results list.</summary>
+    /// <summary>The outing to spot 5001 from the first slot, in the outing window: its story event 13001 plays and gives what its results list.</summary>
     static void GoOut()
     {
+        Click(GameObjs.AdventurePanelObjsDict[GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn]);
         Click(UnityEngine.Object.FindObjectsOfType<BtnAdventureUnitCtrl>(true).Single(b => b.name == "Spot_0").gameObject);
         Assert.True(TestWorld.RunUntil(() => Pd.HasAVGList.Contains(13001) && SlotWaits(), 600) >= 0, "the outing does not end\n" + Errors);
     }
 
     /// <summary>In the equipment window the player picks the part on its slot's tab and puts it on; the window closes and tells how
     /// much stability the change cost.</summary>
-    static void Equip(int slot, int id)
+    internal static void Equip(int slot, int id)
     {
         OpenEquipment();
         Click(Eq(EqKey.Group_Btns_Type).transform.GetChild(slot).gameObject);

@@ -78,6 +78,8 @@ public static class TestWorld
         foreach (var h in target.GetComponents<T>())
             if (!(h is Behaviour b) || b.isActiveAndEnabled) handle(h, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
     }
+    /// <summary>The pointer moves onto the object.</summary>
+    public static void PointerEnter(GameObject target) => Send<IPointerEnterHandler>(target, (h, e) => h.OnPointerEnter(e));
     /// <summary>The player presses the mouse button on the object.</summary>
     public static void PointerDown(GameObject target) => Send<IPointerDownHandler>(target, (h, e) => h.OnPointerDown(e));
     /// <summary>The player releases it there: pointer up, then the click.</summary>
