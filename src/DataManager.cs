@@ -967,6 +967,7 @@ public class DataManager : MyMonoBehaviour
     {
         string tmp = SYSTEM_PARAMETER.FILE_PATH + "/Logs/" + fileName;
         DirectoryInfo directoryInfo = new DirectoryInfo(SYSTEM_PARAMETER.FILE_PATH + "/Logs/");
+        directoryInfo.Create();
         // Only top-level "*.file" logs count toward the limit.
         FileInfo[] files = directoryInfo.GetFiles("*.file", SearchOption.TopDirectoryOnly);
         if (files.Length > 100)
