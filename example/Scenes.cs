@@ -180,6 +180,7 @@ public static partial class Boot
         LayoutItems(init);
         LayoutContentCheck(init);
         LayoutTitleLoad(init);
+        LayoutTitle(init);
     }
 
     /// <summary>The explore screen: a canvas (1/100 scale) holding the scroll view, whose map holds the lines, the nodes, the moving
@@ -627,5 +628,46 @@ public static partial class Boot
         start.LoadPanelObj.transform.SetParent(group.transform, false);
         SlotPage<LoadPanel, BtnLoadUnit>(start.LoadPanelObj.GetComponent<LoadPanel>(), unit => unit.isFromStartMenu = true);
         YesNoBox(start.LoadConfirmPanelObj);
+    }
+
+    /// <summary>The title's start buttons, under the title (StartMenuObj), each start hiding the title's view before GameInit.GameStart:
+    /// start button 1; start button 2 (closed until a finished run shows it) with BtnStartMenu2, which opens the pass-on box (closed):
+    /// its message (PassOnceStartMenuMessage) and its yes and no buttons (BtnStartWithPassed: inherit or not), each starting the game;
+    /// the after-finish button (AchievementSetActivePanelObjsDict.Btn_AfterFinish, locked until the ending that opens it), whose flag
+    /// start button 2's script reads before the start.</summary>
+    static void LayoutTitle(GameInit init)
+    {
+        var title = init.GetComponent<StartMenuInit>().StartMenuObj;
+        var titleView = title.GetComponent<Doozy.Engine.UI.UIView>();
+        UnityEngine.Events.UnityAction start = () => { titleView.Hide(); init.GameStart(); };
+
+        var start1 = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1];
+        start1.transform.SetParent(title.transform, false);
+        (start1.GetComponent<UnityEngine.UI.Button>() ?? start1.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(start);
+
+        var box = Child(title, "Panel_PassOnceStartMenu", typeof(RectTransform), typeof(Doozy.Engine.UI.UIView));
+        box.SetActive(false);
+        var boxView = box.GetComponent<Doozy.Engine.UI.UIView>();
+        init.GetComponent<StartMenuInit>().StartMenuUITextObjsDict[GlobalValues.GameObjs.StartMenuUITextObjsDict_ENUM.PassOnceStartMenuMessage].transform.SetParent(box.transform, false);
+        foreach (var (name, inherit, text) in new[] { ("BtnStartWithPassed_Yes", true, GlobalValues.GameObjs.UITextObjsDict_ENUM.Textmesh_PassOnceStartMenuMessage_Yes),
+            ("BtnStartWithPassed_No", false, GlobalValues.GameObjs.UITextObjsDict_ENUM.Textmesh_PassOnceStartMenuMessage_No) })
+        {
+            var answer = Btn<BtnStartWithPassed>(box, name);
+            answer.GetComponent<BtnStartWithPassed>().IsInherit = inherit;
+            init.UITextObjsDict[text].transform.SetParent(answer.transform, false);
+            answer.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => boxView.Hide());
+            answer.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(start);
+        }
+
+        var start2 = Btn<BtnStartMenu2>(init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart2]);
+        start2.transform.SetParent(title.transform, false);
+        start2.SetActive(false);
+        start2.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => boxView.Show());
+
+        var afterFinish = Btn<BtnAfterFinish>(init.AchievementSetActivePanelObjsDict[GlobalValues.GameObjs.AchievementSetActivePanelObjsDict_ENUM.Btn_AfterFinish]);
+        afterFinish.transform.SetParent(title.transform, false);
+        afterFinish.GetComponent<UnityEngine.UI.Button>().interactable = false;
+        afterFinish.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(start2.GetComponent<BtnStartMenu2>().OnBtn);
+        afterFinish.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(start);
     }
 }

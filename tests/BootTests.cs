@@ -36,8 +36,8 @@ public class BootTests
         TestWorld.BootToTitle();
         var template = GameValues.DataManager.PlayerData; // row 0 of playerdata, as loaded at the title
 
-        // the title's start button, as the inspector wires it
-        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
+        // the title's start button: the title hides, the opening starts
+        TestWorld.ClickShown(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1]);
         Assert.True(GameValues.IsInAVG);
         Assert.True(GameValues.isGameStart);
 

@@ -210,14 +210,9 @@ public class MenuTests : IDisposable
     [Fact]
     public void RestartGoesBackToTheTitleAndExitQuits()
     {
-        TestWorld.BootToTitle();
-        // the title's start button: the scene hides the title's view, the inspector calls GameStart
+        // the title's start button hides the title's view and starts a new game
+        var pd = TestWorld.NewGame();
         var title = GameObjs.StartMenuObj.GetComponent<Doozy.Engine.UI.UIView>();
-        title.Hide(true);
-        Scene<GameInit>().GameStart();
-        Assert.True(TestWorld.RunUntil(() => TestWorld.FirstActionSlotWaits() && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 600) >= 0,
-            "the first action slot does not wait\n" + string.Join("\n", Engine.Errors));
-        var pd = GameValues.PlayerData;
         Assert.NotEmpty(pd.HasAVGList);
         Assert.True(GameValues.IsInGame);
         Assert.False(title.IsVisible);
@@ -238,9 +233,18 @@ public class MenuTests : IDisposable
         Assert.True(GameObjs.StartMenuObj.activeInHierarchy && title.IsVisible);
         Assert.Empty(Engine.Errors);
 
-        // the title's exit button quits: the engine's loop stops
+        // the title's exit button quits: the engine's loop stops; on a data folder without its Logs folder (a fresh install)
+        // the quit writes the message list to Logs/Log_<date and time>.file
+        string logs = Path.Combine(SYSTEM_PARAMETER.FILE_PATH, "Logs");
+        if (Directory.Exists(logs)) Directory.Delete(logs, true);
+        string messages = GameObjs.SystemMsgScrollViewObj.GetComponent<ScrollRect>().content.GetComponent<Text>().text;
+        var before = DateTime.Now;
         Click(Scene<BtnExitGame>().gameObject);
         Assert.True(Engine.Quit);
+        Assert.Empty(Engine.Errors);
+        string log = Enumerable.Range(0, (int)(DateTime.Now - before).TotalSeconds + 2)
+            .Select(s => "Log_" + before.AddSeconds(s).ToString("yyyy-MM-dd[HH-mm-ss]") + ".file").Single(n => File.Exists(Path.Combine(logs, n)));
+        Assert.Equal(messages, ES3.Load<string>(log, Path.Combine(logs, log), new ES3Settings()));
         float clock = Time.unscaledTime;
         Assert.False(Engine.RunUntil(() => false, 50));
         Assert.Equal(clock, Time.unscaledTime);

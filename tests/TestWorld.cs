@@ -38,16 +38,24 @@ public static class TestWorld
         if (!up) throw new Exception("The title menu is not up after " + Boot.Frames + " frames.\n" + string.Join("\n", Engine.Errors));
     }
 
-    /// <summary>A new game from the title's start button (GameInit.GameStart), the opening and the tutorial clicked through, up to the
-    /// first morning's first action slot; throws with the game's exceptions when it does not get there.</summary>
+    /// <summary>A new game from the title's start button (StartMenuBtnStart1: GameInit.GameStart), the opening and the tutorial clicked through,
+    /// up to the first morning's first action slot; throws with the game's exceptions when it does not get there.</summary>
     public static PlayerData NewGame()
     {
         BootToTitle();
-        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
+        ClickShown(GlobalValues.GameObjs.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1]);
         int frames = RunUntil(() => FirstActionSlotWaits() && GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000")
             && DialogueManager.currentConversationState == null, 600);
         if (frames < 0) throw new Exception("The first action slot does not wait for the player.\n" + string.Join("\n", Engine.Errors));
         return GlobalValues.GameValues.PlayerData;
+    }
+
+    /// <summary>The player's click on a scene button; throws when the button is not shown or cannot be pressed.</summary>
+    public static void ClickShown(GameObject button)
+    {
+        if (!button.activeInHierarchy || !button.GetComponent<UnityEngine.UI.Button>().interactable)
+            throw new Exception(button.name + " is not shown or cannot be pressed.");
+        button.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
     }
 
     /// <summary>The player's click on the dialogue's continue button, when a conversation shows a line.</summary>
