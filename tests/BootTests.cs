@@ -37,7 +37,7 @@ public class BootTests
         var template = GameValues.DataManager.PlayerData; // row 0 of playerdata, as loaded at the title
 
         // the title's start button: the title hides, the opening starts
-        TestWorld.ClickShown(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1]);
+        TestWorld.Click(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1]);
         Assert.True(GameValues.IsInAVG);
         Assert.True(GameValues.isGameStart);
 
