@@ -31,8 +31,10 @@ public static class TestWorld
     /// <summary>A fresh world booted from the Logo scene to the title menu; throws with the game's exceptions when it does not get there.</summary>
     public static void BootToTitle(int maxFrames = 600)
     {
-        // the game's statics outlive a world: a fresh process starts with the title not yet initialised
+        // the game's statics outlive a world: a fresh process starts with the title not yet initialised and no start variant chosen
         GlobalValues.GameValues.IsInitFinish = false;
+        GlobalValues.GameValues.IsInherit = GlobalValues.GameValues.IsSetIsAfterFinish = false;
+        GlobalValues.GameValues.LastPassMoneyPart = 0;
         Engine.FrameTime = FrameTime;
         bool up = Boot.ToTitle(DataFolder, ContentFolder, maxFrames);
         BootFrames = Boot.Frames;
@@ -44,11 +46,53 @@ public static class TestWorld
     public static PlayerData NewGame()
     {
         BootToTitle();
-        Click(GlobalValues.GameObjs.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1]);
-        int frames = RunUntil(() => FirstActionSlotWaits() && GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000")
-            && DialogueManager.currentConversationState == null, 600);
+        return StartGame(GlobalValues.GameObjs.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1]);
+    }
+
+    /// <summary>The player's clicks on the title's buttons, then the opening, the tutorial and any message after them read, up to the
+    /// first morning's first action slot; throws with the game's exceptions when it does not get there.</summary>
+    public static PlayerData StartGame(params GameObject[] buttons)
+    {
+        foreach (var button in buttons) Click(button);
+        var box = GlobalValues.GameObjs.MainTextObjsDict[GlobalValues.GameObjs.MainTextObjsDict_ENUM.ResultMessage];
+        int frames = RunUntil(() =>
+        {
+            if (box.activeInHierarchy && box.GetComponentInChildren<UnityEngine.UI.Button>() is var next && next.interactable) next.onClick.Invoke();
+            return FirstActionSlotWaits() && GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000")
+                && DialogueManager.currentConversationState == null && !box.activeInHierarchy;
+        }, 600);
         if (frames < 0) throw new Exception("The first action slot does not wait for the player.\n" + string.Join("\n", Engine.Errors));
         return GlobalValues.GameValues.PlayerData;
+    }
+
+    /// <summary>A new game whose robot rests every day until the run's end (the morning after GAME_PARAMETER.TURNS_MAX days): the ending
+    /// plays and the game goes back to the title; throws with the game's exceptions when it does not get there.</summary>
+    public static PlayerData FinishARun()
+    {
+        var pd = NewGame();
+        var rest = UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject;
+        while (pd.Turns <= GlobalValues.GAME_PARAMETER.TURNS_MAX)
+        {
+            int turn = pd.Turns;
+            RunUntil(() => false, 3); // the player looks at the new morning before the click
+            Click(rest);
+            if (RunUntil(() => pd.Turns > turn && (FirstActionSlotWaits() || pd.Turns > GlobalValues.GAME_PARAMETER.TURNS_MAX), 600) < 0)
+                throw new Exception("Day " + turn + " does not end.\n" + string.Join("\n", Engine.Errors));
+        }
+        if (RunUntil(() => GlobalValues.GameValues.isGameStart && GlobalValues.GameObjs.StartMenuObj.activeInHierarchy && DialogueManager.currentConversationState == null, 600) < 0)
+            throw new Exception("The run's end does not go back to the title.\n" + string.Join("\n", Engine.Errors));
+        return pd;
+    }
+
+    /// <summary>The data folder's files (path and bytes), to put back with RestoreDataFolder.</summary>
+    public static System.Collections.Generic.Dictionary<string, byte[]> DataFolderFiles()
+        => Directory.GetFiles(DataFolder, "*", SearchOption.AllDirectories).ToDictionary(f => f, File.ReadAllBytes);
+
+    /// <summary>Puts the data folder back as it was: a test that finishes a run leaves the next one no clear and no save of its own.</summary>
+    public static void RestoreDataFolder(System.Collections.Generic.Dictionary<string, byte[]> files)
+    {
+        foreach (var f in Directory.GetFiles(DataFolder, "*", SearchOption.AllDirectories)) if (!files.ContainsKey(f)) File.Delete(f);
+        foreach (var kv in files) File.WriteAllBytes(kv.Key, kv.Value);
     }
 
     /// <summary>The player's click on a scene button: it must be shown and enabled.</summary>
