@@ -83,4 +83,67 @@ public class BootTests
         Assert.Contains("1000000", pd.HasTutorialList);
         Assert.False(GameValues.isGameStart);
     }
+
+    [Fact]
+    public void AfterAFinishedRunEachStartButtonReachesTheFirstActionSlot()
+    {
+        var dataFolder = TestWorld.DataFolderFiles();
+        try
+        {
+            // a run finished by play, then a reboot: the title shows start button 2 and the after-finish button
+            TestWorld.FinishARun();
+            TestWorld.BootToTitle();
+            var template = GameValues.DataManager.PlayerData;
+            var start2 = GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart2];
+            var afterFinish = GameObjs.AchievementSetActivePanelObjsDict[GameObjs.AchievementSetActivePanelObjsDict_ENUM.Btn_AfterFinish];
+            var restart = UnityEngine.Object.FindObjectOfType<BtnRestart>().gameObject;
+            GameObject Answer(string name) => UnityEngine.Object.FindObjectsOfType<BtnStartWithPassed>(true).Single(b => b.name == name).gameObject;
+            bool Owns(PlayerData pd, int part) => pd.HasEquipmentList.Any(e => e.ID == part);
+            void BackToTheTitle()
+            {
+                TestWorld.Click(restart);
+                Assert.True(TestWorld.RunUntil(() => GameObjs.StartMenuObj.activeInHierarchy, 60) >= 0);
+            }
+
+            // start button 2 asks whether to pass on the money of a finished run; "no": a new game as start button 1's
+            TestWorld.Click(start2);
+            string ask = GameObjs.UITextTable.GetFieldTextForLanguage("PassOnceStartMenuMessage", GlobalFuncs.GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE));
+            Assert.Equal(string.Format(ask, GAME_PARAMETER.HERIT_MONEY_NEW_GAME),
+                GameObjs.StartMenuUITextObjsDict[GameObjs.StartMenuUITextObjsDict_ENUM.PassOnceStartMenuMessage].GetComponent<TMPro.TextMeshProUGUI>().text);
+            var pd = TestWorld.StartGame(Answer("BtnStartWithPassed_No"));
+            Assert.Equal(template.Money, pd.Money);
+            Assert.False(Owns(pd, GAME_PARAMETER.HERIT_EQUIPMENT_ARR[0]));
+            Assert.Contains(10001, pd.HasAVGList);
+            Assert.False(pd.IsAfterFinish);
+
+            // "yes": the money and the part that a finished run passes on
+            BackToTheTitle();
+            TestWorld.Click(start2);
+            pd = TestWorld.StartGame(Answer("BtnStartWithPassed_Yes"));
+            Assert.Equal(GAME_PARAMETER.HERIT_MONEY_NEW_GAME, pd.Money);
+            Assert.True(Owns(pd, GAME_PARAMETER.HERIT_EQUIPMENT_ARR[0]));
+            Assert.Contains(10001, pd.HasAVGList);
+            Assert.False(pd.IsAfterFinish);
+
+            // after finish: its own opening, its money, the part, and the stories, jobs and places of the finished run
+            BackToTheTitle();
+            pd = TestWorld.StartGame(afterFinish);
+            Assert.True(pd.IsAfterFinish);
+            Assert.Equal(GAME_PARAMETER.HERIT_MONEY_AFTER_FINISH, pd.Money);
+            Assert.True(Owns(pd, GAME_PARAMETER.HERIT_EQUIPMENT_ARR[0]));
+            Assert.Contains(int.Parse(AVG_PARAMETER.OP_AFTERFINISH_AVG), pd.HasAVGList);
+            Assert.Contains(GameValues.AVGLogList, line => line.ConverSationTitle.EndsWith("/" + AVG_PARAMETER.OP_AFTERFINISH_AVG));
+            Assert.Contains(20226, pd.HasAVGList);
+            Assert.Equal(GameValues.JobDataArr.Select(j => j.ID).OrderBy(i => i), pd.HasJobList.Select(j => j.ID).OrderBy(i => i));
+            Assert.Equal(GameValues.AdventureDataArr.Select(a => a.ID).OrderBy(i => i), pd.HasAdventureList.OrderBy(i => i));
+            Assert.Equal(3, pd.ChipMax);
+            Assert.Equal(1, pd.Turns);
+            Assert.Empty(Engine.Errors);
+        }
+        finally
+        {
+            // the data folder is shared by every test: the next one starts from an unfinished game again
+            TestWorld.RestoreDataFolder(dataFolder);
+        }
+    }
 }

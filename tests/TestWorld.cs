@@ -58,7 +58,8 @@ public static class TestWorld
         int frames = RunUntil(() =>
         {
             if (box.activeInHierarchy && box.GetComponentInChildren<UnityEngine.UI.Button>() is var next && next.interactable) next.onClick.Invoke();
-            return FirstActionSlotWaits() && GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000")
+            // the tutorial opens over the first slot, unless a run was finished before
+            return FirstActionSlotWaits() && (GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000") || GlobalValues.GameValues.AchievementData.PassTime > 0)
                 && DialogueManager.currentConversationState == null && !box.activeInHierarchy;
         }, 600);
         if (frames < 0) throw new Exception("The first action slot does not wait for the player.\n" + string.Join("\n", Engine.Errors));
