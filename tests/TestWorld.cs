@@ -41,19 +41,31 @@ public static class TestWorld
         if (!up) throw new Exception("The title menu is not up after " + Boot.Frames + " frames.\n" + string.Join("\n", Engine.Errors));
     }
 
-    /// <summary>A new game from the title's start button (StartMenuBtnStart1: GameInit.GameStart), the opening and the tutorial clicked through,
-    /// up to the first morning's first action slot; throws with the game's exceptions when it does not get there.</summary>
+    /// <summary>The name the player types at the opening.</summary>
+    public const string PlayerName = "Ada";
+
+    /// <summary>A new game from the title's start button (StartMenuBtnStart1: GameInit.GameStart), up to the first morning's first action
+    /// slot (see StartGame); throws with the game's exceptions when it does not get there.</summary>
     public static PlayerData NewGame()
     {
         BootToTitle();
         return StartGame(GlobalValues.GameObjs.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1]);
     }
 
-    /// <summary>The player's clicks on the title's buttons, then the opening, the tutorial and any message after them read, up to the
-    /// first morning's first action slot; throws with the game's exceptions when it does not get there.</summary>
+    /// <summary>The player's clicks on the title's buttons; the player's name typed into the opening's name entry and confirmed with its
+    /// OK button (the after-finish opening asks none); the opening, the tutorial and any message after them read, up to the first
+    /// morning's first action slot; throws with the game's exceptions when it does not get there.</summary>
     public static PlayerData StartGame(params GameObject[] buttons)
     {
         foreach (var button in buttons) Click(button);
+        if (!GlobalValues.GameValues.PlayerData.IsAfterFinish)
+        {
+            var nameEntry = UnityEngine.Object.FindObjectOfType<StandardUIInputField>(true);
+            if (RunUntil(() => nameEntry.gameObject.activeInHierarchy, 600, false) < 0)
+                throw new Exception("The opening does not ask the player's name.\n" + string.Join("\n", Engine.Errors));
+            nameEntry.transform.Find("InputField").GetComponent<UnityEngine.UI.InputField>().text = PlayerName;
+            Click(nameEntry.transform.Find("BtnOK").gameObject);
+        }
         var box = GlobalValues.GameObjs.MainTextObjsDict[GlobalValues.GameObjs.MainTextObjsDict_ENUM.ResultMessage];
         int frames = RunUntil(() =>
         {
