@@ -48,4 +48,61 @@ public class EndingTests : IDisposable
         Assert.True(AfterFinish.gameObject.activeInHierarchy && AfterFinish.interactable);
         Assert.Empty(Engine.Errors);
     }
+
+    static GameObject Eq(GameObjs.EquipmentPanelObjsDict_ENUM key) => GameObjs.EquipmentPanelObjsDict[key];
+
+    static GameObject Box => GameObjs.MainTextObjsDict[GameObjs.MainTextObjsDict_ENUM.ResultMessage];
+
+    /// <summary>Runs frames until an action slot waits for the player again, the player clicking on through stories and result messages.</summary>
+    static bool SlotWaits() => TestWorld.ReadUntil(() => GameValues.stateController.TimeStateNow.stateName.StartsWith("TimeState_State") && !GameValues.IsRunningTimeState);
+
+    const int SecondBody = 11102; // a result of the outing's story event (AVGData 13001)
+
+    [Fact]
+    public void AnUnstableRobotEndsTheRunAndTheGameOverGoesBackToTheTitle()
+    {
+        var pd = TestWorld.NewGame();
+        TestWorld.Click(UnityEngine.Object.FindObjectsOfType<BtnAdventureUnitCtrl>(true).Single(b => b.name == "Spot_0").gameObject);
+        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(13001), 600) >= 0 && SlotWaits(), "the outing does not end\n" + string.Join("\n", Engine.Errors));
+        int[] bodies = { pd.EquipNowList[1], SecondBody };
+        Assert.Contains(pd.HasEquipmentList, e => e.ID == SecondBody);
+
+        // every change of parts shakes the robot; changed over and over, it loses its stability: five debuffs start the countdown
+        for (int swaps = 0; pd.HasDebuffList.Count < DEBUFF_PARAMETER.LEVEL_DEBUFF.Count; swaps++)
+        {
+            Assert.True(swaps < 100, "the robot keeps its stability");
+            TestWorld.Click(Eq(GameObjs.EquipmentPanelObjsDict_ENUM.MenuBtn));
+            TestWorld.RunUntil(() => false, 3);
+            // the body tab, unless the window opens on it
+            var bodyTab = Eq(GameObjs.EquipmentPanelObjsDict_ENUM.Group_Btns_Type).transform.GetChild(1).gameObject;
+            if (bodyTab.GetComponent<Button>().interactable) TestWorld.Click(bodyTab);
+            var list = Eq(GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel).transform.GetChild(1).GetComponent<EquipmentPanel>();
+            int other = bodies[pd.EquipNowList[1] == bodies[0] ? 1 : 0];
+            TestWorld.Click(list.list_group_obj.GetComponentsInChildren<BtnEquipmentUnit>().Single(u => u.transform.Find("textMesh_name").GetComponent<TMPro.TextMeshProUGUI>().text
+                == GlobalFuncs.GetLangText("EquipmentInfo", other + "_name")).gameObject);
+            TestWorld.Click(Eq(GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute));
+            // the window closes, then the result message tells the stability lost
+            Assert.True(TestWorld.RunUntil(() => Box.activeInHierarchy, 300) >= 0 && SlotWaits(), "the change of parts does not end\n" + string.Join("\n", Engine.Errors));
+            Assert.Equal(other, pd.EquipNowList[1]);
+        }
+        Assert.True(pd.Bugs < DEBUFF_PARAMETER.LEVEL_DEBUFF.Last().Item2);
+        Assert.Equal(DEBUFF_PARAMETER.GAMEOVER_TURN, pd.DebuffGameOverCountdown);
+
+        // the countdown runs down at each morning's check; the player rests through the days
+        while (pd.DebuffGameOverCountdown > 1)
+        {
+            int countdown = pd.DebuffGameOverCountdown;
+            TestWorld.Rest();
+            Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the next morning's first slot does not wait\n" + string.Join("\n", Engine.Errors));
+            Assert.Equal(countdown - 1, pd.DebuffGameOverCountdown);
+        }
+        // on the last morning the game-over story plays, and the game goes back to the title: the run is dropped, the story kept
+        TestWorld.Rest();
+        TestWorld.BackAtTheTitle("The game over");
+        Assert.Equal(0, pd.DebuffGameOverCountdown);
+        Assert.Contains(GameValues.AVGLogList, line => line.ConverSationTitle.EndsWith("/" + DEBUFF_PARAMETER.GAMEOVER_AVG_ID));
+        Assert.Contains(DEBUFF_PARAMETER.GAMEOVER_AVG_ID, GameValues.AchievementData.AVGList);
+        Assert.Empty(pd.HasAVGList);
+        Assert.Empty(Engine.Errors);
+    }
 }

@@ -66,16 +66,38 @@ public static class TestWorld
             nameEntry.transform.Find("InputField").GetComponent<UnityEngine.UI.InputField>().text = PlayerName;
             Click(nameEntry.transform.Find("BtnOK").gameObject);
         }
+        // the tutorial opens over the first slot, unless a run was finished before
+        if (!ReadUntil(() => FirstActionSlotWaits() && (GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000") || GlobalValues.GameValues.AchievementData.PassTime > 0)))
+            throw new Exception("The first action slot does not wait for the player.\n" + string.Join("\n", Engine.Errors));
+        return GlobalValues.GameValues.PlayerData;
+    }
+
+    /// <summary>Runs frames until done with no story and no result message shown, the player clicking on through both; false when not done.</summary>
+    public static bool ReadUntil(Func<bool> done, int maxFrames = 600)
+    {
         var box = GlobalValues.GameObjs.MainTextObjsDict[GlobalValues.GameObjs.MainTextObjsDict_ENUM.ResultMessage];
-        int frames = RunUntil(() =>
+        return RunUntil(() =>
         {
             if (box.activeInHierarchy && box.GetComponentInChildren<UnityEngine.UI.Button>() is var next && next.interactable) next.onClick.Invoke();
-            // the tutorial opens over the first slot, unless a run was finished before
-            return FirstActionSlotWaits() && (GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000") || GlobalValues.GameValues.AchievementData.PassTime > 0)
-                && DialogueManager.currentConversationState == null && !box.activeInHierarchy;
-        }, 600);
-        if (frames < 0) throw new Exception("The first action slot does not wait for the player.\n" + string.Join("\n", Engine.Errors));
-        return GlobalValues.GameValues.PlayerData;
+            return done() && DialogueManager.currentConversationState == null && !box.activeInHierarchy;
+        }, maxFrames) >= 0;
+    }
+
+    /// <summary>The player rests: a look at the day, then the rest button (BtnDaySkip); runs until the next day has begun.</summary>
+    public static void Rest()
+    {
+        var pd = GlobalValues.GameValues.PlayerData;
+        int turn = pd.Turns;
+        RunUntil(() => false, 3);
+        Click(UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject);
+        if (RunUntil(() => pd.Turns > turn, 600) < 0) throw new Exception("Day " + turn + " does not end.\n" + string.Join("\n", Engine.Errors));
+    }
+
+    /// <summary>The game is back at the title: its menu shows, no story runs; throws when it does not get there.</summary>
+    public static void BackAtTheTitle(string what)
+    {
+        if (RunUntil(() => GlobalValues.GameValues.isGameStart && GlobalValues.GameObjs.StartMenuObj.activeInHierarchy && DialogueManager.currentConversationState == null, 600) < 0)
+            throw new Exception(what + " does not go back to the title.\n" + string.Join("\n", Engine.Errors));
     }
 
     /// <summary>A new game whose robot rests every day until the run's end (the morning after GAME_PARAMETER.TURNS_MAX days): the ending
@@ -83,17 +105,13 @@ public static class TestWorld
     public static PlayerData FinishARun()
     {
         var pd = NewGame();
-        var rest = UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject;
         while (pd.Turns <= GlobalValues.GAME_PARAMETER.TURNS_MAX)
         {
-            int turn = pd.Turns;
-            RunUntil(() => false, 3); // the player looks at the new morning before the click
-            Click(rest);
-            if (RunUntil(() => pd.Turns > turn && (FirstActionSlotWaits() || pd.Turns > GlobalValues.GAME_PARAMETER.TURNS_MAX), 600) < 0)
-                throw new Exception("Day " + turn + " does not end.\n" + string.Join("\n", Engine.Errors));
+            Rest();
+            if (pd.Turns <= GlobalValues.GAME_PARAMETER.TURNS_MAX && RunUntil(FirstActionSlotWaits, 600) < 0)
+                throw new Exception("Day " + pd.Turns + "'s first slot does not wait.\n" + string.Join("\n", Engine.Errors));
         }
-        if (RunUntil(() => GlobalValues.GameValues.isGameStart && GlobalValues.GameObjs.StartMenuObj.activeInHierarchy && DialogueManager.currentConversationState == null, 600) < 0)
-            throw new Exception("The run's end does not go back to the title.\n" + string.Join("\n", Engine.Errors));
+        BackAtTheTitle("The run's end");
         return pd;
     }
 
