@@ -32,8 +32,10 @@ public static class TestWorld
     /// <summary>A fresh world booted from the Logo scene to the title menu; throws with the game's exceptions when it does not get there.</summary>
     public static void BootToTitle(int maxFrames = 600)
     {
-        // the game's statics outlive a world: a fresh process starts with the title not yet initialised
+        // the game's statics outlive a world: a fresh process starts with the title not yet initialised and no start variant chosen
         GlobalValues.GameValues.IsInitFinish = false;
+        GlobalValues.GameValues.IsInherit = GlobalValues.GameValues.IsSetIsAfterFinish = false;
+        GlobalValues.GameValues.LastPassMoneyPart = 0;
         Engine.FrameTime = FrameTime;
         bool up = Boot.ToTitle(DataFolder, ContentFolder, maxFrames);
         BootFrames = Boot.Frames;
@@ -43,22 +45,86 @@ public static class TestWorld
     /// <summary>The name the player types at the opening.</summary>
     public const string PlayerName = "Ada";
 
-    /// <summary>A new game from the title's start button (GameInit.GameStart), the player's name typed into the opening's name entry and
-    /// confirmed with its OK button, the opening and the tutorial clicked through, up to the first morning's first action slot; throws
-    /// with the game's exceptions when it does not get there.</summary>
+    /// <summary>A new game from the title's start button (StartMenuBtnStart1: GameInit.GameStart), up to the first morning's first action
+    /// slot (see StartGame); throws with the game's exceptions when it does not get there.</summary>
     public static PlayerData NewGame()
     {
         BootToTitle();
-        UnityEngine.Object.FindObjectOfType<GameInit>().GameStart();
-        var nameEntry = UnityEngine.Object.FindObjectOfType<StandardUIInputField>(true);
-        if (RunUntil(() => nameEntry.gameObject.activeInHierarchy, 600, false) < 0)
-            throw new Exception("The opening does not ask the player's name.\n" + string.Join("\n", Engine.Errors));
-        nameEntry.transform.Find("InputField").GetComponent<UnityEngine.UI.InputField>().text = PlayerName;
-        Click(nameEntry.transform.Find("BtnOK").gameObject);
-        int frames = RunUntil(() => FirstActionSlotWaits() && GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000")
-            && DialogueManager.currentConversationState == null, 600);
-        if (frames < 0) throw new Exception("The first action slot does not wait for the player.\n" + string.Join("\n", Engine.Errors));
+        return StartGame(GlobalValues.GameObjs.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1]);
+    }
+
+    /// <summary>The player's clicks on the title's buttons; the player's name typed into the opening's name entry and confirmed with its
+    /// OK button (the after-finish opening asks none); the opening, the tutorial and any message after them read, up to the first
+    /// morning's first action slot; throws with the game's exceptions when it does not get there.</summary>
+    public static PlayerData StartGame(params GameObject[] buttons)
+    {
+        foreach (var button in buttons) Click(button);
+        if (!GlobalValues.GameValues.PlayerData.IsAfterFinish)
+        {
+            var nameEntry = UnityEngine.Object.FindObjectOfType<StandardUIInputField>(true);
+            if (RunUntil(() => nameEntry.gameObject.activeInHierarchy, 600, false) < 0)
+                throw new Exception("The opening does not ask the player's name.\n" + string.Join("\n", Engine.Errors));
+            nameEntry.transform.Find("InputField").GetComponent<UnityEngine.UI.InputField>().text = PlayerName;
+            Click(nameEntry.transform.Find("BtnOK").gameObject);
+        }
+        // the tutorial opens over the first slot, unless a run was finished before
+        if (!ReadUntil(() => FirstActionSlotWaits() && (GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000") || GlobalValues.GameValues.AchievementData.PassTime > 0)))
+            throw new Exception("The first action slot does not wait for the player.\n" + string.Join("\n", Engine.Errors));
         return GlobalValues.GameValues.PlayerData;
+    }
+
+    /// <summary>Runs frames until done with no story and no result message shown, the player clicking on through both; false when not done.</summary>
+    public static bool ReadUntil(Func<bool> done, int maxFrames = 600)
+    {
+        var box = GlobalValues.GameObjs.MainTextObjsDict[GlobalValues.GameObjs.MainTextObjsDict_ENUM.ResultMessage];
+        return RunUntil(() =>
+        {
+            if (box.activeInHierarchy && box.GetComponentInChildren<UnityEngine.UI.Button>() is var next && next.interactable) next.onClick.Invoke();
+            return done() && DialogueManager.currentConversationState == null && !box.activeInHierarchy;
+        }, maxFrames) >= 0;
+    }
+
+    /// <summary>The player rests: a look at the day, then the rest button (BtnDaySkip); runs until the next day has begun.</summary>
+    public static void Rest()
+    {
+        var pd = GlobalValues.GameValues.PlayerData;
+        int turn = pd.Turns;
+        RunUntil(() => false, 3);
+        Click(UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject);
+        if (RunUntil(() => pd.Turns > turn, 600) < 0) throw new Exception("Day " + turn + " does not end.\n" + string.Join("\n", Engine.Errors));
+    }
+
+    /// <summary>The game is back at the title: its menu shows, no story runs; throws when it does not get there.</summary>
+    public static void BackAtTheTitle(string what)
+    {
+        if (RunUntil(() => GlobalValues.GameValues.isGameStart && GlobalValues.GameObjs.StartMenuObj.activeInHierarchy && DialogueManager.currentConversationState == null, 600) < 0)
+            throw new Exception(what + " does not go back to the title.\n" + string.Join("\n", Engine.Errors));
+    }
+
+    /// <summary>A new game whose robot rests every day until the run's end (the morning after GAME_PARAMETER.TURNS_MAX days): the ending
+    /// plays and the game goes back to the title; throws with the game's exceptions when it does not get there.</summary>
+    public static PlayerData FinishARun()
+    {
+        var pd = NewGame();
+        while (pd.Turns <= GlobalValues.GAME_PARAMETER.TURNS_MAX)
+        {
+            Rest();
+            if (pd.Turns <= GlobalValues.GAME_PARAMETER.TURNS_MAX && RunUntil(FirstActionSlotWaits, 600) < 0)
+                throw new Exception("Day " + pd.Turns + "'s first slot does not wait.\n" + string.Join("\n", Engine.Errors));
+        }
+        BackAtTheTitle("The run's end");
+        return pd;
+    }
+
+    /// <summary>The data folder's files (path and bytes), to put back with RestoreDataFolder.</summary>
+    public static System.Collections.Generic.Dictionary<string, byte[]> DataFolderFiles()
+        => Directory.GetFiles(DataFolder, "*", SearchOption.AllDirectories).ToDictionary(f => f, File.ReadAllBytes);
+
+    /// <summary>Puts the data folder back as it was: a test that finishes a run leaves the next one no clear and no save of its own.</summary>
+    public static void RestoreDataFolder(System.Collections.Generic.Dictionary<string, byte[]> files)
+    {
+        foreach (var f in Directory.GetFiles(DataFolder, "*", SearchOption.AllDirectories)) if (!files.ContainsKey(f)) File.Delete(f);
+        foreach (var kv in files) File.WriteAllBytes(kv.Key, kv.Value);
     }
 
     /// <summary>The player's click on a scene button: it must be shown and enabled.</summary>
