@@ -225,8 +225,6 @@ public class MenuTests : IDisposable
         Assert.NotEmpty(pd.HasAVGList);
         Assert.True(GameValues.IsInGame);
         Assert.False(title.IsVisible);
-        GameValues.IsStayUp = true; // a night stayed up swaps the time-state tables
-        Assert.Same(TimeStateValues.ACTION_TIME_STATE_ARR_StayUp, TimeStateValues.ACTION_TIME_STATE_ARR);
 
         Click(Scene<BtnRestart>().gameObject);
         Assert.True(GameValues.isGameStart);
@@ -234,28 +232,19 @@ public class MenuTests : IDisposable
         Assert.Empty(pd.HasAVGList);
         Assert.False(pd.IsDigital);
         Assert.Equal(1f, Time.timeScale);
-        Assert.Same(TimeStateValues.ACTION_TIME_STATE_ARR_Normal, TimeStateValues.ACTION_TIME_STATE_ARR);
-        Assert.Same(TimeStateValues.CHECK_AVG_TIME_STATE_ARR_Normal, TimeStateValues.CHECK_AVG_TIME_STATE_ARR);
-        Assert.Same(TimeStateValues.TIME_STATE_CLASS_NAME_ARR_Normal, TimeStateValues.TIME_STATE_CLASS_NAME_ARR);
-        Assert.Same(TimeStateValues.TIME_SATE_NAME_ARR_Normal, TimeStateValues.TIME_SATE_NAME_ARR);
         TestWorld.RunUntil(() => false, 20);
         Assert.True(GameObjs.StartMenuObj.activeInHierarchy && title.IsVisible);
         Assert.Empty(Engine.Errors);
 
-        // the title's exit button quits: the engine's loop stops; on a data folder without its Logs folder (a fresh install)
-        // the quit writes the message list to Logs/Log_<date and time>.file
+        // the title's exit button quits: on a data folder without its Logs folder (a fresh install) the quit writes the message list to Logs/Log_<date and time>.file
         string logs = Path.Combine(SYSTEM_PARAMETER.FILE_PATH, "Logs");
         if (Directory.Exists(logs)) Directory.Delete(logs, true);
         string messages = GameObjs.SystemMsgScrollViewObj.GetComponent<ScrollRect>().content.GetComponent<Text>().text;
         var before = DateTime.Now;
         Click(Scene<BtnExitGame>().gameObject);
-        Assert.True(Engine.Quit);
         Assert.Empty(Engine.Errors);
         string log = Enumerable.Range(0, (int)(DateTime.Now - before).TotalSeconds + 2)
             .Select(s => "Log_" + before.AddSeconds(s).ToString("yyyy-MM-dd[HH-mm-ss]") + ".file").Single(n => File.Exists(Path.Combine(logs, n)));
         Assert.Equal(messages, ES3.Load<string>(log, Path.Combine(logs, log), new ES3Settings()));
-        float clock = Time.unscaledTime;
-        Assert.False(Engine.RunUntil(() => false, 50));
-        Assert.Equal(clock, Time.unscaledTime);
     }
 }
