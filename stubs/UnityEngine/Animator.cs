@@ -103,7 +103,7 @@ namespace UnityEngine
         RuntimeAnimatorController controller;
         bool controllerLooked;
         [NonSerialized] string current, pendingPlay;
-        [NonSerialized] int enteredFrame, lastStep = -1;
+        [NonSerialized] int enteredFrame;
         readonly HashSet<string> triggers = new HashSet<string>();
         readonly Dictionary<string, object> parameters_ = new Dictionary<string, object>();
         readonly Dictionary<string, List<StateMachineBehaviour>> behaviours = new Dictionary<string, List<StateMachineBehaviour>>();
@@ -235,14 +235,15 @@ namespace UnityEngine
                 try { b.OnStateExit(this, info, 0); } catch (Exception e) { World.Report(e); }
         }
 
+        /// <summary>Switched off (its GameObject or a parent deactivated): as Unity rebinds it, it starts over from its default state when it
+        /// is on again, even within the same frame; what was to be played and the triggers set are dropped.</summary>
+        internal void Disabled() { current = null; pendingPlay = null; triggers.Clear(); }
+
         /// <summary>One animator update (called by the frame loop after LateUpdate).</summary>
         internal void Step()
         {
             var c = runtimeAnimatorController;
             if (c == null) return;
-            // an Animator that was inactive starts over from its default state (as Unity rebinds it)
-            if (lastStep >= 0 && lastStep < Time.frameCount - 1 && !keepAnimatorControllerStateOnDisable) current = null;
-            lastStep = Time.frameCount;
             if (pendingPlay != null) { var p = pendingPlay; pendingPlay = null; Exit(); Enter(p); return; }
             if (current == null) { if (c.defaultState != null && c.states.ContainsKey(c.defaultState)) Enter(c.defaultState); return; }
             if (speed == 0f || Time.frameCount <= enteredFrame) return;

@@ -15,7 +15,8 @@ namespace UnityEngine
         public static bool Quit { get; internal set; }
         /// <summary>Exceptions thrown by the game's callbacks (messages, coroutines, continuations); Unity logs them and goes on, so does this.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
-        /// <summary>Raised once each frame after Update (tweens, view transitions, typewriters finish on it).</summary>
+        /// <summary>Raised once each frame after Update, before the coroutines and the Animators (tweens, view transitions, typewriters finish on it,
+        /// as Unity updates them in Update and coroutines).</summary>
         public static event Action OnFrame;
         public static string ContentPath { get; private set; } = "";
 
@@ -98,13 +99,13 @@ namespace UnityEngine
             foreach (var mb in World.LiveBehaviours().ToList())
                 if (mb.started && mb.isActiveAndEnabled) World.Call(mb, "Update");
             AddressableAssets.Addressables.ProcessPending();
+            try { OnFrame?.Invoke(); } catch (Exception e) { World.Report(e); }
             context.Pump();
             Scheduler.Tick(false);
             foreach (var mb in World.LiveBehaviours().ToList())
                 if (mb.started && mb.isActiveAndEnabled) World.Call(mb, "LateUpdate");
             foreach (var anim in World.objects.ToList().SelectMany(g => g.components.OfType<Animator>()).ToList())
                 if (!anim.destroyed && anim.isActiveAndEnabled) anim.Step();
-            try { OnFrame?.Invoke(); } catch (Exception e) { World.Report(e); }
             context.Pump();
             Scheduler.Tick(true);
             World.ProcessDestroys();

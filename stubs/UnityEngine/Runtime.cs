@@ -235,7 +235,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>OnDisable for the subtree's enabled behaviours; their coroutines end.</summary>
+        /// <summary>OnDisable for the subtree's enabled behaviours; their coroutines end; its Animators start over.</summary>
         internal static void DeactivateTree(GameObject go, bool alreadyMoved = false)
         {
             if (go.isAsset) return;
@@ -244,6 +244,7 @@ namespace UnityEngine
                 if (!t.gameObject.activeFlag) continue;
                 foreach (var c in t.gameObject.components.ToList())
                     if (c is MonoBehaviour mb) { CallDisable(mb); Scheduler.StopAllOf(mb); }
+                    else if (c is Animator anim && anim.enabledFlag) anim.Disabled();
             }
         }
 
