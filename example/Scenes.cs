@@ -472,14 +472,15 @@ public static partial class Boot
         Anime(init.AnimePanelObjsDict[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.BeforeFightPanel], "BeforeFight");
     }
 
-    /// <summary>The day's actions: the job panel as a custom list of six job rows (title, icon, background, "unknown" mark and the level-1
-    /// button group carrying the job button) and its execute button; the main result message box (its text typed out, a continue button);
-    /// the outing spot buttons (one, by sibling index) and the rest (day skip) button, their clicks wired to OnBtn.</summary>
+    /// <summary>The day's actions: the job panel as a custom list of one job row per job of the content (title, icon, background, "unknown"
+    /// mark and the level-1 button group carrying the job button) and its execute button; the main result message box (its text typed out,
+    /// a continue button); the outing spot buttons (one, by sibling index) and the main menu's rest (day skip) button, their clicks wired to
+    /// OnBtn.</summary>
     static void LayoutDayLoop(GameInit init)
     {
         var jobs = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobPanel].GetComponent<JobPanel>();
         jobs.is_custom = true;
-        jobs.custom_create_units = new GameObject[6];
+        jobs.custom_create_units = new GameObject[SimpleJSON.JSON.Parse(File.ReadAllText(Path.Combine(Engine.ContentPath, "Data", "jobdata.json"))).Count];
         for (int i = 0; i < jobs.custom_create_units.Length; i++)
         {
             var row = Child(jobs.list_group_obj, "JobRow_" + i, typeof(RectTransform));
@@ -490,6 +491,8 @@ public static partial class Boot
             Child(Btn<BtnJobUnitCtrl>(row, "Group_Btn_Lv1"), "Image_TabLock", typeof(UnityEngine.UI.Image));
             jobs.custom_create_units[i] = row;
         }
+        // the main menu's job button is the one the game opens and closes for work (BtnJobOpen)
+        init.SetActivePanelObjsDict[GlobalValues.GameObjs.SetActivePanelObjsDict_ENUM.BtnJobOpen] = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.MenuBtn];
         foreach (var bar in new[] { GlobalValues.GameObjs.JobPanelObjsDict_ENUM.Slider_TechTypeNow, GlobalValues.GameObjs.JobPanelObjsDict_ENUM.Slider_TechTypeAdd })
             (init.JobPanelObjsDict[bar].GetComponent<UnityEngine.UI.Image>() ?? init.JobPanelObjsDict[bar].AddComponent<UnityEngine.UI.Image>()).type = UnityEngine.UI.Image.Type.Filled;
         var execute = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobBtnExecute];
@@ -504,7 +507,7 @@ public static partial class Boot
         spot.TextBtnAVG = Child(spot.GroupOuterBtnObj, "TextBtnAVG", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
         spot.TextBtnExplore = Child(spot.BtnExploreObj, "TextBtnExplore", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
 
-        var rest = Btn<BtnDaySkip>(new GameObject("DaySkip"), "BtnDaySkip").GetComponent<BtnDaySkip>();
+        var rest = Btn<BtnDaySkip>(init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.Group_Btns_MainMenu], "BtnDaySkip").GetComponent<BtnDaySkip>();
         rest.thisBtn = rest.GetComponent<UnityEngine.UI.Button>();
     }
 
@@ -731,12 +734,13 @@ public static partial class Boot
     }
 
     /// <summary>The title's load panel: inside its group view (StartMenuPanelLoadGroup, closed), a page of six slot buttons built as the
-    /// in-game load panel's (from the title); its own yes/no box (two buttons).</summary>
+    /// in-game load panel's (from the title); its own yes/no box (two buttons); the title's load button, which shows the group.</summary>
     static void LayoutTitleLoad(GameInit init)
     {
         var start = init.GetComponent<StartMenuInit>();
         var group = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuPanelLoadGroup];
-        group.AddComponent<Doozy.Engine.UI.UIView>();
+        var view = group.AddComponent<Doozy.Engine.UI.UIView>();
+        Child(start.StartMenuObj, "BtnGameStartLoad", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => view.Show());
         start.LoadPanelObj.transform.SetParent(group.transform, false);
         SlotPage<LoadPanel, BtnLoadUnit>(start.LoadPanelObj.GetComponent<LoadPanel>(), unit => unit.isFromStartMenu = true);
         YesNoBox(start.LoadConfirmPanelObj);

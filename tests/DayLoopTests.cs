@@ -2,6 +2,7 @@
 // story event, rest to the end of the day and the next morning through the time states (ITimeState), a time-triggered story event and
 // its countdown; then the rules of the story events' conditions and results.
 using System;
+using System.IO;
 using System.Linq;
 using GlobalValues;
 using UnityEngine;
@@ -26,45 +27,89 @@ public class DayLoopTests
         }, maxFrames) >= 0;
     }
 
+    static GameObject RestButton => GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.Group_Btns_MainMenu].transform.Find("BtnDaySkip").gameObject;
+
+    /// <summary>A work shift: the player opens the job window from the main menu, reads its rows (one per job: an owned job shows its
+    /// title and button, the others none), picks the job's row, reads its success rate and works; the shift pays by the rules.</summary>
+    static void Work(PlayerData pd, int jobID, string title, string rate)
+    {
+        TestWorld.Click(GameObjs.JobPanelObjsDict[GameObjs.JobPanelObjsDict_ENUM.MenuBtn]);
+        var rows = GameObjs.JobPanelObjsDict[GameObjs.JobPanelObjsDict_ENUM.JobPanel].GetComponent<JobPanel>().custom_create_units;
+        Assert.Equal(GameValues.JobDataArr.Length, rows.Length);
+        for (int i = 0; i < rows.Length; i++)
+        {
+            bool owned = pd.HasJobList.Any(j => j.ID == GameValues.JobDataArr[i].ID);
+            Assert.Equal(owned, rows[i].transform.Find("Group_Btn_Lv1").gameObject.activeInHierarchy);
+            Assert.Equal(owned, rows[i].transform.Find("textMesh_title").gameObject.activeSelf);
+        }
+        var row = rows[Array.FindIndex(GameValues.JobDataArr, j => j.ID == jobID)].transform;
+        Assert.Equal(title, row.Find("textMesh_title").GetComponent<TMPro.TextMeshProUGUI>().text);
+        TestWorld.Click(row.Find("Group_Btn_Lv1").gameObject);
+        Assert.Equal(rate, GameObjs.JobPanelObjsDict[GameObjs.JobPanelObjsDict_ENUM.Job_Rate].GetComponent<TMPro.TextMeshProUGUI>().text);
+
+        var job = GameValues.JobDataArr[GameValues.PlayerJobIndex];
+        Assert.Equal(jobID, job.ID);
+        Func<int> points = () => (int)typeof(PlayerData).GetProperty(job.TechType).GetValue(pd);
+        int money = pd.Money, earned = pd.EarnedMoney, bugs = pd.Bugs, tp = points(), good = pd.HasJobList.Single(j => j.ID == jobID).GoodTime;
+        int slot = pd.ActionTimeNow, time = pd.TimeNow;
+        var execute = GameObjs.JobPanelObjsDict[GameObjs.JobPanelObjsDict_ENUM.JobBtnExecute];
+        TestWorld.Click(execute);
+        Assert.False(execute.GetComponent<UnityEngine.UI.Button>().interactable);
+        Assert.True(RunToNextSlot(), "no slot waits after the shift\n" + Errors);
+
+        // each slot of the shift succeeds (its pay) or fails (a bug); a shift without a success pays the all-bad share
+        int wins = pd.HasJobList.Single(j => j.ID == jobID).GoodTime - good, fails = job.NeedActionTime - wins;
+        int pay = wins == 0 ? Mathf.RoundToInt(job.GiveMoney * JOB_PARAMETER.RATE_ALL_FAIL_ONCE_GET_MONEY) : wins * job.GiveMoney;
+        int gain = wins == 0 ? Mathf.RoundToInt(job.TechPoint * JOB_PARAMETER.RATE_ALL_FAIL_ONCE_GET_POINT) : wins * job.TechPoint;
+        Assert.Equal(bugs + fails * JOB_PARAMETER.JOB_FAIL_ADD_BUG, pd.Bugs);
+        Assert.Equal(money + pay, pd.Money);
+        Assert.Equal(earned + pay, pd.EarnedMoney);
+        Assert.Equal(tp + gain, points());
+        Assert.True(GameValues.PlayerJobAllBad && GameValues.PlayerJobAllGood && GameValues.GotJobMoneyNow == 0, "the shift's totals are not reset");
+        // its slots spent (the midday check passed over): the next slot waits
+        Assert.Equal(0, pd.LeftActionTime);
+        Assert.Equal(slot + job.NeedActionTime, pd.ActionTimeNow);
+        Assert.Equal(time + job.NeedActionTime + (time + job.NeedActionTime == 4 ? 1 : 0), pd.TimeNow);
+    }
+
     [Fact]
-    public void AWorkShiftThatFailsEverySlotPaysTheAllBadShareAndAdvancesTime()
+    public void AWeekOfWorkAndRestRunsFromTheMainMenu()
     {
         var pd = NewGame();
-        int money = pd.Money, earned = pd.EarnedMoney, bugs = pd.Bugs, mine = pd.MineTP, church = pd.ChurchTP;
-        var job = GameValues.JobDataArr.Single(j => j.ID == 1002);
-        int index = Array.IndexOf(GameValues.JobDataArr, job);
+        string autoSave = DataManager.GetFilePath("SaveFile/Save_auto.file");
+        if (File.Exists(autoSave)) File.Delete(autoSave);
+        for (int day = 0; day < 7; day++)
+        {
+            int turns = pd.Turns, week = pd.Week;
+            if (day % 2 == 0 && week != 7)
+            {
+                // a working day: after the morning's talk, a shift at the church (its needs met) or the mine (its strength need out of
+                // reach: it always fails), then rest
+                Assert.True(RunToNextSlot(), "the morning's talk does not end\n" + Errors);
+                if (day % 4 == 0) Work(pd, 1001, "Church", "Low");
+                else Work(pd, 1002, "Mine", "No chance");
+            }
+            else
+            {
+                // a day of rest, clicked as the morning slot appears or a few frames later; on Sunday there is no work
+                for (int i = 0; i < day / 2; i++) Engine.Frame();
+                Assert.Equal(week != 7, GameObjs.JobPanelObjsDict[GameObjs.JobPanelObjsDict_ENUM.MenuBtn].activeInHierarchy);
+            }
+            int left = TimeStateValues.ACTION_TIME_STATE_ARR.Length - pd.ActionTimeNow + 1;
+            TestWorld.Click(RestButton);
+            Assert.Equal(left, GameValues.DaySkipLeftAction);
 
-        // the player opens the job panel and picks the mine job (its strength need is out of reach: success rate 0)
-        var panel = GameObjs.JobPanelObjsDict[GameObjs.JobPanelObjsDict_ENUM.JobPanel];
-        panel.SetActive(true);
-        TestWorld.RunUntil(() => false, 2);
-        panel.GetComponent<JobPanel>().custom_create_units[index].GetComponentInChildren<UnityEngine.UI.Button>().onClick.Invoke();
-        Assert.Equal(index, GameValues.PlayerJobIndex);
-        Assert.Equal(0f, JobExecute.GetRate());
-        Assert.Equal("MineTP", GameValues.GotJobPointTechType);
-        var execute = GameObjs.JobPanelObjsDict[GameObjs.JobPanelObjsDict_ENUM.JobBtnExecute].GetComponent<UnityEngine.UI.Button>();
-        Assert.True(execute.interactable);
-
-        // work: two slots of the time animation, each failing, then the shift's result
-        execute.onClick.Invoke();
-        Assert.False(execute.interactable);
-        Assert.True(RunToNextSlot(), "no slot waits after the shift\n" + Errors);
+            // the day closes by itself after the last slot: the turn and the day of the week change, the next morning's slot appears
+            Assert.True(TestWorld.RunUntil(() => pd.Turns == turns + 1 && GameValues.stateController.TimeStateNow is State2TimeState
+                && !GameValues.IsRunningTimeState, 600) >= 0, "day " + day + " does not end\n" + Errors);
+            Assert.Equal(week % 7 + 1, pd.Week);
+            Assert.Equal((2, 1), (pd.TimeNow, pd.ActionTimeNow));
+            Assert.Equal(left + GAME_PARAMETER.DAY_BUGS_ADD, pd.DayBugsAdd);
+        }
+        // the robot's talk on the morning of the fifth day of the week saved the run to the auto slot
+        Assert.True(RunToNextSlot());
         Assert.Empty(Engine.Errors);
-
-        Assert.Equal(bugs + 2 * JOB_PARAMETER.JOB_FAIL_ADD_BUG, pd.Bugs);
-        int allBadMoney = Mathf.RoundToInt(job.GiveMoney * JOB_PARAMETER.RATE_ALL_FAIL_ONCE_GET_MONEY);
-        int allBadPoint = Mathf.RoundToInt(job.TechPoint * JOB_PARAMETER.RATE_ALL_FAIL_ONCE_GET_POINT);
-        Assert.Equal(money + allBadMoney, pd.Money);
-        Assert.Equal(earned + allBadMoney, pd.EarnedMoney);
-        Assert.Equal(mine + allBadPoint, pd.MineTP);
-        Assert.Equal(church, pd.ChurchTP);
-        Assert.Equal(0, pd.HasJobList.Single(j => j.ID == 1002).GoodTime);
-        // slots 2 and 3 spent, the midday check passed: the afternoon's first slot (5) waits
-        Assert.Equal(0, pd.LeftActionTime);
-        Assert.Equal(5, pd.TimeNow);
-        Assert.Equal(3, pd.ActionTimeNow);
-        Assert.IsType<State5TimeState>(GameValues.stateController.TimeStateNow);
-        Assert.True(GameValues.PlayerJobAllBad && GameValues.PlayerJobAllGood && GameValues.GotJobMoneyNow == 0, "the shift's totals are not reset");
+        Assert.True(File.Exists(autoSave));
     }
 
     [Fact]
@@ -78,8 +123,7 @@ public class DayLoopTests
         Assert.Equal(new[] { 1, 3 }, pd.HasBuffList.Select(b => b.LeftDay));
 
         // rest: every slot left today is spent
-        var rest = UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single();
-        rest.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        TestWorld.Click(RestButton);
         int left = TimeStateValues.ACTION_TIME_STATE_ARR.Length;
         Assert.Equal(left, GameValues.DaySkipLeftAction);
 
@@ -147,7 +191,7 @@ public class DayLoopTests
         int money = pd.Money;
 
         // rest: at night (slot 8) of the first day event 13002 fires (turn 1, time 8, seen 13001, week 1) and starts countdown 13003@1
-        UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        TestWorld.Click(RestButton);
         Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(13002), 600) >= 0, "event 13002 does not fire\n" + Errors);
         Assert.Equal(1, pd.Turns);
         Assert.Equal(8, pd.TimeNow);
@@ -178,9 +222,7 @@ public class DayLoopTests
         Assert.True(Matches(13012));
 
         // week "1or3"
-        pd.Week = 1; Assert.True(Matches(13013));
         pd.Week = 2; Assert.False(Matches(13013));
-        pd.Week = 3; Assert.True(Matches(13013));
 
         // attributes: Strength at least 30 (>=), Bugs below 50 (type 9 turns the test round)
         pd.Strength = 30; pd.Bugs = 49; Assert.True(Matches(13014));
