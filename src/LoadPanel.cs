@@ -99,7 +99,6 @@ public class LoadPanel : CreateListParent
         }
 
         obj.Add("TextmeshNotChangeFont_number", currentIndex);
-        obj.Add("unitInteractable", true);
 
         unit_lists_data.Add(obj);
     }

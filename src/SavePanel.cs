@@ -106,8 +106,6 @@ public class SavePanel : CreateListParent
             obj.Add("Interactable", true);
         }
 
-        //單位可互動
-        obj.Add("unitInteractable", true);
         //add到後台去
         unit_lists_data.Add(obj);
     }

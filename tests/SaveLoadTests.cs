@@ -1,4 +1,4 @@
-// Saves and data files (issue 5): saving to a slot and loading it back through the save and load panels' slot buttons and their yes/no box,
+// Saves and data files (issue 5): saving to slots and loading one back through the save and load windows' slot buttons and their yes/no box,
 // the data tables read through DataManager.MySetValueFromSimpleJSON, the old AES save files, and the achievement file kept across runs.
 using System;
 using System.IO;
@@ -13,18 +13,24 @@ public class SaveLoadTests
     /// <summary>A new game from the title, run to the first morning's first action slot.</summary>
     static PlayerData NewGame() => TestWorld.NewGame();
 
-    /// <summary>The player opens the panel, clicks the slot's button and answers yes in the box it opens.</summary>
-    static void ClickSlotAndYes(GameObject panel, int slot)
+    /// <summary>The player opens the settings group by its toggle on the main panel, then the save or load window by its button.</summary>
+    static CreateListParent Open(GameObjs.SettingPanelObjsDict_ENUM button, GameObject window)
     {
-        panel.SetActive(true);
-        TestWorld.RunUntil(() => false, 2);
-        var unit = panel.GetComponent<CreateListParent>().custom_create_units[slot].GetComponent<Button>();
-        Assert.True(unit.interactable, "slot " + slot + " cannot be clicked");
-        unit.onClick.Invoke();
-        var box = GameObjs.MsgBoxObjsDict[GameObjs.MsgBoxObjsDict_ENUM.SettingYesOrNo];
+        GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.BtnSetting].GetComponentInChildren<Toggle>().isOn = true;
+        TestWorld.Click(GameObjs.SettingPanelObjsDict[button]);
+        Assert.True(window.activeInHierarchy);
+        return window.GetComponent<CreateListParent>();
+    }
+
+    /// <summary>The player clicks the slot's button, reads the question in the yes/no box it opens and answers yes.</summary>
+    static void ClickSlotAndYes(CreateListParent list, int slot, string question, GameObject box = null)
+    {
+        box ??= GameObjs.MsgBoxObjsDict[GameObjs.MsgBoxObjsDict_ENUM.SettingYesOrNo];
+        TestWorld.Click(list.custom_create_units[slot]);
         Assert.True(box.activeInHierarchy);
-        box.GetComponent<MsgBoxGetButton>().BtnArr[0].onClick.Invoke();
-        TestWorld.RunUntil(() => false, 5);
+        Assert.Equal(question, box.GetComponent<MsgBoxGetButton>().MessageText.text);
+        TestWorld.Click(box.GetComponent<MsgBoxGetButton>().BtnArr[0].gameObject);
+        TestWorld.RunUntil(() => !box.activeSelf, 10);
         Assert.False(box.activeSelf);
     }
 
@@ -32,29 +38,31 @@ public class SaveLoadTests
     static GameObject LoadPanel => GameObjs.LoadPanelObjsDict[GameObjs.LoadPanelObjsDict_ENUM.LoadPanel];
 
     [Fact]
-    public void SaveSlotButtonWritesTheRunToItsFile()
+    public void SaveWindowSavesToSlotsAndTheLoadWindowLoadsOne()
     {
+        // slot 5 of the first page (the file Save_4) is empty in this run
+        string empty = DataManager.GetFilePath("SaveFile/Save_4.file");
+        if (File.Exists(empty)) File.Delete(empty);
         var pd = NewGame();
-        string file = DataManager.GetFilePath("SaveFile/Save_1.file");
-        File.Delete(file);
+        var save = Open(GameObjs.SettingPanelObjsDict_ENUM.BtnSave, SavePanel);
+        // slot 0 is the auto-save, so slot 2 is the file Save_1 and slot 3 the file Save_2
+        pd.Money = 1111;
+        ClickSlotAndYes(save, 2, "Save to slot 1?");
+        pd.Money = 2468;
+        ClickSlotAndYes(save, 3, "Save to slot 2?");
+        // slot 2 again: its file is overwritten
         pd.Money = 4321;
         pd.HasEquipmentList[0].LV = 3;
         pd.HasEquipmentList[0].CustomSkillList.Add(77);
-
-        // slot 2 of the first page: slot 0 is the auto-save, so it is the file Save_1
-        ClickSlotAndYes(SavePanel, 2);
+        ClickSlotAndYes(save, 2, "Save to slot 1?");
         Assert.Empty(Engine.Errors);
-        Assert.True(File.Exists(file));
         Assert.True(File.Exists(DataManager.GetFilePath("SaveFile/Images/Save_1.jpg")));
-        // the panel shows the slot filled, with its date
-        var unit = SavePanel.GetComponent<SavePanel>().custom_create_units[2];
+        // the window shows the slot filled, with its date
+        var unit = save.custom_create_units[2];
         Assert.True(unit.transform.Find("TextmeshNotChangeFont_name").gameObject.activeSelf);
         Assert.False(unit.transform.Find("Image_NoData").gameObject.activeSelf);
 
-        // the slot cache is read again from the files, and the file read as the load does
-        GameValues.SaveFileJSONNodeArr[2] = null;
-        DataManager.CheckSaveFile();
-        Assert.Equal("4321", (string)GameValues.SaveFileJSONNodeArr[2]["Money"]);
+        // the file read as the load does
         PlayerData[] rows = null;
         DataManager.MySetValueFromSimpleJSON(typeof(PlayerData), ref rows, DataManager.MyLoadFile("SaveFile/Save_1"));
         var saved = Assert.Single(rows);
@@ -67,21 +75,15 @@ public class SaveLoadTests
         Assert.Equal(new[] { 77 }, saved.HasEquipmentList[0].CustomSkillList);
         Assert.Equal(pd.SetActiveDict, saved.SetActiveDict);
         Assert.Equal(pd.Turns, saved.Turns);
-    }
 
-    [Fact]
-    public void LoadSlotButtonReplacesTheRun()
-    {
-        var pd = NewGame();
-        pd.Money = 2468;
-        ClickSlotAndYes(SavePanel, 3);
-        SavePanel.SetActive(false);
-        // the run goes on after the save
+        // the run goes on; the load window: the empty slot can't be clicked, slot 3 loads the second save
         pd.Money = 1;
         pd.HasAVGList.Add(99999);
         pd.Strength = 0;
-
-        ClickSlotAndYes(LoadPanel, 3);
+        var load = Open(GameObjs.SettingPanelObjsDict_ENUM.BtnLoad, LoadPanel);
+        Assert.False(SavePanel.activeSelf);
+        Assert.False(load.custom_create_units[5].GetComponent<Button>().interactable);
+        ClickSlotAndYes(load, 3, "Load slot 2?");
         Assert.Empty(Engine.Errors);
         var loaded = GameValues.PlayerData;
         Assert.NotSame(pd, loaded);
@@ -99,30 +101,26 @@ public class SaveLoadTests
     public void LoadSlotFromTheTitleStartsTheSavedRun()
     {
         NewGame().Money = 1357;
-        GameValues.BtnSaveIndex = 4; // the file Save_3
-        GameValues.DataManager.Save();
+        ClickSlotAndYes(Open(GameObjs.SettingPanelObjsDict_ENUM.BtnSave, SavePanel), 4, "Save to slot 3?");
         TestWorld.BootToTitle();
 
-        // Continue opens the title's load group; the player clicks slot 4 and yes in the title's own box
+        // the title's load button opens its load group; the player clicks slot 4 and yes in the title's own box
         var group = GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.StartMenuPanelLoadGroup];
-        group.SetActive(true);
-        TestWorld.RunUntil(() => false, 2);
-        GameObjs.StartMenuLoadPanelObj.GetComponent<CreateListParent>().custom_create_units[4].GetComponent<Button>().onClick.Invoke();
+        TestWorld.Click("BtnGameStartLoad");
+        Assert.True(group.activeInHierarchy);
         var box = GameObjs.StartMenuLoadConfirmPanelObj;
-        Assert.True(box.activeInHierarchy);
-        box.GetComponent<MsgBoxGetButton>().BtnArr[0].onClick.Invoke();
-        TestWorld.RunUntil(() => false, 5);
+        ClickSlotAndYes(GameObjs.StartMenuLoadPanelObj.GetComponent<CreateListParent>(), 4, "Load slot 3?", box);
 
         Assert.Empty(Engine.Errors);
         Assert.True(GameValues.IsSaveLoaded);
         Assert.False(GameValues.isGameStart);
         Assert.Equal(1357, GameValues.PlayerData.Money);
-        Assert.False(box.activeSelf);
         Assert.False(group.activeSelf);
         Assert.False(GameObjs.StartMenuObj.activeInHierarchy);
         Assert.False(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.OPBlock].activeSelf);
         Assert.True(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.BtnSetting].activeSelf);
     }
+
     /// <summary>What the game logs with Debug.LogError (the console's error stream) while the action runs.</summary>
     static string Logged(Action action)
     {
