@@ -1,6 +1,7 @@
-// The day's actions from a new game's first morning: a work shift through the job panel and the time animation, an outing with its
-// story event, rest to the end of the day and the next morning through the time states (ITimeState), a time-triggered story event and
-// its countdown; then the rules of the story events' conditions and results.
+// The day's actions from a new game's first morning: a week of work shifts from the job window's rows and rests from the main menu,
+// clicked as the slots appear (the time animation, the day's end, the next morning through the time states (ITimeState), the auto-save);
+// rest with buffs, an outing with its story event, a time-triggered story event and its countdown; then the rules of the story events'
+// conditions and results.
 using System;
 using System.IO;
 using System.Linq;
@@ -51,7 +52,7 @@ public class DayLoopTests
         Assert.Equal(jobID, job.ID);
         Func<int> points = () => (int)typeof(PlayerData).GetProperty(job.TechType).GetValue(pd);
         int money = pd.Money, earned = pd.EarnedMoney, bugs = pd.Bugs, tp = points(), good = pd.HasJobList.Single(j => j.ID == jobID).GoodTime;
-        int slot = pd.ActionTimeNow, time = pd.TimeNow;
+        int slot = pd.ActionTimeNow;
         var execute = GameObjs.JobPanelObjsDict[GameObjs.JobPanelObjsDict_ENUM.JobBtnExecute];
         TestWorld.Click(execute);
         Assert.False(execute.GetComponent<UnityEngine.UI.Button>().interactable);
@@ -66,10 +67,10 @@ public class DayLoopTests
         Assert.Equal(earned + pay, pd.EarnedMoney);
         Assert.Equal(tp + gain, points());
         Assert.True(GameValues.PlayerJobAllBad && GameValues.PlayerJobAllGood && GameValues.GotJobMoneyNow == 0, "the shift's totals are not reset");
-        // its slots spent (the midday check passed over): the next slot waits
+        // its slots spent (the midday check passed over): the next action slot waits
         Assert.Equal(0, pd.LeftActionTime);
         Assert.Equal(slot + job.NeedActionTime, pd.ActionTimeNow);
-        Assert.Equal(time + job.NeedActionTime + (time + job.NeedActionTime == 4 ? 1 : 0), pd.TimeNow);
+        Assert.Equal(TimeStateValues.ACTION_TIME_STATE_ARR[pd.ActionTimeNow - 1], pd.TimeNow);
     }
 
     [Fact]
