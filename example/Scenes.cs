@@ -245,17 +245,47 @@ public static partial class Boot
         LayoutDayLoop(init);
         LayoutFight(init);
         LayoutStory(init);
+        LayoutDialogue(init);
         LayoutAlbum(init);
         LayoutItems(init);
         LayoutContentCheck(init);
         LayoutTitleLoad(init);
+        LayoutTitle(init);
         LayoutMainMenu(init);
     }
 
-    /// <summary>The explore screen: a canvas (1/100 scale) holding the scroll view, whose map holds the lines, the nodes, the moving
-    /// marker and the robot; the result message box (its text typed out, a continue button); the before-explore animation.</summary>
+    /// <summary>The outing window: a custom list of one spot per place, read by index, each with the mark and effects the window sets;
+    /// a spot's click goes out there; the pointer over it shows its outer buttons (MouseEnter keeps the explore button to a turn with a
+    /// map there), leaving it hides them; the explore button starts the map. The explore screen: a canvas (1/100 scale) holding the
+    /// scroll view, whose map holds the lines, the nodes, the moving marker and the robot; the result message box (its text typed out,
+    /// a continue button); the exit button; the before-explore animation.</summary>
     static void LayoutExplore(GameInit init)
     {
+        var outing = init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.AdventurePanel];
+        var places = outing.GetComponent<AdventurePanel>();
+        places.is_custom = true;
+        places.list_group_obj.transform.SetParent(outing.transform, false);
+        places.custom_create_units = new GameObject[2];
+        for (int i = 0; i < places.custom_create_units.Length; i++)
+        {
+            var spot = Btn<BtnAdventureUnitCtrl>(places.list_group_obj, "Spot_" + i).GetComponent<BtnAdventureUnitCtrl>();
+            Child(spot.gameObject, "image_mark", typeof(RectTransform), typeof(UnityEngine.UI.Image));
+            foreach (var fx in new[] { "FX_Mark", "FX_Node", "FX_H" }) Child(spot.gameObject, fx, typeof(RectTransform));
+            spot.GroupOuterBtnObj = Child(spot.gameObject, "GroupOuterBtn", typeof(RectTransform));
+            spot.TextBtnAVG = Child(spot.GroupOuterBtnObj, "TextBtnAVG", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+            spot.BtnExploreObj = Child(spot.GroupOuterBtnObj, "BtnExplore", typeof(RectTransform), typeof(UnityEngine.UI.Button));
+            spot.BtnExploreObj.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(spot.ExploreOnBtn);
+            spot.TextBtnExplore = Child(spot.BtnExploreObj, "TextBtnExplore", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+            var pointer = spot.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+            var enter = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = UnityEngine.EventSystems.EventTriggerType.PointerEnter };
+            enter.callback.AddListener(_ => { spot.GroupOuterBtnObj.SetActive(true); spot.MouseEnter(); });
+            var exit = new UnityEngine.EventSystems.EventTrigger.Entry { eventID = UnityEngine.EventSystems.EventTriggerType.PointerExit };
+            exit.callback.AddListener(_ => spot.MouseExit());
+            pointer.triggers.Add(enter);
+            pointer.triggers.Add(exit);
+            places.custom_create_units[i] = spot.gameObject;
+        }
+
         var group = init.ExploreObjsDict[GlobalValues.GameObjs.ExploreObjsDict_ENUM.AllObjsGroup1];
         var explore = group.GetComponent<ExploreHandle>();
         group.transform.localScale = Vector3.one * 0.01f;
@@ -270,6 +300,7 @@ public static partial class Boot
         explore.RobotTra.SetParent(map, false);
 
         ResultBox(explore.ResultMessageObj);
+        Child(group, "BtnExitExplore", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(explore.ExitExplore);
 
         Anime(init.AnimePanelObjsDict[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.BeforeExplorePanel], "BeforeExplore");
     }
@@ -382,9 +413,10 @@ public static partial class Boot
             foreach (var part in new[] { "Head", "Body", "Limbs" }) Child(body, part, typeof(RectTransform));
     }
 
-    /// <summary>The fight scene (hidden until a fight opens): three enemy slots and the robot's slot, each with an animated main
-    /// part; three equipment parts with two skill toggles each and three chip slots (each toggle calls its OnBtn and is its own
-    /// origin); the result message box; the escape confirm box; the before-fight, win and lose animations.</summary>
+    /// <summary>The fight scene (hidden until a fight opens): the start panel's button, the act and escape buttons; three enemy slots
+    /// and the robot's slot, each with an animated main part; three equipment parts with two skill toggles each and three chip slots
+    /// (each toggle calls its OnBtn and is its own origin); the result message box; the escape confirm box; the before-fight, win and
+    /// lose animations.</summary>
     static void LayoutFight(GameInit init)
     {
         const string root = "FightCanvas/FightScene";
@@ -396,8 +428,14 @@ public static partial class Boot
         fight.FightScene = scene;
         // the fight's graph, which the scene gave FightHandle's FSMOwner
         fight.FSMOwner.graph = NodeCanvas.StateMachines.FSM.FromJson(File.ReadAllText(Path.Combine(Engine.ContentPath, "FightFSM", "Fight.json")));
-        // the act button hands the player's picks to the graph
+        // the start panel's button starts the graph and closes the panel; the act button hands the player's picks to the graph; the
+        // escape button asks to flee
+        var begin = Child(scene.StartChooseObj, "BtnBegin", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
+        begin.onClick.AddListener(scene.StartFSM);
+        begin.onClick.AddListener(() => scene.StartChooseObj.SetActive(false));
         scene.BtnStartFight.onClick.AddListener(fight.PlayerAct);
+        scene.BtnEscape.onClick.AddListener(fight.Escape);
+        foreach (var part in new[] { scene.StartChooseObj.transform, scene.BtnStartFight.transform, scene.BtnEscape.transform }) part.SetParent(sceneObj.transform, false);
         // a unit's animated main part; its HP, HP max and overload numbers count from "0"; its number popups
         Transform Main(FightContainerUnitParent unit)
         {
@@ -474,8 +512,7 @@ public static partial class Boot
 
     /// <summary>The day's actions: the job panel as a custom list of one job row per job of the content (title, icon, background, "unknown"
     /// mark and the level-1 button group carrying the job button) and its execute button; the main result message box (its text typed out,
-    /// a continue button); the outing spot buttons (one, by sibling index) and the main menu's rest (day skip) button, their clicks wired to
-    /// OnBtn.</summary>
+    /// a continue button); the main menu's rest (day skip) button, its click wired to OnBtn.</summary>
     static void LayoutDayLoop(GameInit init)
     {
         var jobs = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobPanel].GetComponent<JobPanel>();
@@ -500,12 +537,6 @@ public static partial class Boot
         Child(execute, "Text", typeof(TMPro.TextMeshProUGUI));
 
         ResultBox(init.MainTextObjsDict[GlobalValues.GameObjs.MainTextObjsDict_ENUM.ResultMessage]);
-
-        var spot = Btn<BtnAdventureUnitCtrl>(new GameObject("AdventureSpots"), "Spot_0").GetComponent<BtnAdventureUnitCtrl>();
-        spot.GroupOuterBtnObj = Child(spot.gameObject, "GroupOuterBtn", typeof(RectTransform));
-        spot.BtnExploreObj = Child(spot.GroupOuterBtnObj, "BtnExplore", typeof(UnityEngine.UI.Button));
-        spot.TextBtnAVG = Child(spot.GroupOuterBtnObj, "TextBtnAVG", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
-        spot.TextBtnExplore = Child(spot.BtnExploreObj, "TextBtnExplore", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
 
         var rest = Btn<BtnDaySkip>(init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.Group_Btns_MainMenu], "BtnDaySkip").GetComponent<BtnDaySkip>();
         rest.thisBtn = rest.GetComponent<UnityEngine.UI.Button>();
@@ -597,11 +628,69 @@ public static partial class Boot
         Btn<BtnOpenVideo>(panel, "BtnOpenVideo");
     }
 
+    /// <summary>The story dialogue's controls. The menu and talk frame (a view that stays active when hidden) holds the talk frame and
+    /// the menu group: the log button (opens the log), the auto and fast-forward toggles, the hide-UI button (hides the frame and shows
+    /// the full-screen button that brings it back). The log's close button; the response menu (four buttons, each with its text, a click
+    /// picks its response); the name entry of the opening (closed: its prompt, its input field and its OK button).</summary>
+    static void LayoutDialogue(GameInit init)
+    {
+        var avg = init.AVGPanelObjsDict;
+        var frame = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.MenuAndTalkFrame];
+        View(frame);
+        var frameView = frame.GetComponent<Doozy.Engine.UI.UIView>();
+        avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Talk_Frame].transform.SetParent(frame.transform, false);
+        var menu = Child(frame, "Group_Menu", typeof(RectTransform));
+        foreach (var key in new[] { GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnLog, GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleAuto,
+            GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward, GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Btn_screenshot })
+            avg[key].transform.SetParent(menu.transform, false);
+
+        var log = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Panel_Log];
+        avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnLog].GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => log.SetActive(true));
+        var close = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnClose];
+        close.transform.SetParent(log.transform, false);
+        close.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => log.SetActive(false));
+
+        var back = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Btn_FromScreenToShowAVGTalk];
+        back.SetActive(false);
+        var hide = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Btn_screenshot].GetComponent<UnityEngine.UI.Button>();
+        hide.onClick.AddListener(hide.gameObject.AddComponent<BtnAVGScreenClose>().OnBtn);
+        hide.onClick.AddListener(() => frameView.Hide());
+        hide.onClick.AddListener(() => back.SetActive(true));
+        var show = back.GetComponent<UnityEngine.UI.Button>();
+        show.onClick.AddListener(back.AddComponent<BtnScreenToShowAVGTalk>().OnBtn);
+        show.onClick.AddListener(() => frameView.Show());
+        show.onClick.AddListener(() => back.SetActive(false));
+
+        var responses = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Group_Response].AddComponent<StandardUIMenuPanel>();
+        responses.buttons = Enumerable.Range(0, 4).Select(i =>
+        {
+            var b = Child(responses.gameObject, "Response_" + i, typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(StandardUIResponseButton));
+            b.SetActive(false);
+            var unit = b.GetComponent<StandardUIResponseButton>();
+            unit.button = b.GetComponent<UnityEngine.UI.Button>();
+            unit.label = new PixelCrushers.UITextField(Child(b, "Text", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>());
+            unit.button.onClick.AddListener(unit.OnClick);
+            return unit;
+        }).ToArray();
+        avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.StandStandardDialogueUI].GetComponent<StandardDialogueUI>().conversationUIElements.defaultMenuPanel = responses;
+
+        var nameEntry = new GameObject("NameInput", typeof(RectTransform), typeof(StandardUIInputField));
+        nameEntry.SetActive(false);
+        var entry = nameEntry.GetComponent<StandardUIInputField>();
+        var prompt = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.InPutNameText];
+        prompt.transform.SetParent(nameEntry.transform, false);
+        entry.label = new PixelCrushers.UITextField(prompt.GetComponent<TMPro.TextMeshProUGUI>());
+        entry.inputField = new PixelCrushers.UIInputField(Child(nameEntry, "InputField", typeof(RectTransform), typeof(UnityEngine.UI.InputField)).GetComponent<UnityEngine.UI.InputField>());
+        Child(nameEntry, "BtnOK", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(entry.AcceptTextInput);
+    }
+
     /// <summary>The item screens. Each list panel fills rows cloned from an inactive unit template that holds the parts its rows fill by
     /// name, under a "List" child; where the code finds a list by child index (equipment slot, backpack kind, invention slot), the panel is
-    /// that child. The equipment window holds its slot lists, the chip list, the used-chip slots, the tabs and the execute button; the
-    /// invention window a tree per slot (InventionListPanel/slot/Tree/ScrollRect/Viewport/Container/row) and the base/concept slots;
-    /// the shop its two lists and buy buttons; the backpack its item and concept lists and the use button; the quests their list and close button.</summary>
+    /// that child. Each window holds the panels it shows with it. The equipment window holds its slot lists, the chip list, the used-chip
+    /// slots, the tabs and the execute button; the invention window a tree per slot (InventionListPanel/slot/Tree/ScrollRect/Viewport/
+    /// Container/row, a series row's button opening it, an invention row's button picking it), a tab per slot and the base/concept slots;
+    /// the shop its two lists, a tab for each and their buy buttons; the backpack its item and concept lists and the description panel
+    /// with the use button; the quests their list and close button.</summary>
     static void LayoutItems(GameInit init)
     {
         var eq = init.EquipmentPanelObjsDict;
@@ -626,13 +715,18 @@ public static partial class Boot
             return list;
         }
         TMPro.TextMeshProUGUI Text(GameObject parent, string name) => Part(parent, name, typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
+        // the parts a window shows with it (open unless listed)
+        void Inside(GameObject window, GameObject[] shown, params GameObject[] closed)
+        {
+            foreach (var part in shown.Concat(closed)) part.transform.SetParent(window.transform, false);
+            foreach (var part in shown) part.SetActive(true);
+        }
 
-        // equipment: one part list per slot, the chip list, three used-chip slots, the tabs (three slots, then chips), the execute button
+        // equipment: one part list per slot (shown), the chip list (shown by the chip tab), three used-chip slots, the tabs (three slots, then chips), the execute button
         var window = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel];
-        foreach (var key in new[] { GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.ChipPanel,
-            GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_UsedChip, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_Btns_Type,
-            GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute })
-            eq[key].transform.SetParent(window.transform, false);
+        Inside(window, new[] { GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_UsedChip,
+            GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.Group_Btns_Type, GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute }.Select(key => eq[key]).ToArray(),
+            eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.ChipPanel]);
         var partLists = eq[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentListPanel];
         for (int i = 0; i < 3; i++)
             List<EquipmentPanel>(Part(partLists, "PartList_" + i), typeof(BtnEquipmentUnit), "textMesh_name", "Image_NewChipSpot", "textMesh_Set");
@@ -663,8 +757,12 @@ public static partial class Boot
         for (int i = 0; i < body.transform.childCount; i++)
             if (body.transform.GetChild(i).GetComponent<UnityEngine.UI.Text>() == null) body.transform.GetChild(i).gameObject.AddComponent<UnityEngine.UI.Text>();
 
-        // invention: per slot a tree whose rows show a series (opened by the row's toggle) or an invention (its button, its index data)
+        // invention: per slot a tree whose rows show a series (its button opens it) or an invention (its button, its index data); a tab
+        // per slot switches to its tree (the first shown)
+        var inventWindow = inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel];
         var inventions = inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionListPanel];
+        var inventTabs = inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnTypeList];
+        Inside(inventWindow, new[] { inventions, inventTabs, inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute] });
         for (int type = 0; type < 3; type++)
         {
             var tree = Part(Part(inventions, "InventionType_" + type), "Tree");
@@ -678,9 +776,10 @@ public static partial class Boot
             rowView.Icon = row.GetComponent<UnityEngine.UI.Image>();
             rowView.TextAdapter = row.GetComponent<UIWidgets.TextAdapter>();
             rowView.MyParentObj = Part(row, "Series", typeof(UnityEngine.UI.Button));
+            rowView.MyParentObj.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(rowView.ToggleNode);
             Text(rowView.MyParentObj, "TextMesh_ParentName");
             Part(rowView.MyParentObj, "ImageShow_Spot");
-            rowView.MyChildObj = Part(row, "Invention", typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), typeof(BtnInventionUnit));
+            rowView.MyChildObj = Btn<BtnInventionUnit>(Part(row, "Invention", typeof(UnityEngine.UI.Image)));
             rowView.MyChildObj.GetComponent<UnityEngine.UI.Button>().targetGraphic = rowView.MyChildObj.GetComponent<UnityEngine.UI.Image>();
             Text(rowView.MyChildObj, "TextMesh_ChildName");
             Part(rowView.MyChildObj, "ImageShow_Spot");
@@ -689,6 +788,14 @@ public static partial class Boot
             sample.DefaultItem = rowView;
             var view = tree.AddComponent<InventionTreeView>();
             typeof(TreeViewMySampleData).GetField("TreeViewMySample", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(view, sample);
+            var tab = Btn<BtnInventionLabel>(Part(inventTabs, "Tab_" + type));
+            int shown = type;
+            tab.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+            {
+                for (int i = 0; i < inventions.transform.childCount; i++) inventions.transform.GetChild(i).gameObject.SetActive(i == shown);
+            });
+            tab.GetComponent<UnityEngine.UI.Button>().interactable = type != 0;
+            inventions.transform.GetChild(type).gameObject.SetActive(type == 0);
         }
         for (int i = 0; i < 3; i++)
         {
@@ -697,21 +804,34 @@ public static partial class Boot
             Part(slot, "Icon", typeof(UnityEngine.UI.Image));
             Text(slot, "Name");
         }
-        var invent = Btn<BtnInventExecute>(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute]);
-        invent.transform.SetParent(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel].transform, false);
+        Btn<BtnInventExecute>(inv[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionBtnExecute]);
 
-        // shop: the item list and the chip list, each with its buy button
-        foreach (var (key, type, buy) in new[] {
-            (GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopBackpackItemListPanel, GlobalValues.SHOP_PARAMETER.TYPE_ENUM.BACKPACKITEM, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShoBackpackItemBtnExecute),
-            (GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipListPanel, GlobalValues.SHOP_PARAMETER.TYPE_ENUM.CHIP, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipBtnExecute) })
+        // shop: the item list (shown) and the chip list, each with its buy button, one at a time (each list refills both lists' data):
+        // a tab per list shows it; the description opens on a row's click
+        var shopWindow = shop[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopPanel];
+        var shopLists = new[] { GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopBackpackItemListPanel, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipListPanel }.Select(key => shop[key]).ToArray();
+        Inside(shopWindow, new[] { shopLists[0] }, shopLists[1], shop[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopDescriptionPanel]);
+        foreach (var (list, type, buy) in new[] {
+            (shopLists[0], GlobalValues.SHOP_PARAMETER.TYPE_ENUM.BACKPACKITEM, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShoBackpackItemBtnExecute),
+            (shopLists[1], GlobalValues.SHOP_PARAMETER.TYPE_ENUM.CHIP, GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopChipBtnExecute) })
         {
-            List<ShopBuyListPanel>(shop[key], typeof(BtnShopBuyUnit), "TextMesh_ItemName", "TextmeshNotChangeFont_money", "TextmeshNotChangeFont_inventory",
+            List<ShopBuyListPanel>(list, typeof(BtnShopBuyUnit), "TextMesh_ItemName", "TextmeshNotChangeFont_money", "TextmeshNotChangeFont_inventory",
                 "TextmeshNotChangeFont_inventoryMax", "Image_ItemIcon").Type = type;
+            Inside(list, new[] { shop[buy] });
             Btn<BtnShopBuyExecute>(shop[buy]).GetComponent<BtnShopBuyExecute>().Type = type;
+            Part(shopWindow, "Tab_" + type, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
+            {
+                foreach (var other in shopLists) other.SetActive(other == list);
+            });
         }
 
-        // backpack: the item list (child 0) and the concept list (child 1) share the use button
-        var use = Btn<BtnDesBtn>(Part(bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel], "BtnUse"));
+        // backpack: the item list (child 0) and the concept list (child 1) share the use button, which sits in the description panel
+        // (its text first) that a row's click opens
+        var bagWindow = bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel];
+        var description = bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.DescriptionPanel];
+        Inside(bagWindow, new[] { bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackListPanel] }, description);
+        Text(description, "TextMesh_Description");
+        var use = Btn<BtnDesBtn>(Part(description, "BtnUse"));
         Text(use, "Text");
         for (int kind = 0; kind < 2; kind++)
         {
@@ -744,5 +864,46 @@ public static partial class Boot
         start.LoadPanelObj.transform.SetParent(group.transform, false);
         SlotPage<LoadPanel, BtnLoadUnit>(start.LoadPanelObj.GetComponent<LoadPanel>(), unit => unit.isFromStartMenu = true);
         YesNoBox(start.LoadConfirmPanelObj);
+    }
+
+    /// <summary>The title's start buttons, under the title (StartMenuObj), each start hiding the title's view before GameInit.GameStart:
+    /// start button 1; start button 2 (closed until a finished run shows it) with BtnStartMenu2, which opens the pass-on box (closed):
+    /// its message (PassOnceStartMenuMessage) and its yes and no buttons (BtnStartWithPassed: inherit or not), each starting the game;
+    /// the after-finish button (AchievementSetActivePanelObjsDict.Btn_AfterFinish, locked until the ending that opens it), whose flag
+    /// start button 2's script reads before the start.</summary>
+    static void LayoutTitle(GameInit init)
+    {
+        var title = init.GetComponent<StartMenuInit>().StartMenuObj;
+        var titleView = title.GetComponent<Doozy.Engine.UI.UIView>();
+        UnityEngine.Events.UnityAction start = () => { titleView.Hide(); init.GameStart(); };
+
+        var start1 = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1];
+        start1.transform.SetParent(title.transform, false);
+        (start1.GetComponent<UnityEngine.UI.Button>() ?? start1.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(start);
+
+        var box = Child(title, "Panel_PassOnceStartMenu", typeof(RectTransform), typeof(Doozy.Engine.UI.UIView));
+        box.SetActive(false);
+        var boxView = box.GetComponent<Doozy.Engine.UI.UIView>();
+        init.GetComponent<StartMenuInit>().StartMenuUITextObjsDict[GlobalValues.GameObjs.StartMenuUITextObjsDict_ENUM.PassOnceStartMenuMessage].transform.SetParent(box.transform, false);
+        foreach (var (name, inherit, text) in new[] { ("BtnStartWithPassed_Yes", true, GlobalValues.GameObjs.UITextObjsDict_ENUM.Textmesh_PassOnceStartMenuMessage_Yes),
+            ("BtnStartWithPassed_No", false, GlobalValues.GameObjs.UITextObjsDict_ENUM.Textmesh_PassOnceStartMenuMessage_No) })
+        {
+            var answer = Btn<BtnStartWithPassed>(box, name);
+            answer.GetComponent<BtnStartWithPassed>().IsInherit = inherit;
+            init.UITextObjsDict[text].transform.SetParent(answer.transform, false);
+            answer.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => boxView.Hide());
+            answer.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(start);
+        }
+
+        var start2 = Btn<BtnStartMenu2>(init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart2]);
+        start2.transform.SetParent(title.transform, false);
+        start2.SetActive(false);
+        start2.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => boxView.Show());
+
+        var afterFinish = Btn<BtnAfterFinish>(init.AchievementSetActivePanelObjsDict[GlobalValues.GameObjs.AchievementSetActivePanelObjsDict_ENUM.Btn_AfterFinish]);
+        afterFinish.transform.SetParent(title.transform, false);
+        afterFinish.GetComponent<UnityEngine.UI.Button>().interactable = false;
+        afterFinish.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(start2.GetComponent<BtnStartMenu2>().OnBtn);
+        afterFinish.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(start);
     }
 }

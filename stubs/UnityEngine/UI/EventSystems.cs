@@ -1,4 +1,4 @@
-// Stand-in of UnityEngine.EventSystems (UIBehaviour, EventSystem, event data and the pointer/submit handler interfaces the scripts implement); no input module, handlers run only when called.
+// Stand-in of UnityEngine.EventSystems (UIBehaviour, EventSystem, event data, the pointer/submit handler interfaces the scripts implement and the EventTrigger a scene wires them with); no input module, handlers run only when called.
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
@@ -33,8 +33,7 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        protected readonly EventSystem m_EventSystem;
-        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
@@ -46,30 +45,28 @@ namespace UnityEngine.EventSystems
 
     public abstract class BaseRaycaster : UIBehaviour { }
 
-    // What an input module does with a pointer or submit: the handler on every active, enabled
-    // component of the target object is called (a click is down, up, then click).
-    public static class ExecuteEvents
+    public enum EventTriggerType { PointerEnter = 0, PointerExit = 1 }
+
+    // The scene's per-object pointer events: each entry's callback runs when the pointer event of its type reaches the object.
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
     {
-        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+        public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
 
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter((PointerEventData)d);
-        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit((PointerEventData)d);
-        public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown((PointerEventData)d);
-        public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp((PointerEventData)d);
-        public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick((PointerEventData)d);
-        public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, d) => h.OnSubmit(d);
-
-        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        public class Entry
         {
-            if (target == null || !target.activeInHierarchy) return false;
-            bool handled = false;
-            foreach (var c in target.GetComponents<T>())
-            {
-                if (c is Behaviour b && !b.isActiveAndEnabled) continue;
-                functor(c, eventData);
-                handled = true;
-            }
-            return handled;
+            public EventTriggerType eventID = EventTriggerType.PointerEnter;
+            public TriggerEvent callback = new TriggerEvent();
         }
+
+        public System.Collections.Generic.List<Entry> triggers { get; set; } = new System.Collections.Generic.List<Entry>();
+
+        void Execute(EventTriggerType id, BaseEventData eventData)
+        {
+            foreach (var entry in triggers.ToArray())
+                if (entry.eventID == id) entry.callback.Invoke(eventData);
+        }
+
+        public virtual void OnPointerEnter(PointerEventData eventData) => Execute(EventTriggerType.PointerEnter, eventData);
+        public virtual void OnPointerExit(PointerEventData eventData) => Execute(EventTriggerType.PointerExit, eventData);
     }
 }
