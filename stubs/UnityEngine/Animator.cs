@@ -9,9 +9,6 @@ namespace UnityEngine
 {
     public class AnimationClip : Object
     {
-        public float length { get; set; }
-        public float frameRate { get; set; } = 60f;
-        public bool isLooping { get; set; }
     }
 
     /// <summary>
@@ -57,7 +54,7 @@ namespace UnityEngine
                 }
             c.defaultState = root.TryGetProperty("default", out var d) ? d.GetString() : c.states.Keys.FirstOrDefault();
             var clipNames = root.TryGetProperty("clips", out var cl) ? cl.EnumerateArray().Select(x => x.GetString()).ToList() : c.states.Keys.ToList();
-            c.clips = clipNames.Select(n => new AnimationClip { name = n, length = 1f }).ToArray();
+            c.clips = clipNames.Select(n => new AnimationClip { name = n }).ToArray();
             return c;
         }
     }
@@ -66,22 +63,7 @@ namespace UnityEngine
     {
         internal string stateName;
         public bool IsName(string name) => name == stateName || (stateName != null && name != null && name.EndsWith("." + stateName) && name.StartsWith("Base Layer"));
-        public bool IsTag(string tag) => false;
-        public int shortNameHash => Animator.StringToHash(stateName ?? "");
-        public int fullPathHash => Animator.StringToHash("Base Layer." + stateName);
-        public int nameHash => fullPathHash;
-        public int tagHash => 0;
         public float normalizedTime { get; internal set; }
-        public float length => 1f;
-        public float speed => 1f;
-        public float speedMultiplier => 1f;
-        public bool loop => false;
-    }
-
-    public struct AnimatorClipInfo
-    {
-        public AnimationClip clip { get; internal set; }
-        public float weight { get; internal set; }
     }
 
     public abstract class StateMachineBehaviour : ScriptableObject
@@ -89,14 +71,7 @@ namespace UnityEngine
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash) { }
-        public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash) { }
     }
-
-    public enum AnimatorCullingMode { AlwaysAnimate, CullUpdateTransforms, CullCompletely }
-    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
 
     public class Animator : Behaviour
     {
@@ -105,14 +80,9 @@ namespace UnityEngine
         [NonSerialized] string current, pendingPlay;
         [NonSerialized] int enteredFrame;
         readonly HashSet<string> triggers = new HashSet<string>();
-        readonly Dictionary<string, object> parameters_ = new Dictionary<string, object>();
         readonly Dictionary<string, List<StateMachineBehaviour>> behaviours = new Dictionary<string, List<StateMachineBehaviour>>();
 
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
-        public AnimatorCullingMode cullingMode { get; set; }
-        public AnimatorUpdateMode updateMode { get; set; }
-        public bool keepAnimatorControllerStateOnDisable { get; set; }
 
         /// <summary>Settable; when never set, the controller named like the GameObject (contentPath/Animator/&lt;name&gt;.json), else none.</summary>
         public RuntimeAnimatorController runtimeAnimatorController
@@ -124,10 +94,7 @@ namespace UnityEngine
             }
             set { controller = value; controllerLooked = true; current = null; pendingPlay = null; behaviours.Clear(); }
         }
-        public bool isInitialized => runtimeAnimatorController != null;
         public int layerCount => runtimeAnimatorController == null ? 0 : 1;
-        public string GetLayerName(int layerIndex) => "Base Layer";
-        public bool hasBoundPlayables => runtimeAnimatorController != null;
 
         public static int StringToHash(string name)
         {
@@ -161,47 +128,19 @@ namespace UnityEngine
             if (s == null) { if (runtimeAnimatorController != null) Debug.LogWarning("Animator.GotoState: State could not be found"); return; }
             pendingPlay = s.name;
         }
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) { var s = FindHash(stateNameHash); if (s != null) pendingPlay = s.name; }
-        public void CrossFade(string stateName, float normalizedTransitionDuration) => Play(stateName);
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer) => Play(stateName, layer);
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) => Play(stateName);
 
         public void SetTrigger(string name) => triggers.Add(name);
-        public void SetTrigger(int id) { foreach (var s in runtimeAnimatorController?.states.Values ?? Enumerable.Empty<RuntimeAnimatorController.State>()) foreach (var t in s.triggers.Keys) if (StringToHash(t) == id) triggers.Add(t); }
         public void ResetTrigger(string name) => triggers.Remove(name);
-        public void SetBool(string name, bool value) => parameters_[name] = value;
-        public bool GetBool(string name) => triggers.Contains(name) || (parameters_.TryGetValue(name, out var v) && v is bool b && b);
-        /// <summary>The controller's triggers (from its states) and the parameters set so far.</summary>
+        public bool GetBool(string name) => triggers.Contains(name);
+        /// <summary>The controller's triggers (from its states).</summary>
         public AnimatorControllerParameter[] parameters
             => (runtimeAnimatorController?.states.Values.SelectMany(s => s.triggers.Keys) ?? Enumerable.Empty<string>()).Distinct()
                .Select(t => new AnimatorControllerParameter { name = t, type = AnimatorControllerParameterType.Trigger })
-               .Concat(this.parameters_.Select(kv => new AnimatorControllerParameter { name = kv.Key, type = kv.Value is bool ? AnimatorControllerParameterType.Bool : kv.Value is int ? AnimatorControllerParameterType.Int : AnimatorControllerParameterType.Float }))
                .ToArray();
-        public void SetFloat(string name, float value) => parameters_[name] = value;
-        public float GetFloat(string name) => parameters_.TryGetValue(name, out var v) && v is float f ? f : 0f;
-        public void SetInteger(string name, int value) => parameters_[name] = value;
-        public int GetInteger(string name) => parameters_.TryGetValue(name, out var v) && v is int i ? i : 0;
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
             => new AnimatorStateInfo { stateName = current, normalizedTime = current != null && Time.frameCount > enteredFrame ? 1f : 0f };
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { stateName = pendingPlay };
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
-        {
-            var clip = runtimeAnimatorController?.animationClips.FirstOrDefault(c => c.name == current);
-            return clip == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = clip, weight = 1f } };
-        }
-        public bool IsInTransition(int layerIndex) => false;
-        public void Rebind() { current = null; pendingPlay = null; triggers.Clear(); }
-        public void Update(float deltaTime) => Step();
-
-        public T GetBehaviour<T>() where T : StateMachineBehaviour
-        {
-            foreach (var s in runtimeAnimatorController?.states.Keys ?? Enumerable.Empty<string>())
-                foreach (var b in Behaviours(s)) if (b is T t) return t;
-            return null;
-        }
-        public T[] GetBehaviours<T>() where T : StateMachineBehaviour
-            => (runtimeAnimatorController?.states.Keys ?? Enumerable.Empty<string>()).SelectMany(Behaviours).OfType<T>().ToArray();
 
         List<StateMachineBehaviour> Behaviours(string state)
         {

@@ -113,7 +113,7 @@ namespace UnityEngine
 
     public sealed class ParticleSystemRenderer : Renderer { }
 
-    public enum AnimatorControllerParameterType { Float = 1, Int = 3, Bool = 4, Trigger = 9 }
+    public enum AnimatorControllerParameterType { Trigger = 9 }
     public class AnimatorControllerParameter
     {
         public string name { get; set; }

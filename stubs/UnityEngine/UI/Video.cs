@@ -17,8 +17,6 @@ namespace UnityEngine.Video
         [SerializeField] RenderTexture m_TargetTexture;
         readonly System.Collections.Generic.Dictionary<ushort, float> audioVolumes = new System.Collections.Generic.Dictionary<ushort, float>();
         [System.NonSerialized] bool endPending;
-
-        public VideoClip clip { get => m_Clip; set => m_Clip = value; }
         // A scene's video player renders into its texture; on a blank placeholder a blank one stands in.
         public RenderTexture targetTexture
         {
@@ -31,7 +29,6 @@ namespace UnityEngine.Video
             set => m_TargetTexture = value;
         }
         public bool playOnAwake { get; set; } = true;
-        public bool isLooping { get; set; }
         public float playbackSpeed { get; set; } = 1f;
         public double time { get; set; }
         public double length => m_Clip != null ? m_Clip.length : 0d;
@@ -39,7 +36,6 @@ namespace UnityEngine.Video
         public bool isPlaying { get; private set; }
 
         public void SetDirectAudioVolume(ushort trackIndex, float volume) => audioVolumes[trackIndex] = Mathf.Clamp01(volume);
-        public float GetDirectAudioVolume(ushort trackIndex) => audioVolumes.TryGetValue(trackIndex, out var v) ? v : 1f;
 
         public void Prepare()
         {
