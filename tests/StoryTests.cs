@@ -148,7 +148,7 @@ public class StoryTests
         // a right click hides the menu and talk frame; the button that covers the screen brings it back
         var frame = Avg(GameObjs.AVGPanelObjsDict_ENUM.MenuAndTalkFrame).GetComponent<Doozy.Engine.UI.UIView>();
         var back = Avg(GameObjs.AVGPanelObjsDict_ENUM.Btn_FromScreenToShowAVGTalk);
-        Assert.True(frame.IsVisible);
+        Assert.Equal(Doozy.Engine.UI.VisibilityState.Visible, frame.Visibility);
         Input.SetKey(KeyCode.Mouse1, true);
         Wait(1);
         Input.SetKey(KeyCode.Mouse1, false);
@@ -156,7 +156,7 @@ public class StoryTests
         Assert.True(frame.IsHidden && GameValues.IsAVGScreenClose);
         TestWorld.Click(back);
         Wait(3);
-        Assert.True(frame.IsVisible && !back.activeSelf && !GameValues.IsAVGScreenClose);
+        Assert.True(frame.Visibility == Doozy.Engine.UI.VisibilityState.Visible && !back.activeSelf && !GameValues.IsAVGScreenClose);
         Assert.Equal(3, LineShown());
         Assert.True(TestWorld.RunUntil(() => ended, 100) >= 0, "the event does not end\n" + Errors());
         Assert.Empty(Engine.Errors);
@@ -206,7 +206,7 @@ public class StoryTests
     public void LuaFunctionsReadAndChangeThePlayerData()
     {
         var pd = NewGame(); // the opening's AVGs 10001 and 10002 are seen
-        bool HasID(string ids) => Lua.Run("return HasID(\"HasAVGList\", \"" + ids + "\")").asBool;
+        bool HasID(string ids) => Lua.IsTrue("HasID(\"HasAVGList\", \"" + ids + "\")");
         Assert.True(HasID("10001&10002"));
         Assert.True(HasID("19999or10002&10001OR19998"));
         Assert.False(HasID("10001&19999"));

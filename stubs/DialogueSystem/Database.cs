@@ -8,7 +8,7 @@ using System.Text.Json;
 
 namespace PixelCrushers.DialogueSystem
 {
-    public enum FieldType { Text, Number, Boolean, Files, Localization, Actor, Item, Location }
+    public enum FieldType { Text, Number, Boolean }
 
     public class Actor
     {
@@ -21,7 +21,6 @@ namespace PixelCrushers.DialogueSystem
 
     public class Variable
     {
-        public int id;
         public string Name = string.Empty;
         public FieldType Type = FieldType.Text;
         public string InitialValue = string.Empty;
@@ -31,7 +30,7 @@ namespace PixelCrushers.DialogueSystem
 
     public class Link
     {
-        public int originConversationID, originDialogueID, destinationConversationID, destinationDialogueID;
+        public int destinationConversationID, destinationDialogueID;
     }
 
     public class DialogueEntry
@@ -125,7 +124,7 @@ namespace PixelCrushers.DialogueSystem
             if (root.TryGetProperty("variables", out var vars))
                 foreach (var v in vars.EnumerateArray())
                 {
-                    var variable = new Variable { id = db.variables.Count + 1, Name = Str(v, "name") };
+                    var variable = new Variable { Name = Str(v, "name") };
                     var type = Str(v, "type");
                     JsonElement val = v.TryGetProperty("value", out var vv) ? vv : default;
                     if (!string.IsNullOrEmpty(type)) variable.Type = (FieldType)Enum.Parse(typeof(FieldType), type, true);
@@ -160,7 +159,7 @@ namespace PixelCrushers.DialogueSystem
                             if (e.TryGetProperty("links", out var links))
                                 foreach (var l in links.EnumerateArray())
                                 {
-                                    var link = new Link { originConversationID = conv.id, originDialogueID = entry.id, destinationConversationID = conv.id };
+                                    var link = new Link { destinationConversationID = conv.id };
                                     if (l.ValueKind == JsonValueKind.Number) link.destinationDialogueID = l.GetInt32();
                                     else { link.destinationConversationID = Int(l, "conversation", conv.id); link.destinationDialogueID = Int(l, "entry", 0); }
                                     entry.outgoingLinks.Add(link);

@@ -47,15 +47,12 @@ namespace PixelCrushers.DialogueSystem
         public static bool IsConversationActive => isConversationActive;
 
         public static void StartConversation(string title) => StartConversation(title, null, null, -1);
-        public static void StartConversation(string title, Transform actor) => StartConversation(title, actor, null, -1);
-        public static void StartConversation(string title, Transform actor, Transform conversant) => StartConversation(title, actor, conversant, -1);
         public static void StartConversation(string title, Transform actor, Transform conversant, int initialDialogueEntryID)
         {
             if (instance == null) { Debug.LogError(DialogueDebug.Prefix + ": No Dialogue Manager (DialogueSystemController) in the scene; can't start '" + title + "'."); return; }
             instance.StartConversation(title, actor, conversant, initialDialogueEntryID);
         }
 
-        public static void StopConversation() => conversationController?.Close();
         public static void UpdateResponses() => conversationController?.UpdateResponses();
         public static void AddDatabase(DialogueDatabase database) => databaseManager.Add(database);
 
@@ -75,9 +72,7 @@ namespace PixelCrushers.DialogueSystem
         IDialogueUI m_dialogueUI;
 
         public ConversationController conversationController { get; internal set; }
-        public ConversationState currentConversationState => conversationController?.currentState;
         public bool isConversationActive => conversationController != null && conversationController.isActive;
-        public DatabaseManager databaseManager => DialogueManager.databaseManager;
         public DialogueDatabase masterDatabase => DialogueManager.masterDatabase;
 
         public IDialogueUI dialogueUI
@@ -158,15 +153,14 @@ namespace PixelCrushers.DialogueSystem
 
     public class CharacterInfo
     {
-        public int id;
         public string nameInDatabase;
         public string Name;
         public Transform transform;
         public bool isPlayer;
 
-        public CharacterInfo(int id, string nameInDatabase, Transform transform, bool isPlayer)
+        public CharacterInfo(string nameInDatabase, Transform transform, bool isPlayer)
         {
-            this.id = id; this.nameInDatabase = nameInDatabase ?? string.Empty; this.transform = transform; this.isPlayer = isPlayer;
+            this.nameInDatabase = nameInDatabase ?? string.Empty; this.transform = transform; this.isPlayer = isPlayer;
             Name = GetLocalizedDisplayNameInDatabase(this.nameInDatabase);
         }
 
@@ -251,14 +245,11 @@ namespace PixelCrushers.DialogueSystem
             this.owner = owner; this.conversation = conversation; this.actor = actor; this.conversant = conversant;
         }
 
-        public CharacterInfo actorInfo => GetCharacterInfo(conversation.ActorID);
-        public CharacterInfo conversantInfo => GetCharacterInfo(conversation.ConversantID);
-
         public CharacterInfo GetCharacterInfo(int id)
         {
             if (characters.TryGetValue(id, out var info)) return info;
             var a = database.GetActor(id);
-            info = new CharacterInfo(id, a?.Name, FindTransform(id, a), a != null && a.IsPlayer);
+            info = new CharacterInfo(a?.Name, FindTransform(id, a), a != null && a.IsPlayer);
             characters[id] = info;
             return info;
         }
@@ -316,7 +307,7 @@ namespace PixelCrushers.DialogueSystem
     public class ConversationController
     {
         readonly DialogueSystemController owner;
-        readonly Transform actor, conversant;
+        readonly Transform actor;
         readonly Conversation conversation;
         readonly DialogueEntry startEntry;
         int currentConversationID;
@@ -330,7 +321,7 @@ namespace PixelCrushers.DialogueSystem
 
         internal ConversationController(DialogueSystemController owner, Conversation conversation, Transform actor, Transform conversant)
         {
-            this.owner = owner; this.actor = actor; this.conversant = conversant;
+            this.owner = owner; this.actor = actor;
             currentConversationID = conversation.id;
             conversationModel = new ConversationModel(owner, conversation, actor, conversant);
             sequencer = new Sequencer(owner.gameObject);
@@ -494,7 +485,7 @@ namespace PixelCrushers.DialogueSystem
 
     public static class DialogueDebug
     {
-        public enum DebugLevel { None, Error, Warning, Info }
+        public enum DebugLevel { Warning, Info }
         public static DebugLevel level { get; set; } = DebugLevel.Warning;
         public const string Prefix = "Dialogue System";
         public const string prefix = Prefix;

@@ -13,7 +13,6 @@ namespace Language.Lua
     {
         internal readonly DynValue value;
         internal LuaValue(DynValue value) { this.value = value ?? DynValue.Nil; }
-        public object Value => PixelCrushers.DialogueSystem.Lua.ToObject(value);
         public override string ToString()
         {
             switch (value.Type)
@@ -93,8 +92,6 @@ namespace PixelCrushers.DialogueSystem
             internal Result(DynValue v) { value = v ?? DynValue.Nil; }
             public bool hasReturnValue => value.Type != DataType.Nil && value.Type != DataType.Void;
             public string asString => hasReturnValue ? new Language.Lua.LuaValue(value).ToString() : string.Empty;
-            public bool asBool => value.Type == DataType.Boolean ? value.Boolean
-                : value.Type == DataType.String ? string.Equals(value.String, "true", StringComparison.OrdinalIgnoreCase) : false;
             public float asFloat => (float)AsDouble(value);
             public int asInt => (int)AsDouble(value);
             public Language.Lua.LuaValue luaValue => new Language.Lua.LuaValue(value);
@@ -212,12 +209,7 @@ namespace PixelCrushers.DialogueSystem
 
     public static class DialogueSystemFields
     {
-        public const string Name = "Name";
         public const string DisplayName = "Display Name";
-        public const string IsPlayer = "IsPlayer";
-        public const string Title = "Title";
-        public const string DialogueText = "Dialogue Text";
-        public const string Sequence = "Sequence";
     }
 
     public static class DialogueLua

@@ -1,4 +1,4 @@
-// Stand-in of the Dialogue System sequencer (Sequencer, SequencerCommand, the built-in None/Delay/Continue/TextInput commands): parses `[required] Command(args)[@time|@Message(m)][->Message(m)];` and runs each command as its SequencerCommand<Name> component.
+// Stand-in of the Dialogue System sequencer (Sequencer, SequencerCommand, the built-in None/Delay/TextInput commands): parses `[required] Command(args)[@time|@Message(m)][->Message(m)];` and runs each command as its SequencerCommand<Name> component.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -26,7 +26,6 @@ namespace PixelCrushers.DialogueSystem
         public Transform speaker { get; set; }
         public Transform listener { get; set; }
         public Camera SequencerCamera => Camera.main;
-        public bool isPlaying => playing && (queued.Count > 0 || active.Any(c => c != null && c.isPlaying));
         /// <summary>Raised once when the sequence played last has no queued or running command left.</summary>
         public event Action FinishedSequenceHandler;
 
@@ -349,16 +348,6 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
         void OnDestroy()
         {
             if (!accepted && field != null) field.CancelTextInput();
-        }
-    }
-
-    /// <summary>Continue(): as if the continue button were clicked.</summary>
-    public class SequencerCommandContinue : SequencerCommand
-    {
-        void Awake()
-        {
-            Stop();
-            DialogueManager.conversationController?.OnContinue();
         }
     }
 }

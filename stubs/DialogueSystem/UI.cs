@@ -17,7 +17,6 @@ namespace PixelCrushers
 
         public UITextField() { }
         public UITextField(TMPro.TextMeshProUGUI textMeshProUGUI) { this.textMeshProUGUI = textMeshProUGUI; }
-        public UITextField(UnityEngine.UI.Text uiText) { this.uiText = uiText; }
 
         public string text
         {
@@ -71,7 +70,7 @@ namespace PixelCrushers.DialogueSystem
         void HideResponses();
     }
 
-    public enum SubtitlePanelNumber { Default, Panel0, Panel1, Panel2, Panel3, Panel4, Panel5, Panel6, Panel7, Custom, UseBarkUI }
+    public enum SubtitlePanelNumber { Default, Panel0 }
 
     /// <summary>Marks a GameObject as a database actor and may name the subtitle panel it speaks in.</summary>
     public class DialogueActor : MonoBehaviour
@@ -174,7 +173,6 @@ namespace PixelCrushers.DialogueSystem
 
         /// <summary>The continue button of the current line.</summary>
         public virtual void OnContinueConversation() => DialogueManager.conversationController?.OnContinue();
-        public virtual void OnContinue() => OnContinueConversation();
 
         /// <summary>A response button: data is the Response.</summary>
         public virtual void OnClick(object data)
