@@ -224,7 +224,7 @@ public class MenuTests : IDisposable
         var title = GameObjs.StartMenuObj.GetComponent<Doozy.Engine.UI.UIView>();
         Assert.NotEmpty(pd.HasAVGList);
         Assert.True(GameValues.IsInGame);
-        Assert.False(title.IsVisible);
+        Assert.NotEqual(Doozy.Engine.UI.VisibilityState.Visible, title.Visibility);
 
         Click(Scene<BtnRestart>().gameObject);
         Assert.True(GameValues.isGameStart);
@@ -233,7 +233,7 @@ public class MenuTests : IDisposable
         Assert.False(pd.IsDigital);
         Assert.Equal(1f, Time.timeScale);
         TestWorld.RunUntil(() => false, 20);
-        Assert.True(GameObjs.StartMenuObj.activeInHierarchy && title.IsVisible);
+        Assert.True(GameObjs.StartMenuObj.activeInHierarchy && title.Visibility == Doozy.Engine.UI.VisibilityState.Visible);
         Assert.Empty(Engine.Errors);
 
         // the title's exit button quits: on a data folder without its Logs folder (a fresh install) the quit writes the message list to Logs/Log_<date and time>.file

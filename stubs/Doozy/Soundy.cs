@@ -19,7 +19,6 @@ namespace Doozy.Engine.Soundy
     public class AudioData
     {
         public AudioClip AudioClip;
-        public float Weight = 1f;
         public AudioData() { }
         public AudioData(AudioClip audioClip) { AudioClip = audioClip; }
     }
@@ -32,7 +31,6 @@ namespace Doozy.Engine.Soundy
         public string SoundName;
         public List<AudioData> Sounds = new List<AudioData>();
         public RangedFloat Volume = new RangedFloat(0f, 0f);
-        public RangedFloat Pitch = new RangedFloat(0f, 0f);
         public bool Loop;
 
         public bool HasSound => Sounds.Exists(s => s != null && s.AudioClip != null);

@@ -5,7 +5,7 @@ using DG.Tweening;
 
 namespace Doozy.Engine.UI.Animation
 {
-    public enum AnimationType { Undefined, Show, Hide, Loop, Punch, State }
+    public enum AnimationType { Show, Hide, Loop }
 
     public enum Direction
     {
@@ -20,15 +20,12 @@ namespace Doozy.Engine.UI.Animation
     [Serializable]
     public abstract class BaseAnimation
     {
-        public AnimationType AnimationType;
         public bool Enabled;
         public float StartDelay;
         public float Duration = 0.5f;
         public int NumberOfLoops = -1;
         public LoopType LoopType = LoopType.Yoyo;
         public bool UseCustomFromAndTo;
-
-        protected BaseAnimation(AnimationType animationType) { AnimationType = animationType; }
 
         /// <summary>Delay plus one run.</summary>
         public float TotalDuration => StartDelay + Duration;
@@ -39,35 +36,29 @@ namespace Doozy.Engine.UI.Animation
     {
         public Vector3 From, To, By;
         public Direction Direction = Direction.Left;
-        public Vector3 CustomPosition;
-        public Move(AnimationType animationType) : base(animationType) { }
     }
 
     [Serializable]
     public class Rotate : BaseAnimation
     {
         public Vector3 From, To, By;
-        public Rotate(AnimationType animationType) : base(animationType) { }
     }
 
     [Serializable]
     public class Scale : BaseAnimation
     {
-        public Vector3 From = Vector3.zero, To = Vector3.one, By;
-        public Scale(AnimationType animationType) : base(animationType) { }
+        public Vector3 From = Vector3.zero, To = Vector3.one;
     }
 
     [Serializable]
     public class Fade : BaseAnimation
     {
-        public float From, To = 1f, By;
-        public Fade(AnimationType animationType) : base(animationType) { }
+        public float From, To = 1f;
     }
 
     [Serializable]
     public class UIAnimation
     {
-        public AnimationType AnimationType;
         public Move Move;
         public Rotate Rotate;
         public Scale Scale;
@@ -75,14 +66,11 @@ namespace Doozy.Engine.UI.Animation
 
         public UIAnimation(AnimationType animationType)
         {
-            AnimationType = animationType;
-            Move = new Move(animationType);
-            Rotate = new Rotate(animationType);
-            Scale = new Scale(animationType);
-            Fade = new Fade(animationType);
+            Move = new Move();
+            Rotate = new Rotate();
+            Scale = new Scale();
+            Fade = new Fade();
         }
-
-        public bool Enabled => Move.Enabled || Rotate.Enabled || Scale.Enabled || Fade.Enabled;
 
         /// <summary>How long a show or hide takes: the longest enabled animation (0 when none is enabled).</summary>
         public float TotalDuration

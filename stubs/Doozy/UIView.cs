@@ -27,17 +27,12 @@ namespace Doozy.Engine.UI
     [Serializable]
     public class UIViewBehavior
     {
-        public AnimationType BehaviorType;
         public UIAnimation Animation;
         public bool InstantAnimation;
         public UIAction OnStart = new UIAction();
         public UIAction OnFinished = new UIAction();
 
-        public UIViewBehavior(AnimationType behaviorType)
-        {
-            BehaviorType = behaviorType;
-            Animation = new UIAnimation(behaviorType);
-        }
+        public UIViewBehavior(AnimationType behaviorType) => Animation = new UIAnimation(behaviorType);
     }
 
     /// <summary>A view that is shown and hidden. Its GameObject is active while it is visible; a show or hide
@@ -46,7 +41,6 @@ namespace Doozy.Engine.UI
     public class UIView : MonoBehaviour
     {
         public string ViewCategory = "Uncategorized";
-        public string ViewName = "Unnamed";
         public UIViewStartBehavior BehaviorAtStart = UIViewStartBehavior.DoNothing;
         public UIViewBehavior ShowBehavior = new UIViewBehavior(AnimationType.Show);
         public UIViewBehavior HideBehavior = new UIViewBehavior(AnimationType.Hide);
@@ -54,7 +48,6 @@ namespace Doozy.Engine.UI
         public bool AutoHideAfterShow;
         public float AutoHideAfterShowDelay;
         public bool UseCustomStartAnchoredPosition;
-        public Vector3 CustomStartAnchoredPosition;
         public bool DisableGameObjectWhenHidden = true;
 
         VisibilityState? visibility;
@@ -72,7 +65,6 @@ namespace Doozy.Engine.UI
             }
             set => visibility = value;
         }
-        public bool IsVisible => Visibility == VisibilityState.Visible;
         public bool IsHidden => Visibility == VisibilityState.NotVisible;
         public bool IsShowing => Visibility == VisibilityState.Showing;
         public bool IsHiding => Visibility == VisibilityState.Hiding;
