@@ -66,7 +66,7 @@ public class FightTests
         }
         int turn = GameValues.NowFightTurn;
         TestWorld.Click(Scene.BtnStartFight.gameObject);
-        int frames = TestWorld.RunUntil(() => !Fight.FSMOwner.isRunning, 300, false);
+        int frames = TestWorld.RunUntil(() => !Fight.FSMOwner.graph.isRunning, 300, false);
         Assert.True(frames >= 0, "the graph does not finish the turn\n" + Errors);
         Assert.Equal(turn + 1, GameValues.NowFightTurn);
         Assert.True(GameValues.IsFightFinishedTurnEffect);

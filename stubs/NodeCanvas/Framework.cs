@@ -37,7 +37,6 @@ namespace NodeCanvas.Framework
     {
         public int ID { get; set; }
         public virtual string name { get; set; }
-        public Graph graph { get; set; }
         public List<Connection> inConnections { get; } = new List<Connection>();
         public List<Connection> outConnections { get; } = new List<Connection>();
     }
@@ -135,16 +134,13 @@ namespace NodeCanvas.Framework
     public class BBParameter<T> : BBParameter
     {
         public BBParameter() { }
-        public BBParameter(T value) { this.value = value; }
         public T value { get; set; }
         public override object objectValue { get => value; set => this.value = value is T t ? t : default; }
     }
 
     public abstract class Variable
     {
-        public string name { get; set; }
         public object value { get => GetValueBoxed(); set => SetValueBoxed(value); }
-        public abstract Type varType { get; }
         protected abstract object GetValueBoxed();
         protected abstract void SetValueBoxed(object newValue);
     }
@@ -152,18 +148,13 @@ namespace NodeCanvas.Framework
     public class Variable<T> : Variable
     {
         public new T value { get; set; }
-        public override Type varType => typeof(T);
         protected override object GetValueBoxed() => value;
         protected override void SetValueBoxed(object newValue) => value = newValue is T t ? t : default;
     }
 
     public interface IBlackboard
     {
-        Dictionary<string, Variable> variables { get; }
-        Variable GetVariable(string varName);
-        T GetVariableValue<T>(string varName);
         Variable SetVariableValue(string varName, object value);
-        Variable<T> AddVariable<T>(string varName, T value);
     }
 
     // A blackboard kept in memory (a graph's own, or the one inside a Blackboard component).
@@ -173,12 +164,6 @@ namespace NodeCanvas.Framework
 
         public Variable GetVariable(string varName) => varName != null && variables.TryGetValue(varName, out var v) ? v : null;
 
-        public T GetVariableValue<T>(string varName)
-        {
-            var v = GetVariable(varName);
-            return v != null && v.value is T t ? t : default;
-        }
-
         // Sets an existing variable, or adds one of the value's type when there is none.
         public Variable SetVariableValue(string varName, object value)
         {
@@ -187,17 +172,9 @@ namespace NodeCanvas.Framework
             {
                 var type = typeof(Variable<>).MakeGenericType(value?.GetType() ?? typeof(object));
                 v = (Variable)Activator.CreateInstance(type);
-                v.name = varName;
                 variables[varName] = v;
             }
             v.value = value;
-            return v;
-        }
-
-        public Variable<T> AddVariable<T>(string varName, T value)
-        {
-            var v = new Variable<T> { name = varName, value = value };
-            variables[varName] = v;
             return v;
         }
     }
@@ -205,10 +182,6 @@ namespace NodeCanvas.Framework
     public class Blackboard : MonoBehaviour, IBlackboard
     {
         readonly BlackboardSource source = new BlackboardSource();
-        public Dictionary<string, Variable> variables => source.variables;
-        public Variable GetVariable(string varName) => source.GetVariable(varName);
-        public T GetVariableValue<T>(string varName) => source.GetVariableValue<T>(varName);
         public Variable SetVariableValue(string varName, object value) => source.SetVariableValue(varName, value);
-        public Variable<T> AddVariable<T>(string varName, T value) => source.AddVariable(varName, value);
     }
 }

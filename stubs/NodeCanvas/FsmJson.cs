@@ -57,7 +57,7 @@ namespace NodeCanvas.StateMachines
                 int index = 0;
                 foreach (var el in nodes.EnumerateArray())
                 {
-                    var state = new ActionState { graph = fsm };
+                    var state = new ActionState();
                     state.ID = Get(el, "ID") is JsonElement id ? id.GetInt32() : index;
                     if (Get(el, "name") is JsonElement nm && nm.ValueKind == JsonValueKind.String) state.name = nm.GetString();
                     if (Get(el, "actions") is JsonElement actions)

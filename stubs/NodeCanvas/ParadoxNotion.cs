@@ -1,4 +1,4 @@
-// Stand-in of ParadoxNotion.Design (ShowIfAttribute): an inspector hint that keeps the field name and value it was given.
+// Stand-in of ParadoxNotion.Design (ShowIfAttribute): an inspector hint; nothing reads it here.
 using System;
 
 namespace ParadoxNotion.Design
@@ -6,13 +6,6 @@ namespace ParadoxNotion.Design
     [AttributeUsage(AttributeTargets.Field)]
     public class ShowIfAttribute : Attribute
     {
-        public readonly string fieldName;
-        public readonly int checkValue;
-
-        public ShowIfAttribute(string fieldName, int checkValue)
-        {
-            this.fieldName = fieldName;
-            this.checkValue = checkValue;
-        }
+        public ShowIfAttribute(string fieldName, int checkValue) { }
     }
 }

@@ -10,8 +10,6 @@ namespace NodeCanvas.StateMachines
     {
         public FSMState currentState { get; private set; }
 
-        public List<FSMState> GetAllStates() => allNodes.FindAll(n => n is FSMState).ConvertAll(n => (FSMState)n);
-
         public void EnterState(FSMState state)
         {
             currentState = state;
@@ -86,9 +84,6 @@ namespace NodeCanvas.StateMachines
     {
         public FSM graph;
         public Blackboard blackboard;
-
-        public FSM behaviour => graph;
-        public bool isRunning => graph != null && graph.isRunning;
 
         public void StartBehaviour()
         {
