@@ -10,8 +10,8 @@ namespace DG.Tweening
     public delegate void DOSetter<in T>(T pNewValue);
 
     public enum LoopType { Restart, Yoyo, Incremental }
-    public enum PathType { Linear, CatmullRom, CubicBezier }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum PathType { Linear }
+    public enum PathMode { Full3D }
 
     /// <summary>A running animation. It starts on the first engine frame after it is made and ends once its
     /// duration has passed on the scaled clock (never inside the call that made it).</summary>

@@ -7,31 +7,18 @@ using System.Text;
 
 namespace SimpleJSON
 {
-    public enum JSONNodeType { Array = 1, Object = 2, String = 3, Number = 4, NullValue = 5, Boolean = 6, None = 7 }
-
     public abstract class JSONNode
     {
-        public abstract JSONNodeType Tag { get; }
-
         // Leaf nodes have no children: key/index reads give a real null, writes are ignored.
         public virtual JSONNode this[int aIndex] { get { return null; } set { } }
         public virtual JSONNode this[string aKey] { get { return null; } set { } }
 
         public virtual string Value { get { return ""; } set { } }
         public virtual int Count { get { return 0; } }
-
-        public virtual bool IsNumber { get { return false; } }
-        public virtual bool IsString { get { return false; } }
-        public virtual bool IsBoolean { get { return false; } }
-        public virtual bool IsNull { get { return false; } }
         public virtual bool IsArray { get { return false; } }
-        public virtual bool IsObject { get { return false; } }
 
         public virtual void Add(string aKey, JSONNode aItem) { }
         public virtual void Add(JSONNode aItem) { Add("", aItem); }
-
-        public virtual IEnumerable<string> Keys { get { yield break; } }
-        public virtual IEnumerable<JSONNode> Children { get { yield break; } }
 
         // foreach over a node gives key/value pairs (arrays give empty keys, leaves give nothing).
         public virtual IEnumerator<KeyValuePair<string, JSONNode>> GetEnumerator() { yield break; }
@@ -47,15 +34,6 @@ namespace SimpleJSON
         }
         public virtual int AsInt { get { return (int)AsDouble; } }
         public virtual float AsFloat { get { return (float)AsDouble; } }
-        public virtual long AsLong
-        {
-            get
-            {
-                long v;
-                if (long.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v)) return v;
-                return (long)AsDouble;
-            }
-        }
         public virtual bool AsBool
         {
             get
@@ -66,7 +44,6 @@ namespace SimpleJSON
             }
         }
         public JSONArray AsArray { get { return this as JSONArray; } }
-        public JSONObject AsObject { get { return this as JSONObject; } }
 
         internal abstract void Write(StringBuilder sb);
 
@@ -98,16 +75,9 @@ namespace SimpleJSON
 
         public static implicit operator JSONNode(string s) { return s == null ? (JSONNode)JSONNull.Instance : new JSONString(s); }
         public static implicit operator string(JSONNode d) { return d == null ? null : d.Value; }
-        public static implicit operator JSONNode(double n) { return new JSONNumber(n); }
         public static implicit operator double(JSONNode d) { return d == null ? 0 : d.AsDouble; }
-        public static implicit operator JSONNode(float n) { return new JSONNumber(n); }
         public static implicit operator float(JSONNode d) { return d == null ? 0 : d.AsFloat; }
-        public static implicit operator JSONNode(int n) { return new JSONNumber(n); }
         public static implicit operator int(JSONNode d) { return d == null ? 0 : d.AsInt; }
-        public static implicit operator JSONNode(long n) { return new JSONNumber(n); }
-        public static implicit operator long(JSONNode d) { return d == null ? 0L : d.AsLong; }
-        public static implicit operator JSONNode(bool b) { return new JSONBool(b); }
-        public static implicit operator bool(JSONNode d) { return d == null ? false : d.AsBool; }
 
         internal static string Escape(string s)
         {
@@ -137,8 +107,6 @@ namespace SimpleJSON
     {
         private readonly Dictionary<string, JSONNode> m_Dict = new Dictionary<string, JSONNode>();
 
-        public override JSONNodeType Tag { get { return JSONNodeType.Object; } }
-        public override bool IsObject { get { return true; } }
         public override int Count { get { return m_Dict.Count; } }
 
         public override JSONNode this[string aKey]
@@ -173,9 +141,6 @@ namespace SimpleJSON
             m_Dict[aKey] = aItem;
         }
 
-        public override IEnumerable<string> Keys { get { return m_Dict.Keys.ToList(); } }
-        public override IEnumerable<JSONNode> Children { get { return m_Dict.Values.ToList(); } }
-
         public override IEnumerator<KeyValuePair<string, JSONNode>> GetEnumerator()
         {
             return m_Dict.ToList().GetEnumerator();
@@ -200,7 +165,6 @@ namespace SimpleJSON
     {
         private readonly List<JSONNode> m_List = new List<JSONNode>();
 
-        public override JSONNodeType Tag { get { return JSONNodeType.Array; } }
         public override bool IsArray { get { return true; } }
         public override int Count { get { return m_List.Count; } }
 
@@ -230,8 +194,6 @@ namespace SimpleJSON
             m_List.Add(ReferenceEquals(aItem, null) ? JSONNull.Instance : aItem);
         }
 
-        public override IEnumerable<JSONNode> Children { get { return m_List.ToList(); } }
-
         public override IEnumerator<KeyValuePair<string, JSONNode>> GetEnumerator()
         {
             foreach (var n in m_List.ToList()) yield return new KeyValuePair<string, JSONNode>(string.Empty, n);
@@ -255,8 +217,6 @@ namespace SimpleJSON
 
         public JSONString(string aData) { m_Data = aData ?? ""; }
 
-        public override JSONNodeType Tag { get { return JSONNodeType.String; } }
-        public override bool IsString { get { return true; } }
         public override string Value { get { return m_Data; } set { m_Data = value ?? ""; } }
 
         internal override void Write(StringBuilder sb) { sb.Append('"').Append(Escape(m_Data)).Append('"'); }
@@ -277,8 +237,6 @@ namespace SimpleJSON
 
         public JSONNumber(double aData) { m_Data = aData; }
 
-        public override JSONNodeType Tag { get { return JSONNodeType.Number; } }
-        public override bool IsNumber { get { return true; } }
         public override string Value
         {
             get { return m_Data.ToString(CultureInfo.InvariantCulture); }
@@ -289,7 +247,6 @@ namespace SimpleJSON
             }
         }
         public override double AsDouble { get { return m_Data; } }
-        public override long AsLong { get { return (long)m_Data; } }
 
         internal override void Write(StringBuilder sb) { sb.Append(Value); }
 
@@ -316,8 +273,6 @@ namespace SimpleJSON
 
         public JSONBool(bool aData) { m_Data = aData; }
 
-        public override JSONNodeType Tag { get { return JSONNodeType.Boolean; } }
-        public override bool IsBoolean { get { return true; } }
         // Like SimpleJSON, the text of a bool is "True"/"False", so it reads as 0 through AsInt.
         public override string Value
         {
@@ -341,10 +296,6 @@ namespace SimpleJSON
     {
         internal static readonly JSONNull Instance = new JSONNull();
 
-        public static JSONNull CreateOrGet() { return Instance; }
-
-        public override JSONNodeType Tag { get { return JSONNodeType.NullValue; } }
-        public override bool IsNull { get { return true; } }
         public override string Value { get { return "null"; } set { } }
         public override bool AsBool { get { return false; } }
 
@@ -358,7 +309,6 @@ namespace SimpleJSON
     // its Count is 0 and reading through it again gives another missing node.
     internal class JSONLazyCreator : JSONNode
     {
-        public override JSONNodeType Tag { get { return JSONNodeType.None; } }
         public override JSONNode this[int aIndex] { get { return new JSONLazyCreator(); } set { } }
         public override JSONNode this[string aKey] { get { return new JSONLazyCreator(); } set { } }
 

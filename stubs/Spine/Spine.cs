@@ -4,28 +4,16 @@ using System.Collections.Generic;
 
 namespace Spine
 {
-    /// <summary>A list whose items are also reachable as an array, as in the Spine runtime.</summary>
+    /// <summary>A list, as in the Spine runtime.</summary>
     public class ExposedList<T> : List<T>
     {
         public ExposedList() { }
-        public ExposedList(int capacity) : base(capacity) { }
-        public T[] Items => ToArray();
     }
 
     public abstract class Attachment
     {
         public string Name { get; }
-        protected Attachment(string name)
-        {
-            Name = name ?? throw new ArgumentNullException(nameof(name), "name cannot be null.");
-        }
         public override string ToString() => Name;
-    }
-
-    public class RegionAttachment : Attachment
-    {
-        public string Path;
-        public RegionAttachment(string name) : base(name) { Path = name; }
     }
 
     public class SlotData
@@ -34,17 +22,8 @@ namespace Spine
         public string Name { get; }
         /// <summary>The attachment the slot shows in the setup pose (null for none).</summary>
         public string AttachmentName { get; set; }
-        public float R { get; set; } = 1;
-        public float G { get; set; } = 1;
-        public float B { get; set; } = 1;
         public float A { get; set; } = 1;
 
-        public SlotData(int index, string name)
-        {
-            if (index < 0) throw new ArgumentException("index must be >= 0.", nameof(index));
-            Index = index;
-            Name = name ?? throw new ArgumentNullException(nameof(name), "name cannot be null.");
-        }
         public override string ToString() => Name;
     }
 
@@ -53,13 +32,6 @@ namespace Spine
     {
         readonly Dictionary<(int, string), Attachment> attachments = new Dictionary<(int, string), Attachment>();
         public string Name { get; }
-        public Skin(string name) { Name = name ?? throw new ArgumentNullException(nameof(name), "name cannot be null."); }
-
-        public void SetAttachment(int slotIndex, string name, Attachment attachment)
-        {
-            if (attachment == null) attachments.Remove((slotIndex, name));
-            else attachments[(slotIndex, name)] = attachment;
-        }
 
         public Attachment GetAttachment(int slotIndex, string name) =>
             attachments.TryGetValue((slotIndex, name), out var a) ? a : null;
@@ -69,7 +41,6 @@ namespace Spine
 
     public class SkeletonData
     {
-        public string Name { get; set; }
         public ExposedList<SlotData> Slots { get; } = new ExposedList<SlotData>();
         public ExposedList<Skin> Skins { get; } = new ExposedList<Skin>();
         public Skin DefaultSkin { get; set; }
@@ -87,9 +58,6 @@ namespace Spine
     {
         public SlotData Data { get; }
         public Skeleton Skeleton { get; }
-        public float R { get; set; }
-        public float G { get; set; }
-        public float B { get; set; }
         public float A { get; set; }
         /// <summary>The attachment shown (null for none).</summary>
         public Attachment Attachment { get; set; }
@@ -103,7 +71,7 @@ namespace Spine
 
         public void SetToSetupPose()
         {
-            R = Data.R; G = Data.G; B = Data.B; A = Data.A;
+            A = Data.A;
             Attachment = Data.AttachmentName == null ? null : Skeleton?.GetAttachment(Data.Index, Data.AttachmentName);
         }
 
@@ -121,8 +89,6 @@ namespace Spine
             Data = data ?? throw new ArgumentNullException(nameof(data), "data cannot be null.");
             foreach (var sd in data.Slots) Slots.Add(new Slot(sd, this));
         }
-
-        public Slot FindSlot(string slotName) => Slots.Find(s => s.Data.Name == slotName);
 
         public void SetSkin(string skinName)
         {
@@ -160,16 +126,6 @@ namespace Spine
             if (attachmentName == null) throw new ArgumentNullException(nameof(attachmentName), "attachmentName cannot be null.");
             Attachment a = Skin?.GetAttachment(slotIndex, attachmentName);
             return a ?? Data.DefaultSkin?.GetAttachment(slotIndex, attachmentName);
-        }
-
-        /// <summary>Shows the named attachment in the slot (null hides it).</summary>
-        public void SetAttachment(string slotName, string attachmentName)
-        {
-            Slot slot = FindSlot(slotName);
-            if (slot == null) throw new ArgumentException("Slot not found: " + slotName, nameof(slotName));
-            if (attachmentName == null) { slot.Attachment = null; return; }
-            Attachment a = GetAttachment(slot.Data.Index, attachmentName);
-            slot.Attachment = a ?? throw new Exception("Attachment not found: " + attachmentName + ", for slot: " + slotName);
         }
 
         public void SetSlotsToSetupPose()

@@ -7,13 +7,10 @@ namespace Spine.Unity
     {
         SkeletonData skeletonData;
 
-        /// <summary>Gives the asset its data (the runtime way to make one without files).</summary>
-        public void InitializeWithData(SkeletonData sd) { skeletonData = sd; }
-
         /// <summary>The asset's data; a blank asset has empty data (no slots, no skins).</summary>
         public SkeletonData GetSkeletonData(bool quiet)
         {
-            if (skeletonData == null) skeletonData = new SkeletonData { Name = name };
+            if (skeletonData == null) skeletonData = new SkeletonData();
             return skeletonData;
         }
     }
@@ -25,7 +22,6 @@ namespace Spine.Unity
         public string initialSkinName;
 
         Skeleton skel;
-        public bool valid => skel != null;
 
         /// <summary>The asset; one a scene would have given is a blank one named after the object when none was set.</summary>
         public SkeletonDataAsset SkeletonDataAsset
@@ -47,7 +43,6 @@ namespace Spine.Unity
             get { Initialize(false); return skel; }
             set { skel = value; }
         }
-        public Skeleton Skeleton => skeleton;
 
         public virtual void Awake() { if (skeletonDataAsset != null) Initialize(false); }
 

@@ -24,7 +24,6 @@ namespace UIWidgets
         public event OnChange OnChange;
 
         public ObservableList() { items = new List<T>(); }
-        public ObservableList(IEnumerable<T> source) { items = new List<T>(source); foreach (var item in items) Watch(item); }
 
         public int Count => items.Count;
         public bool IsReadOnly => false;
@@ -36,7 +35,6 @@ namespace UIWidgets
         }
 
         public void Add(T item) { items.Add(item); Watch(item); Changed(); }
-        public void AddRange(IEnumerable<T> source) { foreach (var item in source) { items.Add(item); Watch(item); } Changed(); }
         public void Insert(int index, T item) { items.Insert(index, item); Watch(item); Changed(); }
         public bool Remove(T item)
         {

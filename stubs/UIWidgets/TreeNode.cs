@@ -26,11 +26,7 @@ namespace UIWidgets
             {
                 if (nodes != null) nodes.OnChange -= Changed;
                 nodes = value;
-                if (nodes != null)
-                {
-                    nodes.OnChange += Changed;
-                    foreach (var child in nodes) child.Parent = this;
-                }
+                if (nodes != null) nodes.OnChange += Changed;
                 Changed();
             }
         }
@@ -38,14 +34,6 @@ namespace UIWidgets
         public bool IsExpanded { get => isExpanded; set { if (isExpanded != value) { isExpanded = value; Changed(); } } }
         public bool IsVisible { get => isVisible; set { if (isVisible != value) { isVisible = value; Changed(); } } }
 
-        public TreeNode<TItem> Parent { get; set; }
-
-        public int Depth { get { int d = 0; for (var p = Parent; p != null; p = p.Parent) d++; return d; } }
-
-        void Changed()
-        {
-            if (nodes != null) foreach (var child in nodes) child.Parent = this;
-            OnChange?.Invoke();
-        }
+        void Changed() => OnChange?.Invoke();
     }
 }

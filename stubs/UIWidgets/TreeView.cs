@@ -11,13 +11,8 @@ namespace UIWidgets
         public TextAdapter TextAdapter;
 
         public TreeNode<TItem> Node { get; protected set; }
-        public int Depth { get; protected set; }
 
-        public virtual void SetData(TreeNode<TItem> node, int depth)
-        {
-            Node = node;
-            Depth = depth;
-        }
+        public virtual void SetData(TreeNode<TItem> node, int depth) => Node = node;
 
         // Opens or closes the shown node; the tree redraws its rows from the node's change notice.
         public virtual void ToggleNode()
