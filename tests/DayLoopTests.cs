@@ -1,6 +1,6 @@
 // The day's actions from a new game's first morning: a week of work shifts from the job window's rows and rests from the main menu,
 // clicked as the slots appear (the time animation, the day's end, the next morning through the time states (ITimeState), the auto-save);
-// rest with buffs, an outing with its story event, a time-triggered story event and its countdown; then the rules of the story events'
+// rest with the buffs of an item found on an outing, an outing with its story event, a time-triggered story event and its countdown; then the rules of the story events'
 // conditions and results.
 using System;
 using System.IO;
@@ -16,16 +16,17 @@ public class DayLoopTests
     /// <summary>A new game up to its first action slot (the morning's first slot waits).</summary>
     static PlayerData NewGame() => TestWorld.NewGame();
 
-    /// <summary>Runs frames until an action slot waits for the player again, clicking through dialogue and the result message.</summary>
-    static bool RunToNextSlot(int maxFrames = 600)
+    /// <summary>Runs frames until an action slot waits for the player again (and the other condition holds), clicking through dialogue
+    /// and the result message.</summary>
+    static bool RunToNextSlot(Func<bool> and = null)
     {
         var box = GameObjs.MainTextObjsDict[GameObjs.MainTextObjsDict_ENUM.ResultMessage];
         return TestWorld.RunUntil(() =>
         {
             if (box.activeInHierarchy && box.GetComponentInChildren<UnityEngine.UI.Button>() is var btn && btn.interactable) btn.onClick.Invoke();
             return GameValues.stateController.TimeStateNow is var s && s.stateName.StartsWith("TimeState_State") && !GameValues.IsRunningTimeState
-                && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null && !box.activeInHierarchy;
-        }, maxFrames) >= 0;
+                && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null && !box.activeInHierarchy && (and == null || and());
+        }, 600) >= 0;
     }
 
     static GameObject RestButton => GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.Group_Btns_MainMenu].transform.Find("BtnDaySkip").gameObject;
@@ -118,14 +119,25 @@ public class DayLoopTests
     {
         var pd = NewGame();
         int turns = pd.Turns, week = pd.Week, assessmentDay = pd.AssessmentDay;
-        // two buffs as an item gives them: one day of extra day bugs, then three days of extra job money
-        new BuffHandle().Add(1301);
-        new BuffHandle().Add(1);
+        // the riverside's event finds the Spare Fuse (item 2003); used from the backpack it gives two buffs: one day of extra day bugs,
+        // then three days of extra job money
+        GoOut(pd, 1, 15001);
+        var bag = GameObjs.BackpackPanelObjsDict;
+        TestWorld.Click(bag[GameObjs.BackpackPanelObjsDict_ENUM.MenuBtn]);
+        TestWorld.RunUntil(() => false, 3);
+        var items = bag[GameObjs.BackpackPanelObjsDict_ENUM.BackpackListPanel].GetComponentInChildren<BackpackPanel>();
+        var fuse = items.list_group_obj.GetComponentsInChildren<BtnBackpackUnit>().Single();
+        Assert.Equal("Spare Fuse", fuse.transform.Find("textMesh_name").GetComponent<TMPro.TextMeshProUGUI>().text);
+        TestWorld.Click(fuse.gameObject);
+        TestWorld.Click(items.DesBtnObj);
+        Assert.True(RunToNextSlot(), "no slot waits after the item's use\n" + Errors);
+        TestWorld.Click(bag[GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel].GetComponentInChildren<BtnCloseBackpack>().gameObject);
+        Assert.Equal(new[] { 1301, 1 }, pd.HasBuffList.Select(b => b.ID));
         Assert.Equal(new[] { 1, 3 }, pd.HasBuffList.Select(b => b.LeftDay));
 
-        // rest: every slot left today is spent
+        // rest: every slot left today (the outing took the first) is spent
         TestWorld.Click(RestButton);
-        int left = TimeStateValues.ACTION_TIME_STATE_ARR.Length;
+        int left = TimeStateValues.ACTION_TIME_STATE_ARR.Length - 1;
         Assert.Equal(left, GameValues.DaySkipLeftAction);
 
         // the day closes by itself after the last slot (8): the turn changes and the next morning's first slot waits
@@ -146,18 +158,18 @@ public class DayLoopTests
         Assert.Equal(GAME_PARAMETER.PlayerAction_ENUM.NOTHING, GameValues.PlayerActionNow);
     }
 
-    /// <summary>The outing to spot 5001 from the first slot: its story event 13001 plays and the time of the outing is spent.</summary>
-    static void GoOut(PlayerData pd)
+    /// <summary>The outing from the first slot: the main menu's outing button opens the outing window, the player clicks the spot
+    /// (0: 5001, whose story event is 13001; 1: 5002, event 15001); its story event plays and the time of the outing is spent.</summary>
+    internal static void GoOut(PlayerData pd, int spot = 0, int avgID = 13001)
     {
-        // this turn's outing to spot 5001 offers story event 13001 (AVGData 13001: "1^4^5001")
-        Assert.Equal(5001, GameValues.AdventureDataArr[0].ID);
-        Assert.Equal(13001, pd.ThisTurnAdventureAVGIDList[0]);
-        var spot = UnityEngine.Object.FindObjectsOfType<BtnAdventureUnitCtrl>(true).Single(b => b.name == "Spot_0");
-        spot.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        // this turn's outing to the spot offers the story event (AVGData 13001: "1^4^5001")
+        Assert.Equal(avgID, pd.ThisTurnAdventureAVGIDList[spot]);
+        TestWorld.Click(GameObjs.AdventurePanelObjsDict[GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn]);
+        TestWorld.RunUntil(() => false, 3);
+        TestWorld.Click(UnityEngine.Object.FindObjectsOfType<BtnAdventureUnitCtrl>(true).Single(b => b.name == "Spot_" + spot).gameObject);
         Assert.Equal(GAME_PARAMETER.PlayerAction_ENUM.ADVENTURE, GameValues.PlayerActionNow);
-        Assert.Equal(13001, GameValues.NowExecuteAVGData.ID);
-        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(13001) && GameValues.stateController.TimeStateNow is State3TimeState
-            && !GameValues.IsRunningTimeState && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 600) >= 0,
+        Assert.Equal(avgID, GameValues.NowExecuteAVGData.ID);
+        Assert.True(RunToNextSlot(() => pd.HasAVGList.Contains(avgID) && GameValues.stateController.TimeStateNow is State3TimeState),
             "the outing does not end in the next slot\n" + Errors);
     }
 
