@@ -1,7 +1,7 @@
 // The day's actions from a new game's first morning: a week of work shifts from the job window's rows and rests from the main menu,
 // clicked as the slots appear (the time animation, the day's end, the next morning through the time states (ITimeState), the auto-save);
-// rest with the buffs of an item found on an outing, an outing with its story event, a time-triggered story event and its countdown; then the rules of the story events'
-// conditions and results.
+// rest with the buffs of an item found on an outing, an outing with its story event, a time-triggered story event and its countdown;
+// then the rules of the story events' conditions and results.
 using System;
 using System.IO;
 using System.Linq;

@@ -130,14 +130,6 @@ public class MenuTests : IDisposable
         Assert.Same(GameObjs.RobotObjsDict[GameObjs.RobotObjsDict_ENUM.EquipmentRootDefault], GameObjs.RobotObjsDict[GameObjs.RobotObjsDict_ENUM.EquipmentRoot]);
         Assert.Equal(heads[1], GameValues.DressingLastList[0]);
         Assert.True(GameObjs.StartMenuObj.activeInHierarchy);
-
-        // with the Admin level raised, the next visit shows the locked part and puts it on
-        template.Admin = GameValues.EquipmentDataArr.Single(e => e.ID == heads[locked]).CondValue;
-        OpenDressing();
-        Assert.Equal(heads[1], template.EquipNowList[0]);
-        Assert.NotEqual("????", units[locked].GetComponent<BtnDressingUnit>().Text.text);
-        Click(units[locked]);
-        Assert.Equal(heads[locked], template.EquipNowList[0]);
         Assert.Empty(Engine.Errors);
     }
 

@@ -13,10 +13,12 @@ public class SaveLoadTests
     /// <summary>A new game from the title, run to the first morning's first action slot.</summary>
     static PlayerData NewGame() => TestWorld.NewGame();
 
+    static Toggle SettingToggle => GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.BtnSetting].GetComponentInChildren<Toggle>();
+
     /// <summary>The player opens the settings group by its toggle on the main panel, then the save or load window by its button.</summary>
     static CreateListParent Open(GameObjs.SettingPanelObjsDict_ENUM button, GameObject window)
     {
-        GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.BtnSetting].GetComponentInChildren<Toggle>().isOn = true;
+        SettingToggle.isOn = true;
         TestWorld.Click(GameObjs.SettingPanelObjsDict[button]);
         Assert.True(window.activeInHierarchy);
         return window.GetComponent<CreateListParent>();
@@ -34,6 +36,15 @@ public class SaveLoadTests
         Assert.False(box.activeSelf);
     }
 
+    /// <summary>The player saves to the slot from the save window, then closes the settings group by its toggle to play on.</summary>
+    static CreateListParent Save(int slot, string question)
+    {
+        var save = Open(GameObjs.SettingPanelObjsDict_ENUM.BtnSave, SavePanel);
+        ClickSlotAndYes(save, slot, question);
+        SettingToggle.isOn = false;
+        return save;
+    }
+
     static GameObject SavePanel => GameObjs.SavePanelObjsDict[GameObjs.SavePanelObjsDict_ENUM.SavePanel];
     static GameObject LoadPanel => GameObjs.LoadPanelObjsDict[GameObjs.LoadPanelObjsDict_ENUM.LoadPanel];
 
@@ -44,17 +55,16 @@ public class SaveLoadTests
         string empty = DataManager.GetFilePath("SaveFile/Save_4.file");
         if (File.Exists(empty)) File.Delete(empty);
         var pd = NewGame();
-        var save = Open(GameObjs.SettingPanelObjsDict_ENUM.BtnSave, SavePanel);
         // slot 0 is the auto-save, so slot 2 is the file Save_1 and slot 3 the file Save_2
-        pd.Money = 1111;
-        ClickSlotAndYes(save, 2, "Save to slot 1?");
-        pd.Money = 2468;
-        ClickSlotAndYes(save, 3, "Save to slot 2?");
-        // slot 2 again: its file is overwritten
-        pd.Money = 4321;
-        pd.HasEquipmentList[0].LV = 3;
-        pd.HasEquipmentList[0].CustomSkillList.Add(77);
-        ClickSlotAndYes(save, 2, "Save to slot 1?");
+        Save(2, "Save to slot 1?");
+        // the outing's story event (13001) takes the first action slot, pays and finds an item and two parts; then slot 2
+        DayLoopTests.GoOut(pd);
+        int money = pd.Money, parts = pd.HasEquipmentList.Count;
+        Save(3, "Save to slot 2?");
+        // a rest to the next morning (its night's event 13002 and the morning's 13003 play); slot 1 again: its file is overwritten
+        TestWorld.Rest();
+        Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the next morning's first slot does not wait\n" + string.Join("\n", Engine.Errors));
+        var save = Save(2, "Save to slot 1?");
         Assert.Empty(Engine.Errors);
         Assert.True(File.Exists(DataManager.GetFilePath("SaveFile/Images/Save_1.jpg")));
         // the window shows the slot filled, with its date
@@ -67,19 +77,15 @@ public class SaveLoadTests
         DataManager.MySetValueFromSimpleJSON(typeof(PlayerData), ref rows, DataManager.MyLoadFile("SaveFile/Save_1"));
         var saved = Assert.Single(rows);
         Assert.Empty(Engine.Errors);
-        Assert.Equal(4321, saved.Money);
+        Assert.Equal((2, pd.Money), (saved.Turns, saved.Money));
         Assert.Equal(pd.HasAVGList, saved.HasAVGList);
+        Assert.Equal(pd.HasBackpackItemList, saved.HasBackpackItemList);
         Assert.Equal(pd.HasTutorialList, saved.HasTutorialList);
         Assert.Equal(pd.EquipNowList, saved.EquipNowList);
         Assert.Equal(pd.HasEquipmentList.Select(e => (e.ID, e.LV, e.Strength, e.Debuff)), saved.HasEquipmentList.Select(e => (e.ID, e.LV, e.Strength, e.Debuff)));
-        Assert.Equal(new[] { 77 }, saved.HasEquipmentList[0].CustomSkillList);
         Assert.Equal(pd.SetActiveDict, saved.SetActiveDict);
-        Assert.Equal(pd.Turns, saved.Turns);
 
-        // the run goes on; the load window: the empty slot can't be clicked, slot 3 loads the second save
-        pd.Money = 1;
-        pd.HasAVGList.Add(99999);
-        pd.Strength = 0;
+        // the load window: the empty slot can't be clicked, slot 3 loads the second save (the first day, after the outing)
         var load = Open(GameObjs.SettingPanelObjsDict_ENUM.BtnLoad, LoadPanel);
         Assert.False(SavePanel.activeSelf);
         Assert.False(load.custom_create_units[5].GetComponent<Button>().interactable);
@@ -88,8 +94,10 @@ public class SaveLoadTests
         var loaded = GameValues.PlayerData;
         Assert.NotSame(pd, loaded);
         Assert.True(GameValues.IsSaveLoaded);
-        Assert.Equal(2468, loaded.Money);
-        Assert.DoesNotContain(99999, loaded.HasAVGList);
+        Assert.Equal((1, 2, money), (loaded.Turns, loaded.ActionTimeNow, loaded.Money));
+        Assert.Contains(13001, loaded.HasAVGList);
+        Assert.DoesNotContain(13002, loaded.HasAVGList);
+        Assert.Equal(parts, loaded.HasEquipmentList.Count);
         // the stats are the bases plus the worn equipment
         var worn = loaded.EquipNowList.Select(id => GameValues.EquipmentDataArr.Single(e => e.ID == id)).ToList();
         Assert.Equal(loaded.StrengthBase + worn.Sum(e => e.Strength), loaded.Strength);
@@ -100,8 +108,10 @@ public class SaveLoadTests
     [Fact]
     public void LoadSlotFromTheTitleStartsTheSavedRun()
     {
-        NewGame().Money = 1357;
-        ClickSlotAndYes(Open(GameObjs.SettingPanelObjsDict_ENUM.BtnSave, SavePanel), 4, "Save to slot 3?");
+        // a run saved after the outing (story event 13001) took the first action slot
+        var pd = NewGame();
+        DayLoopTests.GoOut(pd);
+        Save(4, "Save to slot 3?");
         TestWorld.BootToTitle();
 
         // the title's load button opens its load group; the player clicks slot 4 and yes in the title's own box
@@ -114,7 +124,8 @@ public class SaveLoadTests
         Assert.Empty(Engine.Errors);
         Assert.True(GameValues.IsSaveLoaded);
         Assert.False(GameValues.isGameStart);
-        Assert.Equal(1357, GameValues.PlayerData.Money);
+        Assert.Equal((pd.Money, 2), (GameValues.PlayerData.Money, GameValues.PlayerData.ActionTimeNow));
+        Assert.Contains(13001, GameValues.PlayerData.HasAVGList);
         Assert.False(group.activeSelf);
         Assert.False(GameObjs.StartMenuObj.activeInHierarchy);
         Assert.False(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.OPBlock].activeSelf);
@@ -208,31 +219,42 @@ public class SaveLoadTests
     [Fact]
     public void SeenAvgIsKeptInTheAchievementFileAcrossRuns()
     {
-        NewGame();
-        const int avgID = 19501; // also a Steam achievement's condition (steamdata row 1); Steam is not running here
         string file = DataManager.GetFilePath("AchievementData.file");
         var old = new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-        if (File.Exists(file)) File.SetLastWriteTimeUtc(file, old);
+        var dataFolder = TestWorld.DataFolderFiles();
+        try
+        {
+            // a fresh install: the new game's opening (10001) is the first story seen, and the file is written
+            File.Delete(file);
+            var pd = NewGame();
+            Assert.Contains(10001, GameValues.AchievementData.AVGList);
+            Assert.True(File.Exists(file));
 
-        string log = Logged(() => new UpdatePlayerAVG().Add(ref GameValues.PlayerData, avgID));
-        Assert.Empty(Engine.Errors);
-        Assert.Equal("", log);
-        Assert.Contains(avgID, GameValues.PlayerData.HasAVGList);
-        Assert.Contains(avgID, GameValues.AchievementData.AVGList);
-        Assert.True(File.Exists(file));
-        Assert.NotEqual(old, File.GetLastWriteTimeUtc(file));
+            // the outing's story event 13001 (also a Steam achievement's condition, steamdata row 1; Steam is not running here)
+            File.SetLastWriteTimeUtc(file, old);
+            string log = Logged(() => DayLoopTests.GoOut(pd));
+            Assert.Empty(Engine.Errors);
+            Assert.Equal("", log);
+            Assert.Contains(13001, GameValues.AchievementData.AVGList);
+            Assert.NotEqual(old, File.GetLastWriteTimeUtc(file));
 
-        // the same ID again: nothing is added and the file is not written
-        File.SetLastWriteTimeUtc(file, old);
-        GameValues.DataManager.AddAchivementDataList(GameValues.AchievementData.AVGList, avgID);
-        Assert.Single(GameValues.AchievementData.AVGList, avgID);
-        Assert.Equal(old, File.GetLastWriteTimeUtc(file));
+            // the next run reads it back
+            var before = GameValues.AchievementData;
+            TestWorld.BootToTitle();
+            Assert.NotSame(before, GameValues.AchievementData);
+            Assert.Equal(new[] { 10001, 13001 }, GameValues.AchievementData.AVGList.Where(id => id == 10001 || id == 13001));
 
-        // the next run reads it back
-        var before = GameValues.AchievementData;
-        TestWorld.BootToTitle();
-        Assert.NotSame(before, GameValues.AchievementData);
-        Assert.Contains(avgID, GameValues.AchievementData.AVGList);
-        Assert.Contains(10001, GameValues.AchievementData.AVGList);
+            // its opening seen again: already there, so nothing is added and the file is not written
+            File.SetLastWriteTimeUtc(file, old);
+            TestWorld.StartGame(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1]);
+            Assert.Contains(10001, GameValues.PlayerData.HasAVGList);
+            Assert.Single(GameValues.AchievementData.AVGList, 10001);
+            Assert.Equal(old, File.GetLastWriteTimeUtc(file));
+        }
+        finally
+        {
+            // the data folder is shared by every test: the next one finds the achievements of the earlier ones
+            TestWorld.RestoreDataFolder(dataFolder);
+        }
     }
 }
