@@ -22,7 +22,7 @@ public class ExploreTests
 
     static GameObject Outing(GameObjs.AdventurePanelObjsDict_ENUM key) => GameObjs.AdventurePanelObjsDict[key];
 
-    static BtnAdventureUnitCtrl Spot(int i) => Outing(GameObjs.AdventurePanelObjsDict_ENUM.AdventurePanel).GetComponent<AdventurePanel>().custom_create_units[i].GetComponent<BtnAdventureUnitCtrl>();
+    internal static BtnAdventureUnitCtrl Spot(int i) => Outing(GameObjs.AdventurePanelObjsDict_ENUM.AdventurePanel).GetComponent<AdventurePanel>().custom_create_units[i].GetComponent<BtnAdventureUnitCtrl>();
 
     /// <summary>The pointer moves onto the spot.</summary>
     static void Hover(BtnAdventureUnitCtrl spot)
@@ -40,7 +40,7 @@ public class ExploreTests
     }
 
     /// <summary>The main menu's outing button opens the outing window.</summary>
-    static void OpenOuting()
+    internal static void OpenOuting()
     {
         TestWorld.Click(Outing(GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn));
         TestWorld.RunUntil(() => false, 3);

@@ -46,8 +46,9 @@ public class ItemTests
 
     static GameObject Box => GameObjs.MainTextObjsDict[GameObjs.MainTextObjsDict_ENUM.ResultMessage];
 
-    /// <summary>The result message is shown and typed out; the player clicks on (the click takes once the text is whole). Returns the text.</summary>
-    static string ReadResult()
+    /// <summary>The result message is shown and typed out; the player clicks on (the click takes once the text is whole). Returns the text;
+    /// typed, when given, gets each text shown on the way.</summary>
+    static string ReadResult(System.Collections.Generic.List<string> typed = null)
     {
         var text = Box.GetComponent<ResultMessageData>().TextResult;
         var btn = Box.GetComponentInChildren<Button>(true);
@@ -56,6 +57,7 @@ public class ItemTests
         Assert.True(TestWorld.RunUntil(() =>
         {
             if (!Box.activeInHierarchy) return true;
+            if (text.text != "" && text.text != shown) typed?.Add(text.text);
             shown = text.text;
             if (btn.interactable) btn.onClick.Invoke();
             return false;
@@ -268,8 +270,8 @@ public class ItemTests
     }
 
     /// <summary>The player makes the picked invention: money and items are spent, the new part replaces its worn base, the time passes and
-    /// the result tells what was made.</summary>
-    static void Invent(int id)
+    /// the result tells what was made. Returns the texts the result showed while it was typed.</summary>
+    static System.Collections.Generic.List<string> Invent(int id)
     {
         int money = Pd.Money, inventions = Pd.InventionTime, assessment = Pd.Assessment;
         var data = GameValues.InventionDataArr.Single(i => i.GotID == id);
@@ -277,11 +279,13 @@ public class ItemTests
         Assert.Equal(money - data.NeedMoney, Pd.Money);
         Assert.DoesNotContain(Pd.HasEquipmentList, e => e.ID == data.BaseEquipment);
         Assert.Equal(id, Pd.EquipNowList[(int)GlobalFuncs.CheckEquipmentType(id)]);
-        Assert.Equal(Text("ResultMessage", "InventionFinished") + "\n<color=#c770ff>" + Text("EquipmentInfo", id + "_name") + "</color>", ReadResult());
+        var typed = new System.Collections.Generic.List<string>();
+        Assert.Equal(Text("ResultMessage", "InventionFinished") + "\n<color=#c770ff>" + Text("EquipmentInfo", id + "_name") + "</color>", ReadResult(typed));
         Assert.Equal(inventions + 1, Pd.InventionTime);
         Assert.Equal(assessment + EQUIPMENT_PARAMETER.INVENTION_FINISH_ASSESSMENT[Part(id).Quality], Pd.Assessment);
         Assert.False(Inv(InvKey.InventionPanel).activeSelf);
         Assert.True(TestWorld.RunUntil(SlotWaits, 300) >= 0, "no slot waits after the invention\n" + Errors);
+        return typed;
     }
 
     [Fact]
@@ -306,49 +310,48 @@ public class ItemTests
         Invent(12102);
         Assert.DoesNotContain(2001, Pd.HasBackpackItemList);
         PickInvention(0, 10102);
-        Invent(10102);
+        // a message over 40 characters long is typed 8 visible characters at a time, its colour tag kept whole and closed
+        Assert.Equal(new[] { "The inve", "The invention is", "The invention is done.\n<color=#c770ff>S</color>",
+            "The invention is done.\n<color=#c770ff>Sturdy He</color>", "The invention is done.\n<color=#c770ff>Sturdy Head</color>" }, Invent(10102));
         AssertNoErrors();
     }
 
-    [Fact]
-    public void AQuestAdvancesWhenItsStoryIsSeenAndTheTipClearsOnClose()
+    /// <summary>The quest window opens by its main menu button; its close button clears the new-quest tips. Returns the titles it listed.</summary>
+    static string[] ReadQuests()
     {
-        NewGame();
-        Assert.Equal(6002, Pd.HasQuestList[1]);
-        Pd.HasQuestNewTipList[1] = 0;
-
-        // the story 19301 ends (AVGManager adds it as a conversation ends)
-        new UpdatePlayerAVG().Add(ref GameValues.PlayerData, 19301);
-        Assert.Equal(6004, Pd.HasQuestList[1]);
-        Assert.Equal(1, Pd.HasQuestNewTipList[1]);
-        Assert.True(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.NewQuestTip].activeSelf);
-
         var window = GameObjs.QuestPanelObjsDict[GameObjs.QuestPanelObjsDict_ENUM.QuestPanel];
         TestWorld.Click("BtnQuest");
         Wait(3);
-        var rows = Rows(window.GetComponent<QuestPanel>());
-        Assert.Contains(rows, r => Shown(r, "Textmesh_title").StartsWith(Text("QuestInfo", "6004_title")) && Shown(r, "Textmesh_title").Contains(QUEST_PARAMETER.MESS_NEW));
-
+        var titles = Rows(window.GetComponent<QuestPanel>()).Select(r => Shown(r, "Textmesh_title")).ToArray();
         Click(window.transform.Find("BtnCloseQuestPanel").gameObject);
         Assert.All(Pd.HasQuestNewTipList, t => Assert.Equal(0, t));
         Assert.False(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.NewQuestTip].activeSelf);
-        AssertNoErrors();
+        return titles;
     }
 
+    /// <summary>J18 and the shop's conditions: the story 19301 plays after the head's invention (AVGData: after invention 3001). Seen, it
+    /// moves quest line 2 on, with the new-quest tip lit until the quest window is closed, and opens shop row 4003 ("2^19301").</summary>
     [Fact]
-    public void TheShopListsRowsWhoseStoriesWereSeen()
+    public void AStorySeenMovesItsQuestOnAndOpensItsShopRow()
     {
         NewGame(); // seen: 10001, 10002
-        var window = Shop(ShopKey.ShopPanel);
-        OpenShop();
+        ReadQuests();
+        Assert.Equal(6002, Pd.HasQuestList[1]);
         var list = Shop(ShopKey.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>();
+        OpenShop();
         // 4001 no condition, 4004 "(19399 or 10002) and 10001"; not 4003 "19301" nor 4005 "10001 and 19399"
         Assert.Equal(new[] { 4001, 4004 }, GameValues.ShopBackpackItemList.Select(s => s.ID));
         Assert.Equal(2, Rows(list).Length);
-        Close<BtnCloseShop>(window);
+        Close<BtnCloseShop>(Shop(ShopKey.ShopPanel));
 
-        // seeing 19301 opens 4003 and lights the shop's tip
-        new UpdatePlayerAVG().Add(ref GameValues.PlayerData, 19301);
+        PickInvention(0, 10102);
+        Invent(10102);
+        Assert.Contains(19301, Pd.HasAVGList);
+        Assert.Equal(6004, Pd.HasQuestList[1]);
+        Assert.Equal(1, Pd.HasQuestNewTipList[1]);
+        Assert.True(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.NewQuestTip].activeSelf);
+        Assert.Contains(ReadQuests(), t => t.StartsWith(Text("QuestInfo", "6004_title")) && t.Contains(QUEST_PARAMETER.MESS_NEW));
+
         Assert.True(Pd.SetActiveDict["Btn_Shop_Tip"]);
         OpenShop();
         Assert.Equal(new[] { 4001, 4003, 4004 }, GameValues.ShopBackpackItemList.Select(s => s.ID));

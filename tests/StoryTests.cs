@@ -23,6 +23,30 @@ public class StoryTests
 
     static int? LineShown() => DialogueManager.currentConversationState?.subtitle.dialogueEntry.id;
 
+    /// <summary>The title of the conversation shown, or null.</summary>
+    static string Title() => DialogueManager.currentConversationState is { } state ? DialogueManager.masterDatabase.GetConversation(state.subtitle.dialogueEntry.conversationID).Title : null;
+
+    /// <summary>An action slot waits for the player: no time state or conversation is running.</summary>
+    static bool SlotWaits() => GameValues.stateController.TimeStateNow.stateName.StartsWith("TimeState_State") && !GameValues.IsRunningTimeState && Title() == null;
+
+    /// <summary>The outing window's riverside spot (5002): the place's event plays (AVGData: 15001 on the first visit, 19003 on the later ones).</summary>
+    static void GoToTheRiverside()
+    {
+        ExploreTests.OpenOuting();
+        TestWorld.Click(ExploreTests.Spot(1).gameObject);
+    }
+
+    /// <summary>The first visit to the riverside (its event 15001), then rest: at night the talk 19001 starts (AVGData: at night and in the
+    /// morning once 15001 was seen). Returns when its first line is shown.</summary>
+    static void RestAfterTheRiverside(PlayerData pd)
+    {
+        GoToTheRiverside();
+        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && SlotWaits(), 600) >= 0, "the outing does not end\n" + Errors());
+        TestWorld.Click(UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject);
+        Assert.True(TestWorld.RunUntil(() => Title() == "Story/19001" && LineShown() == 1, 600, false) >= 0, "the night's talk does not start\n" + Errors());
+        Assert.Equal(8, pd.TimeNow);
+    }
+
     static T Scene<T>() where T : Component => UnityEngine.Object.FindObjectOfType<T>(true);
 
     static GameObject Avg(GameObjs.AVGPanelObjsDict_ENUM key) => GameObjs.AVGPanelObjsDict[key];
@@ -38,10 +62,10 @@ public class StoryTests
     /// <summary>Runs the frames without a click.</summary>
     static void Wait(int frames) => TestWorld.RunUntil(() => false, frames, false);
 
-    /// <summary>Issues 7, 18: the opening's name entry names the player and ends name-entry mode. A story event runs its conversation: a
-    /// line's Lua script calls the game's SetPlayerAttr and sets a variable, the next line's condition reads it, the StopFastForward command
-    /// runs, and the end copies the Lua variables into PlayerData. Once read, fast-forward skips its lines without a click until
-    /// StopFastForward stops it, and held Ctrl skips on to the end.</summary>
+    /// <summary>Issues 7, 18: the opening's name entry names the player and ends name-entry mode. The night's talk after the riverside runs
+    /// its conversation: a line's Lua script calls the game's SetPlayerAttr and sets a variable, the next line's condition reads it, the
+    /// StopFastForward command runs, and the end copies the Lua variables into PlayerData. Read now, it plays again the next morning:
+    /// fast-forward skips its lines without a click until StopFastForward stops it, and held Ctrl skips on to the end.</summary>
     [Fact]
     public void StoryEventRunsLuaAndSequencerCommandsAndKeepsTheVariables()
     {
@@ -50,19 +74,17 @@ public class StoryTests
         Assert.Equal(1f, Avg(GameObjs.AVGPanelObjsDict_ENUM.MenuAndTalkFrame).GetComponent<CanvasGroup>().alpha);
         Assert.Equal(TestWorld.PlayerName, pd.DialogueVarDict["PlayerName"]);
         Assert.Contains(GameValues.AVGLogList, u => u.Talk == "Good morning, " + TestWorld.PlayerName + ". I am your new robot.");
-        int money = pd.Money;
         Assert.NotEqual("3", pd.DialogueVarDict.TryGetValue("StoryMood", out var before) ? before : "0");
 
-        bool ended = false;
-        GameValues.FightManager.avgManager.CheckAVGIDAndExexute(19001, t => ended = true);
+        RestAfterTheRiverside(pd);
+        int money = pd.Money;
         // the player turns fast-forward on during the first line
         var fast = Avg(GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward);
-        Assert.True(TestWorld.RunUntil(() => LineShown() == 1, 100, false) >= 0, Errors());
         ClickToggle(fast);
         Assert.True(GameValues.BtnFastForwardOn);
         Assert.False(GameValues.IsAVGCommandStopFastForwardAWhile);
 
-        Assert.True(TestWorld.RunUntil(() => ended, 300) >= 0, "the story event does not end\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => !GameValues.IsInAVG, 300) >= 0, "the talk does not end\n" + Errors());
         Assert.Empty(Engine.Errors);
 
         Assert.Equal(money + 5, pd.Money);                         // SetPlayerAttr("Money", "+5") from the line's script
@@ -70,36 +92,33 @@ public class StoryTests
         Assert.False(GameValues.BtnFastForwardOn);
         Assert.Equal("3", pd.DialogueVarDict["StoryMood"]);        // OnConversationEnd copied the Lua variables
         Assert.Contains(19001, pd.HasAVGList);
-        Assert.False(GameValues.IsInAVG);
         // the third line's condition (Variable["StoryMood"] == 3) held, so it was shown and logged
         Assert.Equal(new[] { 1, 2, 3 }, GameValues.AVGLogList.Where(u => u.ConverSationTitle == "Story/19001").Select(u => u.NodeID));
 
-        // read now: fast-forward skips the first line without a click, StopFastForward stops it on the second, held Ctrl skips on
-        ended = false;
-        GameValues.FightManager.avgManager.CheckAVGIDAndExexute(19001, t => ended = true);
-        // (StopFastForward keeps the toggle off for a second)
-        Assert.True(TestWorld.RunUntil(() => LineShown() == 1 && fast.GetComponent<Toggle>().interactable, 100, false) >= 0, Errors());
+        // read now, the next morning: fast-forward skips the first line without a click, StopFastForward stops it on the second, held
+        // Ctrl skips on (StopFastForward keeps the toggle off for a second)
+        Assert.True(TestWorld.RunUntil(() => Title() == "Story/19001" && LineShown() == 1 && fast.GetComponent<Toggle>().interactable, 600, false) >= 0,
+            "the morning's talk does not start\n" + Errors());
+        Assert.Equal((2, 1), (pd.Turns, pd.TimeNow));
         ClickToggle(fast);
         Assert.True(TestWorld.RunUntil(() => LineShown() == 2, 20, false) >= 0, "fast-forward does not skip a read line\n" + Errors());
         Wait(20);
         Assert.Equal(2, LineShown());
         Assert.False(GameValues.BtnFastForwardOn);
         Input.SetKey(KeyCode.LeftControl, true);
-        try { Assert.True(TestWorld.RunUntil(() => ended, 20, false) >= 0, "held Ctrl does not skip a read line\n" + Errors()); }
+        try { Assert.True(TestWorld.RunUntil(() => !GameValues.IsInAVG, 20, false) >= 0, "held Ctrl does not skip a read line\n" + Errors()); }
         finally { Input.SetKey(KeyCode.LeftControl, false); }
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>J15, issue 18: each typed line goes into the log; with auto play on, the lines move on by themselves after the auto wait.
+    /// <summary>J15, issue 18: each typed line of the night's talk goes into the log; with auto play on, the lines move on by themselves after the auto wait.
     /// The wheel and the log button open the log, which lists the lines so far and turns auto play off; its close button closes it.
     /// A right click hides the menu and talk frame, and a click brings it back.</summary>
     [Fact]
     public void AutoPlayContinuesTheLinesAndTheLogAndHideUIAnswer()
     {
-        NewGame();
-        int logged = GameValues.AVGLogList.Count;
-        bool ended = false;
-        GameValues.FightManager.avgManager.CheckAVGIDAndExexute(19001, t => ended = true);
+        RestAfterTheRiverside(NewGame());
+        int logged = GameValues.AVGLogList.Count(u => u.ConverSationTitle != "Story/19001");
         var typewriter = Avg(GameObjs.AVGPanelObjsDict_ENUM.Text_Talk).GetComponent<TextMeshProTypewriterEffect>();
         Assert.True(TestWorld.RunUntil(() => LineShown() == 1 && !typewriter.isPlaying, 100, false) >= 0, Errors());
 
@@ -158,13 +177,14 @@ public class StoryTests
         Wait(3);
         Assert.True(frame.IsVisible && !back.activeSelf && !GameValues.IsAVGScreenClose);
         Assert.Equal(3, LineShown());
-        Assert.True(TestWorld.RunUntil(() => ended, 100) >= 0, "the event does not end\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => !GameValues.IsInAVG, 100) >= 0, "the talk does not end\n" + Errors());
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>Issues 19, 18: a story whose first line plays a voice and offers two choices on the response buttons; in two runs the
-    /// player clicks each, and each plays its branch with its result. The voice stops at the end, and each run ends without an exception.
-    /// Fast-forward turned on after the choice skips no line of the unread story (first run) and every line of the read one.</summary>
+    /// <summary>Issues 19, 18: the riverside's talk after its first visit: its first line plays a voice and offers two choices on the
+    /// response buttons; on two visits the player clicks each, and each plays its branch with its result. The voice stops at the end, and
+    /// each run ends without an exception. Fast-forward turned on after the choice skips no line of the unread talk (first run) and every
+    /// line of the read one.</summary>
     [Fact]
     public void EachChoiceOfAStoryPlaysItsBranch()
     {
@@ -172,13 +192,15 @@ public class StoryTests
         var menu = Avg(GameObjs.AVGPanelObjsDict_ENUM.Group_Response).transform;
         GameObject[] Choices() => Enumerable.Range(0, menu.childCount).Select(i => menu.GetChild(i).gameObject).Where(b => b.activeSelf).ToArray();
         var fast = Avg(GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward);
+        GoToTheRiverside();
+        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && SlotWaits(), 600) >= 0, "the first outing does not end\n" + Errors());
         foreach (var (choice, delta, branch) in new[] { (0, 10, 4), (1, -10, 5) })
         {
             bool read = choice == 1;
             int money = pd.Money;
-            bool ended = false;
-            GameValues.FightManager.avgManager.CheckAVGIDAndExexute(19003, t => ended = true);
-            Assert.True(TestWorld.RunUntil(() => Choices().Length > 0, 100) >= 0, "the choices are not shown\n" + Errors());
+            GoToTheRiverside();
+            Assert.True(TestWorld.RunUntil(() => Choices().Length > 0, 600) >= 0, "the choices are not shown\n" + Errors());
+            Assert.Equal("Story/19003", Title());
             Assert.Equal(new[] { "Open the gate.", "Let it ring." }, Choices().Select(b => b.GetComponentInChildren<TextMeshProUGUI>().text));
             Assert.Contains(SoundyController(), c => c.name == "SoundyController [NV_103]" && c.IsPlaying);
             TestWorld.RunUntil(() => false, 10); // clicking continue does not pass the choice
@@ -187,8 +209,8 @@ public class StoryTests
             Assert.Empty(Choices());
             ClickToggle(fast);
             Wait(20);
-            Assert.Equal(read, ended);
-            Assert.True(TestWorld.RunUntil(() => ended, 100) >= 0, "the story does not end\n" + Errors());
+            Assert.Equal(read, !GameValues.IsInAVG);
+            Assert.True(TestWorld.RunUntil(SlotWaits, 600) >= 0, "the outing does not end\n" + Errors());
             Assert.Empty(Engine.Errors);
             Assert.Equal(money + delta, pd.Money);
             Assert.Equal(new[] { 1, 2 + choice, branch }, GameValues.AVGLogList.TakeLast(3).Select(u => u.NodeID));
@@ -240,7 +262,7 @@ public class StoryTests
         {
             robot.onClick.Invoke();
             Assert.True(GameValues.IsInSynenixTalk);
-            titles.Add(DialogueManager.masterDatabase.GetConversation(DialogueManager.currentConversationState.subtitle.dialogueEntry.conversationID).Title);
+            titles.Add(Title());
             Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the robot talk does not end\n" + Errors());
             Assert.False(GameValues.IsInSynenixTalk);
         }
@@ -263,7 +285,7 @@ public class StoryTests
         help.onClick.Invoke();
         Assert.True(GameValues.IsInTutorial);
         Assert.Contains("1900000", pd.HasTutorialList);
-        Assert.Equal("Tutorial/1900000", DialogueManager.masterDatabase.GetConversation(DialogueManager.currentConversationState.subtitle.dialogueEntry.conversationID).Title);
+        Assert.Equal("Tutorial/1900000", Title());
         Assert.Same(GameObjs.TutorialObjsDict[GameObjs.TutorialObjsDict_ENUM.DialogueUI].GetComponent<StandardDialogueUI>(), DialogueManager.dialogueUI);
         Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the tutorial does not end\n" + Errors());
         Assert.False(GameValues.IsInTutorial);
@@ -312,7 +334,7 @@ public class StoryTests
         Click(row.gameObject);
         Assert.True(GameValues.IsInAVG);
         Assert.False(GameObjs.StartMenuObj.activeSelf);
-        Assert.Equal("Story/19002", DialogueManager.masterDatabase.GetConversation(DialogueManager.currentConversationState.subtitle.dialogueEntry.conversationID).Title);
+        Assert.Equal("Story/19002", Title());
 
         Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the memory does not end\n" + Errors());
         Assert.Empty(Engine.Errors);
@@ -355,27 +377,5 @@ public class StoryTests
         Assert.Equal(bgm.name, GameObjs.AudioBGMCtrl.name);
         Assert.True(album.activeInHierarchy);
         Assert.Empty(Engine.Errors);
-    }
-
-    /// <summary>The message typewriter shows a rich-text message one visible character at a time, its tags kept whole and closed,
-    /// and runs its finished callback once the whole message is shown.</summary>
-    [Fact]
-    public void MessageTypewriterKeepsRichTextTagsWhole()
-    {
-        TestWorld.BootToTitle();
-        var box = GameObjs.MainTextObjsDict[GameObjs.MainTextObjsDict_ENUM.ResultMessage];
-        box.SetActive(true);
-        var writer = box.GetComponentInChildren<UITextMeshProTypeWriter>();
-        var text = writer.GetComponent<TextMeshProUGUI>();
-        var shown = new List<string>();
-        bool finished = false;
-        writer.clearAction();
-        writer.AddFinishedFunc(() => finished = true);
-
-        writer.PlayText("ab<color=#fff>cd</color>e");
-        TestWorld.RunUntil(() => { if (shown.LastOrDefault() != text.text) shown.Add(text.text); return finished; }, 100, false);
-
-        Assert.True(finished);
-        Assert.Equal(new[] { "a", "ab", "ab<color=#fff>c</color>", "ab<color=#fff>cd</color>", "ab<color=#fff>cd</color>e" }, shown);
     }
 }
