@@ -27,7 +27,7 @@ public class ExploreTests
     /// <summary>The pointer moves onto the spot.</summary>
     static void Hover(BtnAdventureUnitCtrl spot)
     {
-        ExecuteEvents.Execute(spot.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
+        TestWorld.PointerEnter(spot.gameObject);
         TestWorld.RunUntil(() => false, 2);
     }
 

@@ -46,13 +46,13 @@ public class ItemTests
 
     static GameObject Box => GameObjs.MainTextObjsDict[GameObjs.MainTextObjsDict_ENUM.ResultMessage];
 
-    /// <summary>The result message is shown and typed out; the player clicks on (the click takes once the text is whole). Returns the text;
-    /// typed, when given, gets each text shown on the way.</summary>
+    /// <summary>The result message is shown (after any story the action led to, clicked through) and typed out; the player clicks on (the
+    /// click takes once the text is whole). Returns the text; typed, when given, gets each text shown on the way.</summary>
     static string ReadResult(System.Collections.Generic.List<string> typed = null)
     {
         var text = Box.GetComponent<ResultMessageData>().TextResult;
         var btn = Box.GetComponentInChildren<Button>(true);
-        Assert.True(TestWorld.RunUntil(() => Box.activeInHierarchy, 300, false) >= 0, "no result message is shown\n" + Errors);
+        Assert.True(TestWorld.RunUntil(() => Box.activeInHierarchy, 300) >= 0, "no result message is shown\n" + Errors);
         string shown = null;
         Assert.True(TestWorld.RunUntil(() =>
         {
@@ -66,7 +66,7 @@ public class ItemTests
     }
 
     /// <summary>An action slot waits for the player: no time state, story or result message is running.</summary>
-    static bool SlotWaits() => GameValues.stateController.TimeStateNow.stateName.StartsWith("TimeState_State") && !GameValues.IsRunningTimeState
+    internal static bool SlotWaits() => GameValues.stateController.TimeStateNow.stateName.StartsWith("TimeState_State") && !GameValues.IsRunningTimeState
         && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null && !Box.activeInHierarchy;
 
     static string Shown(GameObject row, string part) => row.transform.Find(part).GetComponent<TMPro.TextMeshProUGUI>().text;

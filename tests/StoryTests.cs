@@ -26,9 +26,6 @@ public class StoryTests
     /// <summary>The title of the conversation shown, or null.</summary>
     static string Title() => DialogueManager.currentConversationState is { } state ? DialogueManager.masterDatabase.GetConversation(state.subtitle.dialogueEntry.conversationID).Title : null;
 
-    /// <summary>An action slot waits for the player: no time state or conversation is running.</summary>
-    static bool SlotWaits() => GameValues.stateController.TimeStateNow.stateName.StartsWith("TimeState_State") && !GameValues.IsRunningTimeState && Title() == null;
-
     /// <summary>The outing window's riverside spot (5002): the place's event plays (AVGData: 15001 on the first visit, 19003 on the later ones).</summary>
     static void GoToTheRiverside()
     {
@@ -41,7 +38,7 @@ public class StoryTests
     static void RestAfterTheRiverside(PlayerData pd)
     {
         GoToTheRiverside();
-        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && SlotWaits(), 600) >= 0, "the outing does not end\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && ItemTests.SlotWaits(), 600) >= 0, "the outing does not end\n" + Errors());
         TestWorld.Click(UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject);
         Assert.True(TestWorld.RunUntil(() => Title() == "Story/19001" && LineShown() == 1, 600, false) >= 0, "the night's talk does not start\n" + Errors());
         Assert.Equal(8, pd.TimeNow);
@@ -193,7 +190,7 @@ public class StoryTests
         GameObject[] Choices() => Enumerable.Range(0, menu.childCount).Select(i => menu.GetChild(i).gameObject).Where(b => b.activeSelf).ToArray();
         var fast = Avg(GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward);
         GoToTheRiverside();
-        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && SlotWaits(), 600) >= 0, "the first outing does not end\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && ItemTests.SlotWaits(), 600) >= 0, "the first outing does not end\n" + Errors());
         foreach (var (choice, delta, branch) in new[] { (0, 10, 4), (1, -10, 5) })
         {
             bool read = choice == 1;
@@ -210,7 +207,7 @@ public class StoryTests
             ClickToggle(fast);
             Wait(20);
             Assert.Equal(read, !GameValues.IsInAVG);
-            Assert.True(TestWorld.RunUntil(SlotWaits, 600) >= 0, "the outing does not end\n" + Errors());
+            Assert.True(TestWorld.RunUntil(ItemTests.SlotWaits, 600) >= 0, "the outing does not end\n" + Errors());
             Assert.Empty(Engine.Errors);
             Assert.Equal(money + delta, pd.Money);
             Assert.Equal(new[] { 1, 2 + choice, branch }, GameValues.AVGLogList.TakeLast(3).Select(u => u.NodeID));
@@ -360,7 +357,8 @@ public class StoryTests
         Assert.True(show.gameObject.activeInHierarchy);
         Assert.Same(GameObjs.SprResLoadDic["aqcg_1_1"], show.CGImage.sprite);
         Assert.Equal(("1", "1"), (show.TextPageNow.text, show.TextPageMax.text));
-        ExecuteEvents.Execute(show.gameObject, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
+        TestWorld.PointerDown(show.gameObject);
+        TestWorld.PointerUp(show.gameObject);
         Engine.Frame();
         Assert.False(show.gameObject.activeSelf);
 
