@@ -33,12 +33,19 @@ public class StoryTests
         TestWorld.Click(ExploreTests.Spot(1).gameObject);
     }
 
-    /// <summary>The first visit to the riverside (its event 15001), then rest: at night the talk 19001 starts (AVGData: at night and in the
-    /// morning once 15001 was seen). Returns when its first line is shown.</summary>
-    static void RestAfterTheRiverside(PlayerData pd)
+    /// <summary>A new game and its first visit to the riverside: the event 15001 plays, and the next slot waits.</summary>
+    static PlayerData NewGameAfterTheRiverside()
     {
+        var pd = NewGame();
         GoToTheRiverside();
         Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && ItemTests.SlotWaits(), 600) >= 0, "the outing does not end\n" + Errors());
+        return pd;
+    }
+
+    /// <summary>The player rests: at night the talk 19001 starts (AVGData: at night and in the morning once the riverside's 15001 was seen).
+    /// Returns when its first line is shown.</summary>
+    static void RestUntilTheNightsTalk(PlayerData pd)
+    {
         TestWorld.Click(UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject);
         Assert.True(TestWorld.RunUntil(() => Title() == "Story/19001" && LineShown() == 1, 600, false) >= 0, "the night's talk does not start\n" + Errors());
         Assert.Equal(8, pd.TimeNow);
@@ -66,14 +73,14 @@ public class StoryTests
     [Fact]
     public void StoryEventRunsLuaAndSequencerCommandsAndKeepsTheVariables()
     {
-        var pd = NewGame();
+        var pd = NewGameAfterTheRiverside();
         Assert.False(GameValues.IsInPlayerTypeNameMode);
         Assert.Equal(1f, Avg(GameObjs.AVGPanelObjsDict_ENUM.MenuAndTalkFrame).GetComponent<CanvasGroup>().alpha);
         Assert.Equal(TestWorld.PlayerName, pd.DialogueVarDict["PlayerName"]);
         Assert.Contains(GameValues.AVGLogList, u => u.Talk == "Good morning, " + TestWorld.PlayerName + ". I am your new robot.");
         Assert.NotEqual("3", pd.DialogueVarDict.TryGetValue("StoryMood", out var before) ? before : "0");
 
-        RestAfterTheRiverside(pd);
+        RestUntilTheNightsTalk(pd);
         int money = pd.Money;
         // the player turns fast-forward on during the first line
         var fast = Avg(GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward);
@@ -108,13 +115,13 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>J15, issue 18: each typed line of the night's talk goes into the log; with auto play on, the lines move on by themselves after the auto wait.
-    /// The wheel and the log button open the log, which lists the lines so far and turns auto play off; its close button closes it.
-    /// A right click hides the menu and talk frame, and a click brings it back.</summary>
+    /// <summary>J15, issue 18: each typed line of the night's talk goes into the log; with auto play on, the lines move on by themselves
+    /// after the auto wait. The wheel and the log button open the log, which lists the lines so far and turns auto play off; its close
+    /// button closes it. A right click hides the menu and talk frame, and a click brings it back.</summary>
     [Fact]
     public void AutoPlayContinuesTheLinesAndTheLogAndHideUIAnswer()
     {
-        RestAfterTheRiverside(NewGame());
+        RestUntilTheNightsTalk(NewGameAfterTheRiverside());
         int logged = GameValues.AVGLogList.Count(u => u.ConverSationTitle != "Story/19001");
         var typewriter = Avg(GameObjs.AVGPanelObjsDict_ENUM.Text_Talk).GetComponent<TextMeshProTypewriterEffect>();
         Assert.True(TestWorld.RunUntil(() => LineShown() == 1 && !typewriter.isPlaying, 100, false) >= 0, Errors());
@@ -185,12 +192,10 @@ public class StoryTests
     [Fact]
     public void EachChoiceOfAStoryPlaysItsBranch()
     {
-        var pd = NewGame();
+        var pd = NewGameAfterTheRiverside();
         var menu = Avg(GameObjs.AVGPanelObjsDict_ENUM.Group_Response).transform;
         GameObject[] Choices() => Enumerable.Range(0, menu.childCount).Select(i => menu.GetChild(i).gameObject).Where(b => b.activeSelf).ToArray();
         var fast = Avg(GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward);
-        GoToTheRiverside();
-        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && ItemTests.SlotWaits(), 600) >= 0, "the first outing does not end\n" + Errors());
         foreach (var (choice, delta, branch) in new[] { (0, 10, 4), (1, -10, 5) })
         {
             bool read = choice == 1;
@@ -257,7 +262,7 @@ public class StoryTests
         var titles = new List<string>();
         void Click()
         {
-            robot.onClick.Invoke();
+            TestWorld.Click(robot.gameObject);
             Assert.True(GameValues.IsInSynenixTalk);
             titles.Add(Title());
             Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the robot talk does not end\n" + Errors());
@@ -279,7 +284,7 @@ public class StoryTests
     {
         var pd = NewGame();
         var help = UnityEngine.Object.FindObjectsOfType<BtnExecuteTutorial>(true).Single(b => b.TutorialKey == "1900000").GetComponent<Button>();
-        help.onClick.Invoke();
+        TestWorld.Click(help.gameObject);
         Assert.True(GameValues.IsInTutorial);
         Assert.Contains("1900000", pd.HasTutorialList);
         Assert.Equal("Tutorial/1900000", Title());
@@ -287,7 +292,7 @@ public class StoryTests
         Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the tutorial does not end\n" + Errors());
         Assert.False(GameValues.IsInTutorial);
 
-        help.onClick.Invoke();
+        TestWorld.Click(help.gameObject);
         Assert.Null(DialogueManager.currentConversationState);
         Assert.False(GameValues.IsInTutorial);
 
