@@ -114,6 +114,7 @@ public class BootTests
             Assert.Equal(template.Money, pd.Money);
             Assert.False(Owns(pd, GAME_PARAMETER.HERIT_EQUIPMENT_ARR[0]));
             Assert.Contains(10001, pd.HasAVGList);
+            Assert.DoesNotContain("1000000", pd.HasTutorialList); // a cleared game skips the new game's tutorial
             Assert.False(pd.IsAfterFinish);
 
             // "yes": the money and the part that a finished run passes on

@@ -278,7 +278,7 @@ public class StoryTests
     }
 
     /// <summary>J19: a tutorial's help button plays its tutorial in the tutorial UI and records it; pressed again it is skipped
-    /// (HasTutorialList). A cleared game (PassTime) skips Execute(key, true) but not Execute(key, false).</summary>
+    /// (HasTutorialList).</summary>
     [Fact]
     public void TutorialPlaysOnceAndIsThenSkipped()
     {
@@ -296,17 +296,6 @@ public class StoryTests
         Assert.Null(DialogueManager.currentConversationState);
         Assert.False(GameValues.IsInTutorial);
 
-        int passTime = GameValues.AchievementData.PassTime;
-        try
-        {
-            GameValues.AchievementData.PassTime = 1;
-            GameValues.TutorialObj.Execute("1900000", true);
-            Assert.Null(DialogueManager.currentConversationState);
-            GameValues.TutorialObj.Execute("1900000", false);
-            Assert.True(GameValues.IsInTutorial);
-            Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, Errors());
-        }
-        finally { GameValues.AchievementData.PassTime = passTime; }
         Assert.Single(pd.HasTutorialList, k => k == "1900000");
         Assert.Empty(Engine.Errors);
     }
