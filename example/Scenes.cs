@@ -153,6 +153,10 @@ public static partial class Boot
         Opens(init.BackpackPanelObjsDict[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.MenuBtn], backpack, menu);
         Close<BtnCloseBackpack>(backpack);
         Opens(Child(menu, "BtnQuest", typeof(RectTransform)), init.QuestPanelObjsDict[GlobalValues.GameObjs.QuestPanelObjsDict_ENUM.QuestPanel], menu);
+        // the invention, equipment and outing buttons are the ones the game locks and unlocks (BtnInventOpen, BtnEquipOpen, BtnAdventureOpen)
+        init.SetActivePanelObjsDict[GlobalValues.GameObjs.SetActivePanelObjsDict_ENUM.BtnInventOpen] = init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.MenuBtn];
+        init.SetActivePanelObjsDict[GlobalValues.GameObjs.SetActivePanelObjsDict_ENUM.BtnEquipOpen] = init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.MenuBtn];
+        init.SetActivePanelObjsDict[GlobalValues.GameObjs.SetActivePanelObjsDict_ENUM.BtnAdventureOpen] = init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn];
 
         // the settings toggle opens and closes the settings group; in it the tab buttons show the settings, save or load window
         var settings = init.SettingPanelObjsDict;
