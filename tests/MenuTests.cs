@@ -32,7 +32,7 @@ public class MenuTests : IDisposable
 
     static T Scene<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
-    static void Click(GameObject go) => go.GetComponent<Button>().onClick.Invoke();
+    static void Click(GameObject go) => TestWorld.Click(go);
 
     /// <summary>The title's dressing button: its view opens, then its OnBtn refreshes the first list.</summary>
     static GameObject OpenDressing()
