@@ -60,8 +60,7 @@ public class FightTests
         Assert.True(!Scene.BlockClick.activeSelf, "the player cannot act");
         if (skill != null)
         {
-            Assert.True(skill.Toggle.interactable, "the skill cannot be picked");
-            skill.Toggle.isOn = true;             // the player's pick (Toggle -> ToggleFightSkillUnit.OnBtn)
+            TestWorld.ClickToggle(skill.Toggle.gameObject);   // the player's pick (Toggle -> ToggleFightSkillUnit.OnBtn)
             Assert.Contains(skill.ActionUnitData, GameValues.NowFightPlayerGroupActionList);
         }
         int turn = GameValues.NowFightTurn;

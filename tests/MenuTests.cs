@@ -42,11 +42,10 @@ public class MenuTests : IDisposable
         return GameObjs.DressingObjsDict[GameObjs.DressingObjsDict_ENUM.DressingPanel];
     }
 
-    /// <summary>The settings toggle opens the settings group on its settings window.</summary>
+    /// <summary>The settings toggle (shown in a game, not at the title) opens the settings group on its settings window.</summary>
     static SettingOtherPanel OpenSettings()
     {
-        var toggle = GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.BtnSetting].GetComponentInChildren<Toggle>();
-        toggle.isOn = true;
+        TestWorld.ClickToggle(GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.BtnSetting].GetComponentInChildren<Toggle>().gameObject);
         Engine.Frame();
         var window = GameObjs.SettingPanelObjsDict[GameObjs.SettingPanelObjsDict_ENUM.SettingPanel];
         Assert.True(window.activeInHierarchy);
@@ -140,7 +139,7 @@ public class MenuTests : IDisposable
         string before = File.Exists(prefsFile) ? File.ReadAllText(prefsFile) : null;
         try
         {
-            TestWorld.BootToTitle();
+            TestWorld.NewGame();
             var panel = OpenSettings();
             Assert.Equal(SETTING_PARAMETER.DEFAULT_VOLUME_BGM, panel.SliderBGM.value);
 
@@ -167,7 +166,7 @@ public class MenuTests : IDisposable
             Assert.Equal(cps, GlobalFuncs.GetSettingValue<float>(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_CPS));
 
             // after a reboot the saved values come back from the data folder
-            TestWorld.BootToTitle();
+            TestWorld.NewGame();
             float Setting(SETTING_PARAMETER.GET_VALUE_ENUM key) => GlobalFuncs.GetSettingValue<float>(key);
             Assert.Equal(0.25f, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_SPEED));
             Assert.Equal(cps, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_CPS));
@@ -184,11 +183,15 @@ public class MenuTests : IDisposable
             Assert.True(AudioValues.IsAudioMute);
             Assert.Same(mute.btnImageArr[1], mute.GetComponent<Button>().image.sprite);
             Assert.Equal(0.3f, panel.SliderBGM.value);
+            // the screen's left arrow goes back to full screen at the default resolution
+            TestWorld.Click(panel.BtnScreenLeft.gameObject);
+            var defaultSize = SETTING_PARAMETER.ResolutionList[SETTING_PARAMETER.DEFAULT_RESOLUTION_INDEX];
+            Assert.Equal((defaultSize.Item1, defaultSize.Item2, true), (Screen.width, Screen.height, Screen.fullScreen));
+            Assert.Equal(defaultSize.Item1 + "X" + defaultSize.Item2, panel.TextResolution.text);
 
             // the reset button puts every default back; the mute button unmutes
             Click(panel.transform.Find("BtnSettingReset").GetComponent<BtnSettingReset>().gameObject);
             Assert.Equal(GlobalFuncs.GetDefaultLanguage(), GlobalFuncs.GetSettingValue<string>(SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE));
-            Assert.True(Screen.fullScreen);
             Assert.Equal(SETTING_PARAMETER.DEFAULT_TALK_SPEED, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_SPEED));
             Assert.Equal(SETTING_PARAMETER.DEFAULT_TALK_SPEED_RANGE_ARR[1], Setting(SETTING_PARAMETER.GET_VALUE_ENUM.TALK_CPS));
             Assert.Equal(SETTING_PARAMETER.DEFAULT_AUTO_WAIT_SPEED, Setting(SETTING_PARAMETER.GET_VALUE_ENUM.AUTO_WAIT_SPEED));

@@ -13,12 +13,12 @@ public class SaveLoadTests
     /// <summary>A new game from the title, run to the first morning's first action slot.</summary>
     static PlayerData NewGame() => TestWorld.NewGame();
 
-    static Toggle SettingToggle => GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.BtnSetting].GetComponentInChildren<Toggle>();
+    static GameObject SettingToggle => GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.BtnSetting].GetComponentInChildren<Toggle>().gameObject;
 
     /// <summary>The player opens the settings group by its toggle on the main panel, then the save or load window by its button.</summary>
     static CreateListParent Open(GameObjs.SettingPanelObjsDict_ENUM button, GameObject window)
     {
-        SettingToggle.isOn = true;
+        TestWorld.ClickToggle(SettingToggle);
         TestWorld.Click(GameObjs.SettingPanelObjsDict[button]);
         Assert.True(window.activeInHierarchy);
         return window.GetComponent<CreateListParent>();
@@ -41,7 +41,7 @@ public class SaveLoadTests
     {
         var save = Open(GameObjs.SettingPanelObjsDict_ENUM.BtnSave, SavePanel);
         ClickSlotAndYes(save, slot, question);
-        SettingToggle.isOn = false;
+        TestWorld.ClickToggle(SettingToggle);
         return save;
     }
 

@@ -8,7 +8,6 @@ using GlobalValues;
 using PixelCrushers.DialogueSystem;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -55,14 +54,6 @@ public class StoryTests
 
     static GameObject Avg(GameObjs.AVGPanelObjsDict_ENUM key) => GameObjs.AVGPanelObjsDict[key];
 
-    /// <summary>The player's click on a toggle of the scene, which must be shown and interactable.</summary>
-    static void ClickToggle(GameObject go)
-    {
-        var toggle = go.GetComponent<Toggle>();
-        Assert.True(go.activeInHierarchy && toggle.IsInteractable(), go.name + " is not there to click");
-        toggle.OnPointerClick(new PointerEventData(EventSystem.current));
-    }
-
     /// <summary>Runs the frames without a click.</summary>
     static void Wait(int frames) => TestWorld.RunUntil(() => false, frames, false);
 
@@ -84,7 +75,7 @@ public class StoryTests
         int money = pd.Money;
         // the player turns fast-forward on during the first line
         var fast = Avg(GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward);
-        ClickToggle(fast);
+        TestWorld.ClickToggle(fast);
         Assert.True(GameValues.BtnFastForwardOn);
         Assert.False(GameValues.IsAVGCommandStopFastForwardAWhile);
 
@@ -104,7 +95,7 @@ public class StoryTests
         Assert.True(TestWorld.RunUntil(() => Title() == "Story/19001" && LineShown() == 1 && fast.GetComponent<Toggle>().interactable, 600, false) >= 0,
             "the morning's talk does not start\n" + Errors());
         Assert.Equal((2, 1), (pd.Turns, pd.TimeNow));
-        ClickToggle(fast);
+        TestWorld.ClickToggle(fast);
         Assert.True(TestWorld.RunUntil(() => LineShown() == 2, 20, false) >= 0, "fast-forward does not skip a read line\n" + Errors());
         Wait(20);
         Assert.Equal(2, LineShown());
@@ -128,7 +119,7 @@ public class StoryTests
 
         // the player turns auto play on; from here nobody clicks until the last line is logged
         var auto = Avg(GameObjs.AVGPanelObjsDict_ENUM.ToggleAuto).GetComponent<Toggle>();
-        ClickToggle(auto.gameObject);
+        TestWorld.ClickToggle(auto.gameObject);
         Assert.True(GameValues.IsAutoPlay);
         var shownAt = new Dictionary<int, float>();
         int frames = TestWorld.RunUntil(() =>
@@ -209,7 +200,7 @@ public class StoryTests
             Assert.Equal(1, LineShown());
             TestWorld.Click(Choices()[choice]);
             Assert.Empty(Choices());
-            ClickToggle(fast);
+            TestWorld.ClickToggle(fast);
             Wait(20);
             Assert.Equal(read, !GameValues.IsInAVG);
             Assert.True(TestWorld.RunUntil(ItemTests.SlotWaits, 600) >= 0, "the outing does not end\n" + Errors());

@@ -135,6 +135,14 @@ public static class TestWorld
         button.onClick.Invoke();
     }
 
+    /// <summary>The player's click on a scene toggle: it must be shown and interactable; the click goes through the toggle's pointer click.</summary>
+    public static void ClickToggle(GameObject go)
+    {
+        var toggle = go.GetComponent<UnityEngine.UI.Toggle>();
+        if (!go.activeInHierarchy || !toggle.IsInteractable()) throw new Exception(go.name + " is not shown or cannot be pressed");
+        toggle.OnPointerClick(new PointerEventData(EventSystem.current));
+    }
+
     /// <summary>The player's click on the one shown scene button of that name.</summary>
     public static void Click(string name) => Click(UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>(true).Single(b => b.name == name && b.gameObject.activeInHierarchy).gameObject);
 
