@@ -634,8 +634,11 @@ public static partial class Boot
 
     /// <summary>The story dialogue's controls. The menu and talk frame (a view that stays active when hidden) holds the talk frame and
     /// the menu group: the log button (opens the log), the auto and fast-forward toggles, the hide-UI button (hides the frame and shows
-    /// the full-screen button that brings it back). The log's close button; the response menu (four buttons, each with its text, a click
-    /// picks its response); the name entry of the opening (closed: its prompt, its input field and its OK button).</summary>
+    /// the full-screen button that brings it back), and the continue button (continues the story dialogue UI's line). The tutorial panel's
+    /// continue button (TutorialBtnContinue: continues the tutorial dialogue UI's line in the tutorials it names). The robot's talk bubbles'
+    /// continue buttons (the main menu's and the job window's: each continues its dialogue UI's line). The log's close button;
+    /// the response menu (four buttons, each with its text, a click picks its response); the name entry of the opening (closed: its prompt,
+    /// its input field and its OK button).</summary>
     static void LayoutDialogue(GameInit init)
     {
         var avg = init.AVGPanelObjsDict;
@@ -647,6 +650,21 @@ public static partial class Boot
         foreach (var key in new[] { GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnLog, GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleAuto,
             GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ToggleFastForward, GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Btn_screenshot })
             avg[key].transform.SetParent(menu.transform, false);
+
+        var next = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnContinue];
+        next.transform.SetParent(avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Talk_Frame].transform, false);
+        next.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.StandStandardDialogueUI].GetComponent<StandardDialogueUI>().OnContinueConversation);
+        var tutorial = init.TutorialObjsDict;
+        var tutorialNext = tutorial[GlobalValues.GameObjs.TutorialObjsDict_ENUM.BtnContinue];
+        tutorialNext.transform.SetParent(tutorial[GlobalValues.GameObjs.TutorialObjsDict_ENUM.Panel_Tutorial].transform, false);
+        var tutorialContinue = tutorialNext.AddComponent<TutorialBtnContinue>();
+        tutorialContinue.TutorialIDArr = new[] { "1000000", "1900000" };
+        tutorialNext.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(tutorialContinue.OnBtn);
+        foreach (var key in new[] { GlobalValues.GameObjs.RobotObjsDict_ENUM.SynenixTalkDialogueUI, GlobalValues.GameObjs.RobotObjsDict_ENUM.JobTalkDialogueUI })
+        {
+            var talk = init.RobotObjsDict[key];
+            Child(talk, "BtnContinue", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(talk.GetComponent<StandardDialogueUI>().OnContinueConversation);
+        }
 
         var log = avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.Panel_Log];
         avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnLog].GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => log.SetActive(true));

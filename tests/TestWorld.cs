@@ -163,11 +163,17 @@ public static class TestWorld
         Send<IPointerClickHandler>(target, (h, e) => h.OnPointerClick(e));
     }
 
-    /// <summary>The player's click on the dialogue's continue button, when a conversation shows a line.</summary>
+    /// <summary>The player's click on the continue button shown with the line of a conversation: the tutorial panel's while the tutorial
+    /// dialogue UI shows it, the story's while the story dialogue UI does, else the robot's talk bubble's.</summary>
     public static void ContinueDialogue()
     {
-        if (DialogueManager.currentConversationState != null && DialogueManager.dialogueUI is StandardDialogueUI ui && ui != null)
-            ui.OnContinueConversation();
+        if (DialogueManager.currentConversationState == null || !(DialogueManager.dialogueUI is StandardDialogueUI ui) || ui == null) return;
+        var tutorial = GlobalValues.GameObjs.TutorialObjsDict;
+        var story = GlobalValues.GameObjs.AVGPanelObjsDict;
+        var button = ui == tutorial[GlobalValues.GameObjs.TutorialObjsDict_ENUM.DialogueUI].GetComponent<StandardDialogueUI>() ? tutorial[GlobalValues.GameObjs.TutorialObjsDict_ENUM.BtnContinue]
+            : ui == story[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.StandStandardDialogueUI].GetComponent<StandardDialogueUI>() ? story[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnContinue]
+            : ui.transform.Find("BtnContinue").gameObject;
+        if (button.activeInHierarchy && button.GetComponent<UnityEngine.UI.Button>().interactable) Click(button);
     }
 
     /// <summary>Runs frames until done; every few frames the player clicks continue on a shown line. Returns the frames run, or -1 when not done.</summary>
