@@ -195,7 +195,8 @@ public class StoryTests
             Assert.True(TestWorld.RunUntil(() => Choices().Length > 0, 600) >= 0, "the choices are not shown\n" + Errors());
             Assert.Equal("Story/19003", Title());
             Assert.Equal(new[] { "Open the gate.", "Let it ring." }, Choices().Select(b => b.GetComponentInChildren<TextMeshProUGUI>().text));
-            Assert.Contains(SoundyController(), c => c.name == "SoundyController [NV_103]" && c.IsPlaying);
+            Assert.Contains(SoundyController(), c => c.name == "SoundyController [NV_103]" && c.gameObject.activeSelf);
+            Assert.Contains("NV_103", GameValues.DialoguePlayedAudioList);
             TestWorld.RunUntil(() => false, 10); // clicking continue does not pass the choice
             Assert.Equal(1, LineShown());
             TestWorld.Click(Choices()[choice]);
@@ -207,7 +208,9 @@ public class StoryTests
             Assert.Empty(Engine.Errors);
             Assert.Equal(money + delta, pd.Money);
             Assert.Equal(new[] { 1, 2 + choice, branch }, GameValues.AVGLogList.TakeLast(3).Select(u => u.NodeID));
-            Assert.DoesNotContain(SoundyController(), c => c.IsPlaying && c.name == "SoundyController [NV_103]");
+            // the conversation's end stopped the voice it played (its controller back in the pool, inactive)
+            Assert.Empty(GameValues.DialoguePlayedAudioList);
+            Assert.DoesNotContain(SoundyController(), c => c.gameObject.activeSelf && c.name == "SoundyController [NV_103]");
         }
     }
 
@@ -350,13 +353,13 @@ public class StoryTests
         // the video stops the BGM, plays, ends and gives it back
         var video = GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.VideoPlayer];
         var bgm = GameObjs.AudioBGMCtrl;
-        Assert.True(bgm.IsPlaying);
+        Assert.True(bgm.gameObject.activeSelf);
         bool played = false;
         GameValues.VideoPlayer.loopPointReached += _ => played = true;
         Click(album.transform.Find("BtnOpenVideo").gameObject);
-        Assert.False(bgm.IsPlaying);
+        Assert.False(bgm.gameObject.activeSelf);
         Assert.True(TestWorld.RunUntil(() => played && !video.activeSelf, 10) >= 0, "the video does not end\n" + Errors());
-        Assert.True(TestWorld.RunUntil(() => GameObjs.AudioBGMCtrl.IsPlaying, 20) >= 0, "the BGM does not come back");
+        Assert.True(TestWorld.RunUntil(() => GameObjs.AudioBGMCtrl.gameObject.activeSelf, 20) >= 0, "the BGM does not come back");
         Assert.Equal(bgm.name, GameObjs.AudioBGMCtrl.name);
         Assert.True(album.activeInHierarchy);
         Assert.Empty(Engine.Errors);

@@ -74,21 +74,18 @@ namespace Doozy.Engine.Soundy
                 return audioSource;
             }
         }
-        public bool IsPlaying { get; private set; }
         public bool InUse { get; internal set; }
 
         public void Play()
         {
             if (!gameObject.activeSelf) gameObject.SetActive(true);
             AudioSource.Play();
-            IsPlaying = true;
         }
 
         /// <summary>Stops the sound; the controller goes back to the manager's pool (kept, inactive).</summary>
         public void Stop()
         {
             AudioSource.Stop();
-            IsPlaying = false;
             InUse = false;
             if (gameObject.activeSelf) gameObject.SetActive(false);
         }
