@@ -119,7 +119,8 @@ public static partial class Boot
     }
 
     /// <summary>The main menu (Group_Btns_MainMenu): a button per window that the game opens there (job, equipment with its chip tab,
-    /// invention, outing, shop, backpack, quest), each showing its window's view, and each window's close button; the settings toggle
+    /// invention, outing, shop, backpack, quest), each showing its window's view, and each window's close button (the job window's first
+    /// puts back the look of the picked job's button: JobPanelClose.ResetBtnSprite); the settings toggle
     /// (BtnSetting) that opens the settings group, whose buttons switch between the settings, save and load windows.</summary>
     static void LayoutMainMenu(GameInit init)
     {
@@ -138,7 +139,9 @@ public static partial class Boot
         }
         var job = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobPanel];
         Opens(init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.MenuBtn], job, menu);
-        CloseButton(init, job, Child(job, "BtnCloseJobPanel", typeof(RectTransform), typeof(UnityEngine.UI.Button)));
+        var closeJob = Child(job, "BtnCloseJobPanel", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(JobPanelClose));
+        closeJob.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(closeJob.GetComponent<JobPanelClose>().ResetBtnSprite);
+        CloseButton(init, job, closeJob);
         Opens(init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.MenuBtn], init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel], menu);
         var invention = init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel];
         Opens(init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.MenuBtn], invention, menu);
