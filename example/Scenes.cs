@@ -355,7 +355,7 @@ public static partial class Boot
     /// <summary>The menus: the title's dressing button, the dressing exit, restart and exit buttons (their clicks wired to OnBtn); the settings
     /// window's panel with its sliders and language buttons wired to its handlers (the volume sliders carry their own scripts), its reset and
     /// mute buttons; the dressing window: one part list per type (head, body, limbs, by sibling index) building BtnDressingUnit buttons from a
-    /// unit template kept in an inactive holder after them; the Main Camera's effect components (off); the equipment panel's robot body
+    /// unit template kept in an inactive holder after them (the head list with the long-press option on); the Main Camera's effect components (off); the equipment panel's robot body
     /// with one child per part type.</summary>
     static void LayoutMenus(GameInit init)
     {
@@ -412,6 +412,8 @@ public static partial class Boot
             list.isAutoAddListener = true;
             list.on_btn_script = new TextAsset[0];
         }
+        // the head list's units take the long press (the inspector's option)
+        lists[0].is_add_long_press_func = true;
         // the Main Camera's effects, off until a story or the digital look turns them on
         foreach (var effect in typeof(CameraFilterPack_AAA_SuperComputer).Assembly.GetTypes().Where(t => t.Name.StartsWith("CameraFilterPack_")))
             if (init.GetComponent(effect) == null) ((Behaviour)init.gameObject.AddComponent(effect)).enabled = false;

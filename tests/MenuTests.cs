@@ -60,8 +60,7 @@ public class MenuTests : IDisposable
     {
         TestWorld.BootToTitle();
         var dressing = GameObjs.DressingObjsDict[GameObjs.DressingObjsDict_ENUM.DressingPanel];
-        // the head list with the inspector's long-press option on: its units get setAddLongPressFunc(true) when built
-        dressing.transform.GetChild(0).GetComponent<DressingPanel>().is_add_long_press_func = true;
+        // the head list has the inspector's long-press option on: its units get setAddLongPressFunc(true) when built
         OpenDressing();
         var units = Units(dressing, 0);
         var heads = GameValues.DressingWithTypeList[0];
