@@ -1,6 +1,6 @@
 // The day's actions from a new game's first morning: a week of work shifts from the job window's rows and rests from the main menu,
 // clicked as the slots appear (the time animation, the day's end, the next morning through the time states (ITimeState), the auto-save);
-// rest with the buffs of an item found on an outing, an outing with its story event, a time-triggered story event and its countdown;
+// rest with the buffs of an item found on an outing, a time-triggered story event and its countdown;
 // then the rules of the story events' conditions and results.
 using System;
 using System.IO;
@@ -171,29 +171,6 @@ public class DayLoopTests
         Assert.Equal(avgID, GameValues.NowExecuteAVGData.ID);
         Assert.True(RunToNextSlot(() => pd.HasAVGList.Contains(avgID) && GameValues.stateController.TimeStateNow is State3TimeState),
             "the outing does not end in the next slot\n" + Errors);
-    }
-
-    [Fact]
-    public void AnOutingPlaysItsStoryEventAndSpendsItsTime()
-    {
-        var pd = NewGame();
-        int money = pd.Money;
-        Assert.DoesNotContain(2001, pd.HasBackpackItemList);
-
-        GoOut(pd);
-        Assert.Empty(Engine.Errors);
-
-        // the event's results: money 995^200, item 2^2001
-        Assert.Equal(money + 200, pd.Money);
-        Assert.Contains(2001, pd.HasBackpackItemList);
-        // one slot spent: slot 3 waits
-        Assert.Equal(0, pd.LeftActionTime);
-        Assert.Equal(3, pd.TimeNow);
-        Assert.Equal(2, pd.ActionTimeNow);
-        Assert.Equal(1, pd.Turns);
-        Assert.Null(PixelCrushers.DialogueSystem.DialogueManager.currentConversationState);
-        // a unique event played is not offered again
-        Assert.Equal(-1, pd.ThisTurnAdventureAVGIDList[0]);
     }
 
     [Fact]

@@ -62,9 +62,7 @@ public class EndingTests : IDisposable
     public void AnUnstableRobotEndsTheRunAndTheGameOverGoesBackToTheTitle()
     {
         var pd = TestWorld.NewGame();
-        TestWorld.Click(GameObjs.AdventurePanelObjsDict[GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn]);
-        TestWorld.Click(UnityEngine.Object.FindObjectsOfType<BtnAdventureUnitCtrl>(true).Single(b => b.name == "Spot_0").gameObject);
-        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(13001), 600) >= 0 && SlotWaits(), "the outing does not end\n" + string.Join("\n", Engine.Errors));
+        DayLoopTests.GoOut(pd);
         int[] bodies = { pd.EquipNowList[1], SecondBody };
         Assert.Contains(pd.HasEquipmentList, e => e.ID == SecondBody);
 

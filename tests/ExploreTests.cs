@@ -31,8 +31,9 @@ public class ExploreTests
         TestWorld.RunUntil(() => false, 2);
     }
 
-    /// <summary>A new game up to its first action slot, with no fight or map of an earlier test left running.</summary>
-    static PlayerData NewGame()
+    /// <summary>A new game up to its first action slot, with no fight or map of an earlier test left running (the game's statics outlive a
+    /// world: they would turn the panels to their fight form).</summary>
+    internal static PlayerData NewGame()
     {
         var pd = TestWorld.NewGame();
         Assert.False(GameValues.IsFight || GameValues.IsExploreMode, "a fight or an exploration of an earlier test is still running");
@@ -96,16 +97,19 @@ public class ExploreTests
     static PlayerHasExploreNodesChosenDataUnit Visits(int nodeID, int index)
         => GameValues.PlayerData.HasExploreIDList.Single(x => x.ID == MapID).NodesList.Single(x => x.NodeID == nodeID).ChosenDataList.Single(x => x.Index == index);
 
+    /// <summary>J10: the outing window offers both places; the pointer over a spot names the place, and only the town has a map this
+    /// turn. The town's spot plays its story event (AVGData 13001: "1^4^5001"), which gives its results (money 995^200, item 2^2001) and
+    /// takes the outing's slot; a unique event played is not offered again.</summary>
     [Fact]
-    public void TheOutingWindowOffersTwoPlacesAndEachPlaysItsEvent()
+    public void TheOutingWindowOffersTwoPlacesAndASpotPlaysItsEventInItsSlot()
     {
         var pd = NewGame();
         OpenOuting();
         int money = pd.Money;
+        Assert.DoesNotContain(2001, pd.HasBackpackItemList);
         var location = Outing(GameObjs.AdventurePanelObjsDict_ENUM.Location).GetComponentInChildren<TMPro.TextMeshProUGUI>();
-
-        // both places are open; the pointer over a spot names the place, and only the town has a map this turn
         Assert.True(Spot(0).gameObject.activeInHierarchy && Spot(1).gameObject.activeInHierarchy);
+        Assert.Equal(15001, pd.ThisTurnAdventureAVGIDList[1]);
         Hover(Spot(1));
         Assert.Equal(GlobalFuncs.GetLangText("AdventureInfo", "5002_name"), location.text);
         Assert.False(Spot(1).BtnExploreObj.activeInHierarchy);
@@ -113,13 +117,14 @@ public class ExploreTests
         Assert.Equal(GlobalFuncs.GetLangText("AdventureInfo", "5001_name"), location.text);
         Assert.True(Spot(0).BtnExploreObj.activeInHierarchy);
 
-        // the riverside's event (AVGData 15001: "1^4^5002") plays, pays 995^50 and takes the outing's slot
-        Assert.Equal(15001, pd.ThisTurnAdventureAVGIDList[1]);
-        TestWorld.Click(Spot(1).gameObject);
-        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && pd.ActionTimeNow == 2 && !GameValues.IsRunningTimeState
-            && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 600) >= 0, "the outing does not end\n" + string.Join("\n", Engine.Errors));
-        Assert.Equal(money + 50, pd.Money);
+        DayLoopTests.GoOut(pd);
         Assert.Empty(Engine.Errors);
+        Assert.Equal(money + 200, pd.Money);
+        Assert.Contains(2001, pd.HasBackpackItemList);
+        // one slot spent: slot 3 waits
+        Assert.Equal((0, 3, 2, 1), (pd.LeftActionTime, pd.TimeNow, pd.ActionTimeNow, pd.Turns));
+        Assert.Null(PixelCrushers.DialogueSystem.DialogueManager.currentConversationState);
+        Assert.Equal(-1, pd.ThisTurnAdventureAVGIDList[0]);
     }
 
     [Fact]

@@ -17,14 +17,6 @@ public class ItemTests
 
     static string Errors => string.Join("\n", Engine.Errors);
 
-    /// <summary>A new game up to its first action slot, the opening and the tutorial read.</summary>
-    static void NewGame()
-    {
-        TestWorld.NewGame();
-        // the game's statics outlive a world: a fight or a map left running by an earlier test would turn the panels to their fight form
-        Assert.False(GameValues.IsFight || GameValues.IsExploreMode, "a fight or an exploration of an earlier test is still running");
-    }
-
     /// <summary>The player opens a window by its main menu button; a few frames let its rows start.</summary>
     static void Open(GameObject menuButton, GameObject window)
     {
@@ -98,14 +90,6 @@ public class ItemTests
 
     static void AssertNoErrors() => Assert.True(Engine.Errors.Count == 0, Errors);
 
-    /// <summary>The outing to spot 5001 from the first slot, in the outing window: its story event 13001 plays and gives what its results list.</summary>
-    static void GoOut()
-    {
-        Click(GameObjs.AdventurePanelObjsDict[GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn]);
-        Click(UnityEngine.Object.FindObjectsOfType<BtnAdventureUnitCtrl>(true).Single(b => b.name == "Spot_0").gameObject);
-        Assert.True(TestWorld.RunUntil(() => Pd.HasAVGList.Contains(13001) && SlotWaits(), 600) >= 0, "the outing does not end\n" + Errors);
-    }
-
     /// <summary>In the equipment window the player picks the part on its slot's tab and puts it on; the window closes and tells how
     /// much stability the change cost.</summary>
     internal static void Equip(int slot, int id)
@@ -130,8 +114,7 @@ public class ItemTests
     [Fact]
     public void EquipsTheHeadAndTheBodyFoundOnAnOuting()
     {
-        NewGame();
-        GoOut();
+        DayLoopTests.GoOut(ExploreTests.NewGame());
         Assert.Contains(Pd.HasEquipmentList, e => e.ID == 10102);
         Assert.Contains(Pd.HasEquipmentList, e => e.ID == 11102);
 
@@ -162,7 +145,7 @@ public class ItemTests
     [Fact]
     public void BuysTwoChipsThenPutsOneInTheSlotAndSwapsItForTheOther()
     {
-        NewGame();
+        ExploreTests.NewGame();
         int money = Pd.Money;
         var window = Shop(ShopKey.ShopPanel);
         OpenShop();
@@ -215,7 +198,7 @@ public class ItemTests
     [Fact]
     public void UsesTwoItemsBoughtInTheShopUntilNoneIsLeft()
     {
-        NewGame();
+        ExploreTests.NewGame();
         var window = Shop(ShopKey.ShopPanel);
         OpenShop();
         var items = Shop(ShopKey.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>();
@@ -289,9 +272,9 @@ public class ItemTests
     }
 
     [Fact]
-    public void InventsLimbsOnceTheirItemIsBoughtThenAHead()
+    public void InventsLimbsOnceTheirItemIsBought()
     {
-        NewGame();
+        ExploreTests.NewGame();
         var execute = Inv(InvKey.InventionBtnExecute);
 
         // the limbs want a Cleaner: the execute button stays off
@@ -309,10 +292,6 @@ public class ItemTests
         PickInvention(2, 12102);
         Invent(12102);
         Assert.DoesNotContain(2001, Pd.HasBackpackItemList);
-        PickInvention(0, 10102);
-        // a message over 40 characters long is typed 8 visible characters at a time, its colour tag kept whole and closed
-        Assert.Equal(new[] { "The inve", "The invention is", "The invention is done.\n<color=#c770ff>S</color>",
-            "The invention is done.\n<color=#c770ff>Sturdy He</color>", "The invention is done.\n<color=#c770ff>Sturdy Head</color>" }, Invent(10102));
         AssertNoErrors();
     }
 
@@ -334,7 +313,7 @@ public class ItemTests
     [Fact]
     public void AStorySeenMovesItsQuestOnAndOpensItsShopRow()
     {
-        NewGame(); // seen: 10001, 10002
+        ExploreTests.NewGame(); // seen: 10001, 10002
         ReadQuests();
         Assert.Equal(6002, Pd.HasQuestList[1]);
         var list = Shop(ShopKey.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>();
@@ -345,7 +324,9 @@ public class ItemTests
         Close<BtnCloseShop>(Shop(ShopKey.ShopPanel));
 
         PickInvention(0, 10102);
-        Invent(10102);
+        // a message over 40 characters long is typed 8 visible characters at a time, its colour tag kept whole and closed
+        Assert.Equal(new[] { "The inve", "The invention is", "The invention is done.\n<color=#c770ff>S</color>",
+            "The invention is done.\n<color=#c770ff>Sturdy He</color>", "The invention is done.\n<color=#c770ff>Sturdy Head</color>" }, Invent(10102));
         Assert.Contains(19301, Pd.HasAVGList);
         Assert.Equal(6004, Pd.HasQuestList[1]);
         Assert.Equal(1, Pd.HasQuestNewTipList[1]);
