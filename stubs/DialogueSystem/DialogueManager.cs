@@ -142,12 +142,10 @@ namespace PixelCrushers.DialogueSystem
         [Serializable]
         public class ConversationEvents
         {
-            public TransformEvent onConversationStart = new TransformEvent();
             public TransformEvent onConversationEnd = new TransformEvent();
         }
         public ConversationEvents conversationEvents = new ConversationEvents();
 
-        void OnConversationStart(Transform actor) => conversationEvents.onConversationStart.Invoke(actor);
         void OnConversationEnd(Transform actor) => conversationEvents.onConversationEnd.Invoke(actor);
     }
 

@@ -89,7 +89,7 @@ namespace PixelCrushers.DialogueSystem
     {
         internal StandardUIDialogueControls owner;
 
-        /// <summary>The speaker's DialogueActor panel if it names one, else the default PC or NPC panel, else the first panel.</summary>
+        /// <summary>The speaker's DialogueActor panel if it names one, else the first panel (the second for the player, if there is one).</summary>
         public StandardUISubtitlePanel GetPanel(Subtitle subtitle, out DialogueActor dialogueActor)
         {
             dialogueActor = null;
@@ -102,8 +102,6 @@ namespace PixelCrushers.DialogueSystem
                 if (n >= 0 && n < panels.Length && panels[n] != null) return panels[n];
             }
             bool isPlayer = subtitle?.speakerInfo != null && subtitle.speakerInfo.isPlayer;
-            var p = isPlayer ? owner?.defaultPCSubtitlePanel : owner?.defaultNPCSubtitlePanel;
-            if (p != null) return p;
             if (panels.Length == 0) return null;
             return isPlayer && panels.Length > 1 && panels[1] != null ? panels[1] : panels[0];
         }
@@ -113,8 +111,6 @@ namespace PixelCrushers.DialogueSystem
     public class StandardUIDialogueControls
     {
         public StandardUISubtitlePanel[] subtitlePanels = new StandardUISubtitlePanel[0];
-        public StandardUISubtitlePanel defaultNPCSubtitlePanel;
-        public StandardUISubtitlePanel defaultPCSubtitlePanel;
         public StandardUIMenuPanel defaultMenuPanel;
         readonly StandardUISubtitleControls m_subtitleControls = new StandardUISubtitleControls();
         public StandardUISubtitleControls standardSubtitleControls { get { m_subtitleControls.owner = this; return m_subtitleControls; } }

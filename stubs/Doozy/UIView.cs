@@ -28,7 +28,6 @@ namespace Doozy.Engine.UI
     public class UIViewBehavior
     {
         public UIAnimation Animation;
-        public bool InstantAnimation;
         public UIAction OnStart = new UIAction();
         public UIAction OnFinished = new UIAction();
 
@@ -96,7 +95,7 @@ namespace Doozy.Engine.UI
             visibility = VisibilityState.Showing;
             if (!gameObject.activeSelf) gameObject.SetActive(true);
             ShowBehavior.OnStart.Invoke(gameObject);
-            float time = instantAction || ShowBehavior.InstantAnimation ? 0f : ShowBehavior.Animation.TotalDuration;
+            float time = instantAction ? 0f : ShowBehavior.Animation.TotalDuration;
             transition = Pending.Start(this, time, ShowFinished);
         }
 
@@ -106,7 +105,7 @@ namespace Doozy.Engine.UI
             Cancel(ref transition);
             visibility = VisibilityState.Hiding;
             HideBehavior.OnStart.Invoke(gameObject);
-            float time = instantAction || HideBehavior.InstantAnimation ? 0f : HideBehavior.Animation.TotalDuration;
+            float time = instantAction ? 0f : HideBehavior.Animation.TotalDuration;
             if (instantAction) SetHidden();
             transition = Pending.Start(this, time, HideFinished);
         }

@@ -43,7 +43,6 @@ namespace Spine
     {
         public ExposedList<SlotData> Slots { get; } = new ExposedList<SlotData>();
         public ExposedList<Skin> Skins { get; } = new ExposedList<Skin>();
-        public Skin DefaultSkin { get; set; }
 
         public SlotData FindSlot(string slotName) => Slots.Find(s => s.Name == slotName);
 
@@ -114,7 +113,7 @@ namespace Spine
             Skin = newSkin;
         }
 
-        /// <summary>The attachment of this name for the slot, from the skin and then the default skin.</summary>
+        /// <summary>The attachment of this name for the slot, from the skin.</summary>
         public Attachment GetAttachment(string slotName, string attachmentName)
         {
             SlotData sd = Data.FindSlot(slotName);
@@ -124,8 +123,7 @@ namespace Spine
         public Attachment GetAttachment(int slotIndex, string attachmentName)
         {
             if (attachmentName == null) throw new ArgumentNullException(nameof(attachmentName), "attachmentName cannot be null.");
-            Attachment a = Skin?.GetAttachment(slotIndex, attachmentName);
-            return a ?? Data.DefaultSkin?.GetAttachment(slotIndex, attachmentName);
+            return Skin?.GetAttachment(slotIndex, attachmentName);
         }
 
         public void SetSlotsToSetupPose()

@@ -69,8 +69,6 @@ namespace UnityEngine
     public abstract class StateMachineBehaviour : ScriptableObject
     {
         public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
     }
 
     public class Animator : Behaviour
@@ -164,15 +162,6 @@ namespace UnityEngine
             foreach (var b in Behaviours(state).ToList())
                 try { b.OnStateEnter(this, info, 0); } catch (Exception e) { World.Report(e); }
         }
-        void Exit()
-        {
-            if (current == null) return;
-            var info = new AnimatorStateInfo { stateName = current, normalizedTime = 1f };
-            var leaving = current;
-            current = null;
-            foreach (var b in Behaviours(leaving).ToList())
-                try { b.OnStateExit(this, info, 0); } catch (Exception e) { World.Report(e); }
-        }
 
         /// <summary>Switched off (its GameObject or a parent deactivated): as Unity rebinds it, it starts over from its default state when it
         /// is on again, even within the same frame; what was to be played and the triggers set are dropped.</summary>
@@ -183,17 +172,14 @@ namespace UnityEngine
         {
             var c = runtimeAnimatorController;
             if (c == null) return;
-            if (pendingPlay != null) { var p = pendingPlay; pendingPlay = null; Exit(); Enter(p); return; }
+            if (pendingPlay != null) { var p = pendingPlay; pendingPlay = null; Enter(p); return; }
             if (current == null) { if (c.defaultState != null && c.states.ContainsKey(c.defaultState)) Enter(c.defaultState); return; }
             if (speed == 0f || Time.frameCount <= enteredFrame) return;
             var s = Find(current);
             if (s == null) return;
             var trig = s.triggers.Keys.FirstOrDefault(triggers.Contains);
-            if (trig != null) { triggers.Remove(trig); Exit(); Enter(s.triggers[trig]); return; }
-            var info = new AnimatorStateInfo { stateName = current, normalizedTime = 1f };
-            foreach (var b in Behaviours(current).ToList())
-                try { b.OnStateUpdate(this, info, 0); } catch (Exception e) { World.Report(e); }
-            if (s.next != null && current == s.name) { Exit(); Enter(s.next); }
+            if (trig != null) { triggers.Remove(trig); Enter(s.triggers[trig]); return; }
+            if (s.next != null) Enter(s.next);
         }
 
     }

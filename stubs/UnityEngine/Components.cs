@@ -50,10 +50,8 @@ namespace UnityEngine
         public float pitch { get; set; } = 1f;
         public bool mute { get; set; }
         public bool loop { get; set; }
-        public float time { get; set; }
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = clip != null; time = 0; }
-        public void Stop() { isPlaying = false; time = 0; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public sealed class AudioListener : Behaviour

@@ -375,7 +375,7 @@ namespace UnityEngine
         internal static bool IsSerialized(FieldInfo f)
         {
             if (f.IsStatic || f.IsLiteral || f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0) return false;
-            return f.IsPublic || f.IsDefined(typeof(SerializeField), true) || f.IsDefined(typeof(SerializeReference), true);
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
         }
 
         static void CopyFields(object src, object dst, Dictionary<object, object> map)

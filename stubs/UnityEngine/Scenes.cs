@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -17,13 +16,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0 }
-
     public struct Scene : IEquatable<Scene>
     {
         readonly string sceneName;
         internal Scene(string name) { sceneName = name; }
-        public bool IsValid() => sceneName != null;
         public GameObject[] GetRootGameObjects()
         {
             var n = sceneName;
@@ -39,12 +35,7 @@ namespace UnityEngine.SceneManagement
         internal static string activeSceneName;
         static readonly List<(AsyncOperation op, string name, int age)> pending = new List<(AsyncOperation, string, int)>();
 
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
-
-        internal static void ResetState() { activeSceneName = null; pending.Clear(); sceneLoaded = null; sceneUnloaded = null; activeSceneChanged = null; }
-        public static Scene GetActiveScene() => new Scene(activeSceneName);
+        internal static void ResetState() { activeSceneName = null; pending.Clear(); }
 
         public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
         public static AsyncOperation LoadSceneAsync(string sceneName)
@@ -77,11 +68,9 @@ namespace UnityEngine.SceneManagement
 
         static void Activate(string name)
         {
-            var old = GetActiveScene();
             foreach (var go in World.objects.Where(g => !g.destroyed && g.transform.parentT == null && !g.dontDestroyOnLoad).ToList())
                 World.DestroyNow(go);
             World.pendingDestroy.RemoveAll(p => Object.IsNull(p.obj));
-            if (old.IsValid()) sceneUnloaded?.Invoke(old);
             activeSceneName = name;
             World.building++;
             try { Engine.scenes[name](); }
@@ -89,9 +78,6 @@ namespace UnityEngine.SceneManagement
             finally { World.building--; }
             foreach (var go in World.objects.Where(g => !g.destroyed && g.transform.parentT == null).ToList())
                 World.ActivateTree(go);
-            var scene = GetActiveScene();
-            activeSceneChanged?.Invoke(old, scene);
-            sceneLoaded?.Invoke(scene, LoadSceneMode.Single);
         }
     }
 }

@@ -45,9 +45,8 @@ namespace UnityEngine
         public static string dataPath { get; internal set; } = "";
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static bool isEditor => false;
-        /// <summary>URLs asked to open (nothing is opened headless).</summary>
-        public static readonly List<string> OpenedURLs = new List<string>();
-        public static void OpenURL(string url) => OpenedURLs.Add(url);
+        /// <summary>Nothing is opened headless.</summary>
+        public static void OpenURL(string url) { }
         public static void Quit() => Engine.ApplicationQuit();
     }
 

@@ -1,4 +1,4 @@
-// Stand-in of UnityEngine.Video (VideoPlayer, VideoClip): no picture or sound; a played video ends on the next engine frame and raises loopPointReached. It is a MonoBehaviour here (a Behaviour in Unity) so that enabling it plays it, as playOnAwake does.
+// Stand-in of UnityEngine.Video (VideoPlayer, VideoClip): no picture or sound; a played video ends on the next engine frame and raises loopPointReached. It is a MonoBehaviour here (a Behaviour in Unity) so that enabling it plays it, as Unity's playOnAwake (on by default) does.
 namespace UnityEngine.Video
 {
     public sealed class VideoClip : Object
@@ -10,7 +10,6 @@ namespace UnityEngine.Video
     {
         public delegate void EventHandler(VideoPlayer source);
 
-        public event EventHandler prepareCompleted;
         public event EventHandler loopPointReached;
 
         [SerializeField] VideoClip m_Clip;
@@ -28,25 +27,17 @@ namespace UnityEngine.Video
             }
             set => m_TargetTexture = value;
         }
-        public bool playOnAwake { get; set; } = true;
         public float playbackSpeed { get; set; } = 1f;
         public double time { get; set; }
         public double length => m_Clip != null ? m_Clip.length : 0d;
-        public bool isPrepared { get; private set; }
         public bool isPlaying { get; private set; }
 
         public void SetDirectAudioVolume(ushort trackIndex, float volume) => audioVolumes[trackIndex] = Mathf.Clamp01(volume);
 
-        public void Prepare()
-        {
-            if (isPrepared) return;
-            isPrepared = true;
-            prepareCompleted?.Invoke(this);
-        }
+        public void Prepare() { }
 
         public void Play()
         {
-            Prepare();
             isPlaying = true;
             if (!endPending)
             {
@@ -58,7 +49,6 @@ namespace UnityEngine.Video
         public void Stop()
         {
             isPlaying = false;
-            isPrepared = false;
             time = 0d;
         }
 
@@ -73,7 +63,7 @@ namespace UnityEngine.Video
             loopPointReached?.Invoke(this);
         }
 
-        void OnEnable() { if (playOnAwake) Play(); }
+        void OnEnable() => Play();
         void OnDisable() => Stop();
     }
 }
