@@ -16,7 +16,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene : IEquatable<Scene>
+    public struct Scene
     {
         readonly string sceneName;
         internal Scene(string name) { sceneName = name; }
@@ -25,9 +25,6 @@ namespace UnityEngine.SceneManagement
             var n = sceneName;
             return World.objects.Where(g => !g.destroyed && g.transform.parentT == null && (n == "DontDestroyOnLoad" ? g.dontDestroyOnLoad : !g.dontDestroyOnLoad && g.sceneName == n)).ToArray();
         }
-        public bool Equals(Scene o) => sceneName == o.sceneName;
-        public override bool Equals(object o) => o is Scene s && Equals(s);
-        public override int GetHashCode() => sceneName?.GetHashCode() ?? 0;
     }
 
     public static class SceneManager
