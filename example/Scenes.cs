@@ -131,11 +131,10 @@ public static partial class Boot
             var view = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
             (button.GetComponent<UnityEngine.UI.Button>() ?? button.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => view.Show());
         }
-        GameObject Close<T>(GameObject window) where T : BtnCtrlParent
+        void Window<T>(GameObject button, GameObject window) where T : BtnCtrlParent
         {
-            var close = Btn<T>(window, typeof(T).Name);
-            CloseButton(init, window, close);
-            return close;
+            Opens(button, window, menu);
+            CloseButton(init, window, Btn<T>(window, typeof(T).Name));
         }
         var job = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobPanel];
         Opens(init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.MenuBtn], job, menu);
@@ -143,18 +142,10 @@ public static partial class Boot
         closeJob.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(closeJob.GetComponent<JobPanelClose>().ResetBtnSprite);
         CloseButton(init, job, closeJob);
         Opens(init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.MenuBtn], init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel], menu);
-        var invention = init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel];
-        Opens(init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.MenuBtn], invention, menu);
-        Close<BtnCloseInvention>(invention);
-        var outing = init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.AdventurePanel];
-        Opens(init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn], outing, menu);
-        Close<BtnAdventureClose>(outing);
-        var shop = init.ShopPanelObjsDict[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopPanel];
-        Opens(init.ShopPanelObjsDict[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.MenuBtn], shop, menu);
-        Close<BtnCloseShop>(shop);
-        var backpack = init.BackpackPanelObjsDict[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel];
-        Opens(init.BackpackPanelObjsDict[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.MenuBtn], backpack, menu);
-        Close<BtnCloseBackpack>(backpack);
+        Window<BtnCloseInvention>(init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.MenuBtn], init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.InventionPanel]);
+        Window<BtnAdventureClose>(init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn], init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.AdventurePanel]);
+        Window<BtnCloseShop>(init.ShopPanelObjsDict[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.MenuBtn], init.ShopPanelObjsDict[GlobalValues.GameObjs.ShopPanelObjsDict_ENUM.ShopPanel]);
+        Window<BtnCloseBackpack>(init.BackpackPanelObjsDict[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.MenuBtn], init.BackpackPanelObjsDict[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel]);
         Opens(Child(menu, "BtnQuest", typeof(RectTransform)), init.QuestPanelObjsDict[GlobalValues.GameObjs.QuestPanelObjsDict_ENUM.QuestPanel], menu);
         // the invention, equipment and outing buttons are the ones the game locks and unlocks (BtnInventOpen, BtnEquipOpen, BtnAdventureOpen)
         init.SetActivePanelObjsDict[GlobalValues.GameObjs.SetActivePanelObjsDict_ENUM.BtnInventOpen] = init.InventionPanelObjsDict[GlobalValues.GameObjs.InventionPanelObjsDict_ENUM.MenuBtn];
