@@ -14,7 +14,7 @@ public class EndingTests : IDisposable
 
     public void Dispose() => TestWorld.RestoreDataFolder(dataFolder);
 
-    static GameObject Main(GameObjs.MainPanelObjsDict_ENUM key) => GameObjs.MainPanelObjsDict[key];
+    static GameObject MainPanel(GameObjs.MainPanelObjsDict_ENUM key) => GameObjs.MainPanelObjsDict[key];
 
     static Button AfterFinish => GameObjs.AchievementSetActivePanelObjsDict[GameObjs.AchievementSetActivePanelObjsDict_ENUM.Btn_AfterFinish].GetComponent<Button>();
 
@@ -23,8 +23,8 @@ public class EndingTests : IDisposable
     {
         TestWorld.BootToTitle();
         Assert.Equal(0, GameValues.AchievementData.PassTime);
-        Assert.True(Main(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1).activeInHierarchy);
-        Assert.False(Main(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart2).activeInHierarchy);
+        Assert.True(MainPanel(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1).activeInHierarchy);
+        Assert.False(MainPanel(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart2).activeInHierarchy);
         Assert.False(AfterFinish.interactable);
 
         // every day rested up to the last (GAME_PARAMETER.TURNS_MAX); the next morning the ending plays and the game goes back to the title
@@ -35,16 +35,16 @@ public class EndingTests : IDisposable
         Assert.Equal(1, GameValues.AchievementData.PassTime);
         Assert.Equal(pd.Money, GameValues.AchievementData.PassMoney);
         Assert.False(GameValues.isGameOver);
-        Assert.False(Main(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1).activeInHierarchy);
-        Assert.True(Main(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart2).activeInHierarchy);
+        Assert.False(MainPanel(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1).activeInHierarchy);
+        Assert.True(MainPanel(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart2).activeInHierarchy);
         Assert.True(AfterFinish.interactable);
 
         // after a reboot the title reads the clear from the achievement file
         TestWorld.BootToTitle();
         Assert.Equal(1, GameValues.AchievementData.PassTime);
         Assert.True(GameValues.AchievementData.SetActiveDict["Btn_AfterFinish"]);
-        Assert.False(Main(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1).activeInHierarchy);
-        Assert.True(Main(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart2).activeInHierarchy);
+        Assert.False(MainPanel(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1).activeInHierarchy);
+        Assert.True(MainPanel(GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart2).activeInHierarchy);
         Assert.True(AfterFinish.gameObject.activeInHierarchy && AfterFinish.interactable);
         Assert.Empty(Engine.Errors);
     }

@@ -314,40 +314,15 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
         void Update() { if (DialogueTime.time >= stopTime) Stop(); }
     }
 
-    /// <summary>TextInput(textFieldUI, label, variableName[, maxLength[, clear]]): shows the named StandardUIInputField with the
-    /// variable's text (none with "clear"; no length limit here) and waits; the accepted text goes into the Lua variable. Stopped
-    /// before, it cancels the input.</summary>
+    /// <summary>TextInput(textFieldUI, label, variableName): shows the named StandardUIInputField with the variable's text and waits; the
+    /// accepted text goes into the Lua variable.</summary>
     public class SequencerCommandTextInput : SequencerCommand
     {
-        StandardUIInputField field;
-        string variableName;
-        bool accepted;
-
         void Awake()
         {
-            var subject = GetSubject(0);
-            field = subject != null ? subject.GetComponent<StandardUIInputField>() : null;
-            variableName = GetParameter(2, string.Empty);
-            if (field == null)
-            {
-                if (DialogueDebug.logWarnings) Debug.LogWarning(DialogueDebug.Prefix + ": Sequencer: TextInput(): can't find a StandardUIInputField named " + GetParameter(0));
-                Stop();
-                return;
-            }
-            bool clear = string.Equals(GetParameter(4), "clear", System.StringComparison.OrdinalIgnoreCase);
-            field.StartTextInput(GetParameter(1, string.Empty), clear ? string.Empty : DialogueLua.GetVariable(variableName).asString, OnAcceptedText);
-        }
-
-        void OnAcceptedText(string text)
-        {
-            accepted = true;
-            DialogueLua.SetVariable(variableName, text);
-            Stop();
-        }
-
-        void OnDestroy()
-        {
-            if (!accepted && field != null) field.CancelTextInput();
+            string variableName = GetParameter(2, string.Empty);
+            GetSubject(0).GetComponent<StandardUIInputField>().StartTextInput(GetParameter(1, string.Empty), DialogueLua.GetVariable(variableName).asString,
+                text => { DialogueLua.SetVariable(variableName, text); Stop(); });
         }
     }
 }

@@ -33,25 +33,16 @@ namespace PixelCrushers
         public void SetActive(bool value) => Tools.SetGameObjectActive(gameObject, value);
     }
 
-    /// <summary>An input field that is a UI InputField; keeps its text when it has none.</summary>
+    /// <summary>An input field that is a UI InputField.</summary>
     [Serializable]
     public class UIInputField
     {
         public UnityEngine.UI.InputField inputField;
-        string m_text = string.Empty;
 
         public UIInputField() { }
         public UIInputField(UnityEngine.UI.InputField inputField) { this.inputField = inputField; }
 
-        public string text
-        {
-            get => inputField != null ? inputField.text : m_text;
-            set
-            {
-                m_text = value ?? string.Empty;
-                if (inputField != null) inputField.text = m_text;
-            }
-        }
+        public string text { get => inputField.text; set => inputField.text = value; }
     }
 
     /// <summary>The panel GameObject of a subtitle panel.</summary>
@@ -293,12 +284,6 @@ namespace PixelCrushers.DialogueSystem
             inputField.text = text;
             m_acceptedText = acceptedText;
             Tools.SetGameObjectActive(gameObject, true);
-        }
-
-        public void CancelTextInput()
-        {
-            m_acceptedText = null;
-            Tools.SetGameObjectActive(gameObject, false);
         }
 
         public void AcceptTextInput()

@@ -69,8 +69,8 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-        public static Vector3 mousePosition { get; set; }
-        internal static void ResetState() { held.Clear(); down.Clear(); up.Clear(); axes.Clear(); mousePosition = default; }
+        public static Vector3 mousePosition { get; }
+        internal static void ResetState() { held.Clear(); down.Clear(); up.Clear(); axes.Clear(); }
         internal static void EndFrame() { down.Clear(); up.Clear(); }
 
         /// <summary>Stand-in only: presses (down this frame, held after) or releases a key; mouse buttons are Mouse0..Mouse2.</summary>
