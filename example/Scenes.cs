@@ -559,7 +559,7 @@ public static partial class Boot
 
     /// <summary>The story's controls: the story dialogue UI's subtitle panel (the talk text and the name); the dialogue's auto and
     /// fast-forward toggles wired to their scripts; the log panel, building its rows (name, text, voice button) from a template kept in
-    /// an inactive holder; the robot's click button, the album tutorial's help button (plays once).</summary>
+    /// an inactive holder; the robot's click button.</summary>
     static void LayoutStory(GameInit init)
     {
         var avg = init.AVGPanelObjsDict;
@@ -580,10 +580,6 @@ public static partial class Boot
 
         var robot = Child(init.RobotObjsDict[GlobalValues.GameObjs.RobotObjsDict_ENUM.Robot], "BtnClickRobot", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnClickRobot));
         robot.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(robot.GetComponent<BtnClickRobot>().OnBtn);
-        var buttons = new GameObject("StoryButtons");
-        var help = Btn<BtnExecuteTutorial>(buttons, "BtnTutorialAlbum").GetComponent<BtnExecuteTutorial>();
-        help.TutorialKey = "1900000";
-        help.IsCheckHasTutorialList = true;
     }
 
     /// <summary>The album (PanelAlbum, in the title menu), opened by the title's album button: its memory and CG tabs (a tab group),
@@ -595,7 +591,11 @@ public static partial class Boot
         var panel = album[GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelAlbum];
         panel.transform.SetParent(init.GetComponent<StartMenuInit>().StartMenuObj.transform, false);
         var view = panel.AddComponent<Doozy.Engine.UI.UIView>();
-        Btn<BtnAlbum>(new GameObject("AlbumButtons"), "BtnAlbum").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => view.Show());
+        Btn<BtnAlbum>(init.GetComponent<StartMenuInit>().StartMenuObj, "BtnAlbum").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => view.Show());
+        // the album tutorial's help button (plays once)
+        var help = Btn<BtnExecuteTutorial>(panel, "BtnTutorialAlbum").GetComponent<BtnExecuteTutorial>();
+        help.TutorialKey = "1900000";
+        help.IsCheckHasTutorialList = true;
 
         var tabs = Child(panel, "Tabs", typeof(RectTransform));
         var lists = new[] { GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelMemory, GlobalValues.GameObjs.AlbumObjsDict_ENUM.PanelCG }.Select(k => album[k]).ToArray();

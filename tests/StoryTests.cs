@@ -271,12 +271,14 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>J19: a tutorial's help button plays its tutorial in the tutorial UI and records it; pressed again it is skipped
+    /// <summary>J19: the album's tutorial help button plays its tutorial in the tutorial UI and records it; pressed again it is skipped
     /// (HasTutorialList).</summary>
     [Fact]
     public void TutorialPlaysOnceAndIsThenSkipped()
     {
-        var pd = NewGame();
+        TestWorld.BootToTitle();
+        var pd = GameValues.PlayerData;
+        TestWorld.Click(UnityEngine.Object.FindObjectOfType<BtnAlbum>().gameObject);
         var help = UnityEngine.Object.FindObjectsOfType<BtnExecuteTutorial>(true).Single(b => b.TutorialKey == "1900000").GetComponent<Button>();
         TestWorld.Click(help.gameObject);
         Assert.True(GameValues.IsInTutorial);
