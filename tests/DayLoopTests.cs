@@ -19,15 +19,7 @@ public class DayLoopTests
     /// <summary>Runs frames until an action slot waits for the player again (and the other condition holds), clicking through dialogue
     /// and the result message.</summary>
     static bool RunToNextSlot(Func<bool> and = null)
-    {
-        var box = GameObjs.MainTextObjsDict[GameObjs.MainTextObjsDict_ENUM.ResultMessage];
-        return TestWorld.RunUntil(() =>
-        {
-            if (box.activeInHierarchy && box.GetComponentInChildren<UnityEngine.UI.Button>() is var btn && btn.interactable) btn.onClick.Invoke();
-            return GameValues.stateController.TimeStateNow is var s && s.stateName.StartsWith("TimeState_State") && !GameValues.IsRunningTimeState
-                && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null && !box.activeInHierarchy && (and == null || and());
-        }, 600) >= 0;
-    }
+        => TestWorld.ReadUntil(() => GameValues.stateController.TimeStateNow.stateName.StartsWith("TimeState_State") && !GameValues.IsRunningTimeState && (and == null || and()));
 
     static GameObject RestButton => GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.Group_Btns_MainMenu].transform.Find("BtnDaySkip").gameObject;
 

@@ -51,7 +51,7 @@ public class ItemTests
             if (!Box.activeInHierarchy) return true;
             if (text.text != "" && text.text != shown) typed?.Add(text.text);
             shown = text.text;
-            if (btn.interactable) btn.onClick.Invoke();
+            if (btn.interactable) TestWorld.Click(btn.gameObject);
             return false;
         }, 300, false) >= 0, "the result message does not close");
         return shown;

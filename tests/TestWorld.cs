@@ -79,7 +79,7 @@ public static class TestWorld
         var box = GlobalValues.GameObjs.MainTextObjsDict[GlobalValues.GameObjs.MainTextObjsDict_ENUM.ResultMessage];
         return RunUntil(() =>
         {
-            if (box.activeInHierarchy && box.GetComponentInChildren<UnityEngine.UI.Button>() is var next && next.interactable) next.onClick.Invoke();
+            if (box.activeInHierarchy && box.GetComponentInChildren<UnityEngine.UI.Button>() is var next && next.interactable) Click(next.gameObject);
             return done() && DialogueManager.currentConversationState == null && !box.activeInHierarchy;
         }, maxFrames) >= 0;
     }
