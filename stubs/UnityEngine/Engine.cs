@@ -12,7 +12,7 @@ namespace UnityEngine
         /// <summary>Seconds of unscaled time that one Frame() advances (scaled time moves by FrameTime * Time.timeScale).</summary>
         public static float FrameTime = 1f / 60f;
         /// <summary>True after Application.Quit.</summary>
-        public static bool Quit { get; internal set; }
+        internal static bool Quit { get; set; }
         /// <summary>Exceptions thrown by the game's callbacks (messages, coroutines, continuations); Unity logs them and goes on, so does this.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         /// <summary>Raised once each frame after Update, before the coroutines and the Animators (tweens, view transitions, typewriters finish on it,
