@@ -62,11 +62,14 @@ public static partial class Boot
         return go;
     }
 
+    /// <summary>The object's component of the type, added if it has none.</summary>
+    static T Get<T>(GameObject go) where T : Component => go.GetComponent<T>() ?? go.AddComponent<T>();
+
     /// <summary>A button whose click runs the button script's OnBtn, as the scene wires it (the Button and the script added if missing).</summary>
     static GameObject Btn<T>(GameObject go) where T : BtnCtrlParent
     {
-        var b = go.GetComponent<UnityEngine.UI.Button>() ?? go.AddComponent<UnityEngine.UI.Button>();
-        b.onClick.AddListener((go.GetComponent<T>() ?? go.AddComponent<T>()).OnBtn);
+        var b = Get<UnityEngine.UI.Button>(go);
+        b.onClick.AddListener(Get<T>(go).OnBtn);
         return go;
     }
 
@@ -77,7 +80,7 @@ public static partial class Boot
     /// <summary>A number that the game counts up or down (UITextMeshProNumberChange) starts at "0" in the scene.</summary>
     static void Counter(GameObject go)
     {
-        var text = go.GetComponent<TMPro.TextMeshProUGUI>() ?? go.AddComponent<TMPro.TextMeshProUGUI>();
+        var text = Get<TMPro.TextMeshProUGUI>(go);
         text.text = "0";
         if (go.GetComponent<UITextMeshProNumberChange>() == null) go.AddComponent<UITextMeshProNumberChange>();
     }
@@ -109,8 +112,8 @@ public static partial class Boot
     /// GlobalFuncs.ReturnMainPanel clicks while the window is open.</summary>
     static void CloseButton(GameInit init, GameObject window, GameObject close)
     {
-        var view = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
-        (close.GetComponent<UnityEngine.UI.Button>() ?? close.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => view.Hide());
+        var view = Get<Doozy.Engine.UI.UIView>(window);
+        Get<UnityEngine.UI.Button>(close).onClick.AddListener(() => view.Hide());
         close.AddComponent<ForDragToExecuteClicking>();
         init.ReturnMainPanelValueArr = (init.ReturnMainPanelValueArr ?? new GlobalValues.GameObjs.ReturnMainPanelClass[0]).Append(new GlobalValues.GameObjs.ReturnMainPanelClass
         {
@@ -128,8 +131,8 @@ public static partial class Boot
         void Opens(GameObject button, GameObject window, GameObject parent)
         {
             button.transform.SetParent(parent.transform, false);
-            var view = window.GetComponent<Doozy.Engine.UI.UIView>() ?? window.AddComponent<Doozy.Engine.UI.UIView>();
-            (button.GetComponent<UnityEngine.UI.Button>() ?? button.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(() => view.Show());
+            var view = Get<Doozy.Engine.UI.UIView>(window);
+            Get<UnityEngine.UI.Button>(button).onClick.AddListener(() => view.Show());
         }
         void Window<T>(GameObject button, GameObject window) where T : BtnCtrlParent
         {
@@ -157,7 +160,7 @@ public static partial class Boot
         var group = settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.GroupPanelSetting];
         group.SetActive(false);
         var toggle = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.BtnSetting];
-        (toggle.GetComponent<UnityEngine.UI.Toggle>() ?? toggle.AddComponent<UnityEngine.UI.Toggle>()).onValueChanged.AddListener(toggle.AddComponent<ToggleSetting>().OnBtn);
+        Get<UnityEngine.UI.Toggle>(toggle).onValueChanged.AddListener(toggle.AddComponent<ToggleSetting>().OnBtn);
         var windows = new[] { (settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.BtnSetting], settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.SettingPanel]),
             (settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.BtnSave], init.SavePanelObjsDict[GlobalValues.GameObjs.SavePanelObjsDict_ENUM.SavePanel]),
             (settings[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.BtnLoad], init.LoadPanelObjsDict[GlobalValues.GameObjs.LoadPanelObjsDict_ENUM.LoadPanel]) };
@@ -173,7 +176,7 @@ public static partial class Boot
 
     /// <summary>An Animator running the named controller.</summary>
     static void Anime(GameObject go, string controller)
-        => (go.GetComponent<Animator>() ?? go.AddComponent<Animator>()).runtimeAnimatorController = RuntimeAnimatorController.Load(controller);
+        => Get<Animator>(go).runtimeAnimatorController = RuntimeAnimatorController.Load(controller);
 
     /// <summary>A view that the code shows and hides instantly and finds again later: its object stays active when hidden.</summary>
     static void View(GameObject go) => go.AddComponent<Doozy.Engine.UI.UIView>().DisableGameObjectWhenHidden = false;
@@ -353,7 +356,7 @@ public static partial class Boot
         var menus = new GameObject("MenuButtons");
         // the title's dressing button shows the dressing window's view, then its script refreshes the shown list; the exit hides it
         var dressingObj = init.DressingObjsDict[GlobalValues.GameObjs.DressingObjsDict_ENUM.DressingPanel];
-        var dressingView = dressingObj.GetComponent<Doozy.Engine.UI.UIView>() ?? dressingObj.AddComponent<Doozy.Engine.UI.UIView>();
+        var dressingView = Get<Doozy.Engine.UI.UIView>(dressingObj);
         var toDressing = Child(menus, "BtnDressingFromStartMenu", typeof(RectTransform), typeof(UnityEngine.UI.Button));
         toDressing.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => dressingView.Show());
         Btn<BtnDressingFromStartMenu>(toDressing);
@@ -531,7 +534,7 @@ public static partial class Boot
         // the main menu's job button is the one the game opens and closes for work (BtnJobOpen)
         init.SetActivePanelObjsDict[GlobalValues.GameObjs.SetActivePanelObjsDict_ENUM.BtnJobOpen] = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.MenuBtn];
         foreach (var bar in new[] { GlobalValues.GameObjs.JobPanelObjsDict_ENUM.Slider_TechTypeNow, GlobalValues.GameObjs.JobPanelObjsDict_ENUM.Slider_TechTypeAdd })
-            (init.JobPanelObjsDict[bar].GetComponent<UnityEngine.UI.Image>() ?? init.JobPanelObjsDict[bar].AddComponent<UnityEngine.UI.Image>()).type = UnityEngine.UI.Image.Type.Filled;
+            Get<UnityEngine.UI.Image>(init.JobPanelObjsDict[bar]).type = UnityEngine.UI.Image.Type.Filled;
         var execute = init.JobPanelObjsDict[GlobalValues.GameObjs.JobPanelObjsDict_ENUM.JobBtnExecute];
         Btn<BtnJobExecute>(execute);
         Child(execute, "Text", typeof(TMPro.TextMeshProUGUI));
@@ -721,7 +724,7 @@ public static partial class Boot
             : name.StartsWith("TextMesh", StringComparison.OrdinalIgnoreCase) ? typeof(TMPro.TextMeshProUGUI) : typeof(RectTransform);
         T List<T>(GameObject panel, Type button, params string[] parts) where T : CreateListParent
         {
-            var list = panel.GetComponent<T>() ?? (T)panel.AddComponent(typeof(T));
+            var list = Get<T>(panel);
             list.list_type = CreateListParent.ListType.InLine;
             list.list_group_obj = Part(panel, "List");
             var unit = Part(panel, "Unit", typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button), button);
@@ -897,7 +900,7 @@ public static partial class Boot
 
         var start1 = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart1];
         start1.transform.SetParent(title.transform, false);
-        (start1.GetComponent<UnityEngine.UI.Button>() ?? start1.AddComponent<UnityEngine.UI.Button>()).onClick.AddListener(start);
+        Get<UnityEngine.UI.Button>(start1).onClick.AddListener(start);
 
         var box = Child(title, "Panel_PassOnceStartMenu", typeof(RectTransform), typeof(Doozy.Engine.UI.UIView));
         box.SetActive(false);
