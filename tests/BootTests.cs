@@ -44,7 +44,7 @@ public class BootTests
         // the player clicks through the opening; the tutorial opens over the first slot and is read too
         int frames = TestWorld.RunUntil(() => TestWorld.FirstActionSlotWaits() && GameValues.PlayerData.HasTutorialList.Contains("1000000")
             && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 600);
-        Assert.True(frames >= 0, "the first action slot does not wait for the player\n" + string.Join("\n", Engine.Errors));
+        Assert.True(frames >= 0, "the first action slot does not wait for the player\n" + TestWorld.Errors);
         Assert.Empty(Engine.Errors);
         output.WriteLine("boot: " + TestWorld.BootFrames + " frames; start button to the first action slot: " + frames + " frames (" + TestWorld.FrameTime + " s each)");
 

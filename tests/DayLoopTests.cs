@@ -11,15 +11,9 @@ using Xunit;
 
 public class DayLoopTests
 {
-    static string Errors => string.Join("\n", Engine.Errors);
 
     /// <summary>A new game up to its first action slot (the morning's first slot waits).</summary>
     static PlayerData NewGame() => TestWorld.NewGame();
-
-    /// <summary>Runs frames until an action slot waits for the player again (and the other condition holds), clicking through dialogue
-    /// and the result message.</summary>
-    static bool RunToNextSlot(Func<bool> and = null)
-        => TestWorld.ReadUntil(() => GameValues.stateController.TimeStateNow.stateName.StartsWith("TimeState_State") && !GameValues.IsRunningTimeState && (and == null || and()));
 
     static GameObject RestButton => GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.Group_Btns_MainMenu].transform.Find("BtnDaySkip").gameObject;
 
@@ -49,7 +43,7 @@ public class DayLoopTests
         var execute = GameObjs.JobPanelObjsDict[GameObjs.JobPanelObjsDict_ENUM.JobBtnExecute];
         TestWorld.Click(execute);
         Assert.False(execute.GetComponent<UnityEngine.UI.Button>().interactable);
-        Assert.True(RunToNextSlot(), "no slot waits after the shift\n" + Errors);
+        Assert.True(TestWorld.ReadToNextSlot(), "no slot waits after the shift\n" + TestWorld.Errors);
 
         // each slot of the shift succeeds (its pay) or fails (a bug); a shift without a success pays the all-bad share
         int wins = pd.HasJobList.Single(j => j.ID == jobID).GoodTime - good, fails = job.NeedActionTime - wins;
@@ -79,7 +73,7 @@ public class DayLoopTests
             {
                 // a working day: after the morning's talk, a shift at the church (its needs met) or the mine (its strength need out of
                 // reach: it always fails), then rest
-                Assert.True(RunToNextSlot(), "the morning's talk does not end\n" + Errors);
+                Assert.True(TestWorld.ReadToNextSlot(), "the morning's talk does not end\n" + TestWorld.Errors);
                 if (day % 4 == 0) Work(pd, 1001, "Church", "Low");
                 else Work(pd, 1002, "Mine", "No chance");
             }
@@ -95,13 +89,13 @@ public class DayLoopTests
 
             // the day closes by itself after the last slot: the turn and the day of the week change, the next morning's slot appears
             Assert.True(TestWorld.RunUntil(() => pd.Turns == turns + 1 && GameValues.stateController.TimeStateNow is State2TimeState
-                && !GameValues.IsRunningTimeState, 600) >= 0, "day " + day + " does not end\n" + Errors);
+                && !GameValues.IsRunningTimeState, 600) >= 0, "day " + day + " does not end\n" + TestWorld.Errors);
             Assert.Equal(week % 7 + 1, pd.Week);
             Assert.Equal((2, 1), (pd.TimeNow, pd.ActionTimeNow));
             Assert.Equal(left + GAME_PARAMETER.DAY_BUGS_ADD, pd.DayBugsAdd);
         }
         // the robot's talk on the morning of the fifth day of the week saved the run to the auto slot
-        Assert.True(RunToNextSlot());
+        Assert.True(TestWorld.ReadToNextSlot());
         Assert.Empty(Engine.Errors);
         Assert.True(File.Exists(autoSave));
     }
@@ -122,7 +116,7 @@ public class DayLoopTests
         Assert.Equal("Spare Fuse", fuse.transform.Find("textMesh_name").GetComponent<TMPro.TextMeshProUGUI>().text);
         TestWorld.Click(fuse.gameObject);
         TestWorld.Click(items.DesBtnObj);
-        Assert.True(RunToNextSlot(), "no slot waits after the item's use\n" + Errors);
+        Assert.True(TestWorld.ReadToNextSlot(), "no slot waits after the item's use\n" + TestWorld.Errors);
         TestWorld.Click(bag[GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel].GetComponentInChildren<BtnCloseBackpack>().gameObject);
         Assert.Equal(new[] { 1301, 1 }, pd.HasBuffList.Select(b => b.ID));
         Assert.Equal(new[] { 1, 3 }, pd.HasBuffList.Select(b => b.LeftDay));
@@ -133,7 +127,7 @@ public class DayLoopTests
         Assert.Equal(left, GameValues.DaySkipLeftAction);
 
         // the day closes by itself after the last slot (8): the turn changes and the next morning's first slot waits
-        Assert.True(TestWorld.RunUntil(() => pd.Turns == turns + 1, 600) >= 0, "the day does not end\n" + Errors);
+        Assert.True(TestWorld.RunUntil(() => pd.Turns == turns + 1, 600) >= 0, "the day does not end\n" + TestWorld.Errors);
         Assert.Equal(1, pd.TimeNow);
         Assert.Equal(1, pd.ActionTimeNow);
         Assert.Equal(assessmentDay - 1, pd.AssessmentDay);
@@ -143,7 +137,7 @@ public class DayLoopTests
         Assert.Equal(2, pd.HasBuffList[0].LeftDay);
         Assert.False(GameValues.IsStayUp);
 
-        Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the next morning's first slot does not wait\n" + Errors);
+        Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the next morning's first slot does not wait\n" + TestWorld.Errors);
         Assert.Empty(Engine.Errors);
         Assert.Equal(week + 1, pd.Week);
         Assert.Equal("TimeState_State2", GameValues.stateController.TimeStateNow.stateName);
@@ -161,8 +155,8 @@ public class DayLoopTests
         TestWorld.Click(UnityEngine.Object.FindObjectsOfType<BtnAdventureUnitCtrl>(true).Single(b => b.name == "Spot_" + spot).gameObject);
         Assert.Equal(GAME_PARAMETER.PlayerAction_ENUM.ADVENTURE, GameValues.PlayerActionNow);
         Assert.Equal(avgID, GameValues.NowExecuteAVGData.ID);
-        Assert.True(RunToNextSlot(() => pd.HasAVGList.Contains(avgID) && GameValues.stateController.TimeStateNow is State3TimeState),
-            "the outing does not end in the next slot\n" + Errors);
+        Assert.True(TestWorld.ReadToNextSlot(() => pd.HasAVGList.Contains(avgID) && GameValues.stateController.TimeStateNow is State3TimeState),
+            "the outing does not end in the next slot\n" + TestWorld.Errors);
     }
 
     [Fact]
@@ -174,13 +168,13 @@ public class DayLoopTests
 
         // rest: at night (slot 8) of the first day event 13002 fires (turn 1, time 8, seen 13001, week 1) and starts countdown 13003@1
         TestWorld.Click(RestButton);
-        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(13002), 600) >= 0, "event 13002 does not fire\n" + Errors);
+        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(13002), 600) >= 0, "event 13002 does not fire\n" + TestWorld.Errors);
         Assert.Equal(1, pd.Turns);
         Assert.Equal(8, pd.TimeNow);
         Assert.Equal(1, pd.CountdownAVGTurnDict[13003]);
 
         // the next morning (slot 1) the countdown is due: 13003 plays (995^77) and leaves the countdowns
-        Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the next morning's first slot does not wait\n" + Errors);
+        Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the next morning's first slot does not wait\n" + TestWorld.Errors);
         Assert.Empty(Engine.Errors);
         Assert.Equal(2, pd.Turns);
         Assert.Contains(13003, pd.HasAVGList);

@@ -54,7 +54,6 @@ public class EndingTests : IDisposable
     static GameObject Box => GameObjs.MainTextObjsDict[GameObjs.MainTextObjsDict_ENUM.ResultMessage];
 
     /// <summary>Runs frames until an action slot waits for the player again, the player clicking on through stories and result messages.</summary>
-    static bool SlotWaits() => TestWorld.ReadUntil(() => GameValues.stateController.TimeStateNow.stateName.StartsWith("TimeState_State") && !GameValues.IsRunningTimeState);
 
     const int SecondBody = 11102; // a result of the outing's story event (AVGData 13001)
 
@@ -81,7 +80,7 @@ public class EndingTests : IDisposable
                 == GlobalFuncs.GetLangText("EquipmentInfo", other + "_name")).gameObject);
             TestWorld.Click(Eq(GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute));
             // the window closes, then the result message tells the stability lost
-            Assert.True(TestWorld.RunUntil(() => Box.activeInHierarchy, 300) >= 0 && SlotWaits(), "the change of parts does not end\n" + string.Join("\n", Engine.Errors));
+            Assert.True(TestWorld.RunUntil(() => Box.activeInHierarchy, 300) >= 0 && TestWorld.ReadToNextSlot(), "the change of parts does not end\n" + TestWorld.Errors);
             Assert.Equal(other, pd.EquipNowList[1]);
         }
         Assert.True(pd.Bugs < DEBUFF_PARAMETER.LEVEL_DEBUFF.Last().Item2);
@@ -92,7 +91,7 @@ public class EndingTests : IDisposable
         {
             int countdown = pd.DebuffGameOverCountdown;
             TestWorld.Rest();
-            Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the next morning's first slot does not wait\n" + string.Join("\n", Engine.Errors));
+            Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the next morning's first slot does not wait\n" + TestWorld.Errors);
             Assert.Equal(countdown - 1, pd.DebuffGameOverCountdown);
         }
         // on the last morning the game-over story plays, and the game goes back to the title: the run is dropped, the story kept

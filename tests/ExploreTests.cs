@@ -61,7 +61,7 @@ public class ExploreTests
         OpenOuting();
         Hover(Spot(0));
         TestWorld.Click(Spot(0).BtnExploreObj);
-        Assert.True(TestWorld.RunUntil(() => GameValues.IsExploreMode && GameValues.IsCouldClickExploreNodeBtn, 60) >= 0, "the map does not open\n" + string.Join("\n", Engine.Errors));
+        Assert.True(TestWorld.RunUntil(() => GameValues.IsExploreMode && GameValues.IsCouldClickExploreNodeBtn, 60) >= 0, "the map does not open\n" + TestWorld.Errors);
         Assert.Equal(MapID, GameValues.NowExploreID);
     }
 
@@ -77,7 +77,7 @@ public class ExploreTests
     {
         var text = box.GetComponent<ResultMessageData>().TextResult;
         int frames = TestWorld.RunUntil(() => box.activeInHierarchy && text.text == expected, 600);
-        Assert.True(frames >= 0, "the message [" + expected + "] is not shown (shown: [" + text.text + "])\n" + string.Join("\n", Engine.Errors));
+        Assert.True(frames >= 0, "the message [" + expected + "] is not shown (shown: [" + text.text + "])\n" + TestWorld.Errors);
         TestWorld.RunUntil(() => false, 5);
         TestWorld.Click(box.GetComponentInChildren<Button>(true).gameObject);
         TestWorld.RunUntil(() => false, 15);

@@ -21,7 +21,6 @@ public class FightTests
     static FightSceneRef Scene => Fight.FightScene;
     static FightEnemyContainerUnit Enemy(int i) => Scene.GroupEnemyTra.GetChild(i).GetComponent<FightEnemyContainerUnit>();
     static ToggleFightSkillUnit BodySkill(int i) => Scene.GroupEquipTra.GetChild(1).GetComponent<FightEquipmentUnit>().ToggleFightSkillList[i];
-    static string Errors => string.Join("\n", Engine.Errors);
     static void Wait(int frames) => TestWorld.RunUntil(() => false, frames, false);
 
     /// <summary>A new game's map 9001: the Cache gives the fighter body and the exit button leaves; in the next slot the equipment
@@ -31,9 +30,9 @@ public class FightTests
         var pd = ExploreTests.OpenMap();
         ExploreTests.TakeTheCache();
         TestWorld.Click("BtnExitExplore");
-        Assert.True(TestWorld.RunUntil(() => pd.ActionTimeNow == 2 && !GameValues.IsRunningTimeState, 600) >= 0, "the next slot does not wait\n" + Errors);
+        Assert.True(TestWorld.RunUntil(() => pd.ActionTimeNow == 2 && !GameValues.IsRunningTimeState, 600) >= 0, "the next slot does not wait\n" + TestWorld.Errors);
         ItemTests.Equip(1, FighterBody);
-        Assert.True(TestWorld.RunUntil(() => !GameValues.IsRunningTimeState, 600) >= 0, "the slot does not wait\n" + Errors);
+        Assert.True(TestWorld.RunUntil(() => !GameValues.IsRunningTimeState, 600) >= 0, "the slot does not wait\n" + TestWorld.Errors);
         ExploreTests.EnterMap();
         ExploreTests.TakeTheCache();
         return pd;
@@ -46,11 +45,11 @@ public class FightTests
         ExploreTests.ClickNode(node);
         int frames = TestWorld.RunUntil(() => GameValues.IsFight && Scene.gameObject.activeInHierarchy && Enemy(2).HP > 0
             && GameValues.NowFightTurn == 1 && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 300);
-        Assert.True(frames >= 0, "the fight does not open\n" + Errors);
+        Assert.True(frames >= 0, "the fight does not open\n" + TestWorld.Errors);
         Wait(5);
         TestWorld.Click(Scene.StartChooseObj.GetComponentInChildren<Button>().gameObject);
         Assert.False(Scene.StartChooseObj.activeSelf);
-        Assert.True(TestWorld.RunUntil(() => Scene.BtnStartFight.interactable, 60, false) >= 0, "the first turn is not handed to the player\n" + Errors);
+        Assert.True(TestWorld.RunUntil(() => Scene.BtnStartFight.interactable, 60, false) >= 0, "the first turn is not handed to the player\n" + TestWorld.Errors);
     }
 
     /// <summary>One turn: the player picks the skill (or none) and presses act; the graph runs the turn until the next turn has
@@ -66,7 +65,7 @@ public class FightTests
         int turn = GameValues.NowFightTurn;
         TestWorld.Click(Scene.BtnStartFight.gameObject);
         int frames = TestWorld.RunUntil(() => !Fight.FSMOwner.graph.isRunning, 300, false);
-        Assert.True(frames >= 0, "the graph does not finish the turn\n" + Errors);
+        Assert.True(frames >= 0, "the graph does not finish the turn\n" + TestWorld.Errors);
         Assert.Equal(turn + 1, GameValues.NowFightTurn);
         Assert.True(GameValues.IsFightFinishedTurnEffect);
     }
@@ -134,7 +133,7 @@ public class FightTests
 
         // the win's story scene, then back on the map: the Guard passed, the clicks open again
         Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(WinAVG) && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null
-            && !GameValues.IsFight && GameValues.IsCouldClickExploreNodeBtn, 300) >= 0, "the fight is not left\n" + Errors);
+            && !GameValues.IsFight && GameValues.IsCouldClickExploreNodeBtn, 300) >= 0, "the fight is not left\n" + TestWorld.Errors);
         Assert.Equal(EXPLORE_PARAMETER.NODE_STATUS.PASSED, ExploreTests.Node(Guard).status);
         var record = pd.HasFightIDList.Single(x => x.ID == GuardFight);
         Assert.Equal((1, 1, 0), (record.Time, record.WinTime, record.LoseTime));
@@ -160,7 +159,7 @@ public class FightTests
         ExploreTests.Read(Scene.WinResultMessageObj, Text("resultmessage", "Fight_Result_Lose"));
 
         // no lose story scene and no game over: back on the map, the Shed not passed, the clicks open again
-        Assert.True(TestWorld.RunUntil(() => !GameValues.IsFight && GameValues.IsCouldClickExploreNodeBtn, 300) >= 0, "the fight is not left\n" + Errors);
+        Assert.True(TestWorld.RunUntil(() => !GameValues.IsFight && GameValues.IsCouldClickExploreNodeBtn, 300) >= 0, "the fight is not left\n" + TestWorld.Errors);
         var record = pd.HasFightIDList.Single(x => x.ID == AmbushFight);
         Assert.Equal((1, 0, 1), (record.Time, record.WinTime, record.LoseTime));
         Assert.Equal(money, pd.Money);

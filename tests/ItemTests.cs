@@ -15,7 +15,6 @@ public class ItemTests
 {
     static PlayerData Pd => GameValues.PlayerData;
 
-    static string Errors => string.Join("\n", Engine.Errors);
 
     /// <summary>The player opens a window by its main menu button; a few frames let its rows start.</summary>
     static void Open(GameObject menuButton, GameObject window)
@@ -44,7 +43,7 @@ public class ItemTests
     {
         var text = Box.GetComponent<ResultMessageData>().TextResult;
         var btn = Box.GetComponentInChildren<Button>(true);
-        Assert.True(TestWorld.RunUntil(() => Box.activeInHierarchy, 300) >= 0, "no result message is shown\n" + Errors);
+        Assert.True(TestWorld.RunUntil(() => Box.activeInHierarchy, 300) >= 0, "no result message is shown\n" + TestWorld.Errors);
         string shown = null;
         Assert.True(TestWorld.RunUntil(() =>
         {
@@ -88,7 +87,7 @@ public class ItemTests
 
     static EquipmentData Part(int id) => GameValues.EquipmentDataArr.Single(e => e.ID == id);
 
-    static void AssertNoErrors() => Assert.True(Engine.Errors.Count == 0, Errors);
+    static void AssertNoErrors() => Assert.True(Engine.Errors.Count == 0, TestWorld.Errors);
 
     /// <summary>In the equipment window the player picks the part on its slot's tab and puts it on; the window closes and tells how
     /// much stability the change cost.</summary>
@@ -267,7 +266,7 @@ public class ItemTests
         Assert.Equal(inventions + 1, Pd.InventionTime);
         Assert.Equal(assessment + EQUIPMENT_PARAMETER.INVENTION_FINISH_ASSESSMENT[Part(id).Quality], Pd.Assessment);
         Assert.False(Inv(InvKey.InventionPanel).activeSelf);
-        Assert.True(TestWorld.RunUntil(SlotWaits, 300) >= 0, "no slot waits after the invention\n" + Errors);
+        Assert.True(TestWorld.RunUntil(SlotWaits, 300) >= 0, "no slot waits after the invention\n" + TestWorld.Errors);
         return typed;
     }
 

@@ -63,7 +63,7 @@ public class SaveLoadTests
         Save(3, "Save to slot 2?");
         // a rest to the next morning (its night's event 13002 and the morning's 13003 play); slot 1 again: its file is overwritten
         TestWorld.Rest();
-        Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the next morning's first slot does not wait\n" + string.Join("\n", Engine.Errors));
+        Assert.True(TestWorld.RunUntil(TestWorld.FirstActionSlotWaits, 600) >= 0, "the next morning's first slot does not wait\n" + TestWorld.Errors);
         var save = Save(2, "Save to slot 1?");
         Assert.Empty(Engine.Errors);
         Assert.True(File.Exists(DataManager.GetFilePath("SaveFile/Images/Save_1.jpg")));

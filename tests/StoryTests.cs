@@ -18,7 +18,6 @@ public class StoryTests
     /// <summary>A new game from the title, played to the first morning's first action slot with the opening tutorial read.</summary>
     static PlayerData NewGame() => TestWorld.NewGame();
 
-    static string Errors() => string.Join("\n", Engine.Errors);
 
     static int? LineShown() => DialogueManager.currentConversationState?.subtitle.dialogueEntry.id;
 
@@ -37,7 +36,7 @@ public class StoryTests
     {
         var pd = NewGame();
         GoToTheRiverside();
-        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && ItemTests.SlotWaits(), 600) >= 0, "the outing does not end\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => pd.HasAVGList.Contains(15001) && ItemTests.SlotWaits(), 600) >= 0, "the outing does not end\n" + TestWorld.Errors);
         return pd;
     }
 
@@ -46,7 +45,7 @@ public class StoryTests
     static void RestUntilTheNightsTalk(PlayerData pd)
     {
         TestWorld.Click(UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject);
-        Assert.True(TestWorld.RunUntil(() => Title() == "Story/19001" && LineShown() == 1, 600, false) >= 0, "the night's talk does not start\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => Title() == "Story/19001" && LineShown() == 1, 600, false) >= 0, "the night's talk does not start\n" + TestWorld.Errors);
         Assert.Equal(8, pd.TimeNow);
     }
 
@@ -79,7 +78,7 @@ public class StoryTests
         Assert.True(GameValues.BtnFastForwardOn);
         Assert.False(GameValues.IsAVGCommandStopFastForwardAWhile);
 
-        Assert.True(TestWorld.RunUntil(() => !GameValues.IsInAVG, 300) >= 0, "the talk does not end\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => !GameValues.IsInAVG, 300) >= 0, "the talk does not end\n" + TestWorld.Errors);
         Assert.Empty(Engine.Errors);
 
         Assert.Equal(money + 5, pd.Money);                         // SetPlayerAttr("Money", "+5") from the line's script
@@ -93,15 +92,15 @@ public class StoryTests
         // read now, the next morning: fast-forward skips the first line without a click, StopFastForward stops it on the second, held
         // Ctrl skips on (StopFastForward keeps the toggle off for a second)
         Assert.True(TestWorld.RunUntil(() => Title() == "Story/19001" && LineShown() == 1 && fast.GetComponent<Toggle>().interactable, 600, false) >= 0,
-            "the morning's talk does not start\n" + Errors());
+            "the morning's talk does not start\n" + TestWorld.Errors);
         Assert.Equal((2, 1), (pd.Turns, pd.TimeNow));
         TestWorld.ClickToggle(fast);
-        Assert.True(TestWorld.RunUntil(() => LineShown() == 2, 20, false) >= 0, "fast-forward does not skip a read line\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => LineShown() == 2, 20, false) >= 0, "fast-forward does not skip a read line\n" + TestWorld.Errors);
         Wait(20);
         Assert.Equal(2, LineShown());
         Assert.False(GameValues.BtnFastForwardOn);
         Input.SetKey(KeyCode.LeftControl, true);
-        try { Assert.True(TestWorld.RunUntil(() => !GameValues.IsInAVG, 20, false) >= 0, "held Ctrl does not skip a read line\n" + Errors()); }
+        try { Assert.True(TestWorld.RunUntil(() => !GameValues.IsInAVG, 20, false) >= 0, "held Ctrl does not skip a read line\n" + TestWorld.Errors); }
         finally { Input.SetKey(KeyCode.LeftControl, false); }
         Assert.Empty(Engine.Errors);
     }
@@ -115,7 +114,7 @@ public class StoryTests
         RestUntilTheNightsTalk(NewGameAfterTheRiverside());
         int logged = GameValues.AVGLogList.Count(u => u.ConverSationTitle != "Story/19001");
         var typewriter = Avg(GameObjs.AVGPanelObjsDict_ENUM.Text_Talk).GetComponent<TextMeshProTypewriterEffect>();
-        Assert.True(TestWorld.RunUntil(() => LineShown() == 1 && !typewriter.isPlaying, 100, false) >= 0, Errors());
+        Assert.True(TestWorld.RunUntil(() => LineShown() == 1 && !typewriter.isPlaying, 100, false) >= 0, TestWorld.Errors);
 
         // the player turns auto play on; from here nobody clicks until the last line is logged
         var auto = Avg(GameObjs.AVGPanelObjsDict_ENUM.ToggleAuto).GetComponent<Toggle>();
@@ -127,7 +126,7 @@ public class StoryTests
             if (LineShown() is int id && !shownAt.ContainsKey(id)) shownAt[id] = Time.time;
             return GameValues.AVGLogList.Count == logged + 3;
         }, 200, false);
-        Assert.True(frames >= 0, "auto play does not reach the last line\n" + Errors());
+        Assert.True(frames >= 0, "auto play does not reach the last line\n" + TestWorld.Errors);
         float wait = GlobalFuncs.GetMySliderRealValue(GlobalFuncs.GetSettingValue<float>(SETTING_PARAMETER.GET_VALUE_ENUM.AUTO_WAIT_SPEED),
             SETTING_PARAMETER.AUTO_WAIT_SPEED_RANGE_ARR[0], SETTING_PARAMETER.AUTO_WAIT_SPEED_RANGE_ARR[1], SETTING_PARAMETER.AUTO_WAIT_SPEED_RANGE_ARR[2], false);
         Assert.True(wait > 0);
@@ -172,7 +171,7 @@ public class StoryTests
         Wait(3);
         Assert.True(frame.Visibility == Doozy.Engine.UI.VisibilityState.Visible && !back.activeSelf && !GameValues.IsAVGScreenClose);
         Assert.Equal(3, LineShown());
-        Assert.True(TestWorld.RunUntil(() => !GameValues.IsInAVG, 100) >= 0, "the talk does not end\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => !GameValues.IsInAVG, 100) >= 0, "the talk does not end\n" + TestWorld.Errors);
         Assert.Empty(Engine.Errors);
     }
 
@@ -192,7 +191,7 @@ public class StoryTests
             bool read = choice == 1;
             int money = pd.Money;
             GoToTheRiverside();
-            Assert.True(TestWorld.RunUntil(() => Choices().Length > 0, 600) >= 0, "the choices are not shown\n" + Errors());
+            Assert.True(TestWorld.RunUntil(() => Choices().Length > 0, 600) >= 0, "the choices are not shown\n" + TestWorld.Errors);
             Assert.Equal("Story/19003", Title());
             Assert.Equal(new[] { "Open the gate.", "Let it ring." }, Choices().Select(b => b.GetComponentInChildren<TextMeshProUGUI>().text));
             Assert.Contains(SoundyController(), c => c.name == "SoundyController [NV_103]" && c.gameObject.activeSelf);
@@ -204,7 +203,7 @@ public class StoryTests
             TestWorld.ClickToggle(fast);
             Wait(20);
             Assert.Equal(read, !GameValues.IsInAVG);
-            Assert.True(TestWorld.RunUntil(ItemTests.SlotWaits, 600) >= 0, "the outing does not end\n" + Errors());
+            Assert.True(TestWorld.RunUntil(ItemTests.SlotWaits, 600) >= 0, "the outing does not end\n" + TestWorld.Errors);
             Assert.Empty(Engine.Errors);
             Assert.Equal(money + delta, pd.Money);
             Assert.Equal(new[] { 1, 2 + choice, branch }, GameValues.AVGLogList.TakeLast(3).Select(u => u.NodeID));
@@ -259,7 +258,7 @@ public class StoryTests
             TestWorld.Click(robot.gameObject);
             Assert.True(GameValues.IsInSynenixTalk);
             titles.Add(Title());
-            Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the robot talk does not end\n" + Errors());
+            Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the robot talk does not end\n" + TestWorld.Errors);
             Assert.False(GameValues.IsInSynenixTalk);
         }
         Click();
@@ -285,7 +284,7 @@ public class StoryTests
         Assert.Contains("1900000", pd.HasTutorialList);
         Assert.Equal("Tutorial/1900000", Title());
         Assert.Same(GameObjs.TutorialObjsDict[GameObjs.TutorialObjsDict_ENUM.DialogueUI].GetComponent<StandardDialogueUI>(), DialogueManager.dialogueUI);
-        Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the tutorial does not end\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the tutorial does not end\n" + TestWorld.Errors);
         Assert.False(GameValues.IsInTutorial);
 
         TestWorld.Click(help.gameObject);
@@ -323,7 +322,7 @@ public class StoryTests
         Assert.False(GameObjs.StartMenuObj.activeSelf);
         Assert.Equal("Story/19002", Title());
 
-        Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the memory does not end\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the memory does not end\n" + TestWorld.Errors);
         Assert.Empty(Engine.Errors);
         Assert.False(GameValues.IsInAVG);
         Assert.True(GameValues.IsAlbumMood);
@@ -360,7 +359,7 @@ public class StoryTests
         GameValues.VideoPlayer.loopPointReached += _ => played = true;
         Click(album.transform.Find("BtnOpenVideo").gameObject);
         Assert.False(bgm.gameObject.activeSelf);
-        Assert.True(TestWorld.RunUntil(() => played && !video.activeSelf, 10) >= 0, "the video does not end\n" + Errors());
+        Assert.True(TestWorld.RunUntil(() => played && !video.activeSelf, 10) >= 0, "the video does not end\n" + TestWorld.Errors);
         Assert.True(TestWorld.RunUntil(() => GameObjs.AudioBGMCtrl.gameObject.activeSelf, 20) >= 0, "the BGM does not come back");
         Assert.Equal(bgm.name, GameObjs.AudioBGMCtrl.name);
         Assert.True(album.activeInHierarchy);

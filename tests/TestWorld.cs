@@ -39,7 +39,7 @@ public static class TestWorld
         Engine.FrameTime = FrameTime;
         bool up = Boot.ToTitle(DataFolder, ContentFolder, maxFrames);
         BootFrames = Boot.Frames;
-        if (!up) throw new Exception("The title menu is not up after " + Boot.Frames + " frames.\n" + string.Join("\n", Engine.Errors));
+        if (!up) throw new Exception("The title menu is not up after " + Boot.Frames + " frames.\n" + Errors);
     }
 
     /// <summary>The name the player types at the opening.</summary>
@@ -63,13 +63,13 @@ public static class TestWorld
         {
             var nameEntry = UnityEngine.Object.FindObjectOfType<StandardUIInputField>(true);
             if (RunUntil(() => nameEntry.gameObject.activeInHierarchy, 600, false) < 0)
-                throw new Exception("The opening does not ask the player's name.\n" + string.Join("\n", Engine.Errors));
+                throw new Exception("The opening does not ask the player's name.\n" + Errors);
             nameEntry.transform.Find("InputField").GetComponent<UnityEngine.UI.InputField>().text = PlayerName;
             Click(nameEntry.transform.Find("BtnOK").gameObject);
         }
         // the tutorial opens over the first slot, unless a run was finished before
         if (!ReadUntil(() => FirstActionSlotWaits() && (GlobalValues.GameValues.PlayerData.HasTutorialList.Contains("1000000") || GlobalValues.GameValues.AchievementData.PassTime > 0)))
-            throw new Exception("The first action slot does not wait for the player.\n" + string.Join("\n", Engine.Errors));
+            throw new Exception("The first action slot does not wait for the player.\n" + Errors);
         return GlobalValues.GameValues.PlayerData;
     }
 
@@ -84,6 +84,13 @@ public static class TestWorld
         }, maxFrames) >= 0;
     }
 
+    /// <summary>Reads on (through stories and result messages) until an action slot waits for the player and the other condition holds.</summary>
+    public static bool ReadToNextSlot(Func<bool> and = null)
+        => ReadUntil(() => GlobalValues.GameValues.stateController.TimeStateNow.stateName.StartsWith("TimeState_State") && !GlobalValues.GameValues.IsRunningTimeState && (and == null || and()));
+
+    /// <summary>The game's exceptions so far, for a failure message.</summary>
+    public static string Errors => string.Join("\n", Engine.Errors);
+
     /// <summary>The player rests: a look at the day, then the rest button (BtnDaySkip); runs until the next day has begun.</summary>
     public static void Rest()
     {
@@ -91,14 +98,14 @@ public static class TestWorld
         int turn = pd.Turns;
         RunUntil(() => false, 3);
         Click(UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject);
-        if (RunUntil(() => pd.Turns > turn, 600) < 0) throw new Exception("Day " + turn + " does not end.\n" + string.Join("\n", Engine.Errors));
+        if (RunUntil(() => pd.Turns > turn, 600) < 0) throw new Exception("Day " + turn + " does not end.\n" + Errors);
     }
 
     /// <summary>The game is back at the title: its menu shows, no story runs; throws when it does not get there.</summary>
     public static void BackAtTheTitle(string what)
     {
         if (RunUntil(() => GlobalValues.GameValues.isGameStart && GlobalValues.GameObjs.StartMenuObj.activeInHierarchy && DialogueManager.currentConversationState == null, 600) < 0)
-            throw new Exception(what + " does not go back to the title.\n" + string.Join("\n", Engine.Errors));
+            throw new Exception(what + " does not go back to the title.\n" + Errors);
     }
 
     /// <summary>A new game whose robot rests every day until the run's end (the morning after GAME_PARAMETER.TURNS_MAX days): the ending
@@ -110,7 +117,7 @@ public static class TestWorld
         {
             Rest();
             if (pd.Turns <= GlobalValues.GAME_PARAMETER.TURNS_MAX && RunUntil(FirstActionSlotWaits, 600) < 0)
-                throw new Exception("Day " + pd.Turns + "'s first slot does not wait.\n" + string.Join("\n", Engine.Errors));
+                throw new Exception("Day " + pd.Turns + "'s first slot does not wait.\n" + Errors);
         }
         BackAtTheTitle("The run's end");
         return pd;
