@@ -49,6 +49,8 @@ public static partial class Boot
         var start = cam.GetComponent<StartMenuInit>();
         start.AllSceneLoadingPanel = GameObject.Find("AllSceneLoadingPanel");
         start.AudioPlayerObj = init.AudioPlayerObj;
+        // the UI text table asset that the scene gives the title (its labels read it before the boot has loaded the tables)
+        start.UITextTextTable = PixelCrushers.TextTable.FromFile(Path.Combine(Engine.ContentPath, "TextTable", "uitext.json"));
         _ = fight;
         Layout(init);
     }
@@ -634,10 +636,10 @@ public static partial class Boot
     /// <summary>The story dialogue's controls. The menu and talk frame (a view that stays active when hidden) holds the talk frame and
     /// the menu group: the log button (opens the log), the auto and fast-forward toggles, the hide-UI button (hides the frame and shows
     /// the full-screen button that brings it back), and the continue button (continues the story dialogue UI's line). The tutorial panel's
-    /// continue button (TutorialBtnContinue: continues the tutorial dialogue UI's line in the tutorials it names). The robot's talk bubbles'
-    /// continue buttons (the main menu's and the job window's: each continues its dialogue UI's line). The log's close button;
-    /// the response menu (four buttons, each with its text, a click picks its response); the name entry of the opening (closed: its prompt,
-    /// its input field and its OK button).</summary>
+    /// continue button (TutorialBtnContinue: continues the tutorial dialogue UI's line in the tutorials it names). The robot's talk
+    /// bubbles (the main menu's and the job window's): each its subtitle panel showing the line in its text (typed out when shown) and
+    /// its continue button (continues its dialogue UI's line). The log's close button; the response menu (four buttons, each with its
+    /// text, a click picks its response); the name entry of the opening (closed: its prompt, its input field and its OK button).</summary>
     static void LayoutDialogue(GameInit init)
     {
         var avg = init.AVGPanelObjsDict;
@@ -659,9 +661,16 @@ public static partial class Boot
         var tutorialContinue = tutorialNext.AddComponent<TutorialBtnContinue>();
         tutorialContinue.TutorialIDArr = new[] { "1000000", "1900000" };
         tutorialNext.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(tutorialContinue.OnBtn);
-        foreach (var key in new[] { GlobalValues.GameObjs.RobotObjsDict_ENUM.SynenixTalkDialogueUI, GlobalValues.GameObjs.RobotObjsDict_ENUM.JobTalkDialogueUI })
+        foreach (var (key, line) in new[] { (GlobalValues.GameObjs.RobotObjsDict_ENUM.SynenixTalkDialogueUI, GlobalValues.GameObjs.RobotObjsDict_ENUM.SynenixTalkTextMesh),
+            (GlobalValues.GameObjs.RobotObjsDict_ENUM.JobTalkDialogueUI, GlobalValues.GameObjs.RobotObjsDict_ENUM.JobTalkTextMesh) })
         {
             var talk = init.RobotObjsDict[key];
+            var subtitles = Child(talk, "SubtitlePanel", typeof(RectTransform), typeof(StandardUISubtitlePanel)).GetComponent<StandardUISubtitlePanel>();
+            var text = init.RobotObjsDict[line];
+            text.transform.SetParent(subtitles.transform, false);
+            subtitles.subtitleText = new PixelCrushers.UITextField(Get<TMPro.TextMeshProUGUI>(text));
+            Get<TextMeshProTypewriterEffect>(text).playOnEnable = false;
+            talk.GetComponent<StandardDialogueUI>().conversationUIElements.subtitlePanels = new[] { subtitles };
             Child(talk, "BtnContinue", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(talk.GetComponent<StandardDialogueUI>().OnContinueConversation);
         }
 
@@ -847,10 +856,13 @@ public static partial class Boot
         }
 
         // backpack: the item list (child 0) and the concept list (child 1) share the use button, which sits in the description panel
-        // (its text first) that a row's click opens
+        // (its text first) that a row's click fills and then shows: a view hidden at its start whose object stays active, so that it is
+        // there when the row sets its texts
         var bagWindow = bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackPanel];
         var description = bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.DescriptionPanel];
-        Inside(bagWindow, new[] { bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackListPanel] }, description);
+        Inside(bagWindow, new[] { bag[GlobalValues.GameObjs.BackpackPanelObjsDict_ENUM.BackpackListPanel], description });
+        View(description);
+        description.GetComponent<Doozy.Engine.UI.UIView>().BehaviorAtStart = Doozy.Engine.UI.UIViewStartBehavior.Hide;
         Text(description, "TextMesh_Description");
         var use = Btn<BtnDesBtn>(Part(description, "BtnUse"));
         Text(use, "Text");

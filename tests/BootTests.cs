@@ -27,6 +27,8 @@ public class BootTests
         Assert.NotEmpty(GameValues.QuestDataArr);
         Assert.NotNull(GameObjs.UITextTable);
         Assert.Equal("New Game", GameObjs.UITextTable.GetFieldTextForLanguage("Text_Btn_GameStart", "Default"));
+        // the title's labels read their texts right after the boot
+        TestWorld.Shows("UIText", "Text_Btn_GameStart", GameObjs.StartMenuUITextObjsDict[GameObjs.StartMenuUITextObjsDict_ENUM.Text_Btn_GameStart].GetComponent<TMPro.TextMeshProUGUI>());
         Assert.Contains("10001", GameValues.ConversationTileDict.Keys);
     }
 

@@ -22,6 +22,7 @@ public class DayLoopTests
     static void Work(PlayerData pd, int jobID, string title, string rate)
     {
         TestWorld.Click(GameObjs.JobPanelObjsDict[GameObjs.JobPanelObjsDict_ENUM.MenuBtn]);
+        TestWorld.ShowsLabel(GameObjs.UITextObjsDict_ENUM.Job_Title);
         var rows = GameObjs.JobPanelObjsDict[GameObjs.JobPanelObjsDict_ENUM.JobPanel].GetComponent<JobPanel>().custom_create_units;
         Assert.Equal(GameValues.JobDataArr.Length, rows.Length);
         for (int i = 0; i < rows.Length; i++)

@@ -116,6 +116,8 @@ public class ExploreTests
         Hover(Spot(0));
         Assert.Equal(GlobalFuncs.GetLangText("AdventureInfo", "5001_name"), location.text);
         Assert.True(Spot(0).BtnExploreObj.activeInHierarchy);
+        TestWorld.Shows("AdventureInfo", "TextBtnAVG", Spot(0).TextBtnAVG);
+        TestWorld.Shows("AdventureInfo", "TextBtnExplore", Spot(0).TextBtnExplore);
 
         DayLoopTests.GoOut(pd);
         Assert.Empty(Engine.Errors);
@@ -134,6 +136,7 @@ public class ExploreTests
         var explore = GameValues.ExploreManager;
         int ap = pd.ExploreAP, money = pd.Money, timeBefore = pd.ActionTimeNow;
         Assert.Equal(Text("Explore_9001_name"), explore.TextName.text);
+        TestWorld.ShowsLabel(GameObjs.UITextObjsDict_ENUM.Explore_Exit);
         Assert.Equal(1, pd.HasExploreIDList.Single(x => x.ID == MapID).EnterTime);
         // one node object per FSM node, one line per connection
         Assert.Equal(6, explore.MapPointGroupTra.childCount);

@@ -103,6 +103,7 @@ public class FightTests
         var pd = WearTheFighterBody();
         int money = pd.Money;
         OpenFight(Guard);
+        TestWorld.ShowsLabel(GameObjs.UITextObjsDict_ENUM.Fight_Act_Execute);
         Assert.Equal(GuardFight, GameValues.NowFightID);
         Assert.Equal(1, pd.HasFightIDList.Single(x => x.ID == GuardFight).Time);
         var enemy = Enemy(2);

@@ -94,6 +94,7 @@ public class ItemTests
     internal static void Equip(int slot, int id)
     {
         OpenEquipment();
+        TestWorld.ShowsLabel(GameObjs.UITextObjsDict_ENUM.Equipment_Title_Attr);
         Click(Eq(EqKey.Group_Btns_Type).transform.GetChild(slot).gameObject);
         var parts = Eq(EqKey.EquipmentListPanel).transform.GetChild(slot).GetComponent<EquipmentPanel>();
         // the worn part's row is marked and cannot be chosen again
@@ -150,6 +151,7 @@ public class ItemTests
         OpenShop();
         Click(window.transform.Find("Tab_CHIP").gameObject);
         Wait(2);
+        TestWorld.ShowsLabel(GameObjs.UITextObjsDict_ENUM.Shop_Label_Chip);
         var chips = Shop(ShopKey.ShopChipListPanel).GetComponent<ShopBuyListPanel>();
         var buy = Shop(ShopKey.ShopChipBtnExecute);
         Assert.Equal(new[] { 4002, 4006 }, GameValues.ShopChipList.Select(s => s.ID));
@@ -211,25 +213,29 @@ public class ItemTests
         Open(Bag(BagKey.MenuBtn), Bag(BagKey.BackpackPanel));
         var bag = Bag(BagKey.BackpackListPanel).transform.GetChild(0).GetComponent<BackpackPanel>();
         var use = bag.DesBtnObj;
-        // the Oil Can: strength up and a buff
+        var description = Bag(BagKey.DescriptionPanel).GetComponent<Doozy.Engine.UI.UIView>();
+        // the Oil Can: strength up and a buff; its row's click shows the description with its text and the use button with its label
         int strength = Pd.Strength, strengthBase = Pd.StrengthBase;
         Click(Row(bag, "textMesh_name", Text("BackpackItemInfo", "2002_name")));
+        Assert.False(description.IsHidden);
+        TestWorld.Shows("BackpackItemInfo", "2002_description", description.transform.Find("TextMesh_Description").GetComponent<TMPro.TextMeshProUGUI>());
+        TestWorld.Shows("UIText", "BackpackItem_Des_Btn_Text_Normal_Use", use.GetComponentInChildren<TMPro.TextMeshProUGUI>());
         Click(use);
         Assert.Equal(string.Format(Text("ResultMessage", "BackPackItem_Result_Up"), Text("ResultMessage", "Text_Strength"), 2, strength + 2)
             + string.Format(Text("ResultMessage", "BackPackItem_Result_GetBuff") + "\n", Text("ResultMessage", "Buff_Title_1")), ReadResult());
         Assert.Equal(strength + 2, Pd.Strength);
         Assert.Equal(strengthBase + 2, Pd.StrengthBase);
         Assert.Equal(GameValues.BuffDataArr.Single(b => b.ID == 1).Day, Pd.HasBuffList.Single(b => b.ID == 1).LeftDay);
-        // used up: its row is gone and the use button went with the description
+        // used up: its row is gone and the description is hidden
         Assert.DoesNotContain(2002, Pd.HasBackpackItemList);
-        Assert.False(use.activeInHierarchy);
+        Assert.True(description.IsHidden);
 
         // the Cleaner: stability up (it is full: it stays at its top)
         Click(Row(bag, "textMesh_name", Text("BackpackItemInfo", "2001_name")));
         Click(use);
         Assert.Equal(string.Format(Text("ResultMessage", "BackPackItem_Result_Up"), Text("ResultMessage", "Text_Bugs"), 10, Pd.Bugs), ReadResult());
         Assert.Empty(Rows(bag));
-        Assert.False(use.activeInHierarchy);
+        Assert.True(description.IsHidden);
         Assert.Equal(strength + 2, Pd.Strength);
         AssertNoErrors();
     }
@@ -278,6 +284,7 @@ public class ItemTests
 
         // the limbs want a Cleaner: the execute button stays off
         PickInvention(2, 12102);
+        TestWorld.ShowsLabel(GameObjs.UITextObjsDict_ENUM.Invention_Type_Limbs);
         Assert.False(execute.GetComponent<Button>().interactable);
         Assert.Equal(Text("UIText", "InventBtnNoConcept"), execute.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
         Close<BtnCloseInvention>(Inv(InvKey.InventionPanel));
@@ -300,6 +307,7 @@ public class ItemTests
         var window = GameObjs.QuestPanelObjsDict[GameObjs.QuestPanelObjsDict_ENUM.QuestPanel];
         TestWorld.Click("BtnQuest");
         Wait(3);
+        TestWorld.ShowsLabel(GameObjs.UITextObjsDict_ENUM.Panel_Schedule_Title);
         var titles = Rows(window.GetComponent<QuestPanel>()).Select(r => Shown(r, "Textmesh_title")).ToArray();
         Click(window.transform.Find("BtnCloseQuestPanel").gameObject);
         Assert.All(Pd.HasQuestNewTipList, t => Assert.Equal(0, t));

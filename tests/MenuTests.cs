@@ -228,6 +228,7 @@ public class MenuTests : IDisposable
         Assert.Equal(1f, Time.timeScale);
         TestWorld.RunUntil(() => false, 20);
         Assert.True(GameObjs.StartMenuObj.activeInHierarchy && title.Visibility == Doozy.Engine.UI.VisibilityState.Visible);
+        TestWorld.Shows("UIText", "Text_Btn_Memory", GameObjs.StartMenuUITextObjsDict[GameObjs.StartMenuUITextObjsDict_ENUM.Text_Btn_Memory].GetComponent<TMPro.TextMeshProUGUI>());
         Assert.Empty(Engine.Errors);
 
         // the title's exit button quits: on a data folder without its Logs folder (a fresh install) the quit writes the message list to Logs/Log_<date and time>.file

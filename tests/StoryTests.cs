@@ -253,11 +253,16 @@ public class StoryTests
         var pd = NewGame();
         var robot = GameObjs.RobotObjsDict[GameObjs.RobotObjsDict_ENUM.Robot].transform.Find("BtnClickRobot").GetComponent<Button>();
         var titles = new List<string>();
+        var lines = new List<string>();
+        var bubble = GameObjs.RobotObjsDict[GameObjs.RobotObjsDict_ENUM.SynenixTalkTextMesh].GetComponent<TMPro.TextMeshProUGUI>();
         void Click()
         {
             TestWorld.Click(robot.gameObject);
             Assert.True(GameValues.IsInSynenixTalk);
             titles.Add(Title());
+            // the line shows in the talk bubble's text
+            Assert.True(TestWorld.RunUntil(() => LineShown() == 1, 100, false) >= 0, "the robot's line does not show\n" + TestWorld.Errors);
+            lines.Add(bubble.text);
             Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the robot talk does not end\n" + TestWorld.Errors);
             Assert.False(GameValues.IsInSynenixTalk);
         }
@@ -266,6 +271,7 @@ public class StoryTests
         Assert.Contains(7101, pd.HasSynenixTalkList);
         Click();
         Assert.Equal("Synenix/SynenixTalk_Base", titles[1]);
+        Assert.Equal(new[] { "You poked me, Master?", "Hm?" }, lines);
         Assert.Equal(new[] { 7101 }, pd.HasSynenixTalkList.Where(id => id > 7100 && id < 7200));
         Assert.Empty(Engine.Errors);
     }
@@ -314,6 +320,7 @@ public class StoryTests
 
         var memories = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.PanelMemory];
         Click(album.transform.Find("Tabs/Tab_PanelMemory").gameObject);
+        TestWorld.ShowsLabel(GameObjs.UITextObjsDict_ENUM.AlbumBtnTextMemory);
         var rows = memories.GetComponent<AlbumMemoryPanel>().list_group_obj.transform;
         var row = rows.GetChild(Array.FindIndex(GameValues.AlbumMemoryDataArr, m => m.AVGID == 19002));
         Assert.NotNull(row.Find("image_thumbnail").GetComponent<Image>().sprite);

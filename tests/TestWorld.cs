@@ -134,6 +134,17 @@ public static class TestWorld
         foreach (var kv in files) File.WriteAllBytes(kv.Key, kv.Value);
     }
 
+    /// <summary>The text reads the content's text of the table's key (a key missing from the content would read blank).</summary>
+    public static void Shows(string table, string key, TMPro.TextMeshProUGUI text)
+    {
+        string expected = GlobalFuncs.GetLangText(table, key);
+        if (expected == "" || text.text != expected) throw new Exception(text.name + " reads [" + text.text + "], not " + table + "'s " + key + " [" + expected + "]");
+    }
+
+    /// <summary>A label of the windows (GameInit.UITextObjsDict) reads its UI text.</summary>
+    public static void ShowsLabel(GlobalValues.GameObjs.UITextObjsDict_ENUM key)
+        => Shows("UIText", key.ToString(), GlobalValues.GameObjs.UITextObjsDict[key].GetComponent<TMPro.TextMeshProUGUI>());
+
     /// <summary>The player's click on a scene button: it must be shown and enabled.</summary>
     public static void Click(GameObject go)
     {
