@@ -1886,6 +1886,11 @@ public class AVGManager
 		string talkStr = "ID[" + executeAVGData.ID.ToString() + "]的事件啟動中....\n事件的名字是[" + executeAVGData.Lang_Name + "]\n備註是[" + executeAVGData.Note + "]\n";
 		bool isContainTitleID = GlobalValues.GameValues.ConversationTileDict.ContainsKey(dialogueTitle);
 		GlobalFuncs.SystemMsgAddWords(talkStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.NOTHING);
+		// A robot talk still open is closed before this event's end listener is registered below.
+		if (DialogueManager.currentConversationState != null)
+		{
+			DialogueManager.ConversationController.Close();
+		}
 		DialogueManager.dialogueUI = GlobalValues.GameObjs.AVGPanelObjsDict[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.StandStandardDialogueUI].GetComponent<StandardDialogueUI>();
 		// This handler runs after the before-AVG animation, or at once in conversation-test mode
 		// (see the else branch below). It hides the intro panels, closes any conversation still

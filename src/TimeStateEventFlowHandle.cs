@@ -154,6 +154,9 @@ public class TimeStateEventFlowHandle
         if (GameValues.PlayerData.DebuffGameOverCountdown == 0 && GameValues.PlayerData.TimeNow == 1)
         {
             GlobalFuncs.SystemMsgAddWords("Debuff GameOver", SYSYEM_MSG_ENUM.WARNNING);
+            // A robot talk still open is closed first: a second conversation would not start.
+            if (DialogueManager.currentConversationState != null)
+                DialogueManager.ConversationController.Close();
             GameValues.IsInAVG = true;
             GameValues.IsInSynenixTalk = false;
             DialogueManager.dialogueUI = AVGPanelObjsDict[AVGPanelObjsDict_ENUM.StandStandardDialogueUI].GetComponent<StandardDialogueUI>();

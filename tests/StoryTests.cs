@@ -270,6 +270,24 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
     }
 
+    /// <summary>A robot talk the player leaves open when he clicks an outing spot: the talk is closed before the spot's story, which plays
+    /// and pays once.</summary>
+    [Fact]
+    public void AStoryStartedOverAnOpenRobotTalkClosesTheTalk()
+    {
+        var pd = NewGame();
+        TestWorld.Click(GameObjs.RobotObjsDict[GameObjs.RobotObjsDict_ENUM.Robot].transform.Find("BtnClickRobot").gameObject);
+        Assert.Equal("Synenix/7101", Title());
+        TestWorld.Click(GameObjs.AdventurePanelObjsDict[GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn]);
+        Wait(3);
+        TestWorld.Click(ExploreTests.Spot(0).gameObject);
+        Assert.True(TestWorld.RunUntil(() => Title() == "Day/13001", 300, false) >= 0, "the spot's story does not start\n" + TestWorld.Errors);
+        Assert.False(GameValues.IsInSynenixTalk);
+        Assert.True(TestWorld.ReadToNextSlot(() => pd.HasAVGList.Contains(13001)), "the outing does not end\n" + TestWorld.Errors);
+        Assert.Single(pd.HasEquipmentList, e => e.ID == 11102);
+        Assert.Empty(Engine.Errors);
+    }
+
     /// <summary>J19: the album's tutorial help button plays its tutorial in the tutorial UI and records it; pressed again it is skipped
     /// (HasTutorialList).</summary>
     [Fact]
