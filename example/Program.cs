@@ -7,6 +7,9 @@ using UnityEngine.SceneManagement;
 
 public static partial class Boot
 {
+    /// <summary>The developer's GameConfig instead of the shipped one: unpublished, with the data check at boot (IsCheckFile) set.</summary>
+    public static bool CheckFile;
+
     /// <summary>Frames run by the last ToTitle.</summary>
     public static int Frames { get; private set; }
 

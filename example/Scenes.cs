@@ -28,8 +28,11 @@ public static partial class Boot
         cam.tag = "MainCamera";
         var data = Engine.AddToScene("DataManager", typeof(DataManager)).GetComponent<DataManager>();
         Engine.AddToScene("UpdateManager", typeof(UpdateManager));
-        // the shipped game: the developer test modes stay off and the player's language setting is kept
-        Engine.AddToScene("GameConfig", typeof(GameConfig)).GetComponent<GameConfig>().isPublished = true;
+        // the shipped game: the developer test modes stay off and the player's language setting is kept; the developer's data check
+        // runs unpublished with IsCheckFile set
+        var config = Engine.AddToScene("GameConfig", typeof(GameConfig)).GetComponent<GameConfig>();
+        config.isPublished = !CheckFile;
+        config.IsCheckFile = CheckFile;
         var fonts = Engine.AddToScene("FontDictInit", typeof(FontDictInit)).GetComponent<FontDictInit>();
         // the inspector gives every language a font and sizes
         foreach (var lang in GlobalValues.SETTING_PARAMETER.LanguageTypeArr)

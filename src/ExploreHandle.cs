@@ -457,7 +457,6 @@ public class ExploreHandle : MyMonoBehaviour
     #region 條件
     /// <summary>
     /// 條件是否全部符合; index為-1是節點的解鎖條件,否則是第index個行動的選擇條件。
-    /// 沒有PlayerData時(開機檢查)當作不符合
     /// </summary>
     public bool CheckNodeCondition<T>(List<T> conditionList, FSM fsm, int nodeID, int index) where T : ExploreNodeConditionUnitParent
     {
@@ -470,40 +469,40 @@ public class ExploreHandle : MyMonoBehaviour
             switch (condition.NodeCondition)
             {
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.HAS_AVG:
-                    result = playerData != null && CheckAndOrIDs(playerData.HasAVGList, condition.HasAVGStr);
+                    result = CheckAndOrIDs(playerData.HasAVGList, condition.HasAVGStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_AVG:
-                    result = playerData != null && !CheckAndOrIDs(playerData.HasAVGList, condition.NoAVGStr);
+                    result = !CheckAndOrIDs(playerData.HasAVGList, condition.NoAVGStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.EQUIP_NOW:
-                    result = playerData != null && CheckAndOrIDs(playerData.EquipNowList, condition.EquipNowStr);
+                    result = CheckAndOrIDs(playerData.EquipNowList, condition.EquipNowStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_EQUIP_NOW:
-                    result = playerData != null && !CheckAndOrIDs(playerData.EquipNowList, condition.NoEquipNowStr);
+                    result = !CheckAndOrIDs(playerData.EquipNowList, condition.NoEquipNowStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.HAS_SKILL:
-                    result = playerData != null && CheckAndOrIDs(playerData.HasSkillList.Concat(playerData.HasPassiveSkillList).ToList(), condition.HasSkillValue);
+                    result = CheckAndOrIDs(playerData.HasSkillList.Concat(playerData.HasPassiveSkillList).ToList(), condition.HasSkillValue);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_SKILL:
-                    result = playerData != null && !CheckAndOrIDs(playerData.HasSkillList.Concat(playerData.HasPassiveSkillList).ToList(), condition.NoSkillValue);
+                    result = !CheckAndOrIDs(playerData.HasSkillList.Concat(playerData.HasPassiveSkillList).ToList(), condition.NoSkillValue);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.HAS_BACKPACK_ITEM:
-                    result = playerData != null && CheckAndOrIDs(playerData.HasBackpackItemList.Concat(playerData.HasConceptList).ToList(), condition.HasBackPackItemStr);
+                    result = CheckAndOrIDs(playerData.HasBackpackItemList.Concat(playerData.HasConceptList).ToList(), condition.HasBackPackItemStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_BACKPACK_ITEM:
-                    result = playerData != null && !CheckAndOrIDs(playerData.HasBackpackItemList.Concat(playerData.HasConceptList).ToList(), condition.NoBackPackItemStr);
+                    result = !CheckAndOrIDs(playerData.HasBackpackItemList.Concat(playerData.HasConceptList).ToList(), condition.NoBackPackItemStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.HAS_EQUIPMENT:
-                    result = playerData != null && CheckAndOrIDs(playerData.HasEquipmentList.Select(x => x.ID).ToList(), condition.HasEquipmentStr);
+                    result = CheckAndOrIDs(playerData.HasEquipmentList.Select(x => x.ID).ToList(), condition.HasEquipmentStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_EQUIPMENT:
-                    result = playerData != null && !CheckAndOrIDs(playerData.HasEquipmentList.Select(x => x.ID).ToList(), condition.NoEquipmentStr);
+                    result = !CheckAndOrIDs(playerData.HasEquipmentList.Select(x => x.ID).ToList(), condition.NoEquipmentStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.HAS_CHIP:
-                    result = playerData != null && CheckAndOrIDs(playerData.HasChipList.Select(x => x.ID).ToList(), condition.HasChipStr);
+                    result = CheckAndOrIDs(playerData.HasChipList.Select(x => x.ID).ToList(), condition.HasChipStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_CHIP:
-                    result = playerData != null && !CheckAndOrIDs(playerData.HasChipList.Select(x => x.ID).ToList(), condition.NoChipStr);
+                    result = !CheckAndOrIDs(playerData.HasChipList.Select(x => x.ID).ToList(), condition.NoChipStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.TEAM_MEMBER:
                     result = CheckAndOrIDs(GlobalValues.GameValues.NowExploreTeamMemberList, condition.HasTeamMemberStr);
@@ -512,34 +511,34 @@ public class ExploreHandle : MyMonoBehaviour
                     result = !CheckAndOrIDs(GlobalValues.GameValues.NowExploreTeamMemberList, condition.NoTeamMemberStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.WEEK:
-                    result = playerData != null && CheckAndOrIDs(new List<int> { playerData.Week }, condition.WeekStr);
+                    result = CheckAndOrIDs(new List<int> { playerData.Week }, condition.WeekStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_WEEK:
-                    result = playerData != null && !CheckAndOrIDs(new List<int> { playerData.Week }, condition.NoWeekStr);
+                    result = !CheckAndOrIDs(new List<int> { playerData.Week }, condition.NoWeekStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.TIME_NOW:
-                    result = playerData != null && CheckAndOrIDs(new List<int> { playerData.TimeNow }, condition.TimeNowStr);
+                    result = CheckAndOrIDs(new List<int> { playerData.TimeNow }, condition.TimeNowStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.NO_TIME_NOW:
-                    result = playerData != null && !CheckAndOrIDs(new List<int> { playerData.TimeNow }, condition.NoTimeNowStr);
+                    result = !CheckAndOrIDs(new List<int> { playerData.TimeNow }, condition.NoTimeNowStr);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.PLAYER_DATA_INT:
-                    result = playerData != null && CompareValue((int)typeof(PlayerData).GetProperty(condition.PlayerDataIntKind.ToString()).GetValue(playerData), condition.PlayerDataValue, condition.PlayerDataIntMoreOrLess);
+                    result = CompareValue((int)typeof(PlayerData).GetProperty(condition.PlayerDataIntKind.ToString()).GetValue(playerData), condition.PlayerDataValue, condition.PlayerDataIntMoreOrLess);
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.JOB_GOOD_TIME:
                     {
                         int goodTime = 0;
-                        PlayerHasJobUnit hasJob = playerData?.HasJobList.Find(x => x.ID == condition.JobID);
+                        PlayerHasJobUnit hasJob = playerData.HasJobList.Find(x => x.ID == condition.JobID);
                         if (hasJob != null)
                         {
                             goodTime = hasJob.GoodTime;
                         }
-                        result = playerData != null && CompareValue(goodTime, condition.JobGoodTime, condition.JobMoreOrLess);
+                        result = CompareValue(goodTime, condition.JobGoodTime, condition.JobMoreOrLess);
                     }
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.EXPLORE:
                     {
-                        PlayerHasExploreUnit hasExplore = playerData?.HasExploreIDList.Find(x => x.ID == condition.ExploreID);
+                        PlayerHasExploreUnit hasExplore = playerData.HasExploreIDList.Find(x => x.ID == condition.ExploreID);
                         int times = 0;
                         if (hasExplore != null)
                         {
@@ -547,12 +546,12 @@ public class ExploreHandle : MyMonoBehaviour
                                 : condition.ExploreType == GlobalValues.EXPLORE_PARAMETER.EXPLORE_CONDITION_TYPE.FINISH_TIME ? hasExplore.FinishTime
                                 : hasExplore.NotFinishTime;
                         }
-                        result = playerData != null && CompareValue(times, condition.ExploreKindValue, condition.ExploreMoreOrLess);
+                        result = CompareValue(times, condition.ExploreKindValue, condition.ExploreMoreOrLess);
                     }
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.EXPLORE_NODE:
                     {
-                        PlayerHasExploreNodesChosenDataUnit chosenData = playerData?.HasExploreIDList.Find(x => x.ID == condition.ExploreID_2)?
+                        PlayerHasExploreNodesChosenDataUnit chosenData = playerData.HasExploreIDList.Find(x => x.ID == condition.ExploreID_2)?
                             .NodesList.Find(x => x.NodeID == condition.NodeID)?
                             .ChosenDataList.Find(x => x.Index == condition.NodeIndex);
                         int times = 0;
@@ -562,12 +561,12 @@ public class ExploreHandle : MyMonoBehaviour
                                 : condition.ExploreType_2 == GlobalValues.EXPLORE_PARAMETER.EXPLORE_CONDITION_TYPE.FINISH_TIME ? chosenData.PassedTime
                                 : chosenData.NotPassedTime;
                         }
-                        result = playerData != null && CompareValue(times, condition.KindValue_2, condition.MoreOrLess_2);
+                        result = CompareValue(times, condition.KindValue_2, condition.MoreOrLess_2);
                     }
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.FIGHT:
                     {
-                        PlayerHasFightUnit hasFight = playerData?.HasFightIDList.Find(x => x.ID == condition.FightID);
+                        PlayerHasFightUnit hasFight = playerData.HasFightIDList.Find(x => x.ID == condition.FightID);
                         int times = 0;
                         if (hasFight != null)
                         {
@@ -575,17 +574,17 @@ public class ExploreHandle : MyMonoBehaviour
                                 : condition.FightType == GlobalValues.EXPLORE_PARAMETER.FIGHT_CONDITION_TYPE.LOSE_TIME ? hasFight.LoseTime
                                 : hasFight.Time;
                         }
-                        result = playerData != null && CompareValue(times, condition.FightKindValue, condition.FightMoreOrLess);
+                        result = CompareValue(times, condition.FightKindValue, condition.FightMoreOrLess);
                     }
                     break;
                 case GlobalValues.EXPLORE_PARAMETER.NODE_CONDITION_ENUM.ROLE_LOVE:
                     {
                         int love = 0;
-                        if (playerData != null && playerData.RoleLoveDict.ContainsKey(condition.RoleID))
+                        if (playerData.RoleLoveDict.ContainsKey(condition.RoleID))
                         {
                             love = playerData.RoleLoveDict[condition.RoleID];
                         }
-                        result = playerData != null && CompareValue(love, condition.RoleLoveValue, condition.RoleLoveMoreOrLess);
+                        result = CompareValue(love, condition.RoleLoveValue, condition.RoleLoveMoreOrLess);
                     }
                     break;
             }

@@ -322,7 +322,6 @@ public class StoryTests
     {
         TestWorld.BootToTitle();
         var player = GameValues.PlayerData;
-        Assert.NotNull(player); // the title's template
         var seen = player.HasAVGList.ToList();
         var album = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.PanelAlbum];
         void Click(GameObject go) { TestWorld.Click(go); Engine.Frame(); }
@@ -334,7 +333,7 @@ public class StoryTests
         Click(album.transform.Find("Tabs/Tab_PanelMemory").gameObject);
         var rows = memories.GetComponent<AlbumMemoryPanel>().list_group_obj.transform;
         var row = rows.GetChild(Array.FindIndex(GameValues.AlbumMemoryDataArr, m => m.AVGID == 19002));
-        Assert.NotNull(row.Find("image_thumbnail").GetComponent<Image>().sprite);
+        Assert.Same(GameObjs.SprResLoadDic["album_19002"], row.Find("image_thumbnail").GetComponent<Image>().sprite);
         Click(row.gameObject);
         Assert.True(GameValues.IsInAVG);
         Assert.False(GameObjs.StartMenuObj.activeSelf);
