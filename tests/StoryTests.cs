@@ -276,6 +276,24 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
     }
 
+    /// <summary>A robot talk the player leaves open when he clicks an outing spot: the talk is closed before the spot's story, which plays
+    /// and pays once.</summary>
+    [Fact]
+    public void AStoryStartedOverAnOpenRobotTalkClosesTheTalk()
+    {
+        var pd = NewGame();
+        TestWorld.Click(GameObjs.RobotObjsDict[GameObjs.RobotObjsDict_ENUM.Robot].transform.Find("BtnClickRobot").gameObject);
+        Assert.Equal("Synenix/7101", Title());
+        TestWorld.Click(GameObjs.AdventurePanelObjsDict[GameObjs.AdventurePanelObjsDict_ENUM.MenuBtn]);
+        Wait(3);
+        TestWorld.Click(ExploreTests.Spot(0).gameObject);
+        Assert.True(TestWorld.RunUntil(() => Title() == "Day/13001", 300, false) >= 0, "the spot's story does not start\n" + TestWorld.Errors);
+        Assert.False(GameValues.IsInSynenixTalk);
+        Assert.True(TestWorld.ReadToNextSlot(() => pd.HasAVGList.Contains(13001)), "the outing does not end\n" + TestWorld.Errors);
+        Assert.Single(pd.HasEquipmentList, e => e.ID == 11102);
+        Assert.Empty(Engine.Errors);
+    }
+
     /// <summary>J19: the album's tutorial help button plays its tutorial in the tutorial UI and records it; pressed again it is skipped
     /// (HasTutorialList).</summary>
     [Fact]
@@ -310,7 +328,6 @@ public class StoryTests
     {
         TestWorld.BootToTitle();
         var player = GameValues.PlayerData;
-        Assert.NotNull(player); // the title's template
         var seen = player.HasAVGList.ToList();
         var album = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.PanelAlbum];
         void Click(GameObject go) { TestWorld.Click(go); Engine.Frame(); }
@@ -323,7 +340,7 @@ public class StoryTests
         TestWorld.ShowsLabel(GameObjs.UITextObjsDict_ENUM.AlbumBtnTextMemory);
         var rows = memories.GetComponent<AlbumMemoryPanel>().list_group_obj.transform;
         var row = rows.GetChild(Array.FindIndex(GameValues.AlbumMemoryDataArr, m => m.AVGID == 19002));
-        Assert.NotNull(row.Find("image_thumbnail").GetComponent<Image>().sprite);
+        Assert.Same(GameObjs.SprResLoadDic["album_19002"], row.Find("image_thumbnail").GetComponent<Image>().sprite);
         Click(row.gameObject);
         Assert.True(GameValues.IsInAVG);
         Assert.False(GameObjs.StartMenuObj.activeSelf);
