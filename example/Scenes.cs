@@ -639,8 +639,8 @@ public static partial class Boot
     /// <summary>The story dialogue's controls. The menu and talk frame (a view that stays active when hidden) holds the talk frame and
     /// the menu group: the log button (opens the log), the auto and fast-forward toggles, the hide-UI button (hides the frame and shows
     /// the full-screen button that brings it back), and the continue button (continues the story dialogue UI's line). The tutorial panel's
-    /// continue button (TutorialBtnContinue: continues the tutorial dialogue UI's line in the tutorials it names). The robot's talk
-    /// bubbles (the main menu's and the job window's): each its subtitle panel showing the line in its text (typed out when shown) and
+    /// continue button (TutorialBtnContinue: continues the tutorial dialogue UI's line in the tutorials it names) and its subtitle panel
+    /// with its text. The robot's talk bubbles (the main menu's and the job window's): each its subtitle panel showing the line in its text (typed out when shown) and
     /// its continue button (continues its dialogue UI's line). The log's close button; the response menu (four buttons, each with its
     /// text, a click picks its response); the name entry of the opening (closed: its prompt, its input field and its OK button).</summary>
     static void LayoutDialogue(GameInit init)
@@ -664,16 +664,21 @@ public static partial class Boot
         var tutorialContinue = tutorialNext.AddComponent<TutorialBtnContinue>();
         tutorialContinue.TutorialIDArr = new[] { "1000000", "1900000" };
         tutorialNext.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(tutorialContinue.OnBtn);
+        // a dialogue UI's subtitle panel, showing the line in its text (typed out when shown)
+        void Subtitles(GameObject ui, GameObject text)
+        {
+            var subtitles = Child(ui, "SubtitlePanel", typeof(RectTransform), typeof(StandardUISubtitlePanel)).GetComponent<StandardUISubtitlePanel>();
+            text.transform.SetParent(subtitles.transform, false);
+            subtitles.subtitleText = new PixelCrushers.UITextField(Get<TMPro.TextMeshProUGUI>(text));
+            Get<TextMeshProTypewriterEffect>(text).playOnEnable = false;
+            ui.GetComponent<StandardDialogueUI>().conversationUIElements.subtitlePanels = new[] { subtitles };
+        }
+        Subtitles(tutorial[GlobalValues.GameObjs.TutorialObjsDict_ENUM.DialogueUI], tutorial[GlobalValues.GameObjs.TutorialObjsDict_ENUM.TalkTextMesh]);
         foreach (var (key, line) in new[] { (GlobalValues.GameObjs.RobotObjsDict_ENUM.SynenixTalkDialogueUI, GlobalValues.GameObjs.RobotObjsDict_ENUM.SynenixTalkTextMesh),
             (GlobalValues.GameObjs.RobotObjsDict_ENUM.JobTalkDialogueUI, GlobalValues.GameObjs.RobotObjsDict_ENUM.JobTalkTextMesh) })
         {
             var talk = init.RobotObjsDict[key];
-            var subtitles = Child(talk, "SubtitlePanel", typeof(RectTransform), typeof(StandardUISubtitlePanel)).GetComponent<StandardUISubtitlePanel>();
-            var text = init.RobotObjsDict[line];
-            text.transform.SetParent(subtitles.transform, false);
-            subtitles.subtitleText = new PixelCrushers.UITextField(Get<TMPro.TextMeshProUGUI>(text));
-            Get<TextMeshProTypewriterEffect>(text).playOnEnable = false;
-            talk.GetComponent<StandardDialogueUI>().conversationUIElements.subtitlePanels = new[] { subtitles };
+            Subtitles(talk, init.RobotObjsDict[line]);
             Child(talk, "BtnContinue", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(talk.GetComponent<StandardDialogueUI>().OnContinueConversation);
         }
 

@@ -308,6 +308,8 @@ public class StoryTests
         Assert.Contains("1900000", pd.HasTutorialList);
         Assert.Equal("Tutorial/1900000", Title());
         Assert.Same(GameObjs.TutorialObjsDict[GameObjs.TutorialObjsDict_ENUM.DialogueUI].GetComponent<StandardDialogueUI>(), DialogueManager.dialogueUI);
+        Assert.True(TestWorld.RunUntil(() => LineShown() == 1, 100, false) >= 0, "the tutorial's line does not show\n" + TestWorld.Errors);
+        Assert.Equal("The album keeps the scenes you have seen.", GameObjs.TutorialObjsDict[GameObjs.TutorialObjsDict_ENUM.TalkTextMesh].GetComponent<TMPro.TextMeshProUGUI>().text);
         Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the tutorial does not end\n" + TestWorld.Errors);
         Assert.False(GameValues.IsInTutorial);
 
