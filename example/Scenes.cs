@@ -346,23 +346,26 @@ public static partial class Boot
         ask.BtnArr = new[] { "BtnYes", "BtnNo" }.Select(n => Child(box, n, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>()).ToArray();
     }
 
-    /// <summary>The menus: the title's dressing button, the dressing exit, restart and exit buttons (their clicks wired to OnBtn); the settings
-    /// window's panel with its sliders and language buttons wired to its handlers (the volume sliders carry their own scripts), its reset and
+    /// <summary>The menus: the title's dressing and quit buttons, the settings group's back-to-title and quit buttons (their clicks wired to
+    /// OnBtn); the settings window's panel with its sliders and language buttons wired to its handlers (the volume sliders carry their own scripts), its reset and
     /// mute buttons; the dressing window: one part list per type (head, body, limbs, by sibling index) building BtnDressingUnit buttons from a
-    /// unit template kept in an inactive holder after them (the head list with the long-press option on); the Main Camera's effect components (off); the equipment panel's robot body
+    /// unit template kept in an inactive holder after them (the head list with the long-press option on), and its exit; the Main Camera's effect components (off); the equipment panel's robot body
     /// with one child per part type.</summary>
     static void LayoutMenus(GameInit init)
     {
-        var menus = new GameObject("MenuButtons");
-        // the title's dressing button shows the dressing window's view, then its script refreshes the shown list; the exit hides it
+        var title = init.GetComponent<StartMenuInit>().StartMenuObj;
+        // the title's dressing button shows the dressing window's view, then its script refreshes the shown list
         var dressingObj = init.DressingObjsDict[GlobalValues.GameObjs.DressingObjsDict_ENUM.DressingPanel];
         var dressingView = Get<Doozy.Engine.UI.UIView>(dressingObj);
-        var toDressing = Child(menus, "BtnDressingFromStartMenu", typeof(RectTransform), typeof(UnityEngine.UI.Button));
+        var toDressing = Child(title, "BtnDressingFromStartMenu", typeof(RectTransform), typeof(UnityEngine.UI.Button));
         toDressing.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => dressingView.Show());
         Btn<BtnDressingFromStartMenu>(toDressing);
-        Btn<BtnDressingExit>(menus, "BtnDressingExit").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => dressingView.Hide());
-        Btn<BtnRestart>(menus, "BtnRestart");
-        Btn<BtnExitGame>(menus, "BtnExitGame");
+        // the settings group (shown in a game) holds the back-to-title and quit buttons beside its tabs (Textmesh_backtostart, Textmesh_end);
+        // the title its own quit button (Text_Btn_GameStartExit)
+        var settingGroup = init.SettingPanelObjsDict[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.GroupPanelSetting];
+        Btn<BtnRestart>(settingGroup, "BtnRestart");
+        Btn<BtnExitGame>(settingGroup, "BtnExitGame");
+        Btn<BtnExitGame>(title, "BtnGameStartExit");
 
         var panelObj = Engine.AddToScene("SettingOtherPanel", typeof(SettingOtherPanel));
         panelObj.transform.SetParent(init.SettingPanelObjsDict[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.SettingPanel].transform, false);
@@ -408,6 +411,8 @@ public static partial class Boot
         }
         // the head list's units take the long press (the inspector's option)
         lists[0].is_add_long_press_func = true;
+        // the dressing window's exit (after the lists) hides it
+        Btn<BtnDressingExit>(dressing, "BtnDressingExit").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => dressingView.Hide());
         // the Main Camera's effects, off until a story or the digital look turns them on
         foreach (var effect in typeof(CameraFilterPack_AAA_SuperComputer).Assembly.GetTypes().Where(t => t.Name.StartsWith("CameraFilterPack_")))
             if (init.GetComponent(effect) == null) ((Behaviour)init.gameObject.AddComponent(effect)).enabled = false;
@@ -562,7 +567,7 @@ public static partial class Boot
 
     /// <summary>The story's controls: the story dialogue UI's subtitle panel (the talk text and the name); the dialogue's auto and
     /// fast-forward toggles wired to their scripts; the log panel, building its rows (name, text, voice button) from a template kept in
-    /// an inactive holder; the robot's click button.</summary>
+    /// an inactive holder; the story scene's picture slot; the robot's click button.</summary>
     static void LayoutStory(GameInit init)
     {
         var avg = init.AVGPanelObjsDict;
@@ -581,11 +586,17 @@ public static partial class Boot
         Child(logRow, "TextMesh_dialogue", typeof(RectTransform), typeof(TMPro.TextMeshProUGUI));
         Child(logRow, "Btn_Sound", typeof(RectTransform), typeof(UnityEngine.UI.Button));
 
+        // the story scene's picture slot, in a group tagged AVG_Group (the story's end clears its slots): SetImage(Slot_CG, name) shows a picture there
+        var pictures = Child(avg[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.ActScene], "Group_Pictures", typeof(RectTransform));
+        pictures.tag = "AVG_Group";
+        Child(pictures, "Slot_CG", typeof(RectTransform));
+
         var robot = Child(init.RobotObjsDict[GlobalValues.GameObjs.RobotObjsDict_ENUM.Robot], "BtnClickRobot", typeof(RectTransform), typeof(UnityEngine.UI.Button), typeof(BtnClickRobot));
         robot.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(robot.GetComponent<BtnClickRobot>().OnBtn);
     }
 
-    /// <summary>The album (PanelAlbum, in the title menu), opened by the title's album button: its memory and CG tabs (a tab group),
+    /// <summary>The album (PanelAlbum, in the title menu), opened by the title's album button and closed by its back button; the memory
+    /// replay's close button (BtnAlbumModeClose, wired to its OnBtn); the album's memory and CG tabs (a tab group),
     /// each showing its list and closing the other; the memory and CG lists, building their rows from templates (a button wired to the
     /// row's OnBtn, its thumbnail); the CG slide show (its image, arrows and page numbers; a left click shows the next image); the video button.</summary>
     static void LayoutAlbum(GameInit init)
@@ -595,6 +606,12 @@ public static partial class Boot
         panel.transform.SetParent(init.GetComponent<StartMenuInit>().StartMenuObj.transform, false);
         var view = panel.AddComponent<Doozy.Engine.UI.UIView>();
         Btn<BtnAlbum>(init.GetComponent<StartMenuInit>().StartMenuObj, "BtnAlbum").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => view.Show());
+        // the back button (its text AlbumBtnTexBackStartMenu) hides the album's view, back on the title
+        var back = Child(panel, "BtnBackStartMenu", typeof(RectTransform), typeof(UnityEngine.UI.Button));
+        init.UITextObjsDict[GlobalValues.GameObjs.UITextObjsDict_ENUM.AlbumBtnTexBackStartMenu].transform.SetParent(back.transform, false);
+        back.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => view.Hide());
+        // the replay's close button, shown by the game during a memory replay only
+        Btn<BtnAlbumModeClose>(init.AVGPanelObjsDict[GlobalValues.GameObjs.AVGPanelObjsDict_ENUM.BtnBtnAlbumModeClose]).SetActive(false);
         // the album tutorial's help button (plays once)
         var help = Btn<BtnExecuteTutorial>(panel, "BtnTutorialAlbum").GetComponent<BtnExecuteTutorial>();
         help.TutorialKey = "1900000";

@@ -96,12 +96,11 @@ public class BootTests
             var template = GameValues.DataManager.PlayerData;
             var start2 = GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.StartMenuBtnStart2];
             var afterFinish = GameObjs.AchievementSetActivePanelObjsDict[GameObjs.AchievementSetActivePanelObjsDict_ENUM.Btn_AfterFinish];
-            var restart = UnityEngine.Object.FindObjectOfType<BtnRestart>().gameObject;
             GameObject Answer(string name) => UnityEngine.Object.FindObjectsOfType<BtnStartWithPassed>(true).Single(b => b.name == name).gameObject;
             bool Owns(PlayerData pd, int part) => pd.HasEquipmentList.Any(e => e.ID == part);
             void BackToTheTitle()
             {
-                TestWorld.Click(restart);
+                TestWorld.Restart();
                 Assert.True(TestWorld.RunUntil(() => GameObjs.StartMenuObj.activeInHierarchy, 60) >= 0);
             }
 

@@ -219,8 +219,10 @@ public class MenuTests : IDisposable
         Assert.NotEmpty(pd.HasAVGList);
         Assert.True(GameValues.IsInGame);
         Assert.NotEqual(Doozy.Engine.UI.VisibilityState.Visible, title.Visibility);
+        Assert.Null(Scene<BtnDressingFromStartMenu>()); // the dressing room is the title's
 
-        Click(Scene<BtnRestart>().gameObject);
+        // the settings group's back-to-title button
+        TestWorld.Restart();
         Assert.True(GameValues.isGameStart);
         Assert.False(GameValues.IsInGame);
         Assert.Empty(pd.HasAVGList);
@@ -235,7 +237,7 @@ public class MenuTests : IDisposable
         if (Directory.Exists(logs)) Directory.Delete(logs, true);
         string messages = GameObjs.SystemMsgScrollViewObj.GetComponent<ScrollRect>().content.GetComponent<Text>().text;
         var before = DateTime.Now;
-        Click(Scene<BtnExitGame>().gameObject);
+        TestWorld.Click("BtnGameStartExit");
         Assert.Empty(Engine.Errors);
         string log = Enumerable.Range(0, (int)(DateTime.Now - before).TotalSeconds + 2)
             .Select(s => "Log_" + before.AddSeconds(s).ToString("yyyy-MM-dd[HH-mm-ss]") + ".file").Single(n => File.Exists(Path.Combine(logs, n)));

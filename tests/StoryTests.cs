@@ -295,16 +295,19 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>J21: from the title, the album button opens the album. Its memory tab lists the memories; a row's click replays its
-    /// conversation, and at its end the title and the album come back, the replay's log is dropped and nothing is recorded as played.
-    /// Its CG tab lists one row per CG group (cg_*/aqcg_* images); a row's click opens the slide show on the group's first image and a
-    /// left click past the last one closes it. The video button plays the video, which ends and gives the BGM back.</summary>
+    /// <summary>J21: a game's riverside story shows a CG of each album group (SetImage unlocks them); back at the title, the album button
+    /// opens the album. Its memory tab lists the memories; a row's click replays its conversation and the replay's close button ends it
+    /// early: the title and the album come back, the replay's log is dropped and nothing is recorded as played. Its CG tab lists one row
+    /// per CG group (cg_*/aqcg_* images); a row's click opens the slide show on the group's first unlocked image, the arrows page through
+    /// the unlocked ones and a left click past the last one closes it. The video button plays the video, which ends and gives the BGM
+    /// back. The back button returns to the title.</summary>
     [Fact]
     public void AlbumReplaysAMemoryShowsTheCGsAndPlaysTheVideo()
     {
-        TestWorld.BootToTitle();
+        NewGameAfterTheRiverside();
+        TestWorld.Restart();
+        TestWorld.BackAtTheTitle("The restart");
         var player = GameValues.PlayerData;
-        Assert.NotNull(player); // the title's template
         var seen = player.HasAVGList.ToList();
         var album = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.PanelAlbum];
         void Click(GameObject go) { TestWorld.Click(go); Engine.Frame(); }
@@ -322,7 +325,8 @@ public class StoryTests
         Assert.False(GameObjs.StartMenuObj.activeSelf);
         Assert.Equal("Story/19002", Title());
 
-        Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState == null, 100) >= 0, "the memory does not end\n" + TestWorld.Errors);
+        Click(Avg(GameObjs.AVGPanelObjsDict_ENUM.BtnBtnAlbumModeClose));
+        Assert.Null(DialogueManager.currentConversationState);
         Assert.Empty(Engine.Errors);
         Assert.False(GameValues.IsInAVG);
         Assert.True(GameValues.IsAlbumMood);
@@ -339,16 +343,24 @@ public class StoryTests
         Assert.Equal(new[] { "cg_1", "aqcg_1" }, GameValues.AlbumCGList.Select(c => c.Name));
         var cgRows = cgs.GetComponent<AlbumCGPanel>().list_group_obj.transform;
         var shownRows = Enumerable.Range(0, cgRows.childCount).Select(i => cgRows.GetChild(i)).Where(r => r.gameObject.activeSelf).ToList();
-        Assert.Equal(new[] { GameObjs.SprResLoadDic["cg_1_0"], GameObjs.SprResLoadDic["aqcg_1_0"] },
-            shownRows.Select(r => r.Find("image_thumbnail").GetComponent<Image>().sprite));
-        Click(shownRows[1].gameObject);
+        Sprite Cg(string name) => GameObjs.SprResLoadDic[name];
+        Assert.Equal(new[] { Cg("cg_1_0"), Cg("aqcg_1_0") }, shownRows.Select(r => r.Find("image_thumbnail").GetComponent<Image>().sprite));
         var show = GameObjs.AlbumObjsDict[GameObjs.AlbumObjsDict_ENUM.Panel_SliderShow_CG].GetComponent<CGSliderShowPanel>();
+        void LeftClick() { TestWorld.PointerDown(show.gameObject); TestWorld.PointerUp(show.gameObject); Engine.Frame(); }
+        Click(shownRows[0].gameObject);
         Assert.True(show.gameObject.activeInHierarchy);
-        Assert.Same(GameObjs.SprResLoadDic["aqcg_1_1"], show.CGImage.sprite);
-        Assert.Equal(("1", "1"), (show.TextPageNow.text, show.TextPageMax.text));
-        TestWorld.PointerDown(show.gameObject);
-        TestWorld.PointerUp(show.gameObject);
-        Engine.Frame();
+        Assert.Equal((Cg("cg_1_1"), "1", "2"), (show.CGImage.sprite, show.TextPageNow.text, show.TextPageMax.text));
+        Click(show.BtnRight.gameObject);
+        Assert.Equal((Cg("cg_1_2"), "2"), (show.CGImage.sprite, show.TextPageNow.text));
+        Click(show.BtnLeft.gameObject);
+        Assert.Equal((Cg("cg_1_1"), "1"), (show.CGImage.sprite, show.TextPageNow.text));
+        LeftClick();
+        Assert.Same(Cg("cg_1_2"), show.CGImage.sprite);
+        LeftClick();
+        Assert.False(show.gameObject.activeSelf);
+        Click(shownRows[1].gameObject);
+        Assert.Equal((Cg("aqcg_1_1"), "1", "1"), (show.CGImage.sprite, show.TextPageNow.text, show.TextPageMax.text));
+        LeftClick();
         Assert.False(show.gameObject.activeSelf);
 
         // the video stops the BGM, plays, ends and gives it back
@@ -363,6 +375,10 @@ public class StoryTests
         Assert.True(TestWorld.RunUntil(() => GameObjs.AudioBGMCtrl.gameObject.activeSelf, 20) >= 0, "the BGM does not come back");
         Assert.Equal(bgm.name, GameObjs.AudioBGMCtrl.name);
         Assert.True(album.activeInHierarchy);
+
+        Click(album.transform.Find("BtnBackStartMenu").gameObject);
+        Assert.False(album.activeInHierarchy);
+        Assert.True(GameObjs.StartMenuObj.activeInHierarchy);
         Assert.Empty(Engine.Errors);
     }
 }

@@ -101,6 +101,13 @@ public static class TestWorld
         if (RunUntil(() => pd.Turns > turn, 600) < 0) throw new Exception("Day " + turn + " does not end.\n" + Errors);
     }
 
+    /// <summary>In a game: the settings toggle opens the settings group, whose back-to-title button (BtnRestart) is clicked.</summary>
+    public static void Restart()
+    {
+        ClickToggle(GlobalValues.GameObjs.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.BtnSetting].GetComponentInChildren<UnityEngine.UI.Toggle>().gameObject);
+        Click(UnityEngine.Object.FindObjectOfType<BtnRestart>().gameObject);
+    }
+
     /// <summary>The game is back at the title: its menu shows, no story runs; throws when it does not get there.</summary>
     public static void BackAtTheTitle(string what)
     {
