@@ -259,7 +259,8 @@ public static partial class Boot
     /// a spot's click goes out there; the pointer over it shows its outer buttons (MouseEnter keeps the explore button to a turn with a
     /// map there), leaving it hides them; the explore button starts the map. The explore screen: a canvas (1/100 scale) holding the
     /// scroll view, whose map holds the lines, the nodes, the moving marker and the robot; the result message box (its text typed out,
-    /// a continue button); the exit button; the before-explore animation.</summary>
+    /// a continue button); the exit button; the equipment button (BtnExploreEquip), which shows the equipment window; the
+    /// before-explore animation.</summary>
     static void LayoutExplore(GameInit init)
     {
         var outing = init.AdventurePanelObjsDict[GlobalValues.GameObjs.AdventurePanelObjsDict_ENUM.AdventurePanel];
@@ -302,6 +303,8 @@ public static partial class Boot
 
         ResultBox(explore.ResultMessageObj);
         Child(group, "BtnExitExplore", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>().onClick.AddListener(explore.ExitExplore);
+        var equipment = Get<Doozy.Engine.UI.UIView>(init.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel]);
+        Btn<BtnExploreEquip>(group, "BtnExploreEquip").GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => equipment.Show());
 
         Anime(init.AnimePanelObjsDict[GlobalValues.GameObjs.AnimePanelObjsDict_ENUM.BeforeExplorePanel], "BeforeExplore");
     }
@@ -416,10 +419,10 @@ public static partial class Boot
             foreach (var part in new[] { "Head", "Body", "Limbs" }) Child(body, part, typeof(RectTransform));
     }
 
-    /// <summary>The fight scene (hidden until a fight opens): the start panel's button, the act and escape buttons; three enemy slots
-    /// and the robot's slot, each with an animated main part; three equipment parts with two skill toggles each and three chip slots
-    /// (each toggle calls its OnBtn and is its own origin); the result message box; the escape confirm box; the before-fight, win and
-    /// lose animations.</summary>
+    /// <summary>The fight scene (hidden until a fight opens): the start panel's begin and escape buttons, the act and escape buttons;
+    /// three enemy slots and the robot's slot, each with an animated main part; three equipment parts with two skill toggles each and
+    /// three chip slots (each toggle calls its OnBtn and is its own origin); the result message box; the escape confirm box (closed);
+    /// the before-fight, win and lose animations.</summary>
     static void LayoutFight(GameInit init)
     {
         const string root = "FightCanvas/FightScene";
@@ -432,12 +435,14 @@ public static partial class Boot
         // the fight's graph, which the scene gave FightHandle's FSMOwner
         fight.FSMOwner.graph = NodeCanvas.StateMachines.FSM.FromJson(File.ReadAllText(Path.Combine(Engine.ContentPath, "FightFSM", "Fight.json")));
         // the start panel's button starts the graph and closes the panel; the act button hands the player's picks to the graph; the
-        // escape button asks to flee
+        // escape button and the start panel's escape button ask to flee
         var begin = Child(scene.StartChooseObj, "BtnBegin", typeof(RectTransform), typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>();
         begin.onClick.AddListener(scene.StartFSM);
         begin.onClick.AddListener(() => scene.StartChooseObj.SetActive(false));
         scene.BtnStartFight.onClick.AddListener(fight.PlayerAct);
         scene.BtnEscape.onClick.AddListener(fight.Escape);
+        scene.BtnStartEscape.onClick.AddListener(fight.Escape);
+        scene.BtnStartEscape.transform.SetParent(scene.StartChooseObj.transform, false);
         foreach (var part in new[] { scene.StartChooseObj.transform, scene.BtnStartFight.transform, scene.BtnEscape.transform }) part.SetParent(sceneObj.transform, false);
         // a unit's animated main part; its HP, HP max and overload numbers count from "0"; its number popups
         Transform Main(FightContainerUnitParent unit)
@@ -504,6 +509,7 @@ public static partial class Boot
         Child(box, "BtnContinue", typeof(UnityEngine.UI.Button));
 
         var confirm = scene.ConfirmObj = Child(sceneObj, "Confirm", typeof(Doozy.Engine.UI.UIView), typeof(MsgBoxGetButton));
+        confirm.SetActive(false);
         var msgBox = confirm.GetComponent<MsgBoxGetButton>();
         msgBox.MessageText = Child(confirm, "Text", typeof(TMPro.TextMeshProUGUI)).GetComponent<TMPro.TextMeshProUGUI>();
         msgBox.BtnArr = new[] { "BtnYes", "BtnNo" }.Select(n => Child(confirm, n, typeof(UnityEngine.UI.Button)).GetComponent<UnityEngine.UI.Button>()).ToArray();

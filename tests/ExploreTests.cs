@@ -99,7 +99,8 @@ public class ExploreTests
 
     /// <summary>J10: the outing window offers both places; the pointer over a spot names the place, and only the town has a map this
     /// turn. The town's spot plays its story event (AVGData 13001: "1^4^5001"), which gives its results (money 995^200, item 2^2001) and
-    /// takes the outing's slot; a unique event played is not offered again.</summary>
+    /// takes the outing's slot; a unique event played is not offered again: the town's repeatable one (13004: type 7) is, then and the
+    /// next week.</summary>
     [Fact]
     public void TheOutingWindowOffersTwoPlacesAndASpotPlaysItsEventInItsSlot()
     {
@@ -124,7 +125,20 @@ public class ExploreTests
         // one slot spent: slot 3 waits
         Assert.Equal((0, 3, 2, 1), (pd.LeftActionTime, pd.TimeNow, pd.ActionTimeNow, pd.Turns));
         Assert.Null(PixelCrushers.DialogueSystem.DialogueManager.currentConversationState);
-        Assert.Equal(-1, pd.ThisTurnAdventureAVGIDList[0]);
+        Assert.Equal(13004, pd.ThisTurnAdventureAVGIDList[0]);
+
+        // a week of rest later the town (open on week day 1) still offers its repeatable event, which plays and pays
+        for (int day = 0; day < 7; day++)
+        {
+            TestWorld.Rest();
+            Assert.True(TestWorld.ReadUntil(TestWorld.FirstActionSlotWaits), "the next morning's first slot does not wait\n" + TestWorld.Errors);
+        }
+        Assert.Equal((8, 1), (pd.Turns, pd.Week));
+        money = pd.Money;
+        DayLoopTests.GoOut(pd, 0, 13004);
+        Assert.Equal(money + 30, pd.Money);
+        Assert.Equal(13004, pd.ThisTurnAdventureAVGIDList[0]);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

@@ -1,9 +1,11 @@
 // The fight (J12), reached by play: on the outing's map 9001 the Cache gives the fighter body (11901: the strike, skill 9101, and the
-// burn, skill 9103) and opens the way to the Guard (fight 9101); the Shed's story (9103) ends in fight 9102. The player puts the body on
-// in the equipment window between two walks and clicks the node; the before-fight animation opens the fight; the start panel's button
-// starts the fight's NodeCanvas graph (src/Content/FightFSM/Fight.json on FightHandle.FSMOwner); the player picks a skill toggle and
-// presses the act button (FightHandle.PlayerAct); the graph runs the player's queue, then the enemies'; the empty enemy queue starts the
-// next turn, whose turn effects decide the fight (WinHandle / LoseHandle -> the win or lose animation) or hand the turn back to the player.
+// burn, skill 9103) and opens the way to the Guard (fight 9101); the Shed's story (9103) ends in fight 9102, whose loss is the game
+// over. The player puts the body on in the equipment window between two walks and clicks the node; the before-fight animation opens
+// the fight; the start panel's button starts the fight's NodeCanvas graph (src/Content/FightFSM/Fight.json on FightHandle.FSMOwner);
+// the player picks a skill toggle and presses the act button (FightHandle.PlayerAct); the graph runs the player's queue, then the
+// enemies'; the empty enemy queue starts the next turn, whose turn effects decide the fight (WinHandle / LoseHandle -> the win or lose
+// animation) or hand the turn back to the player. On the map, its equipment button (BtnExploreEquip) opens the equipment window on
+// its chip tab (parts are changed only off the map), where the chip won there goes in a slot.
 using System;
 using System.Linq;
 using GlobalValues;
@@ -38,16 +40,18 @@ public class FightTests
         return pd;
     }
 
-    /// <summary>The player clicks the node; its story (if any) is read; the before-fight animation opens the fight; the start panel's
-    /// button starts it; returns when the first turn waits for the player.</summary>
-    static void OpenFight(int node)
+    /// <summary>The player clicks the node; its story (if any) is read; the before-fight animation opens the fight, with no escape box
+    /// shown; unless told not to, the start panel's button starts it; returns when the first turn waits for the player.</summary>
+    static void OpenFight(int node, bool begin = true)
     {
         ExploreTests.ClickNode(node);
         int frames = TestWorld.RunUntil(() => GameValues.IsFight && Scene.gameObject.activeInHierarchy && Enemy(2).HP > 0
             && GameValues.NowFightTurn == 1 && PixelCrushers.DialogueSystem.DialogueManager.currentConversationState == null, 300);
         Assert.True(frames >= 0, "the fight does not open\n" + TestWorld.Errors);
         Wait(5);
-        TestWorld.Click(Scene.StartChooseObj.GetComponentInChildren<Button>().gameObject);
+        Assert.False(Scene.ConfirmObj.activeInHierarchy);
+        if (!begin) return;
+        TestWorld.Click(Scene.StartChooseObj.transform.Find("BtnBegin").gameObject);
         Assert.False(Scene.StartChooseObj.activeSelf);
         Assert.True(TestWorld.RunUntil(() => Scene.BtnStartFight.interactable, 60, false) >= 0, "the first turn is not handed to the player\n" + TestWorld.Errors);
     }
@@ -88,10 +92,10 @@ public class FightTests
         Assert.False(GameValues.IsExploreMode);
     }
 
-    /// <summary>The escape button, then the confirm box's yes: the fight is left at once; then the map is left.</summary>
-    static void FleeAndLeaveTheMap()
+    /// <summary>The escape button (or the start panel's), then the confirm box's yes: the fight is left at once; then the map is left.</summary>
+    static void FleeAndLeaveTheMap(Button escape = null)
     {
-        TestWorld.Click(Scene.BtnEscape.gameObject);
+        TestWorld.Click((escape ?? Scene.BtnEscape).gameObject);
         TestWorld.Click(Scene.ConfirmObj.GetComponent<MsgBoxGetButton>().BtnArr[0].gameObject);
         Assert.False(GameValues.IsFight);
         LeaveTheMap();
@@ -138,19 +142,30 @@ public class FightTests
         var record = pd.HasFightIDList.Single(x => x.ID == GuardFight);
         Assert.Equal((1, 1, 0), (record.Time, record.WinTime, record.LoseTime));
         Assert.Equal(money + 100, pd.Money);
+
+        // the map's equipment button hides the main menu's buttons and opens the equipment window on its chip tab: the chip won goes in
+        var window = GameObjs.EquipmentPanelObjsDict[GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentPanel];
+        TestWorld.Click("BtnExploreEquip");
+        Wait(5);
+        Assert.True(window.activeInHierarchy && GameObjs.EquipmentPanelObjsDict[GameObjs.EquipmentPanelObjsDict_ENUM.ChipPanel].activeInHierarchy);
+        Assert.Equal(0, GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.Group_Btns_MainMenu].GetComponent<CanvasGroup>().alpha);
+        TestWorld.Click(UnityEngine.Object.FindObjectsOfType<BtnChipUnit>().Single(row => row.gameObject.activeInHierarchy).gameObject);
+        TestWorld.Click(GameObjs.EquipmentPanelObjsDict[GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute]);
+        Assert.True(TestWorld.RunUntil(() => !window.activeSelf, 30) >= 0, "the equipment window does not close\n" + TestWorld.Errors);
+        Assert.Equal(0, pd.HasChipList.Single(x => x.ID == 8001).InsertIndex);
+        Assert.True(GameValues.IsExploreMode && GameValues.IsCouldClickExploreNodeBtn);
         LeaveTheMap();
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void TheShedsStoryLeadsToAFightThatIsLost()
+    public void TheShedsStoryLeadsToAFightWhoseLossIsTheGameOver()
     {
         var pd = ExploreTests.OpenMap();
-        int money = pd.Money;
         OpenFight(Shed);
         Assert.Contains(9103, pd.HasAVGList);
         Assert.Equal(AmbushFight, GameValues.NowFightID);
-        Assert.False(Scene.BtnEscape.interactable);              // this fight cannot be fled
+        Assert.False(Scene.BtnEscape.interactable || Scene.BtnStartEscape.interactable);   // this fight cannot be fled
 
         // the enemy's bash takes all the robot's HP; the next turn's check opens the loss
         Turn(null);
@@ -158,28 +173,26 @@ public class FightTests
         Assert.False(Scene.BtnStartFight.interactable);
         ExploreTests.Read(Scene.WinResultMessageObj, Text("resultmessage", "Fight_Result_Lose"));
 
-        // no lose story scene and no game over: back on the map, the Shed not passed, the clicks open again
-        Assert.True(TestWorld.RunUntil(() => !GameValues.IsFight && GameValues.IsCouldClickExploreNodeBtn, 300) >= 0, "the fight is not left\n" + TestWorld.Errors);
-        var record = pd.HasFightIDList.Single(x => x.ID == AmbushFight);
-        Assert.Equal((1, 0, 1), (record.Time, record.WinTime, record.LoseTime));
-        Assert.Equal(money, pd.Money);
-        Assert.Equal(1, pd.NowHP);                               // the robot's HP, 0, kept as PlayerData's least, 1
-        Assert.NotEqual(EXPLORE_PARAMETER.NODE_STATUS.PASSED, ExploreTests.Node(Shed).status);
-        LeaveTheMap();
+        // the fight is marked IsGameOver: the game-over story (99999) plays, and it goes back to the title, out of the fight and the map
+        TestWorld.BackAtTheTitle("The fight's game over");
+        Assert.Contains(GameValues.AVGLogList, line => line.ConverSationTitle.EndsWith("/" + AVG_PARAMETER.FIGHT_GAME_OVER_AVG_ID));
+        Assert.Equal(1, pd.HasFightIDList.Single(x => x.ID == AmbushFight).LoseTime);
+        Assert.False(GameValues.IsFight || GameValues.IsExploreMode);
+        Assert.Empty(pd.HasAVGList);
         Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void TheEscapeButtonAsksThenLeavesTheFight()
+    public void TheStartPanelsEscapeAsksThenLeavesTheFight()
     {
         var pd = ExploreTests.OpenMap();
         ExploreTests.TakeTheCache();
-        OpenFight(Guard);
+        OpenFight(Guard, begin: false);
         int hp = Scene.playerUnit.HP;
         var box = Scene.ConfirmObj.GetComponent<MsgBoxGetButton>();
 
-        // asked, and the player says no: the fight goes on
-        TestWorld.Click(Scene.BtnEscape.gameObject);
+        // the start panel's escape asks, and the player says no: the fight goes on
+        TestWorld.Click(Scene.BtnStartEscape.gameObject);
         Assert.Equal(Text("uitext", "Text_Ask_Escape"), box.MessageText.text);
         TestWorld.Click(box.BtnArr[1].gameObject);
         Wait(5);
@@ -187,7 +200,7 @@ public class FightTests
         Assert.True(GameValues.IsFight);
 
         // asked again, and yes: the fight is left at once, neither won nor lost; the map goes on
-        FleeAndLeaveTheMap();
+        FleeAndLeaveTheMap(Scene.BtnStartEscape);
         var record = pd.HasFightIDList.Single(x => x.ID == GuardFight);
         Assert.Equal((1, 0, 0), (record.Time, record.WinTime, record.LoseTime));
         Assert.Equal(hp, pd.NowHP);
