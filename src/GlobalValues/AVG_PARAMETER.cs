@@ -124,7 +124,7 @@ namespace GlobalValues
 		public static int[] ASSEMENT_DAY_3_AVG_ID_ARR = new int[0];
 
 		// Token: 0x0400449B RID: 17563
-		public static string[] END_BAD_AVG_ID_ARR = new string[] { "11083" };
+		public static string[] END_BAD_AVG_ID_ARR = new string[] { "11083", "99999" };
 
 		// Token: 0x0400449C RID: 17564
 		public static int END_DAY_AVG_ID = 0;
