@@ -156,6 +156,7 @@ public class FightTests
         Assert.Equal(0, pd.HasChipList.Single(x => x.ID == 8001).InsertIndex);
         Assert.True(GameValues.IsExploreMode && GameValues.IsCouldClickExploreNodeBtn);
         LeaveTheMap();
+        Assert.Equal(1, GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.Group_Btns_MainMenu].GetComponent<CanvasGroup>().alpha);
         Assert.Empty(Engine.Errors);
     }
 
