@@ -355,7 +355,7 @@ public static partial class Boot
     }
 
     /// <summary>The menus: the title's dressing and quit buttons, the settings group's back-to-title and quit buttons (their clicks wired to
-    /// OnBtn); the settings window's panel with its sliders and language buttons wired to its handlers (the volume sliders carry their own scripts), its reset and
+    /// OnBtn); the quit box that Escape opens, with its yes (quits) and no buttons; the settings window's panel with its sliders and language buttons wired to its handlers (the volume sliders carry their own scripts), its reset and
     /// mute buttons; the dressing window: one part list per type (head, body, limbs, by sibling index) building BtnDressingUnit buttons from a
     /// unit template kept in an inactive holder after them (the head list with the long-press option on), and its exit; the Main Camera's effect components (off); the equipment panel's robot body
     /// with one child per part type.</summary>
@@ -374,6 +374,13 @@ public static partial class Boot
         Btn<BtnRestart>(settingGroup, "BtnRestart");
         Btn<BtnExitGame>(settingGroup, "BtnExitGame");
         Btn<BtnExitGame>(title, "BtnGameStartExit");
+        // the quit box that Escape opens (UpdateManager): its yes button quits, its no button hides it
+        var quitBox = init.MainPanelObjsDict[GlobalValues.GameObjs.MainPanelObjsDict_ENUM.Panel_Confirm_Ending_Game];
+        var quitView = Get<Doozy.Engine.UI.UIView>(quitBox);
+        init.UITextObjsDict[GlobalValues.GameObjs.UITextObjsDict_ENUM.Textmesh_EndGame_Yes].transform.SetParent(Btn<BtnExitGame>(quitBox, "BtnYes").transform, false);
+        var quitNo = Child(quitBox, "BtnNo", typeof(RectTransform), typeof(UnityEngine.UI.Button));
+        init.UITextObjsDict[GlobalValues.GameObjs.UITextObjsDict_ENUM.Textmesh_EndGame_No].transform.SetParent(quitNo.transform, false);
+        quitNo.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() => quitView.Hide());
 
         var panelObj = Engine.AddToScene("SettingOtherPanel", typeof(SettingOtherPanel));
         panelObj.transform.SetParent(init.SettingPanelObjsDict[GlobalValues.GameObjs.SettingPanelObjsDict_ENUM.SettingPanel].transform, false);

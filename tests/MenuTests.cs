@@ -220,6 +220,16 @@ public class MenuTests : IDisposable
         Assert.True(GameValues.IsInGame);
         Assert.NotEqual(Doozy.Engine.UI.VisibilityState.Visible, title.Visibility);
         Assert.Null(Scene<BtnDressingFromStartMenu>()); // the dressing room is the title's
+        // Escape asks whether to quit; no closes the box and the game goes on
+        var quitBox = GameObjs.MainPanelObjsDict[GameObjs.MainPanelObjsDict_ENUM.Panel_Confirm_Ending_Game];
+        Input.SetKey(KeyCode.Escape, true);
+        TestWorld.RunUntil(() => false, 2);
+        Input.SetKey(KeyCode.Escape, false);
+        Assert.True(quitBox.activeInHierarchy);
+        TestWorld.ShowsLabel(GameObjs.UITextObjsDict_ENUM.Textmesh_EndGame_No);
+        TestWorld.Click(quitBox.transform.Find("BtnNo").gameObject);
+        TestWorld.RunUntil(() => false, 5);
+        Assert.False(quitBox.activeInHierarchy);
 
         // the settings group's back-to-title button
         TestWorld.Restart();
