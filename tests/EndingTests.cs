@@ -3,7 +3,6 @@
 using System;
 using System.Linq;
 using GlobalValues;
-using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -97,10 +96,9 @@ public class EndingTests : IDisposable
         }
         // on the last morning the game-over story plays, even with the robot's talk after the rest left open, and the game goes back to
         // the title: the run is dropped, the story kept
-        TestWorld.Click(UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject);
+        TestWorld.Click(TestWorld.RestButton);
         Assert.True(TestWorld.RunUntil(() => GameValues.IsInSynenixTalk, 100, false) >= 0, "no robot talk after the rest");
-        Assert.True(TestWorld.RunUntil(() => DialogueManager.currentConversationState is { } state
-            && DialogueManager.masterDatabase.GetConversation(state.subtitle.dialogueEntry.conversationID).Title.EndsWith("/" + DEBUFF_PARAMETER.GAMEOVER_AVG_ID), 600, false) >= 0,
+        Assert.True(TestWorld.RunUntil(() => StoryTests.Title()?.EndsWith("/" + DEBUFF_PARAMETER.GAMEOVER_AVG_ID) == true, 600, false) >= 0,
             "the game-over story does not start\n" + TestWorld.Errors);
         TestWorld.BackAtTheTitle("The game over");
         Assert.Equal(0, pd.DebuffGameOverCountdown);

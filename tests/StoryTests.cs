@@ -22,7 +22,7 @@ public class StoryTests
     static int? LineShown() => DialogueManager.currentConversationState?.subtitle.dialogueEntry.id;
 
     /// <summary>The title of the conversation shown, or null.</summary>
-    static string Title() => DialogueManager.currentConversationState is { } state ? DialogueManager.masterDatabase.GetConversation(state.subtitle.dialogueEntry.conversationID).Title : null;
+    internal static string Title() => DialogueManager.currentConversationState is { } state ? DialogueManager.masterDatabase.GetConversation(state.subtitle.dialogueEntry.conversationID).Title : null;
 
     /// <summary>The outing window's riverside spot (5002): the place's event plays (AVGData: 15001 on the first visit, 19003 on the later ones).</summary>
     static void GoToTheRiverside()
@@ -44,7 +44,7 @@ public class StoryTests
     /// Returns when its first line is shown.</summary>
     static void RestUntilTheNightsTalk(PlayerData pd)
     {
-        TestWorld.Click(UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject);
+        TestWorld.Click(TestWorld.RestButton);
         Assert.True(TestWorld.RunUntil(() => Title() == "Story/19001" && LineShown() == 1, 600, false) >= 0, "the night's talk does not start\n" + TestWorld.Errors);
         Assert.Equal(8, pd.TimeNow);
     }

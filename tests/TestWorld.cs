@@ -91,13 +91,16 @@ public static class TestWorld
     /// <summary>The game's exceptions so far, for a failure message.</summary>
     public static string Errors => string.Join("\n", Engine.Errors);
 
+    /// <summary>The main menu's rest button (BtnDaySkip).</summary>
+    public static GameObject RestButton => UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject;
+
     /// <summary>The player rests: a look at the day, then the rest button (BtnDaySkip); runs until the next day has begun.</summary>
     public static void Rest()
     {
         var pd = GlobalValues.GameValues.PlayerData;
         int turn = pd.Turns;
         RunUntil(() => false, 3);
-        Click(UnityEngine.Object.FindObjectsOfType<BtnDaySkip>(true).Single().gameObject);
+        Click(RestButton);
         if (RunUntil(() => pd.Turns > turn, 600) < 0) throw new Exception("Day " + turn + " does not end.\n" + Errors);
     }
 
