@@ -830,7 +830,7 @@ public class AVGManager
 							{
 								'&'
 							});
-							isMatch = checkAndGetAVGEventsCommonIDCheck(GlobalValues.GameValues.PlayerData.HasBackpackItemList, idStrArr, dataID, conditionType, isCheckExplore, false);
+							isMatch = checkAndGetAVGEventsCommonIDCheck(GlobalValues.GameValues.PlayerData.HasBackpackItemList, idStrArr, dataID, conditionType, isCheckExplore, true);
 							if (isMatch)
 							{
 								continue;
@@ -1857,6 +1857,7 @@ public class AVGManager
 			}
 			else
 			{
+				isStart = true;
 				this.loadResCompleted();
 			}
 			yield return null;
@@ -2403,6 +2404,7 @@ public class AVGManager
 					AVGData checkedAVG = CheckAndGetAVGEvent();
 					if (!GlobalValues.GameValues.ThisCheckAVGList.Contains(adventureAVG))
 					{
+						adventureAVG = checkedAVG;
 						if (checkedAVG != null)
 						{
 							GlobalValues.GameValues.PlayerData.ThisTurnAdventureAVGIDList[k] = checkedAVG.ID;
