@@ -32,9 +32,9 @@ public class AlbumMemoryPanel : CreateListParent
         data.Add("interactable", true);//預設都是BTN按下去會動
         data.Add("active_image_thumbnail", true);
 
-        // The memory array is read even when isAVG is false, so it must be at least as long as the
-        // spine list.
-        string spriteName = GlobalValues.GameValues.AlbumMemoryDataArr[index].FileName.ToLower();
+        // The memory array is read only when isAVG is true; otherwise the spine list supplies
+        // the name.
+        string spriteName = isAVG ? GlobalValues.GameValues.AlbumMemoryDataArr[index].FileName.ToLower() : null;
         if(!isAVG)
         {
             spriteName = GlobalValues.GameValues.AllAlbumSpineList[index].ToLower()+"_0";
