@@ -92,6 +92,10 @@ public class BtnChipUnit : BtnCtrlParent
                     }
                 }
             }
+            else if (btnUsedChipUnit.PlayerDataChipIndex >= 0 && btnUsedChipUnit.PlayerDataChipIndex < CachedTransform().parent.childCount)
+            { //將Panel上的對應晶片btn反灰變回
+                CachedTransform().parent.GetChild(btnUsedChipUnit.PlayerDataChipIndex).GetComponent<Button>().interactable = true;
+            }
         }
 
         //左邊格子塞晶片
