@@ -60,6 +60,10 @@ public class BtnCommonFunc
                 { //ex:有物品6個，3頁 bt1(0+0)btn2(0+1)btn3(0+2) bt4(3+0)btn5(3+1)btn6(3+2)
                     btnsArr[i].GetComponent<Button>().interactable = true;
                 }
+                else
+                {
+                    btnsArr[i].GetComponent<Button>().interactable = false;
+                }
             }
 
 
