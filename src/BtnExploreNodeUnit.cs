@@ -80,7 +80,7 @@ public class BtnExploreNodeUnit : BtnCtrlParent
                 GlobalValues.GameValues.IsPassedThisExploreNode = false;
                 // Clicking is re-enabled here only when there are no result messages to close and
                 // the explore is not finished. Otherwise the last message's hide action does it.
-                if (ChosenNodeData.ResultMessageList.Count==0&&GlobalValues.GameValues.IsFinishedThisExplore==false)
+                if ((ChosenNodeData==null||ChosenNodeData.ResultMessageList.Count==0)&&GlobalValues.GameValues.IsFinishedThisExplore==false)
                 {
                     GlobalValues.GameValues.IsCouldClickExploreNodeBtn = true;
                     GlobalValues.GameValues.ExploreManager.CheckAllCouldChosenNode();
@@ -256,6 +256,7 @@ public class BtnExploreNodeUnit : BtnCtrlParent
             }
             else
             {   
+                GlobalValues.GameValues.ExploreManager.SetRoleOnTheNode(GlobalValues.GameValues.NowExploreFSM, GlobalValues.GameValues.NowExploreNodeID, GlobalValues.GameValues.LastExploreNodeID);
                 GlobalValues.GameValues.IsCouldClickExploreNodeBtn = true;
                 GlobalValues.GameValues.IsPassedThisExploreNode = true;
                 msg = "Nothing";
