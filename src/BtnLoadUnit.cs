@@ -61,7 +61,7 @@ public class BtnLoadUnit : BtnCtrlParent
         }
         else
         {
-            thisBtnIndex = CachedTransform().GetSiblingIndex();
+            thisBtnIndex = onePageNumber * CachedTransform().parent.GetSiblingIndex() + CachedTransform().GetSiblingIndex();
         }
 
         // Stored globally because the confirm action below reads BtnLoadIndex, not the captured
