@@ -8,6 +8,7 @@ using UnityEngine.UI;
 /// </summary>
 public class BtnOpenVideo : BtnCtrlParent
 {
+    private static UnityEngine.Events.UnityAction skipAction;
 
     public override void OnBtn()
     {
@@ -67,8 +68,12 @@ public class BtnOpenVideo : BtnCtrlParent
 
             
         };
-        // A new listener is added on every press. Earlier lambdas stay attached and also run on
-        // each skip click.
+        // The listener from the previous press is removed before the new one is added.
+        if (skipAction != null)
+        {
+            btn.onClick.RemoveListener(skipAction);
+        }
+        skipAction = ua;
         btn.onClick.AddListener(ua);
 
         //增加監聽
