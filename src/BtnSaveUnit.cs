@@ -42,7 +42,7 @@ public class BtnSaveUnit : BtnCtrlParent
         }
         else
         {
-            thisBtnIndex = CachedTransform().GetSiblingIndex();
+            thisBtnIndex = onePageNumber * CachedTransform().parent.GetSiblingIndex() + CachedTransform().GetSiblingIndex();
         }
 
         UnityAction action;
