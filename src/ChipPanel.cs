@@ -25,8 +25,9 @@ public class ChipPanel : CreateListParent
             if (GlobalValues.GameValues.PlayerData.HasChipList[i].Ammo <= 0)
             {
                 Debug.Log(GlobalValues.GameValues.PlayerData.HasChipList[i].ID);
-                (new UpdatePlayerChip()).Remove(ref GlobalValues.GameValues.PlayerData, GlobalValues.GameValues.PlayerData.HasChipList[i].ID);
-                (new ItemSetAttr()).SetItemAttr(GlobalValues.GameValues.PlayerData, GlobalValues.GAME_PARAMETER.ItemDataType_ENUM.CHIP, GlobalValues.GameValues.PlayerData.HasChipList[i].ID, GlobalValues.GeneralValues.ValueSet_ENUM.MINUS);
+                int removedChipID = GlobalValues.GameValues.PlayerData.HasChipList[i].ID;
+                (new UpdatePlayerChip()).Remove(ref GlobalValues.GameValues.PlayerData, removedChipID);
+                (new ItemSetAttr()).SetItemAttr(GlobalValues.GameValues.PlayerData, GlobalValues.GAME_PARAMETER.ItemDataType_ENUM.CHIP, removedChipID, GlobalValues.GeneralValues.ValueSet_ENUM.MINUS);
                 i--;
             }
         }
