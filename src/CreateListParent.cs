@@ -1209,23 +1209,29 @@ public class CreateListParent : MyMonoBehaviour {
                     // so every page starts again at row 0. For example, with one_row_nums = 4,
                     // one_page_rows = 2 and add_index = 9: 9 % 8 = 1, and 1 / 4 = 0, so the unit
                     // is in row 0 of page 1.
-                    placeV_modulus = Mathf.FloorToInt((add_index % (one_row_nums * one_page_rows)) / placeH);
+                    if (divide != 0)
+                    {
+                        placeV_modulus = Mathf.FloorToInt((add_index % (one_row_nums * one_page_rows)) / placeH);
+                    }
                     // The leaning distances shift each row sideways by leaning_dis_x and each
                     // column vertically by leaning_dis_y. With both at 0 this is a plain grid.
                     one_unit.transform.position = one_unit.transform.TransformPoint((init_pos.x + (grid_distance_x * placeV) + (unit_width * placeV) + (placeV_modulus * leaning_dis_x)), (init_pos.y - (grid_distance_y * placeV_modulus) - (unit_height * placeV_modulus) + (placeV * leaning_dis_y)), 0);
 
-                    RectTransform page_obj_rt = page_obj_list[divide_times].GetComponent<RectTransform>();
-                    page_obj_rt.anchorMin = new Vector2(0, 1);
-                    page_obj_rt.anchorMax = new Vector2(0, 1);
-                    page_obj_rt.pivot = new Vector2(0, 1);
-                    // This zero sizeDelta replaces the list-sized rect set when the page was
-                    // created, but only for pages laid out to the right.
-                    page_obj_rt.sizeDelta = new Vector2(0, 0);
-                    // Each page is pinned top-left and moved right by one page width plus
-                    // page_distance_x per page index. For example, with unit_width 100, 4 per row,
-                    // grid_distance_x 10 and page_distance_x 50, page 1 starts at 1 * (400 + 30) +
-                    // 50 = 480.
-                    page_obj_rt.anchoredPosition = new Vector2(divide_times * (unit_width * one_row_nums + grid_distance_x * (one_row_nums - 1)) + page_distance_x * divide_times, 0);
+                    if (divide != 0)
+                    {
+                        RectTransform page_obj_rt = page_obj_list[divide_times].GetComponent<RectTransform>();
+                        page_obj_rt.anchorMin = new Vector2(0, 1);
+                        page_obj_rt.anchorMax = new Vector2(0, 1);
+                        page_obj_rt.pivot = new Vector2(0, 1);
+                        // This zero sizeDelta replaces the list-sized rect set when the page was
+                        // created, but only for pages laid out to the right.
+                        page_obj_rt.sizeDelta = new Vector2(0, 0);
+                        // Each page is pinned top-left and moved right by one page width plus
+                        // page_distance_x per page index. For example, with unit_width 100, 4 per row,
+                        // grid_distance_x 10 and page_distance_x 50, page 1 starts at 1 * (400 + 30) +
+                        // 50 = 480.
+                        page_obj_rt.anchoredPosition = new Vector2(divide_times * (unit_width * one_row_nums + grid_distance_x * (one_row_nums - 1)) + page_distance_x * divide_times, 0);
+                    }
                 }
             }
             else if (list_type == ListType.InLine)
@@ -1315,6 +1321,7 @@ public class CreateListParent : MyMonoBehaviour {
     {
         // 換頁方向
         int minus_key = 1;
+        int old_page = pageNowNumber;
 
         // 判定該事件為 left 事件
         if (direction == GlobalValues.GeneralValues.Direct_ENUM.left)
@@ -1353,6 +1360,10 @@ public class CreateListParent : MyMonoBehaviour {
             #region 當頁碼已經移動的範圍到這一頁時
             // The shift is one_page_width, which is set only for grids paged to the right.
             // Otherwise the value is 0 and the position does not change.
+            if (pageNowNumber == old_page)
+            {
+                minus_key = 0;
+            }
             list_group_obj.transform.position = new Vector3(list_group_obj.transform.position.x + (one_page_width * minus_key), list_group_obj.transform.position.y, 0);
             #endregion
         }
