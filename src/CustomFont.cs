@@ -66,10 +66,10 @@ public class CustomFont : MyMonoBehaviour {
     /// </summary>
     void NormalHandle<T>(SerializableDictionaryBase<string, T> dict, T defultValue) {
         var dictCount = dict.Count;
-        // The check compares FontDict's count, not dict's, so other dictionaries are padded only
-        // when FontDict is out of step.
-        if (FontDict.Count != GlobalValues.SETTING_PARAMETER.LanguageTypeArr.Length) {
-            if (GlobalValues.SETTING_PARAMETER.LanguageTypeArr.Length > FontDict.Count) {
+        // The check compares dict's own count, so each dictionary is padded whenever it is
+        // out of step.
+        if (dictCount != GlobalValues.SETTING_PARAMETER.LanguageTypeArr.Length) {
+            if (GlobalValues.SETTING_PARAMETER.LanguageTypeArr.Length > dictCount) {
                 // Example: three languages and one entry gives count 2, adding LanguageTypeArr[1]
                 // and [2]; keys are assumed to follow array order.
                 int count = GlobalValues.SETTING_PARAMETER.LanguageTypeArr.Length - dictCount;
