@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Chip the player owns, with the slot it is fitted into and its remaining ammo.
@@ -207,16 +208,15 @@ public class PlayerHasEquipItemUnit : DataParent
     }
 
     /// <summary>
-    /// Parses the date string using the current culture and turns the 64-bit Ticks into an int. The
-    /// cast keeps only the low 32 bits, so the result can be negative and does not keep the order
-    /// of the dates.
+    /// Parses the date string with the invariant culture (it is written in en-US) and returns whole
+    /// seconds since the Unix epoch, treating the parsed time as UTC, so values keep their order.
     /// </summary>
     public int DateInt
     {
         get
         {
-            DateTime tempPlayerDateTime = System.Convert.ToDateTime(_Date);
-            return (int)tempPlayerDateTime.Ticks;
+            DateTime tempPlayerDateTime = System.Convert.ToDateTime(_Date, CultureInfo.InvariantCulture);
+            return (int)new DateTimeOffset(DateTime.SpecifyKind(tempPlayerDateTime, DateTimeKind.Utc)).ToUnixTimeSeconds();
         }
     }
 }
