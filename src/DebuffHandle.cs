@@ -49,8 +49,8 @@ public class BuffAndDebuffHandleParent
             {
                 // 找到對於的buff剩餘日數據
                 BuffData findData = Array.Find(GlobalValues.GameValues.BuffDataArr, x => x.ID == ID);
-                // A missing BuffData leaves LeftDay at its default. findData is still read in the
-                // loop below and throws if the list is not empty.
+                // A missing BuffData leaves LeftDay at its default. The type check in the loop below
+                // then removes nothing.
                 if (findData == null)
                 {
                     string errorTxt = "BuffData找不到ID為[" + ID.ToString() + "]的資料";
@@ -74,7 +74,7 @@ public class BuffAndDebuffHandleParent
                     }
                     else
                     {
-                        if (findData.Type == tempdata.Type)
+                        if (findData != null && findData.Type == tempdata.Type)
                         {
                             RemoveAt(i);
                             --i;
