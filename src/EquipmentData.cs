@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Equipment row with quality, stats, skill lists and a date string.
@@ -189,15 +190,16 @@ public class EquipmentData : ItemDataParent
     }
 
     /// <summary>
-    /// Parses Date with the current culture, then casts the 64-bit tick count to int. The explicit
-    /// cast keeps only the low 32 bits, so the result can be negative and values do not keep their
-    /// order. A string that does not parse throws FormatException on each read.
+    /// Parses Date with the invariant culture and returns whole seconds since the Unix epoch,
+    /// treating the parsed time as UTC, so values keep their order. A string that does not parse
+    /// throws FormatException on each read.
     /// </summary>
     public int DateInt
     {
         get
         {
-            return (int)Convert.ToDateTime(this.Date).Ticks;
+            DateTime parsed = Convert.ToDateTime(this.Date, CultureInfo.InvariantCulture);
+            return (int)new DateTimeOffset(DateTime.SpecifyKind(parsed, DateTimeKind.Utc)).ToUnixTimeSeconds();
         }
     }
 
