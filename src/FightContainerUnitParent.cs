@@ -621,14 +621,14 @@ public class FightContainerUnitParent : MyMonoBehaviour
                      !IsDizzyLimbs,
                      !IsDizzyChip
                 };
-                // If a full stun is still in effect, all four groups are enabled anyway when any
+                // If a full stun is still in effect, all four groups stay locked when any other
                 // stun is cleared.
                 if(_Dizzy > 0)
                 {
-                    isActive[0] = true;
-                    isActive[1] = true;
-                    isActive[2] = true;
-                    isActive[3] = true;
+                    isActive[0] = false;
+                    isActive[1] = false;
+                    isActive[2] = false;
+                    isActive[3] = false;
                 }
                 GlobalValues.GameValues.FightManager.SetAllPlayerSkillActive(isActive);
             }
