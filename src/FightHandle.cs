@@ -2467,7 +2467,9 @@ public class FightHandle : MyMonoBehaviour
                 Debug.LogError(strErroe);
             }
             
-            // data is only logged when null and then dereferenced here.
+            // A missing equipment record gets an empty one, so the loop below runs zero times
+            // instead of throwing.
+            if (data == null) data = new EquipmentData();
             for (int skillIndex = 0; skillIndex < data.SkillList.Count; skillIndex++)
             {
                 if (unit.ToggleFightSkillList[skillIndex].gameObject.activeInHierarchy)
