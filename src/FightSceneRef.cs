@@ -298,6 +298,7 @@ public class FightSceneRef : MyMonoBehaviour
                  var msg = ("\n玩家裝備資料沒有該ID["+GlobalValues.GameValues.PlayerData.EquipNowList[i]+"]");
                      GlobalFuncs.SystemMsgAddWords(msg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                  Debug.LogError(msg);
+                 continue;
 
              }
 
@@ -334,9 +335,10 @@ public class FightSceneRef : MyMonoBehaviour
                 // Chips with no ammo left are removed from the player data and their item
                 // attributes are subtracted. i-- makes up for the removal so the next chip, which
                 // shifts into slot i, is not skipped.
-                new UpdatePlayerChip().Remove(ref GlobalValues.GameValues.PlayerData,GlobalValues.GameValues.PlayerData.HasChipList[i].ID);
+                var emptyChipID = GlobalValues.GameValues.PlayerData.HasChipList[i].ID;
+                new UpdatePlayerChip().Remove(ref GlobalValues.GameValues.PlayerData,emptyChipID);
                 new ItemSetAttr().SetItemAttr(GlobalValues.GameValues.PlayerData, GlobalValues.GAME_PARAMETER.ItemDataType_ENUM.CHIP,
-                    GlobalValues.GameValues.PlayerData.HasChipList[i].ID, GlobalValues.GeneralValues.ValueSet_ENUM.MINUS);
+                    emptyChipID, GlobalValues.GeneralValues.ValueSet_ENUM.MINUS);
              
                 i--;
             }
