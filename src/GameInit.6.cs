@@ -673,7 +673,11 @@ public partial class GameInit : MyMonoBehaviour
                 string ConditionUnit = GlobalValues.GameValues.ShopDataArr[i].ConditionList[j];
                 // The condition kind is the first "^" part of each entry; only NO_CONDITION and
                 // HAD_REQUEST_OR are accepted.
-                int ConditionKind = int.Parse(ConditionUnit.Split('^')[0]);
+                if (!int.TryParse(ConditionUnit.Split('^')[0], out int ConditionKind))
+                {
+                    Debug.LogError("ShopData裡ID為[" + GlobalValues.GameValues.ShopDataArr[i].ID + "]裡的List_ConditionList種類填錯,填成[" + ConditionUnit + "](目前只允許0和2)");
+                    continue;
+                }
                 switch (ConditionKind)
                 {
                     case (int)GlobalValues.SHOP_PARAMETER.CONDITIONKIND_ENUM.NO_CONDITION:
@@ -696,7 +700,13 @@ public partial class GameInit : MyMonoBehaviour
                     // HAD_REQUEST_OR format: "kind^A or B&C", where "&" separates groups and "or"
                     // separates alternatives within a group. "2^10or11&12" gives the groups [10,
                     // 11] and [12].
-                    string[] OrConditionArr = ConditionUnit.Split('^')[1].Split('&');
+                    string[] tmpConditionPartArr = ConditionUnit.Split('^');
+                    if (tmpConditionPartArr.Length < 2)
+                    {
+                        Debug.LogError("ShopData裡ID為[" + GlobalValues.GameValues.ShopDataArr[i].ID + "]裡的List_ConditionList格式有誤[" + ConditionUnit + "]");
+                        continue;
+                    }
+                    string[] OrConditionArr = tmpConditionPartArr[1].Split('&');
 
                     for (int k = OrConditionArr.Length, OrConditionArrI = 0; OrConditionArrI < k; OrConditionArrI++)
                     {
@@ -1373,7 +1383,7 @@ public partial class GameInit : MyMonoBehaviour
                                                   + string.Join(",", (int[])System.Enum.GetValues(typeof(GlobalValues.GAME_PARAMETER.STEAM_ACHIEVEMENT_KIND))) + "]");
                     }
                 }
-                string tmpAVGIDStr = SplitArr[1];
+                string tmpAVGIDStr = SplitArr.Length > 1 ? SplitArr[1] : "";
                 if (!int.TryParse(tmpAVGIDStr, out int tmpAVGID))
                 {
                     Debug.LogError("SteamData的APIName[" + GlobalValues.GameValues.SteamDataArr[i].APIName + "]裡欄位ConditionList_1輸入的不是數字[" + tmpAVGIDStr + "]");
