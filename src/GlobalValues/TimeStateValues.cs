@@ -92,7 +92,7 @@ namespace GlobalValues
         public static string[] TIME_STATE_CLASS_NAME_ARR_StayUp = // 新增TimeState要修改
         {   
             "State1TimeState", "State2TimeState", "State3TimeState", "State4TimeState",
-            "State5TimeState", "State6TimeState", " State7TimeState", "State8TimeStateStayUp", "State9TimeState",
+            "State5TimeState", "State6TimeState", "State7TimeState", "State8TimeStateStayUp", "State9TimeState",
         };
 
         /// <summary>
