@@ -354,7 +354,7 @@ public class InventionTreeView : TreeViewMySampleData
                                                     GlobalValues.GameValues.NowDisplayInventionList[equipmentType][i].Insert(k, addData);
                                                     break;
                                                 }
-                                                else
+                                                else if (k == lenght - 1)
                                                 {
                                                     GlobalValues.GameValues.NowDisplayInventionList[equipmentType][i].Add(addData);
                                                     break;
