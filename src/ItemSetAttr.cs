@@ -183,9 +183,15 @@ public class ItemSetAttr
                 skillMsg += "改造後的技能:";
                 for (int i = 0; i < listCount; i++)
                 {
-                    // Custom skills are added for both PLUS and MINUS; they are never removed
-                    // here.
-                    PlayerData.HasSkillList.Add(playerHasEquipItemUnitInfo.CustomSkillList[i]);
+                    // Custom skills are added on PLUS, and one copy of each is removed on MINUS.
+                    if (valueSet_ENUM == GeneralValues.ValueSet_ENUM.PLUS)
+                    {
+                        PlayerData.HasSkillList.Add(playerHasEquipItemUnitInfo.CustomSkillList[i]);
+                    }
+                    else if (valueSet_ENUM == GeneralValues.ValueSet_ENUM.MINUS)
+                    {
+                        PlayerData.HasSkillList.Remove(playerHasEquipItemUnitInfo.CustomSkillList[i]);
+                    }
                     if (i != listCount - 1)
                     {
                         skillMsg += playerHasEquipItemUnitInfo.CustomSkillList[i].ToString() + ",";
@@ -365,8 +371,8 @@ public class ItemSetAttr
                     string baseName = Regex.Split(realName, "Base")[0];
                     if (realName.Contains("Base"))
                     {
-                        // The derived value always gets setValue added, in both PLUS and MINUS.
-                        int tmp = (int)GlobalFuncs.GetValueByString(typeof(PlayerData), baseName, false, GameValues.PlayerData) + setValue;
+                        // The derived value gets setValue added on PLUS and subtracted on MINUS.
+                        int tmp = (int)GlobalFuncs.GetValueByString(typeof(PlayerData), baseName, false, GameValues.PlayerData) + (valueSet_ENUM == GeneralValues.ValueSet_ENUM.MINUS ? -setValue : setValue);
                         GlobalFuncs.SetValueByString<int>(typeof(PlayerData), baseName, tmp, false, GameValues.PlayerData);
                         GlobalFuncs.SystemMsgAddWords("目前[" + baseName + "]:"
                                 + typeof(PlayerData).GetProperty(baseName).GetValue(PlayerData)?.ToString() +
