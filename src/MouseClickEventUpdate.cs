@@ -28,11 +28,11 @@ public class MouseClickEventUpdate : MyMonoBehaviour
             isHideAnimating = thisPanelUIView.IsHiding;
         }
         //縮短判斷時間
-        if (Input.GetKey(KeyCode.Mouse0) && leftClick != null)
+        if (Input.GetKeyUp(KeyCode.Mouse0) && leftClick != null)
         {   //滑鼠左鍵
             leftClick.Invoke();
         }
-        else if (Input.GetKey(KeyCode.Mouse2) && middleClick != null)
+        else if (Input.GetKeyUp(KeyCode.Mouse2) && middleClick != null)
         {  //滑鼠中鍵
             middleClick.Invoke();
         }
