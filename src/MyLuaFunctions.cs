@@ -212,6 +212,7 @@ public class MyLuaFunctions : MyMonoBehaviour
             {
                 //一般的Int值
                 int temp = (int)attrProperti.GetValue(GlobalValues.GameValues.PlayerData);
+                int oldValue = temp;
                 if (IsAddOrReduceValue == false)
                 {
                     // In absolute mode the current value is dropped, so temp + intValue is simply
@@ -229,7 +230,7 @@ public class MyLuaFunctions : MyMonoBehaviour
                     // applied to AtkBase.
                     string[] splitStr = Regex.Split(attrName, "Base");
                     string baseAttrName = splitStr[0];
-                    int valueByString = (int)GlobalFuncs.GetValueByString(typeof(PlayerData), baseAttrName, false, GlobalValues.GameValues.PlayerData) + intValue;
+                    int valueByString = (int)GlobalFuncs.GetValueByString(typeof(PlayerData), baseAttrName, false, GlobalValues.GameValues.PlayerData) + (result - oldValue);
                     GlobalFuncs.SetValueByString(typeof(PlayerData), baseAttrName, valueByString, false, GlobalValues.GameValues.PlayerData);
                 }
             }
