@@ -49,6 +49,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                             GlobalFuncs.SystemMsgAddWords(_msg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                             Debug.LogError(_msg);
 
+                            Stop();
                             return;
                         }
                         _root = _cha.transform;
@@ -60,6 +61,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                         GlobalFuncs.SystemMsgAddWords(_msg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                         Debug.LogError(_msg);
 
+                        Stop();
                         return;
                     }
                 }
@@ -101,8 +103,9 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                             GlobalFuncs.SystemMsgAddWords(_msg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                             Debug.LogError(_msg);
                         }
-                        // Returning without Stop() leaves the command running, so a bad target
-                        // never reaches the animation step.
+                        // Stopping here ends the command, so a bad target never reaches the
+                        // animation step.
+                        Stop();
                         return;
                     }
                 }
@@ -123,6 +126,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
 
                     GlobalFuncs.SystemMsgAddWords(_msg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                     Debug.LogError(_msg);
+                    Stop();
                     return;
                 }
             }
@@ -174,13 +178,14 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                 }
             }
 
-            // If no layer has the state the error is logged and Stop() is skipped.
+            // If no layer has the state the error is logged and the command stops.
             if (!_aniExists)
             {
                 string _msg = "\nDialogue System的Conversation Title為[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title + "]裡的ID為[" + GlobalValues.GameValues.NowDialogueEntry.id + "]的節點在使用" + commandName + ":所有Layer都沒有動畫[" + _animeName + "]";
 
                 GlobalFuncs.SystemMsgAddWords(_msg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                 Debug.LogError(_msg);
+                Stop();
                 return;
             }
 
