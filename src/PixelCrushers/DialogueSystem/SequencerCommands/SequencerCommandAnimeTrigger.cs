@@ -17,9 +17,9 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             StandardUISubtitlePanel _selectedPanel = _standardDialogueUi.conversationUIElements.standardSubtitleControls.GetPanel(subtitle, out actor);
             string _triggerName = GetParameter(0);
             Animator _anima = _selectedPanel.portraitImage.GetComponent<Animator>();
-            // The trigger fires only when GetBool on that name returns true; otherwise an error is
+            // The trigger fires only when the Animator has a trigger parameter of that name; otherwise an error is
             // logged.
-            if (_anima.GetBool(_triggerName)) _anima.SetTrigger(_triggerName);
+            if (System.Array.Exists(_anima.parameters, p => p.name == _triggerName && p.type == AnimatorControllerParameterType.Trigger)) _anima.SetTrigger(_triggerName);
             else Debug.LogError(("[" + speaker.name + "]沒有動畫Trigger[" + _triggerName + "]"));
 
             Stop();
