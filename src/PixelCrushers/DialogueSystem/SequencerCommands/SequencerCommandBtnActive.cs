@@ -80,7 +80,8 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
 
                     GlobalFuncs.SystemMsgAddWords(_msg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                     Debug.LogError(_msg);
-                    // This command never calls Stop(), in any of its paths.
+                    // This command calls Stop() in every path.
+                    Stop();
                     return;
                 }
 
@@ -92,6 +93,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                 GlobalFuncs.SystemMsgAddWords(_msg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                 Debug.LogError(_msg);
             }
+            Stop();
         }
     }
 }
