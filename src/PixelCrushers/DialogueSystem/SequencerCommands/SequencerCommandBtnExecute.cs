@@ -40,6 +40,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
 
                     GlobalFuncs.SystemMsgAddWords(_msg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                     Debug.LogError(_msg);
+                    Stop();
                     return;
                 }
             }
@@ -50,6 +51,8 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                 GlobalFuncs.SystemMsgAddWords(_msg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                 Debug.LogError(_msg);
             }
+
+            Stop();
         }
     }
 }
