@@ -130,6 +130,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                 GlobalFuncs.SystemMsgAddWords(erStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                 Debug.LogError(erStr);
             }
+            Stop();
         }
 
     }
