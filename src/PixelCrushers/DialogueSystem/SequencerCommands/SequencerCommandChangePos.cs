@@ -19,8 +19,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
         private UIView theUIView = null;
 
         /// <summary>
-        /// The position is applied once in Awake. Stop is never called here, so the command's end
-        /// depends on the sequencer.
+        /// The position is applied once in Awake, after which the command stops itself.
         /// </summary>
         protected void Awake()
         {
@@ -98,6 +97,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                 GlobalFuncs.SystemMsgAddWords(erStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                 Debug.LogError(erStr);
             }
+            Stop();
         }
 
     }
