@@ -92,14 +92,14 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands {
                     }
 
                     // This loop also reads mode=. Its key is not in the dictionary, so the value
-                    // is ignored here. A parameter with no '=' throws before the try block.
+                    // is ignored here. A parameter with no '=' is skipped.
                     int valDicL = GetParameters().Split(',').Length;
                     for (int i = 1; i < valDicL; i++)
                     {
                         String[] val = GetParameter(i).Split(new[] { "=" }, StringSplitOptions.None); ;
                         var key = val[0].ToLower();
-                        var value = val[1];
-                        if (valDic.ContainsKey(key))
+                        var value = val.Length > 1 ? val[1] : null;
+                        if (val.Length > 1 && valDic.ContainsKey(key))
                         {
                             valDic[key] = value;
                         }
@@ -116,11 +116,10 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands {
                                 findUIView.HideBehavior.Animation.Move.StartDelay = float.Parse(valDic["movedelay"], System.Globalization.CultureInfo.InvariantCulture);
                                 findUIView.HideBehavior.Animation.Move.Duration = float.Parse(valDic["moveduration"], System.Globalization.CultureInfo.InvariantCulture);
 
-                                // When all six from/to values are given, the custom values are
-                                // turned off and only moveto is used as a Doozy direction; the
-                                // given numbers are then ignored.
-                                if (valDic["movexto"] == null || valDic["moveyto"] == null || valDic["movezto"] == null
-                                || valDic["movexfrom"] == null || valDic["moveyfrom"] == null || valDic["movezfrom"] == null)
+                                // When no from/to value is given, the custom values are
+                                // turned off and only moveto is used as a Doozy direction.
+                                if (valDic["movexto"] != null || valDic["moveyto"] != null || valDic["movezto"] != null
+                                || valDic["movexfrom"] != null || valDic["moveyfrom"] != null || valDic["movezfrom"] != null)
                                 {
                                     RectTransform viewRectTransform = findUIView.RectTransform;
                                     // The view must have a MarkToGetGroupObj child, otherwise this
@@ -317,11 +316,16 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands {
                         centerRectTransform.localScale = new Vector3(0, 0, 0);
 
                         // A view that is still showing hides at once when its show ends. A view
-                        // that is already hiding or hidden gets no new Hide call, so the command
-                        // ends only when an existing hide calls OnFinished, or when the view is
-                        // gone and Update stops it.
+                        // that is already hiding gets no new Hide call, so the command ends only
+                        // when the existing hide calls OnFinished, or when the view is gone and
+                        // Update stops it. A view that is already hidden is destroyed at once.
                         if (theUIView.IsShowing || theUIView.IsHiding || theUIView.IsHidden)
                         {
+                            if (theUIView.IsHidden)
+                            {
+                                Destroy(findUIView.transform.parent.gameObject);
+                                this.Stop();
+                            }
                             if (theUIView.IsShowing)
                             {
                                 findUIView.AutoHideAfterShow = true;
@@ -342,6 +346,8 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands {
                        "[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title + "]"
                        + "裡的ID為[" + GlobalValues.GameValues.NowDialogueEntry.id + "]的節點在使用" + commandName
                        + "函式的某項參數=後有可能並非數字或正確的字串所造成的錯誤";
+
+                        theUIView = null;
 
                         GlobalFuncs.SystemMsgAddWords(erStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                         Debug.LogError(erStr);
