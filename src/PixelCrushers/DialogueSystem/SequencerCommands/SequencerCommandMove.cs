@@ -172,12 +172,13 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             {
                 Debug.LogWarning(string.Format("{0}: Sequencer: MoveTo() subject '{1}' wasn't found.", new System.Object[] { DialogueDebug.Prefix, GetParameter(0) }));
             }
+            if (tweener == null) Stop();
         }
 
 
         /// <summary>
-        /// Stop is called only on completion. If the subject or marker is missing, nothing in this
-        /// class stops the command.
+        /// Stop is called on completion. If no tween was created, Start stops the command
+        /// itself.
         /// </summary>
         private void OnComplete()
         {
@@ -193,7 +194,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                 tweener.Kill(true);
                 RectTransform rt = subject.GetComponent<RectTransform>();
                 if (rt != null)
-                    rt.anchoredPosition3D = new Vector3(x, y, z);
+                    rt.localPosition = new Vector3(x, y, z);
                 Stop();//結束這個命令
             }
         }
