@@ -1,6 +1,7 @@
 using UnityEngine;
 using PixelCrushers.DialogueSystem;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 namespace PixelCrushers.DialogueSystem.SequencerCommands
 {
@@ -27,9 +28,9 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                 setTra = GetSubject(0);
                 string content1 = GetParameter(1);
                 float scaleX = 1,scaleY = 1;
-                // float.TryParse here uses the current culture, unlike the invariant parsing in
-                // Loop and Move, so a "1.5" parameter can fail under a comma-decimal culture.
-                if (float.TryParse(content1, out scaleX))//測試string類型能否轉成數字格式
+                // float.TryParse here uses the invariant culture, like the parsing in
+                // Loop and Move, so a "1.5" parameter is read the same under any culture.
+                if (float.TryParse(content1, NumberStyles.Float, CultureInfo.InvariantCulture, out scaleX))//測試string類型能否轉成數字格式
                 {
                     string content2 = GetParameter(2);
                     // With only x given, y gets its absolute value: -1 gives (-1, 1), a horizontal
@@ -49,7 +50,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                     {
                         // On a bad y, TryParse sets scaleY to 0 and the scale is still applied
                         // after the error is logged, which flattens the object.
-                        if (!float.TryParse(content2, out scaleY))
+                        if (!float.TryParse(content2, NumberStyles.Float, CultureInfo.InvariantCulture, out scaleY))
                         {
                             string str = "Dialogue System的Conversation Title為[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title
                             + "]裡的ID為[" + GlobalValues.GameValues.NowDialogueEntry.id + "]的節點在使用" + commandName + "函式的第2個參數輸入錯:" + content2 + "[不是數字]";
