@@ -67,9 +67,10 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                         {
                             lastStrs = "03";
                         }
+                        string noTimeName = imgName;
                         imgName = imgName.Substring(0, imgName.Length - 2) + lastStrs;
 
-                        // The miss is only logged; the lookup further down still uses this name.
+                        // The miss is logged and the name before the time change is used instead.
                         if (!GlobalValues.GameObjs.SprResLoadDic.ContainsKey(imgName.ToLower()))
                         {
                             string tmpMesg = "Dialogue System的Conversation Title為[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title + "]裡的ID為["
@@ -77,6 +78,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                                              + GetParameters() + "]";
                             GlobalFuncs.SystemMsgAddWords(tmpMesg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                             Debug.LogError(tmpMesg);
+                            imgName = noTimeName;
                         }
                     }
 
@@ -85,6 +87,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                     if (IsLanguage && GlobalFuncs.GetSettingValue<string>(GlobalValues.SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE) != "Default")
                     {
 
+                        string noLangName = imgName;
                         imgName = imgName + "_" + GlobalFuncs.GetSettingValue<string>(GlobalValues.SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE);
                         if (!GlobalValues.GameObjs.SprResLoadDic.ContainsKey(imgName.ToLower()))
                         {
@@ -93,6 +96,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                                              + GetParameters() + "]";
                             GlobalFuncs.SystemMsgAddWords(tmpMesg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
                             Debug.LogError(tmpMesg);
+                            imgName = noLangName;
                         }
                     }
 
@@ -122,8 +126,8 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                             }
                         }
                     }
-                    // Throws KeyNotFoundException when a time or language variant was reported
-                    // missing above, so the picture is not shown.
+                    // A time or language variant reported missing above has already fallen back
+                    // to the name before that change.
                     Sprite loadSpriteObj = GlobalValues.GameObjs.SprResLoadDic[imgName.ToLower()];
 
                     var createImageObj = createObj.GetComponentInChildren<Image>();
