@@ -88,7 +88,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                     // Inactive ones are destroyed at once. Visible UIViews play their hide
                     // animation first and are destroyed when it ends, so the old and new content
                     // can overlap on screen for a short time.
-                    foreach (Transform child in setObj.transform)
+                    foreach (Transform child in setObj.transform.Cast<Transform>().ToList())
                     {
                         if (!child.gameObject.activeSelf)
                         {
@@ -481,11 +481,11 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                         float tempZ = 0;
                         // These position and scale parses use TryParse without an invariant
                         // culture, unlike the animation values above.
-                        if (float.TryParse(dicTemp["posx"], out tempX))
+                        if (float.TryParse(dicTemp["posx"], NumberStyles.Float, CultureInfo.InvariantCulture, out tempX))
                         {
-                            if (float.TryParse(dicTemp["posy"], out tempY))
+                            if (float.TryParse(dicTemp["posy"], NumberStyles.Float, CultureInfo.InvariantCulture, out tempY))
                             {
-                                if (float.TryParse(dicTemp["posz"], out tempZ))
+                                if (float.TryParse(dicTemp["posz"], NumberStyles.Float, CultureInfo.InvariantCulture, out tempZ))
                                 {
                                     MarkToGetGroupObj tempGroupMark = createObj.transform.GetComponentInChildren<MarkToGetGroupObj>();
                                     Transform tempPos = tempGroupMark != null ? tempGroupMark.transform : null;
@@ -529,7 +529,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                         float tempScaleValue = 1;
                         if (dicTemp["scale"]!=null)
                         {
-                            if (float.TryParse(dicTemp["scale"],out tempScaleValue))
+                            if (float.TryParse(dicTemp["scale"], NumberStyles.Float, CultureInfo.InvariantCulture, out tempScaleValue))
                             {
                                 // A negative uniform scale flips only the horizontal axis. For
                                 // example, scale=-1 gives (-1, 1, 1), a mirrored image that keeps
@@ -574,11 +574,11 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                         float tempXScale = 1;
                         float tempYScale = 1;
                         float tempZScale = 1;
-                        if (float.TryParse(dicTemp["scalex"], out tempXScale))
+                        if (float.TryParse(dicTemp["scalex"], NumberStyles.Float, CultureInfo.InvariantCulture, out tempXScale))
                         {
-                            if (float.TryParse(dicTemp["scaley"], out tempYScale))
+                            if (float.TryParse(dicTemp["scaley"], NumberStyles.Float, CultureInfo.InvariantCulture, out tempYScale))
                             {
-                                if (float.TryParse(dicTemp["scalez"], out tempZScale))
+                                if (float.TryParse(dicTemp["scalez"], NumberStyles.Float, CultureInfo.InvariantCulture, out tempZScale))
                                 {
                                     MarkToGetGroupObj tempGroupMark = createObj.transform.GetComponentInChildren<MarkToGetGroupObj>();
                                     Transform tempPos = tempGroupMark != null ? tempGroupMark.transform : null;
@@ -660,7 +660,10 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
         private IEnumerator SortLayer(string sortingLayerName,int sortingLayer)
 		{
             yield return new WaitForSecondsRealtime(0.2f);
-            setObj.SetActive(true);
+            if (setObj != null)
+            {
+                setObj.SetActive(true);
+            }
             yield return new WaitForEndOfFrame();
             #region 轉換排序層級
             try
