@@ -22,6 +22,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
         private float startTime;
         private float endTime;
         private ZoomDirection currentDirection;
+        private bool zoomActive;
 
         enum ZoomDirection { Forward=0, Pause=1, Backward=2 };
 
@@ -57,6 +58,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                     // The canvas is switched to world space for the zoom and back to a
                     // screen-space mode when the zoom-out ends.
                     GlobalValues.GameObjs.MainCanvas.renderMode = RenderMode.WorldSpace;
+                    zoomActive = true;
                 }
                 else
                 {
@@ -111,12 +113,20 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                     // setting is the one that stays.
                     GlobalValues.GameObjs.MainCanvas.renderMode = RenderMode.ScreenSpaceOverlay;
                     GlobalValues.GameObjs.MainCanvas.renderMode = RenderMode.ScreenSpaceCamera;
+                    zoomActive = false;
                     Stop();
                 }
             }
         }
         public void OnDestroy()
         {
+            if (zoomActive)
+            {
+                zoomActive = false;
+                Sequencer.SequencerCamera.transform.position = originalPosition;
+                Sequencer.SequencerCamera.orthographicSize = originalSize;
+                GlobalValues.GameObjs.MainCanvas.renderMode = RenderMode.ScreenSpaceCamera;
+            }
         }
     }
 }
