@@ -69,7 +69,8 @@ public class AddPlayerAVG : AddItemInterface
                 GlobalFuncs.NewQuest(ID);
 
                 // A shop condition "kind^A&B" where A and B are like "1or2" passes only when every
-                // &-part contains this ID. A good with no AVG condition is never unlocked here.
+                // &-part contains an AVG the player has seen and one part names this ID. A good with
+                // no AVG condition is never unlocked here.
                 for (int i = 0; i < GlobalValues.GameValues.ShopDataArr.Length; i++)
                 {
                     bool willAdd = true;
@@ -103,7 +104,7 @@ public class AddPlayerAVG : AddItemInterface
                                 int conditionTypeNumberListLength = conditionTypeNumberList.Length;
                                 for (int h = 0; h < conditionTypeNumberListLength; h++)
                                 {
-                                    if (ID == conditionTypeNumberList[h])
+                                    if (playerData.HasAVGList.Contains(conditionTypeNumberList[h]))
                                     {
                                         // A match stops the search of this or-group. willAdd is
                                         // cleared only when the last entry has been checked
@@ -118,7 +119,7 @@ public class AddPlayerAVG : AddItemInterface
                             }
                             // willAdd is not reset between conditions, so a failed condition also
                             // blocks any later AVG condition of the same good.
-                            if (willAdd)
+                            if (willAdd && conditionsStr.Any(part => Regex.Split(part, "or", RegexOptions.IgnoreCase).Any(x => x.Trim() == ID.ToString())))
                             {
                                 GlobalValues.GameValues.PlayerData.SetActiveDict["Btn_Shop_Tip"] = true;
                                 GlobalValues.GameObjs.SetActivePanelObjsDict[GlobalValues.GameObjs.SetActivePanelObjsDict_ENUM.Btn_Shop_Tip].SetActive(true);

@@ -321,6 +321,8 @@ public class ItemTests
     public void AStorySeenMovesItsQuestOnAndOpensItsShopRow()
     {
         ExploreTests.NewGame(); // seen: 10001, 10002
+        // the second opening story completes row 4004's two parts: the shop's tip is lit
+        Assert.True(Pd.SetActiveDict["Btn_Shop_Tip"]);
         ReadQuests();
         Assert.Equal(6002, Pd.HasQuestList[1]);
         var list = Shop(ShopKey.ShopBackpackItemListPanel).GetComponent<ShopBuyListPanel>();
@@ -329,6 +331,7 @@ public class ItemTests
         Assert.Equal(new[] { 4001, 4004 }, GameValues.ShopBackpackItemList.Select(s => s.ID));
         Assert.Equal(2, Rows(list).Length);
         Close<BtnCloseShop>(Shop(ShopKey.ShopPanel));
+        Assert.False(Pd.SetActiveDict["Btn_Shop_Tip"]);
 
         PickInvention(0, 10102);
         // a message over 40 characters long is typed 8 visible characters at a time, its colour tag kept whole and closed
