@@ -293,7 +293,14 @@ public class SettingOtherPanel : MyMonoBehaviour
         GameInit.UILang();
 
         // Re-set after the save so the language name shows in the newly chosen language.
-        GlobalFuncs.SetText(TextLanguage.gameObject, GameObjs.UITextTable.GetFieldTextForLanguage("Textmesh_language_" + LanguageIndex, GlobalFuncs.GetSettingValue<string>(GET_VALUE_ENUM.LANGUAGE)));
+        if (GameObjs.UITextTable != null)
+        {
+            GlobalFuncs.SetText(TextLanguage.gameObject, GameObjs.UITextTable.GetFieldTextForLanguage("Textmesh_language_" + LanguageIndex, GlobalFuncs.GetSettingValue<string>(GET_VALUE_ENUM.LANGUAGE)));
+        }
+        else
+        {
+            GlobalFuncs.SetText(TextLanguage.gameObject, GameObjs.TextTableResLoadDic["UIText".ToLower()].GetFieldTextForLanguage("Textmesh_language_" + LanguageIndex, GlobalFuncs.GetSettingValue<string>(GET_VALUE_ENUM.LANGUAGE)));
+        }
         GlobalFuncs.SetText(TextResolution.gameObject, ResolutionList[ResolutionIndex].Item1.ToString() + "X" + ResolutionList[ResolutionIndex].Item2.ToString());
         GameInit.ChangDialogueFont();
         // Explore and fight screens keep their own name keys, so their texts are looked up again
@@ -449,7 +456,7 @@ public class SettingOtherPanel : MyMonoBehaviour
             TalkTextEffect.charactersPerSecond = realTalkCPS;
             // Both the talk text object and the display settings must exist before the live
             // conversation's typing speed is updated. Otherwise only the preview changes.
-            if (GameObjs.AVGPanelObjsDict[GameObjs.AVGPanelObjsDict_ENUM.Text_Talk] != null && DialogueManager.displaySettings != null)
+            if (GameObjs.AVGPanelObjsDict != null && GameObjs.AVGPanelObjsDict[GameObjs.AVGPanelObjsDict_ENUM.Text_Talk] != null && DialogueManager.displaySettings != null)
             {
                 GameObjs.AVGPanelObjsDict[GameObjs.AVGPanelObjsDict_ENUM.Text_Talk].GetComponent<TextMeshProTypewriterEffect>().charactersPerSecond = realTalkCPS;
                 // The Dialogue System's own subtitle speed is scaled by a factor chosen for the
