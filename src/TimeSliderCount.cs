@@ -58,7 +58,7 @@ public class TimeSliderCount : MyMonoBehaviour
             nowTime = countTimeMax;
         }
         transTime(nowTime);
-        StartCoroutine("countDown", countSeconds);
+        StartCoroutine("countDown");
     }
     public void stopTimeSlider()
     {
