@@ -24,7 +24,7 @@ public class TreeViewMySampleData : MyMonoBehaviour
     /// Clamps to 1..pages, with values at or below zero becoming 1. If pages is ever 0 or less, the
     /// second check still forces 1, so the current page is never below 1.
     /// </summary>
-    protected int pageNowNumber { get { return _pageNowNumber; } set { if (value <= 0) { _pageNowNumber = 1; } else if (value > pages) { _pageNowNumber = pages; } else { _pageNowNumber = value; } if (_pageNowNumber <= 0) { _pageNowNumber = 1; } else if (_pageNowNumber > pages) { _pageNowNumber = pages; } else { _pageNowNumber = value; } } }
+    protected int pageNowNumber { get { return _pageNowNumber; } set { if (value <= 0) { _pageNowNumber = 1; } else if (value > pages) { _pageNowNumber = pages; } else { _pageNowNumber = value; } if (_pageNowNumber <= 0) { _pageNowNumber = 1; } else if (_pageNowNumber > pages) { _pageNowNumber = pages; } } }
 
     /// <summary>
     /// Nothing here changes pages from 1, so unless a subclass updates it, paging never goes past
