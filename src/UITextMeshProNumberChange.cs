@@ -22,6 +22,7 @@ public class UITextMeshProNumberChange : MyMonoBehaviour
     private int nowNumber;
     public bool isMoney;
     private bool isEnabled = false;
+    private bool isRunning = false;
     public string kind;
     // Use this for initialization
     void Awake()
@@ -64,6 +65,7 @@ public class UITextMeshProNumberChange : MyMonoBehaviour
         // of 50; 0 to 15 gives 1.
         indexUnit = System.Math.Abs(thisGoalNumber - nowNumber) / 20;
         if (indexUnit <= 0) { indexUnit = 1; }
+        isRunning = true;
         StartCoroutine(RunText());
     }
 
@@ -75,10 +77,15 @@ public class UITextMeshProNumberChange : MyMonoBehaviour
             isEnabled = false;
             txt.text = thisGoalNumber.ToString();
         }
+        else if (isRunning == true)
+        {
+            ExecuteNumber(thisGoalNumber);
+        }
     }
 
     public void StopMyCoroutine()
     {
+        isRunning = false;
         StopAllCoroutines();
     }
 
@@ -125,6 +132,7 @@ public class UITextMeshProNumberChange : MyMonoBehaviour
             txt.text = now;
             yield return new WaitForSeconds(Speed);
         }
+        isRunning = false;
 
     }
 }
