@@ -18,6 +18,7 @@ public class UITextMeshProTypeWriter : MyMonoBehaviour
     private TextMeshProUGUI txt;
 
     private string story;
+    private Coroutine runTextCoroutine;
     public int OneTypeWords = 1;
 
     /// <summary>
@@ -42,6 +43,11 @@ public class UITextMeshProTypeWriter : MyMonoBehaviour
 
         txt.font = GlobalValues.GameObjs.FontDict[GlobalFuncs.GetSettingValue<string>(GlobalValues.SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE)];
         // 二次設定開場
+        if (runTextCoroutine != null)
+        {
+            StopCoroutine(runTextCoroutine);
+            runTextCoroutine = null;
+        }
         txt.text = "";
         story = text;
         if (isNotWait == true)
@@ -50,9 +56,8 @@ public class UITextMeshProTypeWriter : MyMonoBehaviour
         }
         else
         {
-            // Earlier runs are not stopped, so calling PlayText again during a run leaves two
-            // coroutines writing to the same text.
-            StartCoroutine(RunText());
+            // Any earlier run is stopped above, so only one coroutine writes to the text.
+            runTextCoroutine = StartCoroutine(RunText());
         }
 
     }

@@ -130,6 +130,7 @@ namespace UnityEngine
             return Scheduler.Start(this, routine, methodName);
         }
         public void StopCoroutine(IEnumerator routine) => Scheduler.Stop(this, c => c.routine == routine);
+        public void StopCoroutine(Coroutine routine) => Scheduler.Stop(this, c => c == routine);
         public void StopCoroutine(string methodName) => Scheduler.Stop(this, c => c.methodName == methodName);
         public void StopAllCoroutines() => Scheduler.Stop(this, c => true);
 
