@@ -205,7 +205,7 @@ public class EquipmentPanel : CreateListParent
         {
             // This sorts newest first. Each Date string must parse with Convert.ToDateTime, or the
             // sort throws.
-            tempHasEquipmentDataList = tempHasEquipmentDataList.OrderByDescending(x => Convert.ToDateTime(x.Date)).ToList();
+            tempHasEquipmentDataList = tempHasEquipmentDataList.OrderByDescending(x => Convert.ToDateTime(x.Date, System.Globalization.CultureInfo.InvariantCulture)).ToList();
         }
         else
         {
