@@ -1,4 +1,4 @@
-// J25: the game's own data check (GameInit.CheckFile), which the boot runs when the developer's GameConfig sets IsCheckFile, finds nothing
+// The game's own data check (GameInit.CheckFile), which the boot runs when the developer's GameConfig sets IsCheckFile, finds nothing
 // wrong in the shipped content.
 using System;
 using System.IO;

@@ -1,4 +1,4 @@
-// The run's ends (J24): the ending at the run's end, kept in the achievement file (J23) and read by the title after a reboot; the game
+// The run's ends: the ending at the run's end, kept in the achievement file and read by the title after a reboot; the game
 // over of an unstable robot, whose story goes back to the title.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Outings and exploring a map (J10, J11): from a new game's first action slot, the main menu's outing button opens the outing window,
+// Outings and exploring a map: from a new game's first action slot, the main menu's outing button opens the outing window,
 // one spot per place; the pointer over a spot shows its outer buttons, its click plays the place's outing event, its explore button opens
 // map 9001 (src/Content/ExploreFSM/9001.json). The player clicks the map's nodes through BtnExploreNodeUnit and closes the result
 // messages, and leaves by reaching the exit or by the explore screen's exit button (ExitExplore).
@@ -97,7 +97,7 @@ public class ExploreTests
     static PlayerHasExploreNodesChosenDataUnit Visits(int nodeID, int index)
         => GameValues.PlayerData.HasExploreIDList.Single(x => x.ID == MapID).NodesList.Single(x => x.NodeID == nodeID).ChosenDataList.Single(x => x.Index == index);
 
-    /// <summary>J10: the outing window offers both places; the pointer over a spot names the place, and only the town has a map this
+    /// <summary>The outing window offers both places; the pointer over a spot names the place, and only the town has a map this
     /// turn. The town's spot plays its story event (AVGData 13001: "1^4^5001"), which gives its results (money 995^200, item 2^2001) and
     /// takes the outing's slot; a unique event played is not offered again: the town's repeatable one (13004: type 7) is, then and the
     /// next week.</summary>

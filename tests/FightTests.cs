@@ -1,4 +1,4 @@
-// The fight (J12), reached by play: on the outing's map 9001 the Cache gives the fighter body (11901: the strike, skill 9101, and the
+// The fight, reached by play: on the outing's map 9001 the Cache gives the fighter body (11901: the strike, skill 9101, and the
 // burn, skill 9103) and opens the way to the Guard (fight 9101); the Shed's story (9103) ends in fight 9102, whose loss is the game
 // over. The player puts the body on in the equipment window between two walks and clicks the node; the before-fight animation opens
 // the fight; the start panel's button starts the fight's NodeCanvas graph (src/Content/FightFSM/Fight.json on FightHandle.FSMOwner);

@@ -1,5 +1,5 @@
-// The item jobs from a new game's first morning, through the windows' own buttons: invent (J5), equip (J6), the shop and chips (J8, J7),
-// the backpack (J9) and the quests (J18). What a job takes comes by play: a part from the outing's story event, a chip or an item from the
+// The item jobs from a new game's first morning, through the windows' own buttons: invent, equip, the shop and chips,
+// the backpack and the quests. What a job takes comes by play: a part from the outing's story event, a chip or an item from the
 // shop. A window opens from its main menu button; the player presses a row's button, then the execute button, and reads the result.
 using System.Linq;
 using GlobalValues;
@@ -315,7 +315,7 @@ public class ItemTests
         return titles;
     }
 
-    /// <summary>J18 and the shop's conditions: the story 19301 plays after the head's invention (AVGData: after invention 3001). Seen, it
+    /// <summary>The quests and the shop's conditions: the story 19301 plays after the head's invention (AVGData: after invention 3001). Seen, it
     /// moves quest line 2 on, with the new-quest tip lit until the quest window is closed, and opens shop row 4003 ("2^19301").</summary>
     [Fact]
     public void AStorySeenMovesItsQuestOnAndOpensItsShopRow()

@@ -1,4 +1,4 @@
-// Saves and data files (issue 5): saving to slots and loading one back through the save and load windows' slot buttons and their yes/no box,
+// Saves and data files: saving to slots and loading one back through the save and load windows' slot buttons and their yes/no box,
 // the data tables read through DataManager.MySetValueFromSimpleJSON, the old AES save files, and the achievement file kept across runs.
 using System;
 using System.IO;

@@ -105,7 +105,7 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>J15, issue 18: each typed line of the night's talk goes into the log; with auto play on, the lines move on by themselves
+    /// <summary>Each typed line of the night's talk goes into the log; with auto play on, the lines move on by themselves
     /// after the auto wait. The wheel and the log button open the log, which lists the lines so far and turns auto play off; its close
     /// button closes it. A right click hides the menu and talk frame, and a click brings it back.</summary>
     [Fact]
@@ -216,7 +216,7 @@ public class StoryTests
     static IEnumerable<Doozy.Engine.Soundy.SoundyController> SoundyController()
         => Doozy.Engine.Soundy.SoundyManager.Instance.GetComponentsInChildren<Doozy.Engine.Soundy.SoundyController>(true);
 
-    /// <summary>J16: the Lua functions a conversation's conditions and scripts call: HasID ('&amp;' groups must all hold, one ID of an
+    /// <summary>The Lua functions a conversation's conditions and scripts call: HasID ('&amp;' groups must all hold, one ID of an
     /// "or" group is enough, any case), GetPlayerAttr, SetPlayerAttr with "+n" (add), "-n" (subtract), "n" (set), and a stat with a
     /// Base moving both by the same amount.</summary>
     [Fact]
@@ -245,7 +245,7 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>J17: clicking the robot picks the one PlayerClick talk whose filters pass (time of day, mode, AVG condition with
+    /// <summary>Clicking the robot picks the one PlayerClick talk whose filters pass (time of day, mode, AVG condition with
     /// and/or, skip condition) and plays it; a play-once talk is recorded and not picked again, so the next click plays the base talk.</summary>
     [Fact]
     public void ClickingTheRobotPlaysAnEligibleTalkOnce()
@@ -294,7 +294,7 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>J19: the album's tutorial help button plays its tutorial in the tutorial UI and records it; pressed again it is skipped
+    /// <summary>The album's tutorial help button plays its tutorial in the tutorial UI and records it; pressed again it is skipped
     /// (HasTutorialList).</summary>
     [Fact]
     public void TutorialPlaysOnceAndIsThenSkipped()
@@ -321,7 +321,7 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>J21: a game's riverside story shows a CG of each album group (SetImage unlocks them); back at the title, the album button
+    /// <summary>A game's riverside story shows a CG of each album group (SetImage unlocks them); back at the title, the album button
     /// opens the album. Its memory tab lists the memories; a row's click replays its conversation and the replay's close button ends it
     /// early: the title and the album come back, the replay's log is dropped and nothing is recorded as played. Its CG tab lists one row
     /// per CG group (cg_*/aqcg_* images); a row's click opens the slide show on the group's first unlocked image, the arrows page through
