@@ -56,7 +56,7 @@ public class StoryTests
     /// <summary>Runs the frames without a click.</summary>
     static void Wait(int frames) => TestWorld.RunUntil(() => false, frames, false);
 
-    /// <summary>Issues 7, 18: the opening's name entry names the player and ends name-entry mode. The night's talk after the riverside runs
+    /// <summary>The opening's name entry names the player and ends name-entry mode. The night's talk after the riverside runs
     /// its conversation: a line's Lua script calls the game's SetPlayerAttr and sets a variable, the next line's condition reads it, the
     /// StopFastForward command runs, and the end copies the Lua variables into PlayerData. Read now, it plays again the next morning:
     /// fast-forward skips its lines without a click until StopFastForward stops it, and held Ctrl skips on to the end.</summary>
@@ -175,7 +175,7 @@ public class StoryTests
         Assert.Empty(Engine.Errors);
     }
 
-    /// <summary>Issues 19, 18: the riverside's talk after its first visit: its first line plays a voice and offers two choices on the
+    /// <summary>The riverside's talk after its first visit: its first line plays a voice and offers two choices on the
     /// response buttons; on two visits the player clicks each, and each plays its branch with its result. The voice stops at the end, and
     /// each run ends without an exception. Fast-forward turned on after the choice skips no line of the unread talk (first run) and every
     /// line of the read one.</summary>
