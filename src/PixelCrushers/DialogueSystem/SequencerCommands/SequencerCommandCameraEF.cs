@@ -54,8 +54,8 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
 
         public void Start()
         {
-            string[] array = Regex.Split(base.GetType().Name, "SequencerCommand", RegexOptions.IgnoreCase);
-            this.commandName = array[array.Length - 1];
+            string[] tokens = Regex.Split(base.GetType().Name, "SequencerCommand", RegexOptions.IgnoreCase);
+            this.commandName = tokens[tokens.Length - 1];
             string parameters = base.GetParameters();
             this.varDict.Add("name", "");
             this.varDict.Add("close", "0");
@@ -70,28 +70,28 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             this.varDict.Add("blackbars_1_size", "0.3");
             this.varDict.Add("radialblur_1_angle", "-180");
             this.varDict.Add("radialblur_1_iterations", "3");
-            int num = parameters.Split(',').Length;
-            for (int i = 0; i < num; i++)
+            int parameterCount = parameters.Split(',').Length;
+            for (int i = 0; i < parameterCount; i++)
             {
-                string[] array2 = base.GetParameter(i, null).Split('=');
-                string key = array2[0].ToLower();
+                string[] keyValue = base.GetParameter(i, null).Split('=');
+                string key = keyValue[0].ToLower();
                 if (this.varDict.ContainsKey(key))
                 {
-                    this.varDict[key] = array2[1];
+                    this.varDict[key] = keyValue[1];
                 }
             }
             try
             {
                 float inDuration = float.Parse(this.varDict["fadeduration"], CultureInfo.InvariantCulture);
-                float num2 = float.Parse(this.varDict["widescreen_1_size"], CultureInfo.InvariantCulture);
-                float num3 = float.Parse(this.varDict["widescreen_1_smooth"], CultureInfo.InvariantCulture);
-                float num4 = float.Parse(this.varDict["spot_1_radius"], CultureInfo.InvariantCulture);
-                float num5 = float.Parse(this.varDict["shake_1_x"], CultureInfo.InvariantCulture);
-                float num6 = float.Parse(this.varDict["shake_1_y"], CultureInfo.InvariantCulture);
-                float num7 = float.Parse(this.varDict["digital_3_tiles"], CultureInfo.InvariantCulture);
-                float num8 = float.Parse(this.varDict["blackbars_1_size"], CultureInfo.InvariantCulture);
-                float num9 = float.Parse(this.varDict["radialblur_1_angle"], CultureInfo.InvariantCulture);
-                float num10 = float.Parse(this.varDict["radialblur_1_iterations"], CultureInfo.InvariantCulture);
+                float widescreenSize = float.Parse(this.varDict["widescreen_1_size"], CultureInfo.InvariantCulture);
+                float widescreenSmooth = float.Parse(this.varDict["widescreen_1_smooth"], CultureInfo.InvariantCulture);
+                float spotRadius = float.Parse(this.varDict["spot_1_radius"], CultureInfo.InvariantCulture);
+                float shakeX = float.Parse(this.varDict["shake_1_x"], CultureInfo.InvariantCulture);
+                float shakeY = float.Parse(this.varDict["shake_1_y"], CultureInfo.InvariantCulture);
+                float digitalTiles = float.Parse(this.varDict["digital_3_tiles"], CultureInfo.InvariantCulture);
+                float blackBarsSize = float.Parse(this.varDict["blackbars_1_size"], CultureInfo.InvariantCulture);
+                float radialBlurAngle = float.Parse(this.varDict["radialblur_1_angle"], CultureInfo.InvariantCulture);
+                float radialBlurIterations = float.Parse(this.varDict["radialblur_1_iterations"], CultureInfo.InvariantCulture);
                 if (this.varDict["name"].ToLower() == "CEF_Digital_1".ToLower())
                 {
                     if (this.varDict["close"] != "1")
@@ -150,7 +150,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                         {
                             this.CEF_Digital_3_0.PosX = x;
                         }, -1f, 0f, inDuration);
-                        this.CEF_Digital_3_0.Tiles = num7;
+                        this.CEF_Digital_3_0.Tiles = digitalTiles;
                         this.CEF_Digital_3_0.PosX = -1f;
                         this.CEF_Digital_3_0.enabled = true;
                     }
@@ -256,11 +256,11 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                         DOTween.To(delegate(float x)
                         {
                             this.CEF_WideScreen_1_0.Size = x;
-                        }, 0.8f, num2, inDuration);
+                        }, 0.8f, widescreenSize, inDuration);
                         DOTween.To(delegate(float x)
                         {
                             this.CEF_WideScreen_1_0.Smooth = x;
-                        }, 0.001f, num3, inDuration);
+                        }, 0.001f, widescreenSmooth, inDuration);
                         this.CEF_WideScreen_1_0.Size = 0.8f;
                         this.CEF_WideScreen_1_0.enabled = true;
                     }
@@ -279,7 +279,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                         DOTween.To(delegate(float x)
                         {
                             this.CEF_Spot_1_0.Radius = x;
-                        }, 0.8f, num4, inDuration);
+                        }, 0.8f, spotRadius, inDuration);
                         this.CEF_Spot_1_0.Radius = 0.8f;
                         this.CEF_Spot_1_0.enabled = true;
                     }
@@ -330,8 +330,8 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                         {
                             this.CEF_Shake_1_0.Speed = x;
                         }, 0f, 15f, inDuration);
-                        this.CEF_Shake_1_0.X = num5;
-                        this.CEF_Shake_1_0.Y = num6;
+                        this.CEF_Shake_1_0.X = shakeX;
+                        this.CEF_Shake_1_0.Y = shakeY;
                         this.CEF_Shake_1_0.Speed = 0f;
                         this.CEF_Shake_1_0.enabled = true;
                     }
@@ -380,7 +380,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                         DOTween.To(delegate(float x)
                         {
                             this.CEF_BlackBars_1_0.size.value = x;
-                        }, 0f, num8, inDuration);
+                        }, 0f, blackBarsSize, inDuration);
                     }
                     else
                     {
@@ -509,8 +509,8 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                     {
                         this.CEF_RadialBlur_1_0.amount.value = 0f;
                         this.CEF_RadialBlur_1_0.active = true;
-                        this.CEF_RadialBlur_1_0.iterations.value = (int)num10;
-                        this.CEF_RadialBlur_1_0.angle.value = num9;
+                        this.CEF_RadialBlur_1_0.iterations.value = (int)radialBlurIterations;
+                        this.CEF_RadialBlur_1_0.angle.value = radialBlurAngle;
                         DOTween.To(delegate(float x)
                         {
                             this.CEF_RadialBlur_1_0.amount.value = x;
@@ -613,16 +613,16 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                 }
                 else
                 {
-                    string text = "\nDialogue System的Conversation Title為[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title + "]裡的ID為[" + GlobalValues.GameValues.NowDialogueEntry.id.ToString() + "]的節點在使用" + this.commandName + "裡name=輸入不存在的特效名字:" + this.varDict["name"];
-                    GlobalFuncs.SystemMsgAddWords(text, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
-                    Debug.LogError(text);
+                    string msg = "\nDialogue System的Conversation Title為[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title + "]裡的ID為[" + GlobalValues.GameValues.NowDialogueEntry.id.ToString() + "]的節點在使用" + this.commandName + "裡name=輸入不存在的特效名字:" + this.varDict["name"];
+                    GlobalFuncs.SystemMsgAddWords(msg, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
+                    Debug.LogError(msg);
                 }
             }
-            catch (Exception arg)
+            catch (Exception e)
             {
-                string text2 = string.Concat(new string[]
+                string errorStr = string.Concat(new string[]
                 {
-                    arg.ToString(),
+                    e.ToString(),
                     "\nDialogue System的Conversation Title為[",
                     DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title,
                     "]裡的ID為[",
@@ -631,8 +631,8 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                     this.commandName,
                     "函式的某項參數=後有可能並非數字或正確的字串所造成的錯誤"
                 });
-                GlobalFuncs.SystemMsgAddWords(text2, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
-                Debug.LogError(text2);
+                GlobalFuncs.SystemMsgAddWords(errorStr, GlobalValues.SYSTEM_PARAMETER.SYSYEM_MSG_ENUM.ERROR);
+                Debug.LogError(errorStr);
             }
             base.Stop();
         }
