@@ -242,6 +242,10 @@ public class StoryTests
         Lua.Run("SetPlayerAttr(\"Strength\", \"+2\")");
         Assert.Equal(strengthBase + 2, pd.StrengthBase);
         Assert.Equal(strength + 2, pd.Strength);
+        // set to a number: the Base takes it, the stat moves by the change only
+        Lua.Run("SetPlayerAttr(\"Strength\", \"" + (strengthBase + 5) + "\")");
+        Assert.Equal(strengthBase + 5, pd.StrengthBase);
+        Assert.Equal(strength + 5, pd.Strength);
         Assert.Empty(Engine.Errors);
     }
 
