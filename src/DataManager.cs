@@ -589,7 +589,7 @@ public class DataManager : MyMonoBehaviour
                                 //浮點數轉整數的自動辨識強制轉換
                                 if (nodeKeyVal.Value.ToString().Contains('.') == true)
                                 {
-                                    tmpProperty.SetValue(datasArr[i], (int)Math.Round((float)(float)nodeKeyVal.Value));
+                                    tmpProperty.SetValue(datasArr[i], (int)Math.Round((float)nodeKeyVal.Value));
                                 }
                                 else
                                 {
