@@ -106,14 +106,13 @@ public class BtnChipUnit : BtnCtrlParent
         string tempText = GlobalValues.GameObjs.TextTableResLoadDic["ChipInfo".ToLower()].GetFieldTextForLanguage(GlobalValues.GameValues.PlayerData.HasChipList[thisBtnIndex].ID + "_name", GlobalFuncs.GetSettingValue<string>(GlobalValues.SETTING_PARAMETER.GET_VALUE_ENUM.LANGUAGE));
         GlobalFuncs.SetText(thisBtnUsedChipUnit.NameText.gameObject, tempText, false, true);
         GlobalFuncs.SetText(thisBtnUsedChipUnit.LeftTimeText.gameObject, GlobalValues.GameValues.PlayerData.HasChipList[thisBtnIndex].Ammo.ToString(), false, true);
-        // Despite its name, isAllSame is true when something differs, and it is the value that
-        // enables apply.
-        bool isAllSame = false;
+        // True when the parts or the chips differ from the saved ones; it enables apply.
+        bool isAnyChanged = false;
         if (BtnEquipmentUnit.isEquipSame() == false || BtnChipUnit.IsSameChip() == false)
         {
-            isAllSame = true;
+            isAnyChanged = true;
         }
-        GlobalValues.GameObjs.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute].GetComponent<Button>().interactable = isAllSame;
+        GlobalValues.GameObjs.EquipmentPanelObjsDict[GlobalValues.GameObjs.EquipmentPanelObjsDict_ENUM.EquipmentBtnExecute].GetComponent<Button>().interactable = isAnyChanged;
     }
 
     //右邊晶片格子與左邊index晶片是否相同

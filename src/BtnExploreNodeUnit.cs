@@ -776,16 +776,15 @@ public class BtnExploreNodeUnit : BtnCtrlParent
         RectTransform mapRectTra = GlobalValues.GameValues.ExploreManager.MapGenerationTra.GetComponent<RectTransform>();
         float cameraToLocation = Vector2.Distance(GlobalValues.GameValues.ExploreManager.scrollRect.transform.position, GlobalValues.GameValues.ExploreManager.MoveCtrlObjRectTra.position) * 100;
         float maxL = Mathf.Sqrt(Mathf.Pow(mapRectTra.sizeDelta.x, 2) + Mathf.Pow(mapRectTra.sizeDelta.y, 2));
-        // Despite its name, speed is a duration. It scales with the same distance ratio as the map
-        // move but has no cap.
-        float speed = GlobalValues.EXPLORE_PARAMETER.MOVE_ANIME_SPEND_TIME * (cameraToLocation / maxL * GlobalValues.EXPLORE_PARAMETER.MAP_CAMERA_MOVE_START_NODE_TIME_DELTA);
+        // The move's duration scales with the same distance ratio as the map move but has no cap.
+        float moveDuration = GlobalValues.EXPLORE_PARAMETER.MOVE_ANIME_SPEND_TIME * (cameraToLocation / maxL * GlobalValues.EXPLORE_PARAMETER.MAP_CAMERA_MOVE_START_NODE_TIME_DELTA);
 
         // The map scrolls to this node over the same duration, so the view follows the marker.
-        var myDOLocalPath= GlobalValues.GameValues.ExploreManager.MoveCtrlObjRectTra.DOLocalPath((Vector3[])MovePointList.ToArray(), speed , PathType.Linear, PathMode.Full3D, 10);
+        var myDOLocalPath= GlobalValues.GameValues.ExploreManager.MoveCtrlObjRectTra.DOLocalPath(MovePointList.ToArray(), moveDuration , PathType.Linear, PathMode.Full3D, 10);
         GlobalValues.GameValues.ExploreManager.MoveCtrlObj.GetComponent<ChangeMirror>().IsMoving = true;        
 
         Vector2 btnPos = transform.parent.GetComponent<RectTransform>().anchoredPosition;
-        GlobalValues.GameValues.ExploreManager.MapGenerationTra.GetComponent<RectTransform>().DOLocalMove( new Vector2(-btnPos.x,-btnPos.y), speed);
+        GlobalValues.GameValues.ExploreManager.MapGenerationTra.GetComponent<RectTransform>().DOLocalMove( new Vector2(-btnPos.x,-btnPos.y), moveDuration);
         myDOLocalPath.OnComplete(MoveAnimeMoveOnComplete);
     }
     private void MoveAnimeMoveOnComplete()
