@@ -181,10 +181,10 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands {
                                 // quarter turn about Z.
                                 findUIView.HideBehavior.Animation.Rotate.To = new Vector3(float.Parse(valDic["rotatexto"], System.Globalization.CultureInfo.InvariantCulture), float.Parse(valDic["rotateyto"], System.Globalization.CultureInfo.InvariantCulture), float.Parse(valDic["rotatezto"], System.Globalization.CultureInfo.InvariantCulture));
 
-                                // If every start angle is given, the custom from and to values are
-                                // turned off and Doozy uses its own start. Any missing angle
-                                // starts at 0.
-                                if (valDic["rotatexfrom"] == null || valDic["rotateyfrom"] == null || valDic["rotatezfrom"] == null)
+                                // When a start angle is given, the custom from and to values are
+                                // used and any missing angle starts at 0; with none given, Doozy
+                                // uses its own start.
+                                if (valDic["rotatexfrom"] != null || valDic["rotateyfrom"] != null || valDic["rotatezfrom"] != null)
                                 {
                                     if (valDic["rotatexfrom"] == null)
                                     {
@@ -217,10 +217,10 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands {
                                 findUIView.HideBehavior.Animation.Scale.To = new Vector3(float.Parse(valDic["scalexto"], System.Globalization.CultureInfo.InvariantCulture), float.Parse(valDic["scaleyto"], System.Globalization.CultureInfo.InvariantCulture), float.Parse(valDic["scalezto"], System.Globalization.CultureInfo.InvariantCulture));
 
 
-                                // As with rotation, a full set of start values turns the custom
-                                // values off. A partial set fills the gaps from the current
-                                // localScale, which is read before it is set to zero below.
-                                if (valDic["scalexfrom"] == null || valDic["scaleyfrom"] == null || valDic["scalezfrom"] == null)
+                                // As with rotation, a start value given turns the custom values
+                                // on, and the gaps are filled from the current localScale, which is
+                                // read before it is set to zero below.
+                                if (valDic["scalexfrom"] != null || valDic["scaleyfrom"] != null || valDic["scalezfrom"] != null)
                                 {
                                     Vector3 tmpScale = findUIView.gameObject.GetComponent<RectTransform>().localScale;
 
