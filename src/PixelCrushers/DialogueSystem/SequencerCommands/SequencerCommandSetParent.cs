@@ -344,10 +344,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
                             {
                                 nowUIViw.ShowBehavior.Animation.Rotate.StartDelay = float.Parse(dicTemp["rotatedelay"], CultureInfo.InvariantCulture);
                                 nowUIViw.ShowBehavior.Animation.Rotate.Duration = float.Parse(dicTemp["rotateduration"], CultureInfo.InvariantCulture);
-                                // The y value here is parsed with the current culture, not the
-                                // invariant one, so a decimal like "0.5" can fail or give a
-                                // different result on some system locales.
-                                nowUIViw.ShowBehavior.Animation.Rotate.From = new Vector3(float.Parse(dicTemp["rotatexfrom"], CultureInfo.InvariantCulture), float.Parse(dicTemp["rotateyfrom"]), float.Parse(dicTemp["rotatezfrom"], CultureInfo.InvariantCulture));
+                                nowUIViw.ShowBehavior.Animation.Rotate.From = new Vector3(float.Parse(dicTemp["rotatexfrom"], CultureInfo.InvariantCulture), float.Parse(dicTemp["rotateyfrom"], CultureInfo.InvariantCulture), float.Parse(dicTemp["rotatezfrom"], CultureInfo.InvariantCulture));
 
                                 if (dicTemp["rotatexto"] != null || dicTemp["rotateyto"] != null|| dicTemp["rotatezto"] != null)
                                 {
