@@ -29,7 +29,6 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
         {
             var array = Regex.Split(this.GetType().Name, "SequencerCommand", RegexOptions.IgnoreCase);
             commandName = array[array.Length - 1];
-            bool hasError = false;
 
             try
             {
@@ -37,13 +36,12 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             }
             catch (System.Exception e)
             {
-                hasError = true;
                 GlobalFuncs.ErrorLog("Dialogue System的Conversation Title為[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title + "]裡的ID為[" + GlobalValues.GameValues.NowDialogueEntry.id.ToString() + "]的節點在使用" + commandName + "函式的Tag錯誤[" + GetParameter(0, null) + "]" + "\nparameters[" + GetParameters() + "]" + e.ToString());
                 Stop();
                 return;
             }
 
-            if (!hasError && subject == null)
+            if (subject == null)
             {
                 GlobalFuncs.ErrorLog("Dialogue System的Conversation Title為[" + DialogueManager.MasterDatabase.GetConversation(DialogueManager.CurrentConversationState.subtitle.dialogueEntry.conversationID).Title + "]裡的ID為[" + GlobalValues.GameValues.NowDialogueEntry.id.ToString() + "]的節點在使用" + commandName + "Tag物件[" + GetParameter(0, null) + "]不存在" + "parameters[" + GetParameters() + "]");
                 Stop();
