@@ -82,6 +82,7 @@ public class AddPlayerAVG : AddItemInterface
                             string[] conditionsStr = GlobalValues.GameValues.ShopDataArr[i].ConditionList[j].Split('^')[1].Split('&');
                             // 需要檢查的條件
                             int conditionsStrLength = conditionsStr.Length;
+                            bool namesThisID = false;
                             for (int k = 0; k < conditionsStrLength; k++)
                             {
                                 int[] conditionTypeNumberList;
@@ -101,6 +102,7 @@ public class AddPlayerAVG : AddItemInterface
                                     Debug.LogError(errorTxt);
 
                                 }
+                                namesThisID |= conditionTypeNumberList.Contains(ID);
                                 int conditionTypeNumberListLength = conditionTypeNumberList.Length;
                                 for (int h = 0; h < conditionTypeNumberListLength; h++)
                                 {
@@ -119,7 +121,7 @@ public class AddPlayerAVG : AddItemInterface
                             }
                             // willAdd is not reset between conditions, so a failed condition also
                             // blocks any later AVG condition of the same good.
-                            if (willAdd && conditionsStr.Any(part => Regex.Split(part, "or", RegexOptions.IgnoreCase).Any(x => x.Trim() == ID.ToString())))
+                            if (willAdd && namesThisID)
                             {
                                 GlobalValues.GameValues.PlayerData.SetActiveDict["Btn_Shop_Tip"] = true;
                                 GlobalValues.GameObjs.SetActivePanelObjsDict[GlobalValues.GameObjs.SetActivePanelObjsDict_ENUM.Btn_Shop_Tip].SetActive(true);
