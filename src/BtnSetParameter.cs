@@ -187,6 +187,7 @@ public class BtnSetParameter : BtnCtrlParent
             else if (pi.PropertyType == typeof(List<PlayerHasEquipItemUnit>))
             {
                 List<PlayerHasEquipItemUnit> myList = new List<PlayerHasEquipItemUnit>();
+                List<int> value = varValue.Split(',').Select(int.Parse).ToList();
                 // A copy of the per-type lists so they can be restored if an ID is not found.
                 List<List<int>> backup = GlobalValues.GameValues.HasEquipmentWithTypeList.ToList<List<int>>();
                 GlobalValues.GameValues.HasEquipmentWithTypeList.Clear();
@@ -196,7 +197,6 @@ public class BtnSetParameter : BtnCtrlParent
                 {
                     GlobalValues.GameValues.HasEquipmentWithTypeList.Add(new List<int>());
                 }
-                List<int> value = varValue.Split(',').Select(int.Parse).ToList();
                 for (int i = 0, maxLoopNum = value.Count; i < maxLoopNum; i++)
                 {
                     int _LV = 1;
