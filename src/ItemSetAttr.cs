@@ -263,8 +263,7 @@ public class ItemSetAttr
                 string realName = nameStrArr[1];
                 if (realName.Contains("List"))
                 {
-                    // Buff lists go through a handle; there is no MINUS branch here, so a buff is
-                    // added in both modes.
+                    // Buff lists go through a handle: PLUS adds each buff and MINUS removes it.
                     if(realName == "HasBuffList")
                     {
                         BuffAndDebuffHandleParent tmpHandle;
@@ -284,7 +283,20 @@ public class ItemSetAttr
                         {
                             for (int j = 0; j < tmpSetData.Count; j++)
                             {
-                                tmpHandle.Add(tmpSetData[j], false);
+                                if (valueSet_ENUM == GeneralValues.ValueSet_ENUM.PLUS)
+                                {
+                                    tmpHandle.Add(tmpSetData[j], false);
+                                }
+                                else if (valueSet_ENUM == GeneralValues.ValueSet_ENUM.MINUS)
+                                {
+                                    // MINUS removes one buff with this ID if present; a missing ID
+                                    // is ignored.
+                                    int index = tmp.FindIndex(x => x.ID == tmpSetData[j]);
+                                    if (index != -1)
+                                    {
+                                        tmpHandle.RemoveAt(index);
+                                    }
+                                }
 
                                 if (realName == "HasBuffList")
                                 {
